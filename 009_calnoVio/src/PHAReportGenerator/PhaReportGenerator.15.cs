@@ -1,0 +1,5 @@
+namespace PHAReportGenerator;
+
+public partial class PhaReportGenerator
+{
+}
