@@ -12,7 +12,7 @@ namespace calnoVio.VisioConverter
 {
     class Converter
     {
-        static ILog log = LogManager.GetLogger(typeof(Convert));
+        static ILog log = LogManager.GetLogger(typeof(Converter));
         private const string Default_Converter_Full = @"C:\Program Files (x86)\Microsoft Office\Office15\VISCONV.EXE";
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace calnoVio.VisioConverter
                     ConvertTo2010(converterFull, fileFull, tmp2010File);
                 }
 
-                visio = (Microsoft.Office.Interop.Visio.Application)Activator.CreateInstance(Type.GetTypeFromProgID("Visio.Application"));
+                visio = new Microsoft.Office.Interop.Visio.Application();
                 if (tmp2010File != null)
                 {
                     visio.Documents.Open(tmp2010File);
@@ -235,7 +235,7 @@ namespace calnoVio.VisioConverter
                     ConvertTo2010(converterFull, fileFull, tmp2010File);
                 }
 
-                visio = (Microsoft.Office.Interop.Visio.Application)Activator.CreateInstance(Type.GetTypeFromProgID("Visio.Application"));
+                visio = new Microsoft.Office.Interop.Visio.Application();
                 if (tmp2010File != null)
                 {
                     visio.Documents.Open(tmp2010File);
@@ -413,7 +413,7 @@ namespace calnoVio.VisioConverter
                     ConvertTo2010(converterFull, fileFull, tmp2010File);
                 }
 
-                visio = (Microsoft.Office.Interop.Visio.Application)Activator.CreateInstance(Type.GetTypeFromProgID("Visio.Application"));
+                visio = new Microsoft.Office.Interop.Visio.Application();
                 if (tmp2010File != null)
                 {
                     visio.Documents.Open(tmp2010File);

@@ -4,6 +4,8 @@ using System.Configuration;
 using System.Linq;
 using System.IO;
 
+[assembly: log4net.Config.XmlConfigurator]
+
 namespace calnoVio.VisioConverter
 {
     class Program
