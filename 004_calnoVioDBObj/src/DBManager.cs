@@ -818,15 +818,15 @@ namespace calnoVio.DBObj
 				}
 				foreach (var key in nameList)
 				{
-					VarEntry value;
-					if (!MemoryDB.TryGetValue(key, out value))
+					LongEntry value;
+					if (!LongDB.TryGetValue(key, out value))
 						throw new ApplicationException("Cannot find entry " + key);
-					MemoryDB.Remove(key);
+					LongDB.Remove(key);
 
 					var newName = renameFun(key);
 
 					value.RenameInline(key, newName);
-					MemoryDB.Add(newName, value);
+					LongDB.Add(newName, value);
 				}
 			}// if long
 
@@ -843,15 +843,15 @@ namespace calnoVio.DBObj
 				}
 				foreach (var key in nameList)
 				{
-					VarEntry value;
-					if (!MemoryDB.TryGetValue(key, out value))
+					UnknownEntry value;
+					if (!UnknownDB.TryGetValue(key, out value))
 						throw new ApplicationException("Cannot find entry " + key);
-					MemoryDB.Remove(key);
+					UnknownDB.Remove(key);
 
 					var newName = renameFun(key);
 
 					value.RenameInline(key, newName);
-					MemoryDB.Add(newName, value);
+					UnknownDB.Add(newName, value);
 				}
 			}// if unknown
 
@@ -868,15 +868,15 @@ namespace calnoVio.DBObj
 				}
 				foreach (var key in nameList)
 				{
-					VarEntry value;
-					if (!MemoryDB.TryGetValue(key, out value))
+					DosFileEntry value;
+					if (!DosFileDB.TryGetValue(key, out value))
 						throw new ApplicationException("Cannot find entry " + key);
-					MemoryDB.Remove(key);
+					DosFileDB.Remove(key);
 
 					var newName = renameFun(key);
 
 					value.RenameInline(key, newName);
-					MemoryDB.Add(newName, value);
+					DosFileDB.Add(newName, value);
 				}
 			}// if dos file
 
