@@ -421,16 +421,16 @@ namespace calnoVio.Report.Common
     public class ScRateFormatAttribute : ScFormatAttribute
     {
         public ScRateFormatAttribute()
-            : base(NanMethod.Normal)
+            : base(NanMethod.NA)
         {
             base.Format = "#,0.00";
-            base.NanMethod = NanMethod.Normal;
+            base.NanMethod = NanMethod.NA;
         }
         protected override string DoubleToStr(double val)
         {
             if (double.IsNaN(val))
             {
-                if (base.NanMethod == NanMethod.Normal) return "NA";
+                if (base.NanMethod == NanMethod.NA) return "NA";
                 else return "";
             }
             return StringHelper.ToRateString(val);
@@ -445,16 +445,16 @@ namespace calnoVio.Report.Common
     public class ScAreaFormatAttribute : ScFormatAttribute
     {
         public ScAreaFormatAttribute()
-            : base(NanMethod.Normal)
+            : base(NanMethod.NA)
         {
             base.Format = "#,0.000";
-            base.NanMethod = NanMethod.Normal;
+            base.NanMethod = NanMethod.NA;
         }
         protected override string DoubleToStr(double val)
         {
             if (double.IsNaN(val))
             {
-                if (base.NanMethod == NanMethod.Normal) return "NA";
+                if (base.NanMethod == NanMethod.NA) return "NA";
                 else return "";
             }
             return StringHelper.ToAreaString(val);

@@ -65,7 +65,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Blank output keeps an empty line from rendering as a missing-value marker.
         /// </summary>
-        [ScFormat(NanMethod.blank)]
+        [ScFormat(NanMethod.Empty)]
         public string Line1 
         { 
             get 
@@ -100,7 +100,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScFormat(NanMethod.blank)]
+        [ScFormat(NanMethod.Empty)]
         public string Line2
         {
             get

@@ -204,10 +204,10 @@ namespace calnoVio.Report.Model {
         /// VendorNotes and VendorNoteList share one key pattern and List loader, so both are filled
         /// from the same notes.
         /// </summary>
-        [ScNote("spec.vendor.{0}", false, Loader = calnoVio.ScObj.Attributes.NoteEnum.List)]
+        [ScNote("spec.vendor.{0}", false, Loader = calnoVio.ScObj.Attributes.NoteEnum.IntLoader0)]
         public string VendorNotes { get; set; }
 
-        [ScNote("spec.vendor.{0}", false, Loader = calnoVio.ScObj.Attributes.NoteEnum.List)]
+        [ScNote("spec.vendor.{0}", false, Loader = calnoVio.ScObj.Attributes.NoteEnum.IntLoader0)]
         public List<string> VendorNoteList { get; set; }
         /// <summary>
         /// Explicit interface member forwarding to the inherited Name.

@@ -143,7 +143,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Uses the same "Length" key as CompressorLength, but as a Quantity carrying length units.
         /// </summary>
-        [ScQuantity("Length", false, UnitType = UnitEnum.Length)]
+        [ScQuantity("Length", false, UnitType = UnitConverter.LENGTH)]
         public Quantity Length { get; set; }
 
         /// <summary>

@@ -112,10 +112,10 @@ namespace calnoVio.Report.Model {
         }
 
         #region Material
-        [ScDivQuantity("MT", true, UnitType1 = UnitTypeNames.Mass, UnitType2 = UnitTypeNames.Time, Format = "#,0.0000")]
+        [ScDivQuantity("MT", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, Format = "#,0.0000")]
         public DivQuantity MassVaporRate { get; set; }
 
-        [ScDivQuantity("mT", true, UnitType1 = UnitTypeNames.Mass, UnitType2 = UnitTypeNames.Time, Format = "#,0.0000")]
+        [ScDivQuantity("mT", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, Format = "#,0.0000")]
         public DivQuantity MassLiqRate { get; set; }
 
         [ScFormat("#,0.0000", NanMethod.CatchExcep)]
@@ -140,10 +140,10 @@ namespace calnoVio.Report.Model {
         [ScFormat("#,0.0000", NanMethod.CatchExcep)]
         public double AvgLiquidMw { get; private set; }
 
-        [ScQuantity("temp", false, UnitType = UnitTypeNames.Temperature, Format = "#,0.000")]
+        [ScQuantity("temp", false, UnitType = UnitConverter.TEMP, Format = "#,0.000")]
         public Quantity Temp { get; set; }
 
-        [ScQuantity("pres", false, UnitType = UnitTypeNames.Pressure, Format = "#,0.000")]
+        [ScQuantity("pres", false, UnitType = UnitConverter.PRES, Format = "#,0.000")]
         public Quantity Pres { get; set; }
 
         [ScVal("Vof", false, Format = "#,0.000")]
@@ -170,16 +170,16 @@ namespace calnoVio.Report.Model {
         [ScVal("eta", false, Format = "#,0.000")]
         public double Eta { get; set; }
 
-        [ScQuantity("area", false, UnitType = UnitTypeNames.Length2, Format = "#,0.000")]
+        [ScQuantity("area", false, UnitType = UnitConverter.AREA, Format = "#,0.000")]
         public Quantity FlowArea { get; set; }
 
         #endregion
 
         #region Flow
-        [ScQuantity("dt", false, UnitType = UnitTypeNames.Time, Format = "#,0.000")]
+        [ScQuantity("dt", false, UnitType = UnitConverter.TIME, Format = "#,0.000")]
         public Quantity FlowDura { get; set; }
 
-        [ScQuantity("t", false, UnitType = UnitTypeNames.Time, Format = "#,0.000")]
+        [ScQuantity("t", false, UnitType = UnitConverter.TIME, Format = "#,0.000")]
         public Quantity FlowBegin { get; set; }
 
         [ScFormat(NanMethod.CatchExcep)]
@@ -188,16 +188,16 @@ namespace calnoVio.Report.Model {
         [ScVal("angle", false, Format = "#,0.000")]
         public double Angle { get; set; }
 
-        [ScQuantity("elevation", false, UnitType = UnitTypeNames.Length, Format = "#,0.000")]
+        [ScQuantity("elevation", false, UnitType = UnitConverter.LENGTH, Format = "#,0.000")]
         public Quantity Elevation { get; set; }
 
         #endregion
 
         #region Details
-        [ScQuantity("rhov", true, UnitType = UnitTypeNames.Density, Format = "#,0.000")]
+        [ScQuantity("rhov", true, UnitType = UnitConverter.DENMASS, Format = "#,0.000")]
         public Quantity VapDen { get; set; }
 
-        [ScQuantity("rhol", true, UnitType = UnitTypeNames.Density, Format = "#,0.000")]
+        [ScQuantity("rhol", true, UnitType = UnitConverter.DENMASS, Format = "#,0.000")]
         public Quantity LiqDen { get; set; }
 
         [ScVal("Zv", true, Format = "#,0.000")]
@@ -230,16 +230,16 @@ namespace calnoVio.Report.Model {
         [ScVal("gpm", true)]
         public double GPM { get; set; }
 
-        [ScDivQuantity("Hdot", true, UnitType1 = UnitTypeNames.Energy, UnitType2 = UnitTypeNames.Time, Format = "E4")]
+        [ScDivQuantity("Hdot", true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.TIME, Format = "E4")]
         public DivQuantity VapEnth { get; set; }
 
-        [ScDivQuantity("hdot", true, UnitType1 = UnitTypeNames.Energy, UnitType2 = UnitTypeNames.Time, Format = "E4")]
+        [ScDivQuantity("hdot", true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.TIME, Format = "E4")]
         public DivQuantity LiqEnth { get; set; }
 
-        [ScDivQuantity("Udot", true, UnitType1 = UnitTypeNames.Energy, UnitType2 = UnitTypeNames.Time, Format = "E4")]
+        [ScDivQuantity("Udot", true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.TIME, Format = "E4")]
         public DivQuantity VapEnergy { get; set; }
 
-        [ScDivQuantity("udot", true, UnitType1 = UnitTypeNames.Energy, UnitType2 = UnitTypeNames.Time, Format = "E4")]
+        [ScDivQuantity("udot", true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.TIME, Format = "E4")]
         public DivQuantity LiqEnergy { get; set; }
 
         [ScVal("Sdot", true, Format = "E4")]
@@ -248,22 +248,22 @@ namespace calnoVio.Report.Model {
         [ScVal("sdot", true, Format = "E4")]
         public double LiqEntropy { get; set; }
 
-        [ScDivQuantity("Edot", true, UnitType1 = UnitTypeNames.Energy, UnitType2 = UnitTypeNames.Time, Format = "E4")]
+        [ScDivQuantity("Edot", true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.TIME, Format = "E4")]
         public DivQuantity VapKinetic { get; set; }
 
-        [ScDivQuantity("edot", true, UnitType1 = UnitTypeNames.Energy, UnitType2 = UnitTypeNames.Time, Format = "E4")]
+        [ScDivQuantity("edot", true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.TIME, Format = "E4")]
         public DivQuantity LiqKinetic { get; set; }
 
-        [ScQuantity("uv", true, UnitType = UnitTypeNames.Velocity)]
+        [ScQuantity("uv", true, UnitType = UnitConverter.VELOCITY)]
         public Quantity VapFlowVelosity { get; set; }
 
-        [ScQuantity("ul", true, UnitType = UnitTypeNames.Velocity)]
+        [ScQuantity("ul", true, UnitType = UnitConverter.VELOCITY)]
         public Quantity LiqFlowVelosity { get; set; }
 
-        [ScQuantity("Cov", true, UnitType = UnitTypeNames.Velocity)]
+        [ScQuantity("Cov", true, UnitType = UnitConverter.VELOCITY)]
         public Quantity VapSpeed { get; set; }
 
-        [ScQuantity("Col", true, UnitType = UnitTypeNames.Velocity)]
+        [ScQuantity("Col", true, UnitType = UnitConverter.VELOCITY)]
         public Quantity LiqSpeed { get; set; }
 
         [ScVal("gamai", true, Format = "E5")]
@@ -272,10 +272,10 @@ namespace calnoVio.Report.Model {
         [ScVal("kv", true, Format = "E5")]
         public double VapRealCoef { get; set; }
 
-        [ScQuantity("muv", true, UnitType = UnitTypeNames.Viscosity, Format = "E4")]
+        [ScQuantity("muv", true, UnitType = UnitConverter.VISCOSITY, Format = "E4")]
         public Quantity VapVisco { get; set; }
 
-        [ScQuantity("mul", true, UnitType = UnitTypeNames.Viscosity, Format = "E4")]
+        [ScQuantity("mul", true, UnitType = UnitConverter.VISCOSITY, Format = "E4")]
         public Quantity LiqVisco { get; set; }
 
         [ScVal("tconv", true, Format = "E4")]
@@ -284,7 +284,7 @@ namespace calnoVio.Report.Model {
         [ScVal("tconl", true, Format = "E4")]
         public double LiqCond { get; set; }
 
-        [ScDivQuantity("sten", true, UnitType1 = UnitTypeNames.Force, UnitType2 = UnitTypeNames.Length, Format = "E4")]
+        [ScDivQuantity("sten", true, UnitType1 = UnitConverter.FORCE, UnitType2 = UnitConverter.LENGTH, Format = "E4")]
         public DivQuantity LiqTension { get; set; }
 
         #endregion
@@ -603,7 +603,7 @@ namespace calnoVio.Report.Model {
         /// Liquid-only streams get NaN, which the EmptyStr0 format handling is set to treat
         /// specially.
         /// </summary>
-        [ScFormat("Z,v = {0:0.000}", NanMethod.EmptyStr0)]
+        [ScFormat("Z,v = {0:0.000}", NanMethod.Empty)]
         public double CompressFactor {
             get {
                 if (compressFactor == -1) {

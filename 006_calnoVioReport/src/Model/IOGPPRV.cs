@@ -281,7 +281,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("spec.iogp.conformity", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.conformity", isOut: true)]
         public string Iogp_conformity { get => iogp_conformity; set 
             { if (value == iogp_conformity) return;
                 iogp_conformity = value;
@@ -290,7 +290,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("spec.iogp.project", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.project", isOut: true)]
         public string Iogp_project { get => iogp_project; set
             {
                 if (value == iogp_project) return;
@@ -300,7 +300,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("spec.iogp.plant", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.plant", isOut: true)]
         public string Iogp_plant { get => iogp_plant; set
             {
                 if (value == iogp_plant) return;
@@ -310,7 +310,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("spec.vloc", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.vloc", isOut: true)]
         public string Iogp_location { get => iogp_location; set
             {
                 if (value == iogp_location) return;
@@ -320,7 +320,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("spec.pid", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.pid", isOut: true)]
         public string Iogp_pid_reference { get => iogp_pid_reference; set
             {
                 if (value == iogp_pid_reference) return;
@@ -330,7 +330,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("spec.iogp.service_line", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.service_line", isOut: true)]
         public string Iogp_service_line { get => iogp_service_line; set
             {
                 if (value == iogp_service_line) return;
@@ -340,7 +340,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// General Information
         /// </summary>
-        [ScAttribute("Service", readOnly: false, isOutput: true)]
+        [ScAttribute("Service", isOut: true)]
         public string Iogp_service { get => iogp_service; set
             {
                 if (value == iogp_service) return;
@@ -350,7 +350,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Pilot
         /// </summary>
-        [ScAttribute("Model", readOnly: false, isOutput: true)]
+        [ScAttribute("Model", isOut: true)]
         public string Iogp_pilot_model { get => iogp_pilot_model; set
             {
                 if (value == iogp_pilot_model) return;
@@ -360,7 +360,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Pilot
         /// </summary>
-        [ScAttribute("spec.iogp.pilot_sense", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.pilot_sense", isOut: true)]
         public string Iogp_pilot_sense { get => iogp_pilot_sense; set
             {
                 if (value == iogp_pilot_sense) return;
@@ -370,7 +370,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Pilot
         /// </summary>
-        [ScQuantity("spec.iogp.pilot_size", readOnly: false, UnitType = UnitTypeEnum.LEN1)]
+        [ScQuantity("spec.iogp.pilot_size", UnitType = UnitConverter.LENGTH)]
         public Quantity Iogp_pilot_size { get => iogp_pilot_size; set 
             {
                 if (value == iogp_pilot_size) return;
@@ -380,7 +380,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Pilot
         /// </summary>
-        [ScAttribute("spec.iogp.pilot_vent", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.pilot_vent", isOut: true)]
         public string Iogp_pilot_vent { get => iogp_pilot_vent; set
             {
                 if (value == iogp_pilot_vent) return;
@@ -390,7 +390,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("Model", readOnly: false, isOutput: true)]
+        [ScAttribute("Model", isOut: true)]
         public string Iogp_valve_model { get => iogp_valve_model; set
             {
                 if (value == iogp_valve_model) return;
@@ -400,7 +400,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve_nozzle", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve_nozzle", isOut: true)]
         public string Iogp_valve_nozzle { get => iogp_valve_nozzle; set
             {
                 if (value == iogp_valve_nozzle) return;
@@ -410,7 +410,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve.bonnet", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve.bonnet", isOut: true)]
         public string Iogp_valve_bonnet { get => iogp_valve_bonnet; set
             {
                 if (value == iogp_valve_bonnet) return;
@@ -420,7 +420,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve_seat", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve_seat", isOut: true)]
         public string Iogp_valve_seat { get => iogp_valve_seat; set
             {
                 if (value == iogp_valve_seat) return;
@@ -430,7 +430,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScQuantity("spec.iogp.valve_inlet_flange_size", readOnly: false, UnitType = UnitTypeEnum.LEN1)]
+        [ScQuantity("spec.iogp.valve_inlet_flange_size", UnitType = UnitConverter.LENGTH)]
         public Quantity Iogp_valve_inlet_flange_size { get => iogp_valve_inlet_flange_size; set 
             {
                 if (value == iogp_valve_inlet_flange_size) return;
@@ -440,7 +440,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve_inlet_flange_rating", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve_inlet_flange_rating", isOut: true)]
         public string Iogp_valve_inlet_flange_rating { get => iogp_valve_inlet_flange_rating; set
             {
                 if (value == iogp_valve_inlet_flange_rating) return;
@@ -450,7 +450,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve_inlet_flange_facing", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve_inlet_flange_facing", isOut: true)]
         public string Iogp_valve_inlet_flange_facing { get => iogp_valve_inlet_flange_facing; set
             {
                 if (value == iogp_valve_inlet_flange_facing) return;
@@ -460,7 +460,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScQuantity("spec.iogp.valve_outlet_flange_size", readOnly: false, UnitType = UnitTypeEnum.LEN1)]
+        [ScQuantity("spec.iogp.valve_outlet_flange_size", UnitType = UnitConverter.LENGTH)]
         public Quantity Iogp_valve_outlet_flange_size { get => iogp_valve_outlet_flange_size; set 
             {
                 if (value == iogp_valve_outlet_flange_size) return;
@@ -470,7 +470,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve_outlet_flange_rating", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve_outlet_flange_rating", isOut: true)]
         public string Iogp_valve_outlet_flange_rating { get => iogp_valve_outlet_flange_rating; set
             {
                 if (value == iogp_valve_outlet_flange_rating) return;
@@ -480,7 +480,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScAttribute("spec.iogp.valve_outlet_flange_facing", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.valve_outlet_flange_facing", isOut: true)]
         public string Iogp_valve_outlet_flange_facing { get => iogp_valve_outlet_flange_facing; set
             {
                 if (value == iogp_valve_outlet_flange_facing) return;
@@ -490,56 +490,56 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Main Valve
         /// </summary>
-        [ScQuantity("lrest", readOnly: false, UnitType = UnitTypeEnum.LEN1)]
+        [ScQuantity("lrest", UnitType = UnitConverter.LENGTH)]
         public Quantity Iogp_valve_restricted_lift { get => iogp_valve_restricted_lift; set 
             {
                 if (value == iogp_valve_restricted_lift) return;
                 iogp_valve_restricted_lift = value;
             }
         }
-        [ScAttribute("spec.iogp.cap_type", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.cap_type", isOut: true)]
         public string Iogp_cap_type { get => iogp_cap_type; set
             {
                 if (value == iogp_cap_type) return;
                 iogp_cap_type = value;
             }
         }
-        [ScAttribute("spec.iogp.lifting_lever", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.lifting_lever", isOut: true)]
         public string Iogp_lifting_lever { get => iogp_lifting_lever; set
             {
                 if (value == iogp_lifting_lever) return;
                 iogp_lifting_lever = value;
             }
         }
-        [ScAttribute("spec.iogp.test_gag", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.test_gag", isOut: true)]
         public string Iogp_test_gag { get => iogp_test_gag; set
             {
                 if (value == iogp_test_gag) return;
                 iogp_test_gag = value;
             }
         }
-        [ScAttribute("spec.iogp.test_connector", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.test_connector", isOut: true)]
         public string Iogp_test_connector { get => iogp_test_connector; set
             {
                 if (value == iogp_test_connector) return;
                 iogp_test_connector = value;
             }
         }
-        [ScAttribute("spec.iogp.test_indicator", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.test_indicator", isOut: true)]
         public string Iogp_test_indicator { get => iogp_test_indicator; set
             {
                 if (value == iogp_test_indicator) return;
                 iogp_test_indicator = value;
             }
         }
-        [ScAttribute("spec.iogp.backF_preventer", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.backF_preventer", isOut: true)]
         public string Iogp_backF_preventer { get => iogp_backF_preventer; set
             {
                 if (value == iogp_backF_preventer) return;
                 iogp_backF_preventer = value;
             }
         }
-        [ScAttribute("spec.iogp.pilot_filter", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.pilot_filter", isOut: true)]
         public string Iogp_pilot_filter { get => iogp_pilot_filter; set
             {
                 if (value == iogp_pilot_filter) return;
@@ -549,7 +549,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Shows the controlling pair scenario for this Valve
         /// </summary>
-        [ScAttribute("spec.iogp.sizing_case", readOnly: false, IsOutput = false)]
+        [ScAttribute("spec.iogp.sizing_case", IsOutput = false)]
         public string Iogp_sizing_case { get => iogp_sizing_case; set
             {
                 if (value == iogp_sizing_case) return;
@@ -559,7 +559,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// PRV Manufacturer
         /// </summary>
-        [ScAttribute("Mnf", readOnly: false, isOutput: true)]
+        [ScAttribute("Mnf", isOut: true)]
         public string Iogp_prv_manufacturer { get => iogp_prv_manufacturer; set
             {
                 if (value == iogp_prv_manufacturer) return;
@@ -569,7 +569,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Tag number is bound to the Name key, so it maps to the device name entry.
         /// </summary>
-        [ScAttribute("Name", readOnly: false, isOutput: true)]
+        [ScAttribute("Name", isOut: true)]
         public string Iogp_tag_number { get => iogp_tag_number; set
             {
                 if (value == iogp_tag_number) return;
@@ -579,7 +579,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// PRV type
         /// </summary>
-        [ScAttribute("Type", readOnly: false, isOutput: true)]
+        [ScAttribute("Type", isOut: true)]
         public string Iogp_design_type { get => iogp_design_type; set
             {
                 if (value == iogp_design_type) return;
@@ -588,14 +588,14 @@ namespace calnoVio.Report.Model
         
 
         }
-        [ScAttribute("spec.iogp.environmental_corrosivity", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.environmental_corrosivity", isOut: true)]
         public string Iogp_environmental_corrosivity { get => iogp_environmental_corrosivity; set 
             {
                 if (value == iogp_environmental_corrosivity) return;
                 iogp_environmental_corrosivity = value;
             }
         }
-        [ScAttribute("spec.iogp.corrosive_compounds", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.corrosive_compounds", isOut: true)]
         public string Iogp_corrosive_compounds { get => iogp_corrosive_compounds; set 
             {
                 if (value == iogp_corrosive_compounds) return;
@@ -603,7 +603,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScAttribute("spec.iogp.coating_system", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.coating_system", isOut: true)]
         public string Iogp_coating_system { get => iogp_coating_system; set 
             {
                 if (value == iogp_coating_system) return;
@@ -614,7 +614,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Determine whether a valve is a RuptureDisk
         /// </summary>
-        [ScAttribute("spec.rd", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.rd", isOut: true)]
         public string Iogp_rd_inlet { get => iogp_rd_inlet; set
             {
                 if (value == iogp_rd_inlet) return;
@@ -652,7 +652,7 @@ namespace calnoVio.Report.Model
         /// Bound to the general set pressure key, so it shares storage with the valve's own set
         /// pressure.
         /// </summary>
-        [ScQuantity("Pset", false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("Pset", false, UnitType = UnitConverter.PRES)]
         public Quantity Iogp_set_pressure { get => iogp_set_pressure; set 
             {
                 if (value == iogp_set_pressure) return;
@@ -664,7 +664,7 @@ namespace calnoVio.Report.Model
         /// Uses a different pressure unit type from the set pressure, so the two may be shown in
         /// different units.
         /// </summary>
-        [ScQuantity("spec.iogp.cold_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE3)]
+        [ScQuantity("spec.iogp.cold_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_cold_pressure { get => iogp_cold_pressure; set 
             {
                 if (value == iogp_cold_pressure) return;
@@ -675,56 +675,56 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Bound to a general temperature key, not an iogp key.
         /// </summary>
-        [ScQuantity("spec.tempm", readOnly: false, UnitType = UnitTypeEnum.TEM1)]
+        [ScQuantity("spec.tempm", UnitType = UnitConverter.TEMP)]
         public Quantity Iogp_operating_temperature { get => iogp_operating_temperature; set 
             {
                 if (value == iogp_operating_temperature) return;
                 iogp_operating_temperature = value;
             }
         }
-        [ScAttribute("spec.iogp.uv_stamp", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.uv_stamp", isOut: true)]
         public string Iogp_uv_stamp { get => iogp_uv_stamp; set
             {
                 if (value == iogp_uv_stamp) return;
                 iogp_uv_stamp = value;
             }
         }
-        [ScAttribute("spec.iogp.regulations", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.regulations", isOut: true)]
         public string Iogp_regulations { get => iogp_regulations; set
             {
                 if (value == iogp_regulations) return;
                 iogp_regulations = value;
             }
         }
-        [ScAttribute("spec.iogp.nace_compliance", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.nace_compliance", isOut: true)]
         public string Iogp_nace_compliance { get => iogp_nace_compliance; set
             {
                 if (value == iogp_nace_compliance) return;
                 iogp_nace_compliance = value;
             }
         }
-        [ScAttribute("Material", readOnly: false, isOutput: true)]
+        [ScAttribute("Material", isOut: true)]
         public string Iogp_body_material { get => iogp_body_material; set
             {
                 if (value == iogp_body_material) return;
                 iogp_body_material = value;
             }
         }
-        [ScAttribute("spec.iogp.spring_material", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.spring_material", isOut: true)]
         public string Iogp_spring_material { get => iogp_spring_material; set
             {
                 if (value == iogp_spring_material) return;
                 iogp_spring_material = value;
             }
         }
-        [ScAttribute("spec.iogp.explosive_grade", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.explosive_grade", isOut: true)]
         public string Iogp_explosive_grade { get => iogp_explosive_grade; set
             {
                 if (value == iogp_explosive_grade) return;
                 iogp_explosive_grade = value;
             }
         }
-        [ScAttribute("spec.iogp.tubing", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.tubing", isOut: true)]
         public string Iogp_tubing { get => iogp_tubing; set
             {
                 if (value == iogp_tubing) return;
@@ -735,7 +735,7 @@ namespace calnoVio.Report.Model
         /// Bound to the general flow area key, so it maps to the valve's own effective orifice
         /// area.
         /// </summary>
-        [ScQuantity("flowa", readOnly: false, UnitType = UnitTypeEnum.ARE)]
+        [ScQuantity("flowa", UnitType = UnitConverter.AREA)]
         public Quantity Iogp_effective_orifice_area { get => iogp_effective_orifice_area; set 
             {
                 if (value == iogp_effective_orifice_area) return;
@@ -745,21 +745,21 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Bound to the orifice letter key.
         /// </summary>
-        [ScAttribute("letter", readOnly: false, isOutput: true)]
+        [ScAttribute("letter", isOut: true)]
         public string Iogp_orifice_designation { get => iogp_orifice_designation; set
             {
                 if (value == iogp_orifice_designation) return;
                 iogp_orifice_designation = value;
             }
         }
-        [ScQuantity("lrest", readOnly: false, UnitType = UnitTypeEnum.LEN1)]
+        [ScQuantity("lrest", UnitType = UnitConverter.LENGTH)]
         public Quantity Iogp_restricted_lift { get => iogp_restricted_lift; set 
             {
                 if (value == iogp_restricted_lift) return;
                 iogp_restricted_lift = value;
             }
         }
-        [ScAttribute("spec.iogp.fittings", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.fittings", isOut: true)]
         public string Iogp_fittings { get => iogp_fittings; set
             {
                 if (value == iogp_fittings) return;
@@ -770,7 +770,7 @@ namespace calnoVio.Report.Model
         /// A plain number with no unit. Because NaN never equals itself, assigning NaN always
         /// passes the guard and is stored.
         /// </summary>
-        [ScAttribute("spec.iogp.max_sound_pressure", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.max_sound_pressure", isOut: true)]
         public double Iogp_max_sound_pressure { get => iogp_max_sound_pressure; set
             {
                 if (value == iogp_max_sound_pressure) return;
@@ -781,14 +781,14 @@ namespace calnoVio.Report.Model
         /// Capacity is a ratio quantity, with the first unit type divided by the second. Each phase
         /// uses the same unit pair, so the required and rated values can be compared directly.
         /// </summary>
-        [ScDivQuantity("spec.iogp.vapor_max_rated_capacity", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.vapor_max_rated_capacity", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_vapor_max_rated_capacity { get => iogp_vapor_max_rated_capacity; set 
             {
                 if (value == iogp_vapor_max_rated_capacity) return;
                 iogp_vapor_max_rated_capacity = value;
             }
         }
-        [ScDivQuantity("spec.iogp.liquid_max_rated_capacity", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.liquid_max_rated_capacity", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_liquid_max_rated_capacity { get => iogp_liquid_max_rated_capacity; set 
             {
                 if (value == iogp_liquid_max_rated_capacity) return;
@@ -796,7 +796,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScDivQuantity("spec.iogp.2p_max_rated_capacity", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.2p_max_rated_capacity", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_2p_max_rated_capacity { get => iogp_2p_max_rated_capacity; set 
             {
                 if (value == iogp_2p_max_rated_capacity) return;
@@ -846,7 +846,7 @@ namespace calnoVio.Report.Model
         /// Has no phase prefix and is bound to a general key, separate from the three
         /// phase-specific built-up pressures.
         /// </summary>
-        [ScQuantity("spec.bubpl", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.bubpl", UnitType = UnitConverter.PRES)]
         public Quantity Builtup_pressure { get => builtup_pressure; set 
             {
                 if (value == builtup_pressure) return;
@@ -854,84 +854,84 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScQuantity("spec.iogp.liquid_builtup_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.liquid_builtup_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_liquid_builtup_pressure { get => iogp_liquid_builtup_pressure; set 
             {
                 if (value == iogp_liquid_builtup_pressure) return;
                 iogp_liquid_builtup_pressure = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_builtup_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.2p_builtup_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_2p_builtup_pressure { get => iogp_2p_builtup_pressure; set 
             {
                 if (value == iogp_2p_builtup_pressure) return;
                 iogp_2p_builtup_pressure = value;
             }
         }
-        [ScQuantity("spec.iogp.vapor_builtup_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.vapor_builtup_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_vapor_builtup_pressure { get => iogp_vapor_builtup_pressure; set 
             {
                 if (value == iogp_vapor_builtup_pressure) return;
                 iogp_vapor_builtup_pressure = value;
             }
         }
-        [ScQuantity("spec.iogp.vapor_super_backpressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.vapor_super_backpressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_vapor_super_backpressure { get => iogp_vapor_super_backpressure; set 
             {
                 if (value == iogp_vapor_super_backpressure) return;
                 iogp_vapor_super_backpressure = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_super_backpressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.liquid_super_backpressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_liquid_super_backpressure { get => iogp_liquid_super_backpressure; set 
             {
                 if (value == iogp_liquid_super_backpressure) return;
                 iogp_liquid_super_backpressure = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_super_backpressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.2p_super_backpressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_2p_super_backpressure { get => iogp_2p_super_backpressure; set 
             {
                 if (value == iogp_2p_super_backpressure) return;
                 iogp_2p_super_backpressure = value;
             }
         }
-        [ScQuantity("spec.iogp.vapor_super_backpressure_variable", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.vapor_super_backpressure_variable", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_vapor_super_backpressure_variable { get => iogp_vapor_super_backpressure_variable; set 
             {
                 if (value == iogp_vapor_super_backpressure_variable) return;
                 iogp_vapor_super_backpressure_variable = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_super_backpressure_variable", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.liquid_super_backpressure_variable", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_liquid_super_backpressure_variable { get => iogp_liquid_super_backpressure_variable; set 
             {
                 if (value == iogp_liquid_super_backpressure_variable) return;
                 iogp_liquid_super_backpressure_variable = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_super_backpressure_variable", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.2p_super_backpressure_variable", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_2p_super_backpressure_variable { get => iogp_2p_super_backpressure_variable; set 
             {
                 if (value == iogp_2p_super_backpressure_variable) return;
                 iogp_2p_super_backpressure_variable = value;
             }
         }
-        [ScQuantity("spec.iogp.vapor_total_backpressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.vapor_total_backpressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_vapor_total_backpressure { get => iogp_vapor_total_backpressure; set 
             {
                 if (value == iogp_vapor_total_backpressure) return;
                 iogp_vapor_total_backpressure = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_total_backpressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.liquid_total_backpressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_liquid_total_backpressure { get => iogp_liquid_total_backpressure; set 
             {
                 if (value == iogp_liquid_total_backpressure) return;
                 iogp_liquid_total_backpressure = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_total_backpressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.2p_total_backpressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_2p_total_backpressure { get => iogp_2p_total_backpressure; set 
             {
                 if (value == iogp_2p_total_backpressure) return;
@@ -963,21 +963,21 @@ namespace calnoVio.Report.Model
                 iogp_liquid_blowdown_percent = value;
             }
         }
-        [ScQuantity("spec.iogp.vapor_relieving_temperature", readOnly: false, UnitType = UnitTypeEnum.TEM1)]
+        [ScQuantity("spec.iogp.vapor_relieving_temperature", UnitType = UnitConverter.TEMP)]
         public Quantity Iogp_vapor_relieving_temperature { get => iogp_vapor_relieving_temperature; set 
             {
                 if (value == iogp_vapor_relieving_temperature) return;
                 iogp_vapor_relieving_temperature = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_relieving_temperature", readOnly: false, UnitType = UnitTypeEnum.TEM1)]
+        [ScQuantity("spec.iogp.liquid_relieving_temperature", UnitType = UnitConverter.TEMP)]
         public Quantity Iogp_liquid_relieving_temperature { get => iogp_liquid_relieving_temperature; set 
             {
                 if (value == iogp_liquid_relieving_temperature) return;
                 iogp_liquid_relieving_temperature = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_relieving_temperature", readOnly: false, UnitType = UnitTypeEnum.TEM1)]
+        [ScQuantity("spec.iogp.2p_relieving_temperature", UnitType = UnitConverter.TEMP)]
         public Quantity Iogp_2p_relieving_temperature { get => iogp_2p_relieving_temperature; set 
             {
                 if (value == iogp_2p_relieving_temperature) return;
@@ -985,21 +985,21 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScQuantity("spec.iogp.vapor_allowable_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.vapor_allowable_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_vapor_allowable_pressure { get => iogp_vapor_allowable_pressure; set 
             {
                 if (value == iogp_vapor_allowable_pressure) return;
                 iogp_vapor_allowable_pressure = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_allowable_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.2p_allowable_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_2p_allowable_pressure { get => iogp_2p_allowable_pressure; set 
             {
                 if (value == iogp_2p_allowable_pressure) return;
                 iogp_2p_allowable_pressure = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_allowable_pressure", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.liquid_allowable_pressure", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_liquid_allowable_pressure { get => iogp_liquid_allowable_pressure; set 
             {
                 if (value == iogp_liquid_allowable_pressure) return;
@@ -1025,84 +1025,84 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScAttribute("spec.iogp.vapor_blowdown", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.vapor_blowdown", isOut: true)]
         public string Iogp_vapor_blowdown { get => iogp_vapor_blowdown; set
             {
                 if (value == iogp_vapor_blowdown) return;
                 iogp_vapor_blowdown = value;
             }
         }
-        [ScAttribute("spec.iogp.liquid_blowdown", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.liquid_blowdown", isOut: true)]
         public string Iogp_liquid_blowdown { get => iogp_liquid_blowdown; set
             {
                 if (value == iogp_liquid_blowdown) return;
                 iogp_liquid_blowdown = value;
             }
         }
-        [ScAttribute("spec.iogp.2p_blowdown", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.2p_blowdown", isOut: true)]
         public string Iogp_2p_blowdown { get => iogp_2p_blowdown; set
             {
                 if (value == iogp_2p_blowdown) return;
                 iogp_2p_blowdown = value;
             }
         }
-        [ScAttribute("spec.iogp.liquid_fluid", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.liquid_fluid", isOut: true)]
         public string Iogp_liquid_fluid { get => iogp_liquid_fluid; set
             {
                 if (value == iogp_liquid_fluid) return;
                 iogp_liquid_fluid = value;
             }
         }
-        [ScAttribute("spec.iogp.2p_fluid", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.2p_fluid", isOut: true)]
         public string Iogp_2p_fluid { get => iogp_2p_fluid; set
             {
                 if (value == iogp_2p_fluid) return;
                 iogp_2p_fluid = value;
             }
         }
-        [ScAttribute("spec.iogp.vapor_fluid", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.vapor_fluid", isOut: true)]
         public string Iogp_vapor_fluid { get => iogp_vapor_fluid; set
             {
                 if (value == iogp_vapor_fluid) return;
                 iogp_vapor_fluid = value;
             }
         }
-        [ScDivQuantity("spec.iogp.liquid_required_capacity", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.liquid_required_capacity", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_liquid_required_capacity { get => iogp_liquid_required_capacity; set 
             {
                 if (value == iogp_liquid_required_capacity) return;
                 iogp_liquid_required_capacity = value;
             }
         }
-        [ScDivQuantity("spec.iogp.vapor_required_capacity", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.vapor_required_capacity", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_vapor_required_capacity { get => iogp_vapor_required_capacity; set 
             {
                 if (value == iogp_vapor_required_capacity) return;
                 iogp_vapor_required_capacity = value;
             }
         }
-        [ScDivQuantity("spec.iogp.2p_required_capacity", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.2p_required_capacity", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_2p_required_capacity { get => iogp_2p_required_capacity; set 
             {
                 if (value == iogp_2p_required_capacity) return;
                 iogp_2p_required_capacity = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_viscosity", readOnly: false, UnitType = UnitTypeEnum.VIS)]
+        [ScQuantity("spec.iogp.liquid_viscosity", UnitType = UnitConverter.VISCOSITY)]
         public Quantity Iogp_liquid_viscosity { get => iogp_liquid_viscosity; set 
             {
                 if (value == iogp_liquid_viscosity) return;
                 iogp_liquid_viscosity = value;
             }
         }
-        [ScQuantity("spec.iogp.2p_viscosity", readOnly: false, UnitType = UnitTypeEnum.VIS)]
+        [ScQuantity("spec.iogp.2p_viscosity", UnitType = UnitConverter.VISCOSITY)]
         public Quantity Iogp_2p_viscosity { get => iogp_2p_viscosity; set 
             {
                 if (value == iogp_2p_viscosity) return;
                 iogp_2p_viscosity = value;
             }
         }
-        [ScQuantity("spec.iogp.vapor_viscosity", readOnly: false, UnitType = UnitTypeEnum.VIS)]
+        [ScQuantity("spec.iogp.vapor_viscosity", UnitType = UnitConverter.VISCOSITY)]
         public Quantity Iogp_vapor_viscosity { get => iogp_vapor_viscosity; set 
             {
                 if (value == iogp_vapor_viscosity) return;
@@ -1130,7 +1130,7 @@ namespace calnoVio.Report.Model
                 iogp_2p_relative_density = value;
             }
         }
-        [ScQuantity("spec.iogp.liquid_effective_area", readOnly: false, UnitType = UnitTypeEnum.PRE1)]
+        [ScQuantity("spec.iogp.liquid_effective_area", UnitType = UnitConverter.PRES)]
         public Quantity Iogp_liquid_effective_area { get => iogp_liquid_effective_area; set 
             {
                 if (value == iogp_liquid_effective_area) return;
@@ -1141,28 +1141,28 @@ namespace calnoVio.Report.Model
         /// Has no phase prefix and is bound to a general fluid state key, separate from the three
         /// phase-specific states.
         /// </summary>
-        [ScAttribute("spec.fluidst", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.fluidst", isOut: true)]
         public string Fluid_state { get => fluid_state; set
             {
                 if (value == fluid_state) return;
                 fluid_state = value;
             }
         }
-        [ScAttribute("spec.iogp.2p_fluid_state", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.2p_fluid_state", isOut: true)]
         public string Iogp_2p_fluid_state { get => iogp_2p_fluid_state; set
             {
                 if (value == iogp_2p_fluid_state) return;
                 iogp_2p_fluid_state = value;
             }
         }
-        [ScAttribute("spec.iogp.vapor_fluid_state", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.vapor_fluid_state", isOut: true)]
         public string Iogp_vapor_fluid_state { get => iogp_vapor_fluid_state; set
             {
                 if (value == iogp_vapor_fluid_state) return;
                 iogp_vapor_fluid_state = value;
             }
         }
-        [ScAttribute("spec.iogp.liquid_fluid_state", readOnly: false, isOutput: true)]
+        [ScAttribute("spec.iogp.liquid_fluid_state", isOut: true)]
         public string Iogp_liquid_fluid_state { get => iogp_liquid_fluid_state; set
             {
                 if (value == iogp_liquid_fluid_state) return;
@@ -1173,7 +1173,7 @@ namespace calnoVio.Report.Model
         /// Mass flux exists only for the two-phase case and uses the same ratio unit pair as
         /// capacity.
         /// </summary>
-        [ScDivQuantity("spec.iogp.2p_massflux", readOnly: false, UnitType1 = UnitTypeEnum.BRA, UnitType2 = UnitTypeEnum.NMC)]
+        [ScDivQuantity("spec.iogp.2p_massflux", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_2p_massflux { get => iogp_2p_massflux; set 
             {
                 if (value == iogp_2p_massflux) return;
@@ -1184,7 +1184,7 @@ namespace calnoVio.Report.Model
         /// Effective area is kept separately for each phase, apart from the orifice area, so each
         /// phase case can report its own value.
         /// </summary>
-        [ScQuantity("spec.iogp.2p_effective_area", readOnly: false, UnitType = UnitTypeEnum.ARE)]
+        [ScQuantity("spec.iogp.2p_effective_area", UnitType = UnitConverter.AREA)]
         public Quantity Iogp_2p_effective_area { get => iogp_2p_effective_area; set 
             {
                 if (value == iogp_2p_effective_area) return;
@@ -1192,7 +1192,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScQuantity("spec.iogp.vapor_effective_area", readOnly: false, UnitType = UnitTypeEnum.ARE)]
+        [ScQuantity("spec.iogp.vapor_effective_area", UnitType = UnitConverter.AREA)]
         public Quantity Iogp_vapor_effective_area { get => iogp_vapor_effective_area; set 
             {
                 if (value == iogp_vapor_effective_area) return;

@@ -46,13 +46,13 @@ namespace calnoVio.Report.Model
         /// attributes. Each list is filled on its own, so entries match by index only if the stored
         /// data lines up.
         /// </summary>
-        [ScNote("name.{0}", true, Loader = NoteEnum.List)]
+        [ScNote("name.{0}", true, Loader = NoteEnum.IntLoader0)]
         public List<string> Names { get; set; }
 
         [ScAttribute("cid", false, true)]
         public List<double> CidList { get; set; }
 
-        [ScNote("form.{0}", true, Loader = NoteEnum.List)]
+        [ScNote("form.{0}", true, Loader = NoteEnum.IntLoader0)]
         public List<string> Formulas { get; set; }
 
         [ScAttribute("mw", true, true)]

@@ -47,7 +47,7 @@ namespace calnoVio.Report.Model
         [ScAttribute ("ndB")]
         public int dBCount { get; set; }
         /// <summary>対象の高さ</summary>
-        [ScQuantityAttribute("Z", UnitType = UnitType.Length)]
+        [ScQuantityAttribute("Z", UnitType = UnitConverter.LENGTH)]
         public Quantity ReceptorElevation { get; set; }
         /// <summary>音圧レベルの配列</summary>
         [ScAttribute("dB")]

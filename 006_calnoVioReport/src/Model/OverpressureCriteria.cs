@@ -65,7 +65,7 @@ namespace calnoVio.Report.Model
         public int StructuralDamageCount { get; set; }
 
         /// <summary>過圧リスト</summary>
-        [ScQuantityListAttribute("op", UnitType = UnitType.Pressure, IsAbsolutePressure = true)]
+        [ScQuantityListAttribute("op", UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> OverpressureList { get; set; }
 
         /// <summary>負傷者率</summary>

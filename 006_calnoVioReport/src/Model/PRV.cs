@@ -152,12 +152,12 @@ namespace calnoVio.Report.Model
 
         // calc items
         private Quantity valveBodyWeight;
-        [ScQuantity("dyn.mPRV", UnitType = UnitName.MASSMET)]
+        [ScQuantity("dyn.mPRV", UnitType = UnitConverter.MASS)]
         public Quantity ValveBodyWeight { get { return valveBodyWeight; } set { valveBodyWeight = value; } }
 
 
         private Quantity orficeArea;
-        [ScQuantity("flowa", UnitType = UnitName.AREAMM)]
+        [ScQuantity("flowa", UnitType = UnitConverter.AREA)]
         public Quantity OrficeArea { get { return orficeArea; } set { orficeArea = value; } }
 
         // api calc items for display in description on force balance view
@@ -181,16 +181,16 @@ namespace calnoVio.Report.Model
         /// </summary>
         [ScDate("spec.date.1", Format = "dd/MMM/yyyy")]
         public DateTime RevisedDate { get; set; }
-        [ScQuantity("lmax", UnitType = UnitName.LENGTHMM)]
+        [ScQuantity("lmax", UnitType = UnitConverter.LENGTH)]
         public Quantity MaxLift { get; set; }
 
 
-        [ScQuantity("dyn.mD", UnitType = UnitName.MASSMET)]
+        [ScQuantity("dyn.mD", UnitType = UnitConverter.MASS)]
         public Quantity MassInMotion { get; set; }
 
 
 
-        [ScDivQuantity("dyn.Ks", UnitType1 = UnitName.FORCEN, UnitType2 = UnitName.LENGTHMM)]
+        [ScDivQuantity("dyn.Ks", UnitType1 = UnitConverter.FORCE, UnitType2 = UnitConverter.LENGTH)]
         public DivQuantity SpringConstant { get; set; }
         [ScAttribute("dyn.liq.theta", false, true)]
         public double ExitAngle { get; set; }
@@ -204,9 +204,9 @@ namespace calnoVio.Report.Model
         public double CoefficientOfRestitution { get; set; }
 
 
-        [ScQuantity("dyn.topen", UnitType = UnitName.TIME)]
+        [ScQuantity("dyn.topen", UnitType = UnitConverter.TIME)]
         public Quantity OpeningTime { get; set; }
-        [ScQuantity("dyn.tclose", UnitType = UnitName.TIME)]
+        [ScQuantity("dyn.tclose", UnitType = UnitConverter.TIME)]
         public Quantity ClosingTime { get; set; }
 
         private double restrictedLiftAmount;
@@ -317,7 +317,7 @@ namespace calnoVio.Report.Model
         public override string Location { get; set; }
 
         private Quantity setP;
-        [ScQuantity("Pset", UnitType = UnitName.PRESS)]
+        [ScQuantity("Pset", UnitType = UnitConverter.PRES)]
         public Quantity SetP
         {
             get
@@ -340,7 +340,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Shares the Pset key with SetP but exposes the stored quantity as read.
         /// </summary>
-        [ScQuantity("Pset", UnitType = UnitName.PRESS)]
+        [ScQuantity("Pset", UnitType = UnitConverter.PRES)]
         public Quantity SetPressure { get { return setPressure; } set { setPressure = value; } }
 
         [ScAttribute("maxbd", false, true)]
@@ -458,7 +458,7 @@ namespace calnoVio.Report.Model
         public string Trim { get { return trim; } set { trim = value; } }
 
         private Quantity designArea;
-        [ScQuantity("flowadesign", UnitType = UnitName.AREAMM, Format = @"#,0.000")]
+        [ScQuantity("flowadesign", UnitType = UnitConverter.AREA, Format = @"#,0.000")]
         public Quantity DesignArea { get; set; }
 
         public string ApiArea
@@ -643,37 +643,37 @@ namespace calnoVio.Report.Model
         [ScVal("UserCdL", Format = @"0.000")]
         public double KdLiq { get; set; }
 
-        [ScQuantity("spec.To1", UnitType = UnitName.TEMP)]
+        [ScQuantity("spec.To1", UnitType = UnitConverter.TEMP)]
         public Quantity OutletT { get; set; }
 
-        [ScUnit("spec.sicbp1", Unit = UnitString.PSIG)]
+        [ScUnit("spec.sicbp1", Unit = UnitName.Psig)]
         public double ConstBackP { get; set; }
 
-        [ScUnit("spec.bubp1", Unit = UnitString.PSIG)]
+        [ScUnit("spec.bubp1", Unit = UnitName.Psig)]
         public double BuiltUpBackP { get; set; }
 
-        [ScQuantity("spec.coldp", UnitType = UnitName.PRESS, HasNull = true)]
+        [ScQuantity("spec.coldp", UnitType = UnitConverter.PRES, HasNull = true)]
         public Quantity ColdP { get; set; }
 
         [ScAttribute]
         public string Spring { get; set; }
 
-        [ScUnit("spec.SpringP1", Unit = UnitString.PSIG)]
+        [ScUnit("spec.SpringP1", Unit = UnitName.Psig)]
         public double SpringRangeLow { get; set; }
 
-        [ScUnit("spec.SpringP2", Unit = UnitString.PSIG)]
+        [ScUnit("spec.SpringP2", Unit = UnitName.Psig)]
         public double SpringRangeHigh { get; set; }
 
-        [ScQuantity("spec.pbarom", UnitType = UnitName.PRESS, IsAbsolutePressure = true)]
+        [ScQuantity("spec.pbarom", UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity AmbientP { get; set; }
 
-        [ScQuantity("spec.mawt", UnitType = UnitName.TEMP)]
+        [ScQuantity("spec.mawt", UnitType = UnitConverter.TEMP)]
         public Quantity MAWT { get; set; }
 
-        [ScQuantity("spec.mawp", UnitType = UnitName.PRESS)]
+        [ScQuantity("spec.mawp", UnitType = UnitConverter.PRES)]
         public Quantity MAWP { get; set; }
 
-        [ScQuantity("spec.hotp", UnitType = UnitName.PRESS, HasNull = true)]
+        [ScQuantity("spec.hotp", UnitType = UnitConverter.PRES, HasNull = true)]
         public Quantity Hotp { get; set; }
 
         private string reviewerString;
@@ -977,7 +977,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScQuantity("", false, UnitType = UnitName.TEMP)]
+        [ScQuantity("", false, UnitType = UnitConverter.TEMP)]
         public Quantity Iogp_max_design_temperature
         {
             get { return iogp_max_design_temperature; }
@@ -1000,7 +1000,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScDivQuantity("", false, UnitType1 = UnitName.MASSMET, UnitType2 = UnitName.TIME)]
+        [ScDivQuantity("", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_max_rated_capacity
         {
             get { return iogp_max_rated_capacity; }
@@ -1012,7 +1012,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScDivQuantity("", false, UnitType1 = UnitName.MASSMET, UnitType2 = UnitName.TIME)]
+        [ScDivQuantity("", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_liquid_max_rated_capacity
         {
             get { return iogp_liquid_max_rated_capacity; }
@@ -1024,7 +1024,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScDivQuantity("", false, UnitType1 = UnitName.MASSMET, UnitType2 = UnitName.TIME)]
+        [ScDivQuantity("", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_vapor_max_rated_capacity
         {
             get { return iogp_vapor_max_rated_capacity; }
@@ -1036,7 +1036,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScDivQuantity("", false, UnitType1 = UnitName.MASSMET, UnitType2 = UnitName.TIME)]
+        [ScDivQuantity("", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_2p_max_rated_capacity
         {
             get { return iogp_2p_max_rated_capacity; }
@@ -1048,7 +1048,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScDivQuantity("", false, UnitType1 = UnitName.MASSMET, UnitType2 = UnitName.TIME)]
+        [ScDivQuantity("", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Iogp_2p_massflux
         {
             get { return iogp_2p_massflux; }
@@ -1060,7 +1060,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScQuantity("spec.iogp.pilot_size", false, UnitType = UnitName.LENGTHMM)]
+        [ScQuantity("spec.iogp.pilot_size", false, UnitType = UnitConverter.LENGTH)]
         public Quantity Iogp_pilot_size
         {
             get { return iogp_pilot_size; }

@@ -59,25 +59,25 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// 阀体质量
         /// </summary>
-        [ScQuantityAttribute("dyn.mPRV", UnitType = (int) UnitType.Mass)]
+        [ScQuantityAttribute("dyn.mPRV", UnitType = (int) UnitConverter.MASS)]
         public Quantity BodyWeight { get; set; }
 
         /// <summary>
         /// Read for output only; AfterRead does not use the flange mass.
         /// </summary>
-        [ScQuantityAttribute("dyn.mFlange", UnitType = (int) UnitType.Mass)]
+        [ScQuantityAttribute("dyn.mFlange", UnitType = (int) UnitConverter.MASS)]
         public Quantity FlangeWeight { get; set; }
 
         /// <summary>
         /// 阀芯质量
         /// </summary>
-        [ScQuantityAttribute("dyn.mD", UnitType = (int) UnitType.Mass)]
+        [ScQuantityAttribute("dyn.mD", UnitType = (int) UnitConverter.MASS)]
         public Quantity MotionWeight { get; set; }
 
         /// <summary>
         /// 弹簧常数
         /// </summary>
-        [ScDivQuantityAttribute("dyn.Ks", UnitType1 = (int) UnitType.Force, UnitType2 = (int) UnitType.Length)]
+        [ScDivQuantityAttribute("dyn.Ks", UnitType1 = (int) UnitConverter.FORCE, UnitType2 = (int) UnitConverter.LENGTH)]
         public DivQuantity SpringConstant { get; set; }
 
         /// <summary>

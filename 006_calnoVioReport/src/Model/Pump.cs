@@ -119,7 +119,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Uses the same "Length" key as PumpLength, but as a Quantity carrying length units.
         /// </summary>
-        [ScQuantity("Length", false, UnitType = UnitEnum.Length)]
+        [ScQuantity("Length", false, UnitType = UnitConverter.LENGTH)]
         public Quantity Length { get; set; }
 
 

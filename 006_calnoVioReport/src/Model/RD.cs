@@ -52,7 +52,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Read from the Pset entry as a gauge pressure, since IsAbsolutePressure is false.
         /// </summary>
-        [ScQuantityAttribute("Pset", UnitType = (int)UnitType.PressureOrHead, IsAbsolutePressure = false)]
+        [ScQuantityAttribute("Pset", UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = false)]
         public Quantity BurstP
         {
             get { return burstP; }
@@ -180,16 +180,16 @@ namespace calnoVio.Report.Model
         /// These four hold plain numbers in the gauge pressure unit rather than Quantity objects,
         /// so they carry no unit of their own.
         /// </summary>
-        [ScUnitAttribute("spec.Pmin", Unit = UnitName.PressureGauge)]
+        [ScUnitAttribute("spec.Pmin", Unit = UnitName.Psig)]
         public double PressureRangeLow { get; set; }
 
-        [ScUnitAttribute("spec.Pmax", Unit = UnitName.PressureGauge)]
+        [ScUnitAttribute("spec.Pmax", Unit = UnitName.Psig)]
         public double PressureRangeHigh { get; set; }
 
-        [ScUnitAttribute("spec.Pbmin", Unit = UnitName.PressureGauge)]
+        [ScUnitAttribute("spec.Pbmin", Unit = UnitName.Psig)]
         public double BurstToleranceLow { get; set; }
 
-        [ScUnitAttribute("spec.Pbmax", Unit = UnitName.PressureGauge)]
+        [ScUnitAttribute("spec.Pbmax", Unit = UnitName.Psig)]
         public double BurstToleranceHigh { get; set; }
 
         [ScAttribute("spec.rdnum")]
@@ -240,7 +240,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// The set temperature is a Quantity, unlike Tcoin, which is read as a plain number.
         /// </summary>
-        [ScQuantityAttribute("spec.Tset", UnitType = (int)UnitType.Temperature)]
+        [ScQuantityAttribute("spec.Tset", UnitType = (int)UnitConverter.TEMP)]
         public Quantity Tset { get; set; }
 
         [ScAttribute("spec.apcode")]

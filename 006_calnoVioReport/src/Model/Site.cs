@@ -42,15 +42,15 @@ namespace calnoVio.Report.Model
 		public string Desc { get; set; }
 		[ScAttribute("loc", false, true)]
 		public string Location { get; set; }
-		[ScQuantity("Ta", false, UnitType = Qunit.temp, Format = "#,0.000")]
+		[ScQuantity("Ta", false, UnitType = UnitConverter.TEMP, Format = "#,0.000")]
 		public Quantity AmbientTemp { get; set; }
-		[ScQuantity("Pa", false, UnitType = Qunit.press, Format = "#,0.000")]
+		[ScQuantity("Pa", false, UnitType = UnitConverter.PRES, Format = "#,0.000")]
 		public Quantity AmbientPres { get; set; }
-		[ScQuantity("Tg", false, UnitType = Qunit.temp, Format = "#,0.000")]
+		[ScQuantity("Tg", false, UnitType = UnitConverter.TEMP, Format = "#,0.000")]
 		public Quantity GroundTemp { get; set; }
 		[ScVal("Rh", false, Format = "#,0.000")]
 		public double RelativeHumidity { get; set; }
-		[ScQuantity("Vr", false, UnitType = Qunit.len, Format = "#,0.000")]
+		[ScQuantity("Vr", false, UnitType = UnitConverter.LENGTH, Format = "#,0.000")]
 		public Quantity VisualRange { get; set; }
 		[ScVal("Cc", false, Format = "#,0.000")]
 		public double CloudCover { get; set; }
@@ -60,21 +60,21 @@ namespace calnoVio.Report.Model
 		/// This property has no attribute name and is set only in AfterRead, so it stays null until
 		/// that runs.
 		/// </summary>
-		[ScFormat(NanMethod.Blank)]
+		[ScFormat(NanMethod.Empty)]
 		public string StabilityLetter { get; private set; }
 		[ScVal("StProb", false, Format = "#,0.000")]
 		public double StabilityProb { get; set; }
-		[ScQuantity("Zo", false, UnitType = Qunit.len, Format = "E3")]
+		[ScQuantity("Zo", false, UnitType = UnitConverter.LENGTH, Format = "E3")]
 		public Quantity Roughness { get { return roughness; } set { roughness = value; } }
-		[ScQuantity("Uw", false, UnitType = Qunit.vel, Format = "#,0.000")]
+		[ScQuantity("Uw", false, UnitType = UnitConverter.VELOCITY, Format = "#,0.000")]
 		public Quantity WindSpeed { get; set; }
-		[ScQuantity("Uz", false, UnitType = Qunit.vel, Format = "#,0.000")]
+		[ScQuantity("Uz", false, UnitType = UnitConverter.VELOCITY, Format = "#,0.000")]
 		public Quantity WindHeight { get; set; }
-		[ScQuantity("Tw", false, UnitType = Qunit.temp, Format = "#,0.000")]
+		[ScQuantity("Tw", false, UnitType = UnitConverter.TEMP, Format = "#,0.000")]
 		public Quantity WaterTemp { get; set; }
-		[ScQuantity("wU", false, UnitType = Qunit.vel, Format = "#,0.000")]
+		[ScQuantity("wU", false, UnitType = UnitConverter.VELOCITY, Format = "#,0.000")]
 		public Quantity WaterVelocity { get; set; }
-		[ScQuantity("wD", false, UnitType = Qunit.len, Format = "#,0.000")]
+		[ScQuantity("wD", false, UnitType = UnitConverter.LENGTH, Format = "#,0.000")]
 		public Quantity WaterDepth { get; set; }
 		[ScVal("Lg", false, Format = "#,0.000")]
 		public double Longitude { get; set; }
@@ -82,13 +82,13 @@ namespace calnoVio.Report.Model
 		public double Latitude { get; set; }
 		[ScVal("Tz", false, Format = "#,0.0")]
 		public double TimeZone { get; set; }
-		[ScQuantity("aL", false, UnitType = Qunit.len, Format = "#,0.0")]
+		[ScQuantity("aL", false, UnitType = UnitConverter.LENGTH, Format = "#,0.0")]
 		public Quantity Elevation { get; set; }
-		[ScQuantityList("fx", false, UnitType = Qunit.len)]
+		[ScQuantityList("fx", false, UnitType = UnitConverter.LENGTH)]
 		public List<Quantity> fx { get; set; }
-		[ScQuantityList("fy", false, UnitType = Qunit.len)]
+		[ScQuantityList("fy", false, UnitType = UnitConverter.LENGTH)]
 		public List<Quantity> fy { get; set; }
-		[ScQuantityList("fz", false, UnitType = Qunit.len)]
+		[ScQuantityList("fz", false, UnitType = UnitConverter.LENGTH)]
 		public List<Quantity> fz { get; set; }
 	}
 }

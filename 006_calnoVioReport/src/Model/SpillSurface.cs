@@ -34,7 +34,7 @@ namespace calnoVio.Report.Model
 
 		[ScAttribute("Desc", false, true)]
 		public string Desc { get; set; }
-		[ScDivQuantity("ThermalA", false, UnitType1 = Qunit.area, UnitType2 = Qunit.tdif, Format = "E2")]
+		[ScDivQuantity("ThermalA", false, UnitType1 = UnitConverter.AREA, UnitType2 = UnitConverter.TIME, Format = "E2")]
 		public DivQuantity Diffus { get { return diffus; } set { diffus = value; } }
 		[ScVal("ThermalK", false, Format = "0.00#####")]
 		public double Conduct
@@ -44,7 +44,7 @@ namespace calnoVio.Report.Model
 				// conversion from stored engineering value to SI value
 				double eFactor = 0.0;
 				double engineeringToSiFactor = 0.0;
-				if (UnitTool.GetCurrentUnitDisplay(Qunit.cp).Contains("cal"))  // engineeringUnit system uses calcuation so we need to check this
+				if (UnitTool.GetCurrentUnitDisplay(UnitConverter.ENERGY).Contains("cal"))  // engineeringUnit system uses calcuation so we need to check this
 				{					
 					eFactor = UnitTool.ToEnergy(1.0);
 				}
@@ -69,38 +69,38 @@ namespace calnoVio.Report.Model
 			// read.
 			set { conduct = value; }
 		}
-		[ScQuantity("SoilP", false, UnitType = Qunit.area, Format = "G3")]
+		[ScQuantity("SoilP", false, UnitType = UnitConverter.AREA, Format = "G3")]
 		public Quantity Permeab
 		{
 			get { return permeab; }
 			set { permeab = value; }
 		}
-		[ScDivQuantity("Porosity", false, UnitType1 = Qunit.empty, UnitType2 = Qunit.empty, Format = "0.##")]
+		[ScDivQuantity("Porosity", false, UnitType1 = UnitConverter.VOLUME, UnitType2 = UnitConverter.VOLUME, Format = "0.##")]
 		public DivQuantity Poro { get; set; }
 
-		[ScDivQuantity("Theta", false, UnitType1 = Qunit.empty, UnitType2 = Qunit.empty, Format = "0.##")]
+		[ScDivQuantity("Theta", false, UnitType1 = UnitConverter.VOLUME, UnitType2 = UnitConverter.VOLUME, Format = "0.##")]
 		public DivQuantity Capac { get; set; }
 
 		[ScAttribute("Efficiency", false, true)]
 		public double Factor { get; set; }
 
-		[ScQuantity("DikeZ", false, UnitType = Qunit.len)]
+		[ScQuantity("DikeZ", false, UnitType = UnitConverter.LENGTH)]
 		public Quantity GroundLevel { get; set; }
-		[ScQuantity("DikeH", false, UnitType = Qunit.len)]
+		[ScQuantity("DikeH", false, UnitType = UnitConverter.LENGTH)]
 		public Quantity Height { get; set; }
 		[ScAttribute("DikeCirc", false, true)]
 		public bool DikeCirc { get; set; }
-		[ScQuantity("DikeCircD", false, UnitType = Qunit.len)]
+		[ScQuantity("DikeCircD", false, UnitType = UnitConverter.LENGTH)]
 		public Quantity DikeDiameter { get; set; }
 		[ScAttribute("DikeRect", false, true)]
 		public bool DikeRect { get; set; }
-		[ScQuantity("DikeRectW", false, UnitType = Qunit.len, Format = "G6")]
+		[ScQuantity("DikeRectW", false, UnitType = UnitConverter.LENGTH, Format = "G6")]
 		public Quantity DikeWidth { get; set; }
-		[ScQuantity("DikeRectL", false, UnitType = Qunit.len, Format = "G6")]
+		[ScQuantity("DikeRectL", false, UnitType = UnitConverter.LENGTH, Format = "G6")]
 		public Quantity DikeLength { get; set; }
-		[ScQuantity("DikeA", false, UnitType = Qunit.area, Format = "G6")]
+		[ScQuantity("DikeA", false, UnitType = UnitConverter.AREA, Format = "G6")]
 		public Quantity DikeA { get; set; }
-		[ScQuantity("DikeV", false, UnitType = Qunit.empty, Format = "G6")]
+		[ScQuantity("DikeV", false, UnitType = UnitConverter.VOLUME, Format = "G6")]
 		public Quantity DikeVolume { get; set; }
 		[ScAttribute("DikeAR", false, true)]
 		public double DikeAspect { get; set; }

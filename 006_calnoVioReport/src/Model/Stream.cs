@@ -87,11 +87,11 @@ namespace calnoVio.Report.Model {
     }
 
     /// <summary> flow pressure </summary>
-    [ScQuantityAttribute("pres", false, UnitType = ScObj.Attributes.UnitType.Pressure)]
+    [ScQuantityAttribute("pres", false, UnitType = UnitConverter.PRES)]
     public Quantity Pressure { get; set; }
 
     /// <summary> stream temp </summary>
-    [ScQuantityAttribute("temp", false, UnitType = ScObj.Attributes.UnitType.Temperature)]
+    [ScQuantityAttribute("temp", false, UnitType = UnitConverter.TEMP)]
     public Quantity Temp { get; set; }
 
     /// <summary>flow mol fraction of each componnet in vapor phase derived from thermal condition analyzer</summary>
@@ -111,11 +111,11 @@ namespace calnoVio.Report.Model {
     public double mT { get; set; }
 
     /// <summary> vapor ideal enthalpy - writeProtected value updated from analyzer calculation</summary>
-    [ScUnitAttribute("Hdot0", true, Unit = ScObj.Attributes.UnitName.EnergyPerTimeEng, Format = "#,0.00")]
+    [ScUnitAttribute("Hdot0", true, Unit = ScObj.Attributes.UnitName.Power, Format = "#,0.00")]
     public double VapEnthalpy0 { get; set; }
 
     /// <summary> liquid ideal enthalpy - writeProtected value updated from analyzer calculation</summary>
-    [ScUnitAttribute("hdot0", true, Unit = ScObj.Attributes.UnitName.EnergyPerTimeEng, Format = "#,0.00")]
+    [ScUnitAttribute("hdot0", true, Unit = ScObj.Attributes.UnitName.Power, Format = "#,0.00")]
     public double LiqEnthalpy0 { get; set; }
 
     /// <summary>
@@ -126,11 +126,11 @@ namespace calnoVio.Report.Model {
     public double Enthalpy0 { get { return VapEnthalpy0 + LiqEnthalpy0; } }
 
     /// <summary> vapor enthalpy - writeProtected value updated from analyzer calculation</summary>
-    [ScUnitAttribute("Hdot", true, Unit = ScObj.Attributes.UnitName.EnergyPerTimeEng, Format = "#,0.00")]
+    [ScUnitAttribute("Hdot", true, Unit = ScObj.Attributes.UnitName.Power, Format = "#,0.00")]
     public double VapEnthalpy { get; set; }
 
     /// <summary> liquid enthalpy - writeProtected value updated from analyzer calculation</summary>
-    [ScUnitAttribute("hdot", true, Unit = ScObj.Attributes.UnitName.EnergyPerTimeEng, Format = "#,0.00")]
+    [ScUnitAttribute("hdot", true, Unit = ScObj.Attributes.UnitName.Power, Format = "#,0.00")]
     public double LiqEnthalpy { get; set; }
 
     /// <summary> total enthalpy (vapor + liquid) </summary>

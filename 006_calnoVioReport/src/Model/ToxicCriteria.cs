@@ -37,11 +37,11 @@ namespace calnoVio.Report.Model
 		public string Desc { get; set; }
 
 		/// <summary>高さ</summary>
-		[ScQuantityAttribute("Z", UnitType = UnitType.Length)]
+		[ScQuantityAttribute("Z", UnitType = UnitConverter.LENGTH)]
 		public Quantity TargetZ { get; set; }
 
 		/// <summary>曝露時間</summary>
-		[ScQuantityAttribute("at", UnitType = UnitType.Time)]
+		[ScQuantityAttribute("at", UnitType = UnitConverter.TIME)]
 		public Quantity AvgTime { get; set; }
 
 		/// <summary>濃度</summary>

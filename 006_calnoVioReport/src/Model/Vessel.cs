@@ -15,7 +15,7 @@ namespace calnoVio.Report.Model {
 			// unit label come out in the previous system.
 			UnitManager.Instance.UnitSystem = modelUnitSystem;
             UnitTool.UnitSystem = modelUnitSystem;
-			string unit = UnitTool.GetCurrentUnitDisplay((int)UnitType.UTLEN);
+			string unit = UnitTool.GetCurrentUnitDisplay((int)UnitConverter.LENGTH);
 			GeoUnit1 = unit;
 			GeoUnit3 = unit;
 			GeoUnit5 = unit;
@@ -292,12 +292,12 @@ namespace calnoVio.Report.Model {
 		[ScAttribute("cont.RevNo", false, true)] public string RevNo { get; set; }
 		[ScAttribute("Function", false, true)] public string Type { get; set; }
 
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTPRESS, HasNull = true)] public Quantity NormalP { get; set; }
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)] public Quantity NormalP { get; set; }
 		private Quantity normalT;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity NormalT { get { return normalT; } set { normalT = value; } }
 		private Quantity designP;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity DesignP {
 			get {
 				var q = new Quantity(designP); // safer to not change the member variable
@@ -307,7 +307,7 @@ namespace calnoVio.Report.Model {
 			set { designP = value; }
 		}
 		private Quantity designT;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity DesignT {
 			get {
 				var q = new Quantity(designT); // safer to not change the member variable
@@ -317,7 +317,7 @@ namespace calnoVio.Report.Model {
 			set { designT = value; }
 		}
 		private Quantity vacuumP;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity VacuumP {
 			get {
 				var q = new Quantity(vacuumP); // safer to not change the member variable
@@ -327,7 +327,7 @@ namespace calnoVio.Report.Model {
 			set { vacuumP = value; }
 		}
 		private Quantity mDMT;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity MDMT {
 			get {
 				var q = new Quantity(mDMT); // safer to not change the member variable
@@ -337,7 +337,7 @@ namespace calnoVio.Report.Model {
 			set { mDMT = value; }
 		}
 		private Quantity maxP;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity MaxP {
 			get {
 				var q = new Quantity(maxP); // safer to not change the member variable
@@ -347,7 +347,7 @@ namespace calnoVio.Report.Model {
 			set { maxP = value; }
 		}
 		private Quantity maxT;
-		[ScQuantityAttribute(UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity MaxT {
 			get {
 				var q = new Quantity(maxT);
@@ -356,7 +356,7 @@ namespace calnoVio.Report.Model {
 			} 
 			set { maxT = value; }
 		}
-		[ScQuantityAttribute("At", UnitType = (int)UnitType.UTAREA, HasNull = false)]
+		[ScQuantityAttribute("At", UnitType = (int)UnitConverter.AREA, HasNull = false)]
 		public Quantity TotalSurfaceArea { get; set; }
 
 		public const string modelUnitSystem = "flow";
@@ -371,11 +371,11 @@ namespace calnoVio.Report.Model {
 		/// </summary>
 		[ScAttribute("type")] public int VType { get; set; }
 
-		[ScQuantityAttribute("L", UnitType = (int)UnitType.UTLEN)] public Quantity Length { get; set; }
-		[ScQuantityAttribute("H", UnitType = (int)UnitType.UTLEN)] public Quantity Height { get; set; }
-		[ScQuantityAttribute("D", UnitType = (int)UnitType.UTLEN)] public Quantity ID { get; set; }
-		[ScQuantityAttribute("Dt", UnitType = (int)UnitType.UTLEN)] public Quantity IDt { get; set; }
-		[ScQuantityAttribute("W", UnitType = (int)UnitType.UTLEN)] public Quantity Width { get; set; }
+		[ScQuantityAttribute("L", UnitType = (int)UnitConverter.LENGTH)] public Quantity Length { get; set; }
+		[ScQuantityAttribute("H", UnitType = (int)UnitConverter.LENGTH)] public Quantity Height { get; set; }
+		[ScQuantityAttribute("D", UnitType = (int)UnitConverter.LENGTH)] public Quantity ID { get; set; }
+		[ScQuantityAttribute("Dt", UnitType = (int)UnitConverter.LENGTH)] public Quantity IDt { get; set; }
+		[ScQuantityAttribute("W", UnitType = (int)UnitConverter.LENGTH)] public Quantity Width { get; set; }
 		[ScAttribute("headsT")] public string TopHeadType { get; set; }
 		[ScAttribute("headsB")] public string BottomHeadType { get; set; }
 
@@ -529,11 +529,11 @@ namespace calnoVio.Report.Model {
 		public string theUnitSystem() {
 			return modelUnitSystem;
 		}
-		[ScUnit("FireFlux", Unit = UnitName.BTU_lb_)]
+		[ScUnit("FireFlux", Unit = UnitName.EnergyPerMass)]
 		public double FireFlux { get; set; }
-		[ScUnit(Unit = UnitName.BTU_hr_ft_)]
+		[ScUnit(Unit = UnitName.PowerPerArea)]
 		public double FireDur { get; set; }
-		[ScUnit(Unit = UnitName.Square_Feet)]
+		[ScUnit(Unit = UnitName.Area)]
 		public double At { get; set; }
 		[ScVal(Format = "0.00##")]
 		public double VFrac { get; set; }
@@ -601,7 +601,7 @@ namespace calnoVio.Report.Model {
 		public bool RemoveBottomHead { get; set; }
 
 		private string removalMsg = null;
-		[ScFormat(NanMethod.BLANK)]
+		[ScFormat(NanMethod.Empty)]
 		public string RemovalMsg {
 			get {
 				if (removalMsg == null) {
@@ -622,7 +622,7 @@ namespace calnoVio.Report.Model {
 			}
 		}
 
-		[ScUnit("zbase", Unit = UnitName.Hours, Format = "#,0.00")]
+		[ScUnit("zbase", Unit = UnitName.Time, Format = "#,0.00")]
 		public double ZBase { get; set; }
 	}
 
@@ -636,13 +636,13 @@ namespace calnoVio.Report.Model {
 		}
 		public override string Key { get { return "vessel"; } }
 
-		[ScQuantityAttribute("Jacket.MaxP", UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute("Jacket.MaxP", UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity MaxP { get; set; }
 		private Quantity maxT;
-		[ScQuantityAttribute("Jacket.MaxT", UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute("Jacket.MaxT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity MaxT { get { return maxT; } set { maxT = value; } }
 		private Quantity designP;
-		[ScQuantityAttribute("JacketDP", UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute("JacketDP", UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity DesignP {
 			get {
 				var q = new Quantity(designP); // safer to not change the member variable
@@ -651,7 +651,7 @@ namespace calnoVio.Report.Model {
 			}
 			set { designP = value; }
 		}
-		[ScQuantityAttribute("JacketDT", UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute("JacketDT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity DesignT { get; set; }
 	}
 	public class VesselTube : ReadonlyObject {
@@ -665,7 +665,7 @@ namespace calnoVio.Report.Model {
 		public override string Key { get { return "vessel"; } }
 
 		private Quantity designP;
-		[ScQuantityAttribute("HxP", UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute("HxP", UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity DesignP {
 			get {
 				var q = new Quantity(designP); // safer to not change the member variable
@@ -674,27 +674,27 @@ namespace calnoVio.Report.Model {
 			}
 			set { designP = value; }
 		}
-		[ScQuantityAttribute("HxT", UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute("HxT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity DesignT { get; set; }
-		[ScQuantityAttribute("HxMDMT", UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute("HxMDMT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity MDMT { get; set; }
-		[ScQuantityAttribute("HxPnorm", UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute("HxPnorm", UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity NormalP { get; set; }
-		[ScQuantityAttribute("HxPmax", UnitType = (int)UnitType.UTPRESS, HasNull = true)]
+		[ScQuantityAttribute("HxPmax", UnitType = (int)UnitConverter.PRES, HasNull = true)]
 		public Quantity MaxP { get; set; }
-		[ScQuantityAttribute("HxTnorm", UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute("HxTnorm", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity NormalT { get; set; }
-		[ScQuantityAttribute("HxTmax", UnitType = (int)UnitType.UTTEMP, HasNull = true)]
+		[ScQuantityAttribute("HxTmax", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
 		public Quantity MaxT { get; set; }
-		[ScQuantityAttribute("HxLen", UnitType = (int)UnitType.UTLEN, HasNull = true)]
+		[ScQuantityAttribute("HxLen", UnitType = (int)UnitConverter.LENGTH, HasNull = true)]
 		public Quantity Length { get; set; }
 		[ScValAttribute("HxNum", Format = "0", HasNull = true)]
 		public double NumberOfTubes { get; set; }
-		[ScQuantityAttribute("HxOD", UnitType = (int)UnitType.UTLEN)]
+		[ScQuantityAttribute("HxOD", UnitType = (int)UnitConverter.LENGTH)]
 		public Quantity OD { get; set; }
-		[ScQuantityAttribute("HxDel", UnitType = (int)UnitType.UTLEN)]
+		[ScQuantityAttribute("HxDel", UnitType = (int)UnitConverter.LENGTH)]
 		public Quantity Thickness { get; set; }
-		[ScFormat(NanMethod.NAN)]
+		[ScFormat(NanMethod.NA)]
 		public double ID {
 			get {
 				if(OD.Val < 0 || Thickness.Val < 0) { return double.NaN; }

@@ -34,7 +34,7 @@ namespace calnoVio.Report.Model.Methods
 
         [ScValAttribute("scfh", true)]
         public double SCFH { get; set; }
-        [ScUnitAttribute("T", true, Unit = UnitName.C)]
+        [ScUnitAttribute("T", true, Unit = UnitName.Temp)]
         public double OutletTVal { get; set; }
         /// <summary>
         /// NaN prints as an empty cell; any other value gets two decimals, so 41.5 prints as
@@ -51,7 +51,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScUnitAttribute("T", true, Unit = UnitName.C)]
+        [ScUnitAttribute("T", true, Unit = UnitName.Temp)]
         public double ExitTVal { get; set; }
         /// <summary>
         /// Same NaN-to-empty rule as OutletT.

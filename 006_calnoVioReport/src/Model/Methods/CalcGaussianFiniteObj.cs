@@ -63,33 +63,33 @@ namespace calnoVio.Report.Model.Methods
         public List<double> molefrac { get; set; }
         [ScValAttribute("mw", false)]
         public double mwavg { get; set; }
-        [ScDivQuantityAttribute("Qdot", false, UnitType1 = UnitType.Mass, UnitType2 = UnitType.Time)]
+        [ScDivQuantityAttribute("Qdot", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity qdot { get; set; }
-        [ScQuantityAttribute("scenario.i.Dur", false, IsFull = true, UnitType = UnitType.Time)]
+        [ScQuantityAttribute("scenario.i.Dur", false, IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity tdur { get; set; }
-        [ScQuantityAttribute("Sz", false, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("Sz", false, UnitType = UnitConverter.LENGTH)]
         public Quantity h { get; set; }
-        [ScQuantityAttribute("w", false, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("w", false, UnitType = UnitConverter.LENGTH)]
         public Quantity line { get; set; }
-        [ScQuantityAttribute("Tz", false, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("Tz", false, UnitType = UnitConverter.LENGTH)]
         public Quantity z { get; set; }
         [ScValAttribute("Cdil", false)]
         public double cdilution { get; set; }
         [ScValAttribute("Clim", false)]
         public double cppm { get; set; }
-        [ScQuantityAttribute("Mc", true, UnitType = UnitType.Mass)]
+        [ScQuantityAttribute("Mc", true, UnitType = UnitConverter.MASS)]
         public Quantity Mcloud { get; set; }
-        [ScQuantityAttribute("Xd", true, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("Xd", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Xd { get; set; }
-        [ScQuantityAttribute("Yd", true, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("Yd", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Yd { get; set; }
-        [ScQuantityAttribute("Ad", true, UnitType = UnitType.Area)]
+        [ScQuantityAttribute("Ad", true, UnitType = UnitConverter.AREA)]
         public Quantity Ad { get; set; }
-        [ScQuantityListAttribute("Xs", true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("Xs", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xs { get; set; }
-        [ScQuantityListAttribute("Ys", true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("Ys", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Ys { get; set; }
-        [ScQuantityListAttribute("Zs", true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("Zs", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Zs { get; set; }
         [ScAttribute("PPM", true, true)]
         public List<double> PPM { get; set; }

@@ -64,45 +64,45 @@ namespace calnoVio.Report.Model.Methods
         public double Mw { get; set; }
         [ScAttribute("Fraction", false, true)]
         public List<double> molefrac { get; set; }
-        [ScQuantityAttribute("Ho", false, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("Ho", false, UnitType = UnitConverter.LENGTH)]
         public Quantity Ho { get; set; }
-        [ScQuantityAttribute("SrcH", false, UnitType = UnitType.Length)]
+        [ScQuantityAttribute("SrcH", false, UnitType = UnitConverter.LENGTH)]
         public Quantity SrcH { get; set; }
-        [ScQuantityAttribute("ti", false, UnitType = UnitType.Time)]
+        [ScQuantityAttribute("ti", false, UnitType = UnitConverter.TIME)]
         public Quantity ti { get; set; }
-        [ScQuantityAttribute("tf", false, UnitType = UnitType.Time)]
+        [ScQuantityAttribute("tf", false, UnitType = UnitConverter.TIME)]
         public Quantity tf { get; set; }
-        [ScQuantityAttribute("ts", false, UnitType = UnitType.Time)]
+        [ScQuantityAttribute("ts", false, UnitType = UnitConverter.TIME)]
         public Quantity ts { get; set; }
         [ScValAttribute("Co", false)]
         public double Co { get; set; }
         [ScValAttribute("scenario.igpc.o.ppm2mg", false, IsFull = true, Format = "#,0.00")]
         public double from_ppm_to_mgm3 { get; set; }
         
-        [ScQuantityListAttribute("scenario.igpc.o.Xd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpc.o.Xd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xd { get; set; }
-        [ScQuantityListAttribute("scenario.igpc.o.Yd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpc.o.Yd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Yd { get; set; }
-        [ScQuantityListAttribute("scenario.igpc.o.Ad", false, IsFull = true, UnitType = UnitType.Area)]
+        [ScQuantityListAttribute("scenario.igpc.o.Ad", false, IsFull = true, UnitType = UnitConverter.AREA)]
         public List<Quantity> Ad { get; set; }
         [ScAttribute("scenario.igpc.o.Cd", false, true, IsFull = true)]
         public List<double> CdP { get; set; }
         
-        [ScQuantityListAttribute("scenario.igpc.o.cw0.y1", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpc.o.cw0.y1", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> dCwd { get; set; }
-        [ScQuantityListAttribute("scenario.igpd.o.Xd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpd.o.Xd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xdd { get; set; }
-        [ScQuantityListAttribute("scenario.igpd.o.Yd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpd.o.Yd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Ydd { get; set; }
-        [ScQuantityListAttribute("scenario.igpd.o.Ad", false, IsFull = true, UnitType = UnitType.Area)]
+        [ScQuantityListAttribute("scenario.igpd.o.Ad", false, IsFull = true, UnitType = UnitConverter.AREA)]
         public List<Quantity> Add { get; set; }
         [ScAttribute("scenario.igpd.o.Dsg", false, true, IsFull = true)]
         public List<double> Dsg { get; set; }
-        [ScQuantityListAttribute("scenario.igpp.o.Xd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpp.o.Xd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xdp { get; set; }
-        [ScQuantityListAttribute("scenario.igpp.o.Yd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpp.o.Yd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Ydp { get; set; }
-        [ScQuantityListAttribute("scenario.igpp.o.Ad", false, IsFull = true, UnitType = UnitType.Area)]
+        [ScQuantityListAttribute("scenario.igpp.o.Ad", false, IsFull = true, UnitType = UnitConverter.AREA)]
         public List<Quantity> Adp { get; set; }
         [ScAttribute("scenario.igpp.o.Fat", false, true, IsFull = true)]
         public List<double> Fatp { get; set; }
@@ -110,11 +110,11 @@ namespace calnoVio.Report.Model.Methods
         public List<double> DsgPro { get; set; }
 
         
-        [ScQuantityListAttribute("scenario.igpop.o.Xc", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpop.o.Xc", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xc { get; set; }
-        [ScQuantityListAttribute("scenario.igpop.o.Yd", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igpop.o.Yd", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Yc { get; set; }
-        [ScQuantityListAttribute("scenario.igpop.o.Ad", false, IsFull = true, UnitType = UnitType.Area)]
+        [ScQuantityListAttribute("scenario.igpop.o.Ad", false, IsFull = true, UnitType = UnitConverter.AREA)]
         public List<Quantity> Adc { get; set; }
         [ScAttribute("scenario.igpop.o.DsgXc", false, true, IsFull = true)]
         public List<double> DsgXc { get; set; }
@@ -128,11 +128,11 @@ namespace calnoVio.Report.Model.Methods
         public bool IsDoProbit { get; set; }
         [ScBoolAttribute("DoOptimal", false)]
         public bool IsDoOptimal { get; set; }
-        [ScQuantityListAttribute("scenario.igp.i.Time", false, IsFull = true, UnitType = UnitType.Time)]
+        [ScQuantityListAttribute("scenario.igp.i.Time", false, IsFull = true, UnitType = UnitConverter.TIME)]
         public List<Quantity> gaus_time { get; set; }
-        [ScQuantityListAttribute("scenario.igp.i.diameter", false, IsFull = true, UnitType = UnitType.Length)]
+        [ScQuantityListAttribute("scenario.igp.i.diameter", false, IsFull = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> gaus_diameter { get; set; }
-        [ScDivQuantityListAttribute("scenario.igp.i.rate", false, IsFull = true, UnitType1 = UnitType.Mass, UnitType2 = UnitType.Time)]
+        [ScDivQuantityListAttribute("scenario.igp.i.rate", false, IsFull = true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public List<DivQuantity> gaus_rate { get; set; }
 
 

@@ -38,28 +38,28 @@ namespace calnoVio.Report.Model.Methods
         }
 
         #region ScAttributes
-        [ScQuantity("T", false, UnitType = (int)UnitTypes.Temperature)]
+        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)]
         public Quantity To { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitTypes.Pressure)]
+        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)]
         public Quantity Pa { get; set; }
         [ScQuantity("vfc",false)]
         private string vfText { get; set; }
         public string cText { get; private set; }
-        [ScDivQuantity("Mc0", false, UnitType1 = (int)UnitTypes.Mass, UnitType2 = (int)UnitTypes.Time)]
+        [ScDivQuantity("Mc0", false, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
         public DivQuantity Mo { get; set; }
-        [ScQuantity("td", false, UnitType = (int)UnitTypes.Time)]
+        [ScQuantity("td", false, UnitType = (int)UnitConverter.TIME)]
         public Quantity duration { get; set; }
         [ScVal("Cl", false)]
         public double clim_ppm { get; set; }
         [ScVal("htr", false)]
         public double h_to_r_ratio { get; set; }
-        [ScQuantity("r", false, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("r", false, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity radius { get; set; }
-        [ScQuantity("h", false, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("h", false, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity height { get; set; }
-        [ScQuantity("Na0", false, UnitType = (int)UnitTypes.Mass)]
+        [ScQuantity("Na0", false, UnitType = (int)UnitConverter.MASS)]
         public Quantity N_air0 { get; set; }
-        [ScQuantity("Nw0", false, UnitType = (int)UnitTypes.Mass)]
+        [ScQuantity("Nw0", false, UnitType = (int)UnitConverter.MASS)]
         public Quantity N_water0 { get; set; }
         [ScVal("vfw", false)]
         public double Xw { get; set; }
@@ -68,23 +68,23 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("type", true, true)]
         public string type { get; set; }
-        [ScQuantity("ltime", true, UnitType = (int)UnitTypes.Time)]
+        [ScQuantity("ltime", true, UnitType = (int)UnitConverter.TIME)]
         public Quantity lim_time { get; set; }
-        [ScQuantity("Mc", true, UnitType = (int)UnitTypes.Mass)]
+        [ScQuantity("Mc", true, UnitType = (int)UnitConverter.MASS)]
         public Quantity mass_in_cloud { get; set; }
-        [ScQuantity("ldw", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("ldw", true, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity lim_downwind { get; set; }
-        [ScQuantity("lcw", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("lcw", true, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity lim_radius { get; set; }
-        [ScQuantity("lmcw", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("lmcw", true, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity maxcw { get; set; }
-        [ScQuantity("lmarea", true, UnitType = (int)UnitTypes.Area)]
+        [ScQuantity("lmarea", true, UnitType = (int)UnitConverter.AREA)]
         public Quantity area { get; set; }
-        [ScQuantityList("Xd(x)", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantityList("Xd(x)", true, UnitType = (int)UnitConverter.LENGTH)]
         public List<Quantity> chgas_Xd_tox { get; set; }
-        [ScQuantityList("Yd(x)", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantityList("Yd(x)", true, UnitType = (int)UnitConverter.LENGTH)]
         public List<Quantity> chgas_Yd_tox { get; set; }
-        [ScQuantityList("Ad(x)", true, UnitType = (int)UnitTypes.Area)]
+        [ScQuantityList("Ad(x)", true, UnitType = (int)UnitConverter.AREA)]
         public List<Quantity> chgas_Ad_tox { get; set; }
         [ScAttribute("Cd(x)", true, true)]
         public List<double> chgas_Cd_tox { get; set; }

@@ -46,13 +46,13 @@ namespace calnoVio.Report.Model.Methods
         }
 
         #region ScAttributes
-        [ScQuantity("T", false, UnitType = (int)UnitTypes.Temperature)]
+        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)]
         public Quantity temp { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitTypes.Pressure)]
+        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)]
         public Quantity pa { get; set; }
         [ScQuantity("vfc", false)]
         private string vfText { get; set; }
-        [ScQuantity("Mc0", false, UnitType = (int)UnitTypes.Mass)]
+        [ScQuantity("Mc0", false, UnitType = (int)UnitConverter.MASS)]
         public Quantity Mo { get; set; }
         [ScVal("Cl", false)]
         public double clim_ppm { get; set; }
@@ -63,17 +63,17 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("type", true, true)]
         public string ihgas_type { get; set; }
-        [ScQuantity("ltime", true, UnitType = (int)UnitTypes.Time)]
+        [ScQuantity("ltime", true, UnitType = (int)UnitConverter.TIME)]
         public Quantity ihgas_lim_time { get; set; }
-        [ScQuantity("Mc", true, UnitType = (int)UnitTypes.Mass)]
+        [ScQuantity("Mc", true, UnitType = (int)UnitConverter.MASS)]
         public Quantity ihgas_Mcloud { get; set; }
-        [ScQuantity("ldw", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("ldw", true, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity ihgas_lim_downwind { get; set; }
-        [ScQuantity("lcw", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("lcw", true, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity ihgas_lim_radius { get; set; }
-        [ScQuantity("lmcw", true, UnitType = (int)UnitTypes.Length)]
+        [ScQuantity("lmcw", true, UnitType = (int)UnitConverter.LENGTH)]
         public Quantity ihgas_maxcw { get; set; }
-        [ScQuantity("lmarea", true, UnitType = (int)UnitTypes.Area)]
+        [ScQuantity("lmarea", true, UnitType = (int)UnitConverter.AREA)]
         public Quantity ihgas_area { get; set; }
 
         #endregion

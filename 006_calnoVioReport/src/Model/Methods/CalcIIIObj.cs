@@ -28,41 +28,41 @@ namespace calnoVio.Report.Model.Methods
 
         // InputObj
 
-        [ScQuantity("Tset", UnitType = (int)UnitType.Temperature)]
+        [ScQuantity("Tset", UnitType = (int)UnitConverter.TEMP)]
         public Quantity Temp { get; set; }
 
-        [ScQuantity("Pset", UnitType = (int)UnitType.Pressure)]
+        [ScQuantity("Pset", UnitType = (int)UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
-        [ScQuantity("Pa", UnitType = (int)UnitType.Pressure)]
+        [ScQuantity("Pa", UnitType = (int)UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
-        [ScUnit("Qdot", Unit = UnitName.WattPerM2, Format = "#,0.00")]
+        [ScUnit("Qdot", Unit = UnitName.PowerPerArea, Format = "#,0.00")]
         public double HeatingLoad { get; set; }
 
         [ScValAttribute("Cd", Format = "0.000")]
         public override double Coeff { get; set; }
 
-        [ScQuantityAttribute("rhol", true, UnitType = (int)UnitType.Density)]
+        [ScQuantityAttribute("rhol", true, UnitType = (int)UnitConverter.DENMASS)]
         public Quantity Density { get; set; }
 
-        [ScUnitAttribute("beta", true, Unit = UnitName.PerC, Format = "G5")]
+        [ScUnitAttribute("beta", true, Unit = UnitName.TempMinorsOne, Format = "G5")]
         public double Expansivity { get; set; }
 
-        [ScUnitAttribute("cpl", true, Unit = UnitName.JPerKgPerC)]
+        [ScUnitAttribute("cpl", true, Unit = UnitName.EnergyPerMassPerTemp)]
         public double HeatCapacity { get; set; }
 
-        [ScDivQuantityAttribute("Vdot", true, UnitType1 = (int)UnitType.VolumeFlow, UnitType2 = (int)UnitType.Time)]
+        [ScDivQuantityAttribute("Vdot", true, UnitType1 = (int)UnitConverter.VOLUME, UnitType2 = (int)UnitConverter.TIME)]
         public DivQuantity VolReliefRate { get; set; }
 
         // CImpCalcMethodObject
 
         DivQuantity reliefRate;
 
-        [ScDivQuantityAttribute("Mdot", true, UnitType1 = (int)UnitType.Mass, UnitType2 = (int)UnitType.Time)]
+        [ScDivQuantityAttribute("Mdot", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
         public override DivQuantity ReliefRate { get { return reliefRate; } set { reliefRate = value; } }
 
-        [ScQuantityAttribute("Ah", true, UnitType = (int)UnitType.Area, Format = "#,0.000", HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
+        [ScQuantityAttribute("Ah", true, UnitType = (int)UnitConverter.AREA, Format = "#,0.000", HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
 
         #region CalcObject

@@ -130,16 +130,16 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("iopt", false, true)]
         public int Option { get; set; }
 
-        [ScQuantity("Awv", false, UnitType = UnitTypeEnum.Area)]
+        [ScQuantity("Awv", false, UnitType = UnitConverter.AREA)]
         public Quantity WettedArea { get; set; }
 
-        [ScQuantity("Awu", false, UnitType = UnitTypeEnum.Area)]
+        [ScQuantity("Awu", false, UnitType = UnitConverter.AREA)]
         public Quantity WettedArea2 { get; set; }
 
         public string WettedAreaStr { get; private set; }
         public string WettedArea2Str { get; private set; }
 
-        [ScQuantity("Q", false, UnitType = UnitTypeEnum.Power, Format = "#,0.00")]
+        [ScQuantity("Q", false, UnitType = UnitConverter.POWER, Format = "#,0.00")]
         public Quantity HeatingRate
         {
             // Each read returns a new Quantity whose Val is the SI value converted to display
@@ -148,17 +148,17 @@ namespace calnoVio.Report.Model.Methods
             set => heatingRate = value;
         }
 
-        [ScQuantity("Pset", false, UnitType = UnitTypeEnum.Pressure)]
+        [ScQuantity("Pset", false, UnitType = UnitConverter.PRES)]
         public Quantity SetP { get; set; }
 
-        [ScQuantity("Pb", false, UnitType = UnitTypeEnum.Pressure)]
+        [ScQuantity("Pb", false, UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
         [ScVal("op", false)] public double OverP { get; set; }
 
         [ScVal("Cd", false, Format = "0.000")] public override double Coeff { get; set; }
 
-        [ScQuantity("Tmax", true, UnitType = UnitTypeEnum.Temperature)]
+        [ScQuantity("Tmax", true, UnitType = UnitConverter.TEMP)]
         public Quantity TMax { get; set; }
 
         /// <summary>
@@ -167,11 +167,11 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("scenario.qszfirev.apigrv.o.Zo", false, IsFull = true)]
         public double ZFactor { get; set; }
 
-        [ScQuantity("scenario.qszfirev.apigrv.o.rhoo", false, IsFull = true, UnitType = UnitTypeEnum.Density)]
+        [ScQuantity("scenario.qszfirev.apigrv.o.rhoo", false, IsFull = true, UnitType = UnitConverter.DENMASS)]
         public Quantity Density { get; set; }
 
-        [ScDivQuantity("scenario.qszfirev.o.dH", false, IsFull = true, UnitType1 = UnitTypeEnum.Energy,
-            UnitType2 = UnitTypeEnum.Mass, Format = "#,0.00")]
+        [ScDivQuantity("scenario.qszfirev.o.dH", false, IsFull = true, UnitType1 = UnitConverter.ENERGY,
+            UnitType2 = UnitConverter.MASS, Format = "#,0.00")]
         public DivQuantity HeatOfVap { get; set; }
 
         [ScVal("scenario.qszfirev.apigrv.o.mwv", false, IsFull = true)]
@@ -180,10 +180,10 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("scenario.qszfirev.o.cf", false, IsFull = true)]
         public double CorrectionFactor { get; set; }
 
-        [ScQuantity("scenario.qszfirev.o.cf.rhov", false, IsFull = true, UnitType = UnitTypeEnum.Density)]
+        [ScQuantity("scenario.qszfirev.o.cf.rhov", false, IsFull = true, UnitType = UnitConverter.DENMASS)]
         public Quantity CFVapDensity { get; set; }
 
-        [ScQuantity("scenario.qszfirev.o.cf.rhol", false, IsFull = true, UnitType = UnitTypeEnum.Density)]
+        [ScQuantity("scenario.qszfirev.o.cf.rhol", false, IsFull = true, UnitType = UnitConverter.DENMASS)]
         public Quantity CFLiqDensity { get; set; }
 
         [ScVal("scenario.qszfirev.apigrv.o.Kb", false, IsFull = true)]
@@ -218,7 +218,7 @@ namespace calnoVio.Report.Model.Methods
         /// The source holds this value in non-SI unit 10 rather than SI, and the attribute converts
         /// it on read.
         /// </summary>
-        [ScQuantity("scenario.qszfirev.apigrv.o.Ain2", false, IsFull = true, UnitType = UnitTypeEnum.Area,
+        [ScQuantity("scenario.qszfirev.apigrv.o.Ain2", false, IsFull = true, UnitType = UnitConverter.AREA,
             DataSourceIsSI = false, Unit = 10, Format = "#,0.000", HasFormat2 = true, Threshold = .01,
             Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
@@ -226,8 +226,8 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Mass rate read in non-SI units (mass unit 10 per time unit 0) rather than SI.
         /// </summary>
-        [ScDivQuantity("scenario.qszfirev.apigrv.o.lbshr", false, IsFull = true, UnitType1 = UnitTypeEnum.Mass,
-            UnitType2 = UnitTypeEnum.Time, Unit1 = 10, Unit2 = 0, DataSourceIsSI = false)]
+        [ScDivQuantity("scenario.qszfirev.apigrv.o.lbshr", false, IsFull = true, UnitType1 = UnitConverter.MASS,
+            UnitType2 = UnitConverter.TIME, Unit1 = 10, Unit2 = 0, DataSourceIsSI = false)]
         public override DivQuantity ReliefRate
         {
             get => reliefRate;
@@ -296,7 +296,7 @@ namespace calnoVio.Report.Model.Methods
 
         public bool HasVap => true;
 
-        [ScUnit("T", true, Unit = UnitName.Temperature)]
+        [ScUnit("T", true, Unit = UnitName.Temp)]
         public double OutletTVal { get; set; }
 
         public string OutletT
@@ -312,7 +312,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScUnit("T", true, Unit = UnitName.Temperature)]
+        [ScUnit("T", true, Unit = UnitName.Temp)]
         public double ExitTVal { get; set; }
 
         public string ExitTemperature
@@ -331,13 +331,13 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Always NaN, so with the blank format these cells print empty.
         /// </summary>
-        [ScFormat(NanMethod.Blank)]
+        [ScFormat(NanMethod.Empty)]
         public double PercentBackP
         {
             get => double.NaN;
         }
 
-        [ScFormat(NanMethod.Blank)]
+        [ScFormat(NanMethod.Empty)]
         public double PercentPDrop
         {
             get => double.NaN;
@@ -354,7 +354,7 @@ namespace calnoVio.Report.Model.Methods
                 if (reliefP == null)
                 {
                     double pe = (1.0 + OverP / 100.0) * (SetP.SiVal - 101325.0) + 101325.0;
-                    reliefP = new Quantity(UnitTypeEnum.Pressure, pe);
+                    reliefP = new Quantity(UnitConverter.PRES, pe);
                 }
 
                 return this.reliefP;

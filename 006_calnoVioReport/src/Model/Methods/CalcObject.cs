@@ -10,8 +10,8 @@ namespace calnoVio.Report.Model.Methods
     public abstract class CalcObject : NoteListBase
     {
 
-        public abstract calnoVio.ioUnit.Quantity RequiredArea { get; set; }
-        public abstract calnoVio.ioUnit.DivQuantity ReliefRate { get; set; }
+        public virtual calnoVio.ioUnit.Quantity RequiredArea { get; set; }
+        public virtual calnoVio.ioUnit.DivQuantity ReliefRate { get; set; }
 
         public CalcObject(string name, bool shouldLoad = true) : base(name, shouldLoad)
         {
@@ -35,7 +35,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Implementations may refuse the setter.
         /// </summary>
-        public abstract double Coeff { get; set; }
+        public virtual double Coeff { get; set; }
         
     }
 }

@@ -58,38 +58,38 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Multiplied by catfv_Mw per component to give the composition masses.
         /// </summary>
-        [ScQuantityList("scenario.catfv.i.mole", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantityList("scenario.catfv.i.mole", IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_moles { get; set; }
 
-        [ScQuantityList("scenario.catfv.o.1.Vap", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantityList("scenario.catfv.o.1.Vap", IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_vap1 { get; set; }
-        [ScQuantityList("scenario.catfv.o.1.Liq", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantityList("scenario.catfv.o.1.Liq", IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_liq1 { get; set; }
-        [ScQuantityList("scenario.catfv.o.2.Vap", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantityList("scenario.catfv.o.2.Vap", IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_vap2 { get; set; }
-        [ScQuantityList("scenario.catfv.o.2.Liq", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantityList("scenario.catfv.o.2.Liq", IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_liq2 { get; set; }
 
-        [ScQuantityList("scenario.catfv.o.mw", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantityList("scenario.catfv.o.mw", IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_Mw { get; set; }
 
-        [ScQuantity("scenario.catfv.i.To", IsFull = true, UnitType = Quantity.UnitTypeId.degK)]
+        [ScQuantity("scenario.catfv.i.To", IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_To { get; set; }
 
 
-        [ScQuantity("scenario.catfv.i.Po", IsFull = true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantity("scenario.catfv.i.Po", IsFull = true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity catfv_Po { get; set; }
 
 
-        [ScQuantity("scenario.catfv.i.Mo", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantity("scenario.catfv.i.Mo", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_Mo { get; set; }
 
 
 
-        [ScQuantity("scenario.catfv.i.No", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantity("scenario.catfv.i.No", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_No { get; set; }
 
-        [ScQuantity("scenario.catfv.i.Vvol", IsFull = true, UnitType = Quantity.UnitTypeId.kg_to_tons)]
+        [ScQuantity("scenario.catfv.i.Vvol", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_Vo { get; set; }
         /// <summary>
         /// These values are bound through attributes rather than read in WireSection. They reach
@@ -113,23 +113,23 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("tr", true, Format = "#,0.00")]
         public double tr { get; set; }
 
-        [ScQuantity("pr", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true, Format = "#,0.00")]
+        [ScQuantity("pr", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true, Format = "#,0.00")]
         public Quantity pr { get; set; }
-        [ScQuantity("a0", true, Format = "#,0.00", UnitType = Quantity.UnitTypeId.lengthPerTime)]
+        [ScQuantity("a0", true, Format = "#,0.00", UnitType = UnitConverter.VELOCITY)]
         public Quantity a0 { get; set; }
        
         [ScVal("pso", true, Format = "#,0.00")]
         public double pso { get; set; }
 
-        [ScQuantityList("Xs", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("Xs", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xs { get; set; }
-        [ScQuantityList("Ys", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("Ys", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Ys { get; set; }
-        [ScQuantityList("Rs", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("Rs", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Rs { get; set; }
-        [ScQuantityList("Is", true, IsAbsolutePressure = true, UnitType = Quantity.UnitTypeId.barA)]
+        [ScQuantityList("Is", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> ips { get; set; }
-        [ScQuantityList("Opc", true, IsAbsolutePressure = true, UnitType = Quantity.UnitTypeId.barA)]
+        [ScQuantityList("Opc", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> Opc { get; set; }
         [Sc("ts", true, true)]
         public List<double> tds { get; set; }
@@ -152,13 +152,13 @@ namespace calnoVio.Report.Model.Methods
         [Sc("Bodys", true, true)]
         public List<double> Bodys { get; set; }
 
-        [ScQuantityList("Xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("Xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xc { get; set; }
-        [ScQuantityList("Ac", true, UnitType = Quantity.UnitTypeId.length)]
+        [ScQuantityList("Ac", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Ac { get; set; }
-        [ScQuantityList("Ops", true, IsAbsolutePressure = true, UnitType = Quantity.UnitTypeId.barA)]
+        [ScQuantityList("Ops", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> Ops { get; set; }
-        [ScQuantityList("Ic", true, IsAbsolutePressure = true, UnitType = Quantity.UnitTypeId.barA)]
+        [ScQuantityList("Ic", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> ipc { get; set; }
         [Sc("tc", true, true)]
         public List<double> tdc { get; set; }
@@ -184,133 +184,133 @@ namespace calnoVio.Report.Model.Methods
         [Sc("PRs", true, true)]
         public List<double> PRs { get; set; }
 
-        [ScQuantityList("GlassX", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("GlassX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> GlassX { get; set; }
 
-        [ScQuantityList("StructX", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("StructX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> StructX { get; set; }
 
-        [ScQuantityList("EarX", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("EarX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> EarX { get; set; }
 
-        [ScQuantityList("LungX", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("LungX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> LungX { get; set; }
 
-        [ScQuantityList("ImpactX", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("ImpactX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> ImpactX { get; set; }
 
-        [ScQuantityList("BodyX", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("BodyX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> BodyX { get; set; }
 
         [Sc("infra.pr", true, true)]
         public List<double> structural_damage_PR { get; set; }
 
-        [ScQuantityList("infra.ccpsa.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.ccpsa.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSA_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsb.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.ccpsb.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSB_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsc.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.ccpsc.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSC_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsd.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.ccpsd.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSD_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpse.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.ccpse.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSE_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsf.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.ccpsf.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSF_Xc { get; set; }
 
-        [ScQuantityList("infra.tnoa.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.tnoa.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_tnoa_X { get; set; }
 
-        [ScQuantityList("infra.cia1.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.cia1.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA1_Xc { get; set; }
 
-        [ScQuantityList("infra.cia2.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.cia2.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA2_Xc { get; set; }
 
-        [ScQuantityList("infra.cia3.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.cia3.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA3_Xc { get; set; }
 
-        [ScQuantityList("infra.cia4.xc", true, UnitType = Quantity.UnitTypeId.lengthLarge)]
+        [ScQuantityList("infra.cia4.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA4_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsa.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsa.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSA_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsb.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsb.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSB_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsc.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsc.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSC_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsd.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsd.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSD_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpse.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpse.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSE_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsf.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsf.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSF_Opc { get; set; }
 
-        [ScQuantityList("infra.tnoa.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.tnoa.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_tnoa_Opc { get; set; }
 
-        [ScQuantityList("infra.cia1.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia1.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA1_Opc { get; set; }
 
-        [ScQuantityList("infra.cia2.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia2.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA2_Opc { get; set; }
 
-        [ScQuantityList("infra.cia3.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia3.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA3_Opc { get; set; }
 
-        [ScQuantityList("infra.cia4.opc", true, UnitType = Quantity.UnitTypeId.barA, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia4.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA4_Opc { get; set; }
 
-        [ScQuantity("scenario.catfv.o.Ts", IsFull = true, UnitType = Quantity.UnitTypeId.degK)]
+        [ScQuantity("scenario.catfv.o.Ts", IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Ts { get; set; }
 
-        [ScQuantity("scenario.catfv.o.Tdew", IsFull = true, UnitType = Quantity.UnitTypeId.degK)]
+        [ScQuantity("scenario.catfv.o.Tdew", IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Tdew { get; set; }
 
-        [ScQuantity("scenario.catfv.o.TdewH2o", IsFull = true, UnitType = Quantity.UnitTypeId.degK)]
+        [ScQuantity("scenario.catfv.o.TdewH2o", IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Tdew_h2o { get; set; }
 
-        [ScDivQuantity("scenario.catfv.o.Wk", IsFull = true, UnitType1 = Quantity.UnitTypeId.kg, UnitType2 = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScDivQuantity("scenario.catfv.o.Wk", IsFull = true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.MASS)]
         public DivQuantity catfv_Work { get; set; }
 
-        [ScDivQuantity("scenario.catfv.o.Ae", IsFull = true, UnitType1 = Quantity.UnitTypeId.kg, UnitType2 = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScDivQuantity("scenario.catfv.o.Ae", IsFull = true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.MASS)]
         public DivQuantity catfv_AE { get; set; }
 
-        [ScQuantity("scenario.catfv.o.uo", IsFull = true, UnitType = Quantity.UnitTypeId.lengthPerTime)]
+        [ScQuantity("scenario.catfv.o.uo", IsFull = true, UnitType = UnitConverter.VELOCITY)]
         public Quantity catfv_uo { get; set; }
 
-        [ScQuantity("scenario.catfv.o.Tf", IsFull = true, UnitType = Quantity.UnitTypeId.degK)]
+        [ScQuantity("scenario.catfv.o.Tf", IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Tf { get; set; }
 
-        [ScQuantity("scenario.catfv.o.Na", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantity("scenario.catfv.o.Na", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_Na { get; set; }
 
-        [ScQuantity("scenario.catfv.o.Nh2o", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantity("scenario.catfv.o.Nh2o", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_N_h2o { get; set; }
 
         [ScVal("scenario.catfv.i.Co", IsFull = true)]
         public double catfv_Co { get; set; }
 
-        [ScQuantity("scenario.catfv.o.TimeUFL", IsFull = true, UnitType = Quantity.UnitTypeId.timeSecond)]
+        [ScQuantity("scenario.catfv.o.TimeUFL", IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity catfv_TimeUFL { get; set; }
 
-        [ScQuantity("scenario.catfv.o.TimeLFL", IsFull = true, UnitType = Quantity.UnitTypeId.timeSecond)]
+        [ScQuantity("scenario.catfv.o.TimeLFL", IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity catfv_TimeLFL { get; set; }
 
-        [ScQuantity("scenario.catfv.o.MaxTime", IsFull = true, UnitType = Quantity.UnitTypeId.timeSecond)]
+        [ScQuantity("scenario.catfv.o.MaxTime", IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity catfv_MaxTime { get; set; }
 
-        [ScQuantity("scenario.catfv.o.MaxMexp", IsFull = true, UnitType = Quantity.UnitTypeId.kmol_to_lbmol)]
+        [ScQuantity("scenario.catfv.o.MaxMexp", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_MaxMexp { get; set; }
 
 

@@ -349,11 +349,11 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Always NaN, so the NaNs format option decides what the report shows.
         /// </summary>
-        [ScFormat(NanMethod.NaNs)]
+        [ScFormat(NanMethod.NA)]
         public double PercentPDrop { get { return double.NaN; } }
 
 
-        [ScFormat(NanMethod.NaNs)]
+        [ScFormat(NanMethod.NA)]
         public double PercentBackP { get { return double.NaN; } }
 
         [ScQuantity("Tr", true, UnitType = 9)]
@@ -365,7 +365,7 @@ namespace calnoVio.Report.Model.Methods
         [ScQuantity("Pa", false, UnitType = 8)]
         public Quantity BackP { get; set; }
 
-        [ScUnit("T", true, Unit = UnitName.Temperature)]
+        [ScUnit("T", true, Unit = UnitName.Temp)]
         public double OutletTVal { get; set; }
 
         public string OutletT
@@ -380,7 +380,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScUnit("T", true, Unit = UnitName.Temperature)]
+        [ScUnit("T", true, Unit = UnitName.Temp)]
         public double ExitTVal { get; set; }
 
         public string ExitTemperature

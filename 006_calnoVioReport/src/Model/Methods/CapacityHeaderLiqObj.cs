@@ -32,13 +32,13 @@ namespace calnoVio.Report.Model.Methods
 
 
         #region Stream Specific
-        [ScVal("p.GPM", blankNaN: true, Format = "#,0.00")]
+        [ScVal("p.GPM", NanMethod = NanMethod.Empty, Format = "#,0.00")]
         public double VolFlowRate { get; set; }  //GPM
 
-        [Sc("p.ndoti", blankNaN: true, ArrayRow: true)]
+        [Sc("p.ndoti", ArrayRow = true)]
         public List<double> LiqInRateList { get; set; }
 
-        [Sc("p.ndot", blankNaN: true, ArrayRow: true)]
+        [Sc("p.ndot", ArrayRow = true)]
         public List<double> LiqOutRateList { get; set; }
 
         /// <summary>
@@ -234,24 +234,24 @@ namespace calnoVio.Report.Model.Methods
         #region ICapacityObj Interface
         public DivQuantity DeviceCapacity { get; set; }
 
-        [ScFormat(NanMethod.NanStringZero)]
+        [ScFormat(NanMethod.ReturnZero)]
         public double PercentPDrop { get { return Double.NaN; } }    //don't care. just does the json and excel things
-        [ScFormat(NanMethod.NanStringZero)]
+        [ScFormat(NanMethod.ReturnZero)]
         public double PercentBackP { get { return Double.NaN; } }    //don't care. just does the json and excel things
 
-        [ScQuantity("Tr", blankNaN: true, UnitType = UnitName.T)]
+        [ScQuantity("Tr", NanMethod = NanMethod.Empty, UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
-        [ScQuantity("Pr", blankNaN: true, UnitType = UnitName.P)]
+        [ScQuantity("Pr", NanMethod = NanMethod.Empty, UnitType = UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
-        [ScQuantity("Pa", blankNaN: false, UnitType = UnitName.P)]
+        [ScQuantity("Pa", UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
         /// <summary>
         /// output value for liquid heaters with heat transfer. we can't have a string output in a Double
         /// </summary>
-        [ScUnit("T", blankNaN: true, Unit = UnitName.T)]
+        [ScUnit("T", NanMethod = NanMethod.Empty, Unit = UnitName.Temp)]
         public Double OutletTVal { get; set; }
         /// <summary>
         /// A NaN temperature shows as an empty string instead of "NaN".
@@ -263,7 +263,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Output temperature for solids
         /// </summary>
-        [ScUnit("T", blankNaN: true, Unit = UnitName.T)]
+        [ScUnit("T", NanMethod = NanMethod.Empty, Unit = UnitName.Temp)]
         public Double ExitTVal { get; set; }
         public String ExitTemperature { get { return Double.IsNaN(ExitTVal) ? "" : ExitTVal.ToString("#,0.00"); } }
 

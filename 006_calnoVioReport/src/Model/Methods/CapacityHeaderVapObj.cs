@@ -28,16 +28,16 @@ namespace calnoVio.Report.Model.Methods
         public override string GetDocName() { return "CalcHeaderVapSection"; }
 
         #region Stream Specific
-        [ScVal("p.Mach", blankNaN: true)]
+        [ScVal("p.Mach", NanMethod = NanMethod.Empty)]
         public double ExitMachNum { get; set; }
 
-        [ScVal("p.SCFH", blankNaN: true, Format = "#,0.00")]
+        [ScVal("p.SCFH", NanMethod = NanMethod.Empty, Format = "#,0.00")]
         public double VolFlowRate { get; set; }  //SCFH
 
-        [Sc("p.Ndoti", blankNaN: true, ArrayRow: true)]
+        [Sc("p.Ndoti", ArrayRow = true)]
         public List<double> VapInRateList { get; set; }
 
-        [Sc("p.Ndot", blankNaN: true, ArrayRow: true)]
+        [Sc("p.Ndot", ArrayRow = true)]
         public List<double> VapOutRateList { get; set; }
 
         /// <summary>
@@ -244,24 +244,24 @@ namespace calnoVio.Report.Model.Methods
         #region ICapacityObj Interface
         public DivQuantity DeviceCapacity { get; set; }
 
-        [ScFormat(NanMethod.NanStringZero)]
+        [ScFormat(NanMethod.ReturnZero)]
         public double PercentPDrop { get { return Double.NaN; } }    //don't care. just does the json and excel things
-        [ScFormat(NanMethod.NanStringZero)]
+        [ScFormat(NanMethod.ReturnZero)]
         public double PercentBackP { get { return Double.NaN; } }    //don't care. just does the json and excel things
 
-        [ScQuantity("Tr", blankNaN: true, UnitType = UnitName.T)]
+        [ScQuantity("Tr", NanMethod = NanMethod.Empty, UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
-        [ScQuantity("Pr", blankNaN: true, UnitType = UnitName.P)]
+        [ScQuantity("Pr", NanMethod = NanMethod.Empty, UnitType = UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
-        [ScQuantity("Pa", blankNaN: false, UnitType = UnitName.P)]
+        [ScQuantity("Pa", UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
         /// <summary>
         /// output value for vapor heaters with heat transfer/sys-ctrl-temp. we can't have a string output in a Double
         /// </summary>
-        [ScUnit("T", blankNaN: true, Unit = UnitName.T)]
+        [ScUnit("T", NanMethod = NanMethod.Empty, Unit = UnitName.Temp)]
         public Double OutletTVal { get; set; }
         /// <summary>
         /// A NaN temperature shows as an empty string instead of "NaN".
@@ -273,7 +273,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Output temperature for solids
         /// </summary>
-        [ScUnit("T", blankNaN: true, Unit = UnitName.T)]
+        [ScUnit("T", NanMethod = NanMethod.Empty, Unit = UnitName.Temp)]
         public Double ExitTVal { get; set; }
         public String ExitTemperature { get { return Double.IsNaN(ExitTVal) ? "" : ExitTVal.ToString("#,0.00"); } }
 

@@ -76,13 +76,13 @@ namespace calnoVio.Report.Model.Methods
 		[ScVal("p.GPM", true, Format = "#,0.00")]
 		public double VolFlowRate { get; set; }
 
-		[ScFormat("0.00", NanMethod.FractionNa)]
+		[ScFormat("0.00", NanMethod.NA)]
 		public double ExitMach { get; set; }
 
-		[ScFormat("#,0.00", NanMethod.FractionNa)]
+		[ScFormat("#,0.00", NanMethod.NA)]
 		public double ExitSS { get; private set; }
 
-		[ScFormat("#,0.00", NanMethod.FractionNa)]
+		[ScFormat("#,0.00", NanMethod.NA)]
 		public double MaxSS { get; private set; }
 
 

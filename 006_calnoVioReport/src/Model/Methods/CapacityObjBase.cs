@@ -223,10 +223,10 @@ namespace calnoVio.Report.Model.Methods
 			}
 		}
 
-		[ScFormat(NanMethod.Zero)]
+		[ScFormat(NanMethod.ReturnZero)]
 		public double PercentPDrop { get; private set; }
 
-		[ScFormat(NanMethod.Zero)]
+		[ScFormat(NanMethod.ReturnZero)]
 		public double PercentBackP { get; private set; }
 
 		[ScQuantity("p.T", true, UnitType = 9, Format = "#,0.00")]

@@ -42,10 +42,10 @@ namespace calnoVio.Report.Model.Methods
 		[ScVal("p.Mach", true, Format = "0.00")]
 		public double ExitMach { get; set; }
 
-		[ScFormat("#,0.00", NanMethod.FractionNa)]
+		[ScFormat("#,0.00", NanMethod.NA)]
 		public double ExitSS { get; private set; }
 
-		[ScFormat("#,0.00", NanMethod.FractionNa)]
+		[ScFormat("#,0.00", NanMethod.NA)]
 		public double MaxSS { get; private set; }
 
 		[ScVal("p.SCFH", true, Format = "#,0.00")]

@@ -49,22 +49,22 @@ namespace calnoVio.Report.Model.Methods
 
 		#region Properties
 
-		[ScUnit("Vt", true, IsArray = true, Unit = UnitName.VOLUME)]
+		[ScUnit("Vt", true, IsArray = true, Unit = UnitName.Vol)]
 		public double TotalVol { get; set; }
 
-		[ScUnit("To", false, Unit = UnitName.TEMP)]
+		[ScUnit("To", false, Unit = UnitName.Temp)]
 		public double InitialT { get; set; }
 
 		[ScQuantity("Po", false, UnitType = 8)]
 		public Quantity InitialP { get; set; }
 
-		[ScUnit("Sfo", false, Unit = UnitName.VELOCITY)]
+		[ScUnit("Sfo", false, Unit = UnitName.Velocity)]
 		public double InitialSpeed { get; set; }
 
-		[ScUnit("SfTo", false, Unit = UnitName.TEMP)]
+		[ScUnit("SfTo", false, Unit = UnitName.Temp)]
 		public double InitialSpeedT { get; set; }
 
-		[ScUnit("SfPo", false, Unit = UnitName.PGAUGE)]
+		[ScUnit("SfPo", false, Unit = UnitName.Psig)]
 		public double InitialSpeedP { get; set; }
 
 		[ScVal("Sfa", false)]
@@ -84,22 +84,22 @@ namespace calnoVio.Report.Model.Methods
 		[ScVal("Ew", false)]
 		public double EnergyFraction { get; set; }
 
-		[ScUnit("Av", false, Unit = UnitName.AREA)]
+		[ScUnit("Av", false, Unit = UnitName.Area)]
 		public double VentArea1 { get; set; }
 
-		[ScUnit("Av2", false, Unit = UnitName.AREA)]
+		[ScUnit("Av2", false, Unit = UnitName.Area)]
 		public double VentArea2 { get; set; }
 
-		[ScUnit("Av3", false, Unit = UnitName.AREA)]
+		[ScUnit("Av3", false, Unit = UnitName.Area)]
 		public double VentArea3 { get; set; }
 
-		[ScUnit("Pset", false, Unit = UnitName.PGAUGE)]
+		[ScUnit("Pset", false, Unit = UnitName.Psig)]
 		public double VentP1 { get; set; }
 
-		[ScUnit("Pset2", false, Unit = UnitName.PGAUGE)]
+		[ScUnit("Pset2", false, Unit = UnitName.Psig)]
 		public double VentP2 { get; set; }
 
-		[ScUnit("Pset3", false, Unit = UnitName.PGAUGE)]
+		[ScUnit("Pset3", false, Unit = UnitName.Psig)]
 		public double VentP3 { get; set; }
 
 		[ScVal("Cd", false)]
@@ -121,7 +121,7 @@ namespace calnoVio.Report.Model.Methods
 		/// Absolute peak pressure in SI, derived from the ratio. For example, ratio 8 and initial
 		/// 101325 Pa give 810600 Pa.
 		/// </summary>
-		[ScFormat(NanMethod.FractionNa)]
+		[ScFormat(NanMethod.NA)]
 		public double MaxP
 		{
 			get { return (PressureRatio * InitialP.SiVal); }
@@ -133,16 +133,16 @@ namespace calnoVio.Report.Model.Methods
 		[ScVal("Kg", true, IsArray = true, IsMax = true)]
 		public double MaxKg { get; set; }
 
-		[ScUnit("Sf", true, IsArray = true, IsMax = true, Unit = UnitName.VELOCITY)]
+		[ScUnit("Sf", true, IsArray = true, IsMax = true, Unit = UnitName.Velocity)]
 		public double MaxSpeed { get; set; }
 
-		[ScUnit("Tf", true, IsArray = true, IsMax = true, Unit = UnitName.TEMP)]
+		[ScUnit("Tf", true, IsArray = true, IsMax = true, Unit = UnitName.Temp)]
 		public double MaxFrameT { get; set; }
 
-		[ScUnit("Tu", true, IsArray = true, IsMax = true, Unit = UnitName.TEMP)]
+		[ScUnit("Tu", true, IsArray = true, IsMax = true, Unit = UnitName.Temp)]
 		public double MaxUnburntT { get; set; }
 
-		[ScUnit("Tb", true, IsArray = true, IsMax = true, Unit = UnitName.TEMP)]
+		[ScUnit("Tb", true, IsArray = true, IsMax = true, Unit = UnitName.Temp)]
 		public double MaxProductT { get; set; }
 
 		#endregion

@@ -46,16 +46,16 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Kst", false)]
         public double DeflagIndex { get; set; }
 
-        [ScUnit("Pmax", false, Unit = UnitName.Pressure)]
+        [ScUnit("Pmax", false, Unit = UnitName.P)]
         public double PMax { get; set; }
 
-        [ScUnit("Pinit", false, Unit = UnitName.Pressure)]
+        [ScUnit("Pinit", false, Unit = UnitName.P)]
         public double PInit { get; set; }
 
-        [ScUnit("Pstat", false, Unit = UnitName.Pressure)]
+        [ScUnit("Pstat", false, Unit = UnitName.P)]
         public double PBurst { get; set; }
 
-        [ScUnit("Pred", false, Unit = UnitName.Pressure)]
+        [ScUnit("Pred", false, Unit = UnitName.P)]
         public double PReduced { get; set; }
 
         [ScUnit("Mp", false, Unit = UnitName.Mass)]
@@ -73,7 +73,7 @@ namespace calnoVio.Report.Model.Methods
         [ScBool("silo", false)]
         public bool IsSilo { get; set; }
 
-        [ScUnit("Vol", false, Unit = UnitName.Volume, Format = "#,0.00")]
+        [ScUnit("Vol", false, Unit = UnitName.Vol, Format = "#,0.00")]
         public double EnclosureVol { get; set; }
 
         [ScVal("lod", false)]
@@ -82,28 +82,28 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Xr", false)]
         public double FillFrac { get; set; }
 
-        [ScUnit("Ac", false, Unit = UnitName.Area2, Format = "#,0.00")]
+        [ScUnit("Ac", false, Unit = UnitName.Area, Format = "#,0.00")]
         public double CrossArea { get; set; }
 
-        [ScUnit("As", false, Unit = UnitName.Area2, Format = "#,0.00")]
+        [ScUnit("As", false, Unit = UnitName.Area, Format = "#,0.00")]
         public double TotalArea { get; set; }
 
-        [ScUnit("Qa", false, Unit = UnitName.VolRate)]
+        [ScUnit("Qa", false, Unit = UnitName.VolPerTime)]
         public double VolFlowRate { get; set; }
 
         [ScUnit("Vtan", false, Unit = UnitName.Velocity)]
         public double AirVelocity { get; set; }
 
-        [ScUnit("La", false, Unit = UnitName.Length)]
+        [ScUnit("La", false, Unit = UnitName.Len)]
         public double EquipLength { get; set; }
 
-        [ScUnit("Ld", false, Unit = UnitName.Length)]
+        [ScUnit("Ld", false, Unit = UnitName.Len)]
         public double VentLength { get; set; }
 
         [ScVal("Kd", false, Format = "0.000")]
         public override double Coeff { get; set; }
 
-        [ScUnit("eps", false, Unit = UnitName.Length, Format = "0.00########")]
+        [ScUnit("eps", false, Unit = UnitName.Len, Format = "0.00########")]
         public double Roughness
         {
             get
@@ -119,22 +119,22 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("Error_ddt", true, true)]
         public DBPair ErrorDDT { get; set; }
 
-        [ScUnit("A", true, Unit = UnitName.Area2)]
+        [ScUnit("A", true, Unit = UnitName.Area)]
         public double CalcVentSize { get; set; }
 
-        [ScUnit("Lmax", true, Unit = UnitName.Length)]
+        [ScUnit("Lmax", true, Unit = UnitName.Len)]
         public double MaxLength { get; set; }
 
-        [ScUnit("Leff", true, Unit = UnitName.Length)]
+        [ScUnit("Leff", true, Unit = UnitName.Len)]
         public double EffectiveLength { get; set; }
 
-        [ScUnit("Lddt", true, Unit = UnitName.Length)]
+        [ScUnit("Lddt", true, Unit = UnitName.Len)]
         public double DDTLength { get; set; }
 
         [ScUnit("Fr", true, Unit = UnitName.Force)]
         public double MaxForce { get; set; }
 
-        [ScUnit("Imp", true, Unit = UnitName.ForceTime, Format = "0.00##")]
+        [ScUnit("Imp", true, Unit = UnitName.ForceDotTime, Format = "0.00##")]
         public double TotalImpulse { get; set; }
 
         [ScUnit("tr", true, Unit = UnitName.Time, Format = "0.00")]
@@ -205,13 +205,13 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("iopt", false, true)]
         public string FireOrUserHeating { get; set; }
 
-        [ScUnit("M", false, Unit = UnitName.Mass2, Format = "#,0.00")]
+        [ScUnit("M", false, Unit = UnitName.Mass, Format = "#,0.00")]
         public double LiqMass { get; set; }
 
         [ScUnit("Q", false, Unit = UnitName.Power, Format = "#,0.00")]
         public double HeatingLoad { get; set; }
 
-        [ScQuantity("Pset", false, UnitType = (int)UnitType.Pressure_P)]
+        [ScQuantity("Pset", false, UnitType = (int)UnitConverter.PRES)]
         public Quantity PSet { get; set; }
 
         [ScVal("op", false)]
@@ -220,19 +220,19 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Cd", false, Format = "0.000")]
         public override double Coeff { get; set; }
 
-        [ScQuantity("Tmax", true, UnitType = (int)UnitType.Temperature)]
+        [ScQuantity("Tmax", true, UnitType = (int)UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
-        [ScQuantity("Pmax", true, UnitType = (int)UnitType.Pressure_P)]
+        [ScQuantity("Pmax", true, UnitType = (int)UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
         [ScVal("Ymax", true)]
         public double VaporFrac { get; set; }
 
-        [ScUnit("Mmax", true, Unit = UnitName.Mass2, Format = "#,0.00")]
+        [ScUnit("Mmax", true, Unit = UnitName.Mass, Format = "#,0.00")]
         public double MassInVessel { get; set; }
 
-        [ScDivQuantity("Mdot", true, UnitType1 = (int)UnitType.Mass, UnitType2 = (int)UnitType.Time, Format = "#,0.00")]
+        [ScDivQuantity("Mdot", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME, Format = "#,0.00")]
         public override DivQuantity ReliefRate
         {
             get
@@ -245,7 +245,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScQuantity("A", true, UnitType = (int)UnitType.Area_A, HasFormat2 = true, Format = "#,0.000", Threshold = 0.01, Format2 = "0.000E+0")]
+        [ScQuantity("A", true, UnitType = (int)UnitConverter.AREA, HasFormat2 = true, Format = "#,0.000", Threshold = 0.01, Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
 
         /// <summary>
@@ -346,8 +346,8 @@ namespace calnoVio.Report.Model.Methods
                 rate = rate * Mixture.MwList[i++];
                 valueLiquid += rate;
             }
-            VaporRate = new DivQuantity((int)UnitType.Mass, (int)UnitType.Time, valueVapor);
-            LiquidRate = new DivQuantity((int)UnitType.Mass, (int)UnitType.Time, valueLiquid);
+            VaporRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, valueVapor);
+            LiquidRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, valueLiquid);
         }
 
         [ScVal("p.SCFH", true, Format = "#,0.00")]
@@ -378,16 +378,16 @@ namespace calnoVio.Report.Model.Methods
         protected override void FillExtraStreamData(Dictionary<string, string> dict, int i, double dMw)
         {
             double value = 0.0;
-            DivQuantity dq1 = new DivQuantity((int)UnitType.Mass, (int)UnitType.Time, VapInRateList[i]);
+            DivQuantity dq1 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, VapInRateList[i]);
             value = dq1.Val * dMw;
             dict.Add("@VaporIn", value.ToString("#,0.00"));
-            DivQuantity dq2 = new DivQuantity((int)UnitType.Mass, (int)UnitType.Time, VapOutRateList[i]);
+            DivQuantity dq2 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, VapOutRateList[i]);
             value = dq2.Val * dMw;
             dict.Add("@VaporOut", value.ToString("#,0.00"));
-            DivQuantity dq3 = new DivQuantity((int)UnitType.Mass, (int)UnitType.Time, LiqInRateList[i]);
+            DivQuantity dq3 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, LiqInRateList[i]);
             value = dq3.Val * dMw;
             dict.Add("@LiquidIn", value.ToString("#,0.00"));
-            DivQuantity dq4 = new DivQuantity((int)UnitType.Mass, (int)UnitType.Time, LiqOutRateList[i]);
+            DivQuantity dq4 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, LiqOutRateList[i]);
             value = dq4.Val * dMw;
             dict.Add("@LiquidOut", value.ToString("#,0.00"));
         }

@@ -905,12 +905,12 @@ namespace calnoVio.Report.Model.Methods
 				if (reliefRate == null)
 				{
 					if (TotalFlowList[maxPIndex] > 0)
-						reliefRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, TotalFlowList[maxPIndex]);
+						reliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, TotalFlowList[maxPIndex]);
 					else
 					{
 						if (firstIndex == -1)
 							firstIndex = 0;
-						reliefRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, TotalFlowList[firstIndex]);
+						reliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, TotalFlowList[firstIndex]);
 					}
 				}
 				return reliefRate;
@@ -927,7 +927,7 @@ namespace calnoVio.Report.Model.Methods
 				// This indexes the first flowing pipe's list at the shared first-flow sample, so
 				// CheckForFlow must have run first.
 				double val = LiqFlowListArray[firstFlowListArrayIndex][firstIndex];
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 		/// <summary>
@@ -941,7 +941,7 @@ namespace calnoVio.Report.Model.Methods
 				// The bottom rate is read from the array slot picked by firstFlowBotListArrayIndex
 				// at the same first-flow sample.
 				double val = LiqFlowListArray[firstFlowBotListArrayIndex][firstIndex];
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 				
 			}
 		}
@@ -952,7 +952,7 @@ namespace calnoVio.Report.Model.Methods
 			{
 				double val = VapFlowListArray[firstFlowListArrayIndex][firstIndex];
 
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 		[ScFormat(NanMethod.ReturnZero)]
@@ -962,7 +962,7 @@ namespace calnoVio.Report.Model.Methods
 			{
 				double val = TotalFlowList[firstIndex];
 
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 		[ScFormat(NanMethod.ReturnZero)]
@@ -971,7 +971,7 @@ namespace calnoVio.Report.Model.Methods
 			get
 			{
 				double val = LiqFlowListArray[firstFlowListArrayIndex][maxIndex];
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 
@@ -981,7 +981,7 @@ namespace calnoVio.Report.Model.Methods
 			get
 			{
 				double val = LiqFlowListArray[firstFlowBotListArrayIndex][maxIndex];
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 
@@ -991,7 +991,7 @@ namespace calnoVio.Report.Model.Methods
 			get
 			{
 				double val = VapFlowListArray[firstFlowListArrayIndex][maxIndex];
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 		[ScFormat(NanMethod.ReturnZero)]
@@ -1000,7 +1000,7 @@ namespace calnoVio.Report.Model.Methods
 			get
 			{
 				double val = TotalFlowList[maxIndex];
-				return new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, val);
+				return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, val);
 			}
 		}
 
@@ -1080,7 +1080,7 @@ namespace calnoVio.Report.Model.Methods
 			{
 				// An out-of-range index or a null list falls back to 0, so the relief-rate sum
 				// still gets a number.
-				firstLiqFlowRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, liqFlowRate[firstIndex]).SiVal;
+				firstLiqFlowRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, liqFlowRate[firstIndex]).SiVal;
 			}
 			catch
 			{
@@ -1092,7 +1092,7 @@ namespace calnoVio.Report.Model.Methods
 			double firstVapFlowRate = 0.0;
 			try
 			{
-				firstVapFlowRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, vapFlowRate[firstIndex]).SiVal;
+				firstVapFlowRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, vapFlowRate[firstIndex]).SiVal;
 			}
 			catch
 			{
@@ -1106,7 +1106,7 @@ namespace calnoVio.Report.Model.Methods
 			try
 			{
 				// The bottom liquid list is read at this pipe's first-flow index for every pipe.
-				firstBotFlowRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, LiqFlowBotList[firstIndex]).SiVal;
+				firstBotFlowRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, LiqFlowBotList[firstIndex]).SiVal;
 			}
 			catch
 			{
@@ -1121,15 +1121,15 @@ namespace calnoVio.Report.Model.Methods
 
 			// The max rates always come from the first flowing pipe at maxIndex, whatever pipe is
 			// passed in.
-			DivQuantity maxLiqFlowRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, LiqFlowListArray[firstFlowListArrayIndex][maxIndex]);
+			DivQuantity maxLiqFlowRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, LiqFlowListArray[firstFlowListArrayIndex][maxIndex]);
 			double val = UnitTool.ToMassPerTime(maxLiqFlowRate.SiVal);
 			dict.Add("@MaxLiqFlowRate", val.ToString("#,0.00"));
 
-			DivQuantity maxVapFlowRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, VapFlowListArray[firstFlowListArrayIndex][maxIndex]);
+			DivQuantity maxVapFlowRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, VapFlowListArray[firstFlowListArrayIndex][maxIndex]);
 			val = UnitTool.ToMassPerTime(maxVapFlowRate.SiVal);
 			dict.Add("@MaxVapFlowRate", val.ToString("#,0.00"));
 
-			DivQuantity maxReliefRate = new DivQuantity(PhysicalQuantity.MassPerTime, MassPerTimeUnit.KgPerSec, TotalFlowList[maxIndex]);
+			DivQuantity maxReliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, TotalFlowList[maxIndex]);
 			val = UnitTool.ToMassPerTime(maxReliefRate.SiVal);
 			dict.Add("@MaxReliefRate", val.ToString("#,0.00"));
 			if (CapasityObject != null)

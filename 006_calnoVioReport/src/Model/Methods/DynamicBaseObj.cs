@@ -562,7 +562,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get/Set Temperature at which the GetPres was calculated.
         /// </summary>
-        [ScQuantityAttribute("To", false, UnitType = UnitType.Temp)]
+        [ScQuantityAttribute("To", false, UnitType = UnitConverter.TEMP)]
         public Quantity Temp
         {
             get
@@ -578,13 +578,13 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get/Set Inlet PB 
         /// </summary>
-        [ScQuantityAttribute("Po", false, UnitType = UnitType.Pressure)]
+        [ScQuantityAttribute("Po", false, UnitType = UnitConverter.PRES)]
         public Quantity Pressure { get; set; }
 
         /// <summary>
         /// Get/Set top Flow Back P
         /// </summary>
-        [ScQuantityAttribute("Pa", false, UnitType = UnitType.Pressure)]
+        [ScQuantityAttribute("Pa", false, UnitType = UnitConverter.PRES)]
         public Quantity TopFlowBackP 
         {
             get
@@ -603,7 +603,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get/Set bottom Flow Back p 
         /// </summary>
-        [ScQuantityAttribute("Pabot", false, UnitType = UnitType.Pressure)]
+        [ScQuantityAttribute("Pabot", false, UnitType = UnitConverter.PRES)]
         public Quantity BottomFlowBackP
         {
             get
@@ -627,7 +627,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get/Set Set Pressure.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public Quantity SetP
         {
             get
@@ -636,7 +636,7 @@ namespace calnoVio.Report.Model.Methods
                 // burst pressure; otherwise it is NaN in pressure units.
                 if (piping == null)
                 {
-                    return new Quantity(UnitType.Pressure, double.NaN);
+                    return new Quantity(UnitConverter.PRES, double.NaN);
 
                 }
                 if (piping.PRV != null)
@@ -647,7 +647,7 @@ namespace calnoVio.Report.Model.Methods
                 {
                     return piping.InletRD.BurstP;
                 }
-                return new Quantity(UnitType.Pressure, double.NaN);
+                return new Quantity(UnitConverter.PRES, double.NaN);
             }
         }
 
@@ -655,7 +655,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get the time of the calc.
         /// </summary>
-        [ScFormat("0.###", ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat("0.###", ScObj.Attributes.NanMethod.NA)]
         public double Time
         {
             get
@@ -673,7 +673,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get the time of the calc.
         /// </summary>
-        [ScFormat("0.###", ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat("0.###", ScObj.Attributes.NanMethod.NA)]
         public double FirstTime
         {
             get
@@ -689,7 +689,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get the temperature of the calc.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public double OutT
         {
             get
@@ -712,7 +712,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get the temperature of the calc.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public double FirstOutT
         {
             get
@@ -732,7 +732,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Gets the max P for all pipings.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public double MaxP
         {
             get
@@ -763,7 +763,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Gets the max T for all pipings.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public double MaxT
         {
             get
@@ -794,7 +794,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get the pressure at which all other properties were calculated.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public double OutP
         {
             get
@@ -813,7 +813,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get the pressure at which all other properties were calculated.
         /// </summary>
-        [ScFormat(ScObj.Attributes.NanMethod.NaNAll)]
+        [ScFormat(ScObj.Attributes.NanMethod.NA)]
         public double FirstOutP
         {
             get
@@ -943,7 +943,7 @@ namespace calnoVio.Report.Model.Methods
 					}
 					else
 					{
-                        this.requiredArea = new Quantity(UnitType.Area, double.NaN);
+                        this.requiredArea = new Quantity(UnitConverter.AREA, double.NaN);
 					}
 				}
 				return this.requiredArea;

@@ -48,50 +48,50 @@ namespace calnoVio.Report.Model.Methods
 
         #region Properties
 
-        [ScQuantity("T", UnitType = UnitType.TEMPERATURE)]
+        [ScQuantity("T", UnitType = UnitConverter.TEMP)]
         public Quantity T
         {
             get; set;
         }
-        [ScQuantity("Po", UnitType = UnitType.PRESSURE)]
+        [ScQuantity("Po", UnitType = UnitConverter.PRES)]
         public Quantity Po
         {
             get; set;
         }
-        [ScQuantity("Ps", UnitType = UnitType.PRESSURE)]
+        [ScQuantity("Ps", UnitType = UnitConverter.PRES)]
         public Quantity Ps
         {
             get; set;
         }
-        [ScQuantity("Zo", UnitType = UnitType.LENGTH, Format = "0.000")]
+        [ScQuantity("Zo", UnitType = UnitConverter.LENGTH, Format = "0.000")]
         public Quantity Zo
         {
             get; set;
         }
-        [ScQuantity("Zh", UnitType = UnitType.LENGTH, Format = "0.000")]
+        [ScQuantity("Zh", UnitType = UnitConverter.LENGTH, Format = "0.000")]
         public Quantity Zh
         {
             get; set;
         }
-        [ScQuantity("Dh", UnitType = UnitType.LENGTH, Format = "0.000")]
+        [ScQuantity("Dh", UnitType = UnitConverter.LENGTH, Format = "0.000")]
         public Quantity Dh
         {
             get; set;
         }
 
-        [ScQuantity("rho", UnitType = UnitType.DENSITY_MASS, Format = "0.000")]
+        [ScQuantity("rho", UnitType = UnitConverter.DENMASS, Format = "0.000")]
         public Quantity rho
         {
             get; set;
         }
 
-        [ScQuantity("Dur", UnitType = UnitType.TIME, IsOutput = true, Format = "0.000")]
+        [ScQuantity("Dur", UnitType = UnitConverter.TIME, IsOutput = true, Format = "0.000")]
         public Quantity Dur
         {
             get; set;
         }
 
-        [ScDivQuantity("Mdota", UnitType1 = UnitType.MASS, UnitType2 = UnitType.TIME, IsOutput = true, Format = "0.000")]
+        [ScDivQuantity("Mdota", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, IsOutput = true, Format = "0.000")]
         public DivQuantity Mdota
         {
             get; set;
@@ -102,7 +102,7 @@ namespace calnoVio.Report.Model.Methods
             get; set;
         }
 
-        [ScDivQuantity("pmdot", UnitType1 = UnitType.MASS, UnitType2 = UnitType.TIME, IsOutput = true, Format = "0.000")]
+        [ScDivQuantity("pmdot", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, IsOutput = true, Format = "0.000")]
         public DivQuantity pmdot
         {
             get; set;
@@ -179,7 +179,7 @@ namespace calnoVio.Report.Model.Methods
         #endregion
 
         DivQuantity reliefRate;
-        [ScFormat(NanMethod = NanMethod.Return0)]
+        [ScFormat(NanMethod = NanMethod.ReturnZero)]
         public override DivQuantity ReliefRate
         {
             get
@@ -192,14 +192,14 @@ namespace calnoVio.Report.Model.Methods
                     // positive, the flow at the first-flow sample is used instead.
                     if (TotalFlowList[this.maxPIndex] > 0)
                     {
-                        reliefRate = new DivQuantity(UnitType.MASS, UnitType.TIME,TotalFlowList[this.maxPIndex]);
+                        reliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME,TotalFlowList[this.maxPIndex]);
                     }
                     else
                     {
                         // A missing first-flow index (-1) is replaced by sample 0. This also
                         // overwrites the shared firstIndex field.
                         if (this.firstIndex == -1) firstIndex = 0;
-                        reliefRate = new DivQuantity(UnitType.MASS, UnitType.TIME, TotalFlowList[firstIndex]);
+                        reliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, TotalFlowList[firstIndex]);
                     }
                 }
 
@@ -210,7 +210,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScFormat("0.000", NanMethod = NanMethod.Return0)]
+        [ScFormat("0.000", NanMethod = NanMethod.ReturnZero)]
         public override double Coeff
         {
             get
@@ -247,7 +247,7 @@ namespace calnoVio.Report.Model.Methods
         {
             int firstIndex = this.FirstFlowIndices[pipe];
             double first = this.GetFlow(pipe, firstIndex);
-            DivQuantity firstmassFlow = new DivQuantity(ioUnit.UnitType.MASS, UnitType.TIME, first);
+            DivQuantity firstmassFlow = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, first);
             double firstflow = firstmassFlow.Val;
             dict.Add("@FirstReliefRate", firstflow.ToString("#,0.00"));
             if (CapasityObject != null)

@@ -163,14 +163,14 @@ namespace calnoVio.Report.Model.Methods
             return ret;
         }
 
-        [ScFormat(NanMethod.NanOnly)]
+        [ScFormat(NanMethod.NA)]
         public double InitialMass
         {
             // First sample of the vapour mass list; throws if the list is empty.
             get { return VapMassList[0]; }
         }
 
-        [ScFormat("0.000", NanMethod.NanOnly)]
+        [ScFormat("0.000", NanMethod.NA)]
         public override double Coeff
         {
             // NaN when there is no piping. A stored coefficient below 1 is used as is. Otherwise
@@ -402,7 +402,7 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("bot.Flow", true, true)]
         public List<double> FlowGBotList { get; set; }
 
-        [ScFormat(NanMethod.NanOnly)]
+        [ScFormat(NanMethod.NA)]
         public override DivQuantity ReliefRate
         {
             // Uses the flow at peak pressure when it is positive, otherwise the first flow.
@@ -410,28 +410,28 @@ namespace calnoVio.Report.Model.Methods
             {
                 // NOTE: flow values may not be at t = 0
                 if (FlowGList[maxPIndex] > 0)
-                    return new DivQuantity(ioUnit.Unit.Mass, ioUnit.Unit.Time, FlowGList[maxPIndex]);
+                    return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, FlowGList[maxPIndex]);
                 else
-                    return new DivQuantity(ioUnit.Unit.Mass, ioUnit.Unit.Time, FlowGList[firstIndex]);
+                    return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, FlowGList[firstIndex]);
             }
             set => throw new NotSupportedException();
         }
 
-        [ScFormat(NanMethod.NanOnly)]
+        [ScFormat(NanMethod.NA)]
         public DivQuantity FirstReliefRate
         {
             get
             {
-                return new DivQuantity(ioUnit.Unit.Mass, ioUnit.Unit.Time, FlowGList[firstIndex]);
+                return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, FlowGList[firstIndex]);
             }
         }
 
-        [ScFormat(NanMethod.NanOnly)]
+        [ScFormat(NanMethod.NA)]
         public DivQuantity MaxReliefRate
         {
             get
             {
-                return new DivQuantity(ioUnit.Unit.Mass, ioUnit.Unit.Time, FlowGList[maxIndex]);
+                return new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, FlowGList[maxIndex]);
             }
         }
 
@@ -447,7 +447,7 @@ namespace calnoVio.Report.Model.Methods
             // The first-flow rate for this location, in mass per time.
             var index = FirstFlowIndices[pipe];
             var fr = GetFlow(pipe, index);
-            var frval = new DivQuantity(ioUnit.Unit.Mass, ioUnit.Unit.Time, fr).Val;
+            var frval = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, fr).Val;
             dict.Add("@FirstReliefRate", frval.ToString("#,0.00"));
             if (CapasityObject != null)
             {

@@ -64,7 +64,7 @@ namespace calnoVio.Report.Model.Methods
 		[ScVal("Cvent", false)]
 		public double VentConstant { get; set; }
 
-		[ScUnit("As", false, Format = "#,0.00", Unit = UnitName.AREA)]
+		[ScUnit("As", false, Format = "#,0.00", Unit = UnitName.Area)]
 		public double TotalArea { get; set; }
 
 		[ScQuantity("Pred", false, UnitType = 8)]
@@ -74,16 +74,16 @@ namespace calnoVio.Report.Model.Methods
 		/// Areas below the 0.01 threshold switch to scientific format, for example 0.004 becomes
 		/// "4.000E-3", so small areas don't show as 0.000.
 		/// </summary>
-		[ScUnit("A", true, Format = "#,0.000", Unit = UnitName.AREA, HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
+		[ScUnit("A", true, Format = "#,0.000", Unit = UnitName.Area, HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
 		public double RequiredArea1 { get; set; }
 
 		[ScVal("Kg", false)]
 		public double GasIndex { get; set; }
 
-		[ScUnit("Pstat", false, Unit = UnitName.PGAUGE)]
+		[ScUnit("Pstat", false, Unit = UnitName.Psig)]
 		public double PSet { get; set; }
 
-		[ScUnit("Vol", false, Unit = UnitName.VOLUME, Format = "#,0.00###")]
+		[ScUnit("Vol", false, Unit = UnitName.Vol, Format = "#,0.00###")]
 		public double Vol { get; set; }
 
 

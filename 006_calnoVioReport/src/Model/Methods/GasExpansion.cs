@@ -87,9 +87,9 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Co2", false, IsOutput = true, Format = "#.###")]
         public double Co2 { get; set; }
 
-        [ScQuantityList("Zj", false, IsOutput = true, UnitType = (int)QtyType.Length)]
+        [ScQuantityList("Zj", false, IsOutput = true, UnitType = (int)UnitConverter.LENGTH)]
         public List<Quantity> Zj { get; set; }
-        [ScQuantityList("Rj", false, IsOutput = true, UnitType = (int)QtyType.Length)]
+        [ScQuantityList("Rj", false, IsOutput = true, UnitType = (int)UnitConverter.LENGTH)]
         public List<Quantity> Rj { get; set; }
 
         public override void AfterRead()
@@ -101,12 +101,12 @@ namespace calnoVio.Report.Model.Methods
             if (this.EstimateArea == false)
             {
                 key = string.Format("{0}.{1}.o.Mdot", this.Name, this.Key);
-                this.ReliefRate = new DivQuantity((int)QtyType.Mass, (int)QtyType.Time, db.GetVal(key, double.NaN));
+                this.ReliefRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, db.GetVal(key, double.NaN));
             }
             else
             {
                 key = string.Format("{0}.{1}.i.Mdot", this.Name, this.Key);
-                this.ReliefRate = new DivQuantity((int)QtyType.Mass, (int)QtyType.Time, db.GetVal(key, double.NaN));
+                this.ReliefRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, db.GetVal(key, double.NaN));
             }
         }
 
@@ -157,11 +157,11 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("iopt", false, true)]
         public bool EstimateArea { get; set; }
-        [ScQuantity("T", false, UnitType = (int)QtyType.Temperature)]
+        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)]
         public Quantity Temp { get; set; }
-        [ScQuantity("P", false, UnitType = (int)QtyType.Pressure)]
+        [ScQuantity("P", false, UnitType = (int)UnitConverter.PRES)]
         public Quantity Pressure { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)QtyType.Pressure)]
+        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)]
         public Quantity BackP { get; set; }
         [ScVal("Cd", false, Format = "0.000")]
         public double Kd { get; set; }
@@ -180,7 +180,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// A NaN relief rate is rendered as null by the format attribute.
         /// </summary>
-        [ScFormat("#,0.00", NanMethod.Null)]
+        [ScFormat("#,0.00", NanMethod.Empty)]
         public override DivQuantity ReliefRate
         {
             get
@@ -248,7 +248,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScUnit("T", true, Unit = UnitName.Temperature)]
+        [ScUnit("T", true, Unit = UnitName.Temp)]
         public double OutletTVal { get; set; }
 
         public string OutletT 
@@ -267,7 +267,7 @@ namespace calnoVio.Report.Model.Methods
             } 
         }
 
-        [ScUnit("T", true, Unit = UnitName.Temperature)]
+        [ScUnit("T", true, Unit = UnitName.Temp)]
         public double ExitTVal { get; set; }
 
         public string ExitTemperature
@@ -536,10 +536,10 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("mfrac", false, true)]
         public List<double> mfrac { get; set; }
 
-        [ScQuantity("To", false, IsOutput = false, UnitType = (int)QtyType.Temperature)]
+        [ScQuantity("To", false, IsOutput = false, UnitType = (int)UnitConverter.TEMP)]
         public Quantity To { get; set; }
 
-        [ScQuantity("Po", false, IsOutput = false, UnitType = (int)QtyType.Pressure, IsAbsolutePressure = true)]
+        [ScQuantity("Po", false, IsOutput = false, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity Po
         {
             get
@@ -558,7 +558,7 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("Ingest", false, true, IsOutput = false)]
         public bool Ingest { get; set; }
 
-        [ScQuantity("Aing", false, IsOutput = false, UnitType = (int)QtyType.Area)]
+        [ScQuantity("Aing", false, IsOutput = false, UnitType = (int)UnitConverter.AREA)]
         public Quantity Aing
         {
             get
@@ -578,35 +578,35 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("mK", false, true, IsOutput = false)]
         public double mK { get; set; }
 
-        [ScQuantity("Pa", false, IsOutput = false, UnitType = (int)QtyType.Pressure, IsAbsolutePressure = true)]
+        [ScQuantity("Pa", false, IsOutput = false, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity Pa { get; set; }
 
         [ScAttribute("Nd", false, true, IsOutput = false)]
         public int Nd { get; set; }
 
-        [ScQuantity("delP", false, IsOutput = false, UnitType = (int)QtyType.Pressure, IsAbsolutePressure = true)]
+        [ScQuantity("delP", false, IsOutput = false, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity delP { get; set; }
 
-        [ScQuantity("delT", false, IsOutput = false, UnitType = (int)QtyType.Temperature)]
+        [ScQuantity("delT", false, IsOutput = false, UnitType = (int)UnitConverter.TEMP)]
         public Quantity delT { get; set; }
 
-        [ScDivQuantity("dTad", false, IsOutput = false, UnitType1 = (int)QtyType.Mass, UnitType2 = (int)QtyType.Time)]
+        [ScDivQuantity("dTad", false, IsOutput = false, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
         public DivQuantity dTad { get; set; }
 
         [ScAttribute("scenario.i.Mixture", false, true, IsFull = true)]
         public string mixName { get; set; }
 
-        [ScQuantityList("Time", false, IsOutput =true, UnitType = (int)QtyType.Time)]
+        [ScQuantityList("Time", false, IsOutput =true, UnitType = (int)UnitConverter.TIME)]
         public List<Quantity> lstTime { get; set; }
 
-        [ScQuantityList("Temp", false, IsOutput = true, UnitType = (int)QtyType.Temperature)]
+        [ScQuantityList("Temp", false, IsOutput = true, UnitType = (int)UnitConverter.TEMP)]
         public List<Quantity> lstTemp { get; set; }
 
         /// <summary>
         /// The setter scales every value by 1,000,000 in place, so assigning the same list twice
         /// scales it twice. For example, 0.1 becomes 100000. A null list throws here.
         /// </summary>
-        [ScQuantityList("Pres", false, IsOutput = true, UnitType = (int)QtyType.Pressure, IsAbsolutePressure = true)]
+        [ScQuantityList("Pres", false, IsOutput = true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> PressList 
         {
             get

@@ -32,66 +32,66 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("mfrac", false, true)]
         public List<double> molefrac { set; get; }
-        [ScQuantity("Do", false, UnitType = EUnitType.eutLength)]
+        [ScQuantity("Do", false, UnitType = UnitConverter.LENGTH)]
         public Quantity Do { set; get; }
-        [ScQuantity("yo", false, UnitType = EUnitType.eutLength)]
+        [ScQuantity("yo", false, UnitType = UnitConverter.LENGTH)]
         public Quantity yo { set; get; }
-        [ScQuantity("tz", true, UnitType = EUnitType.eutLength)]
+        [ScQuantity("tz", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Zobs { set; get; }
         [ScValAttribute("Ao", false)]
         public double theta { set; get; }
-        [ScQuantity("To", false, UnitType = EUnitType.eutTemperature)]
+        [ScQuantity("To", false, UnitType = UnitConverter.TEMP)]
         public Quantity To { set; get; }
-        [ScQuantity("Po", false, UnitType = EUnitType.eutPressure)]
+        [ScQuantity("Po", false, UnitType = UnitConverter.PRES)]
         public Quantity Po { set; get; }
-        [ScQuantity("Pa", false, UnitType = EUnitType.eutPressure)]
+        [ScQuantity("Pa", false, UnitType = UnitConverter.PRES)]
         public Quantity Pa { set; get; }
         [ScValAttribute("Cl", false)]
         public double clim { set; get; }
         [ScValAttribute("dd", false)]
         public double jetDDs { set; get; }
-        [ScDivQuantity("Mc0", false, UnitType1 = EUnitType.eutMass, UnitType2 = EUnitType.eutTime)]
+        [ScDivQuantity("Mc0", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity jetMo { set; get; }
-        [ScDivQuantity("Nc0", false, UnitType1 = EUnitType.eutMass, UnitType2 = EUnitType.eutTime)]
+        [ScDivQuantity("Nc0", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity jetNo { set; get; }
         [ScValAttribute("vofc", false)]
         public double jetXo { set; get; }
-        [ScQuantity("td", false, UnitType = EUnitType.eutTime)]
+        [ScQuantity("td", false, UnitType = UnitConverter.TIME)]
         public Quantity jettdis { set; get; }
-        [ScQuantity("flame.flen", true, UnitType = EUnitType.eutLength)]
+        [ScQuantity("flame.flen", true, UnitType = UnitConverter.LENGTH)]
         public Quantity flen { set; get; }
         [ScValAttribute("flame.frad", true)]
         public double frad { set; get; }
-        [ScQuantity("flame.Eb", true, UnitType = EUnitType.eutPower)]
+        [ScQuantity("flame.Eb", true, UnitType = UnitConverter.POWER)]
         public Quantity Eb { set; get; }
-        [ScQuantityList("rad.dw", true, UnitType = EUnitType.eutLength)]
+        [ScQuantityList("rad.dw", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> MaxDw { set; get; }
-        [ScQuantityList("rad.cw", true, UnitType = EUnitType.eutLength)]
+        [ScQuantityList("rad.cw", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> MaxCw { set; get; }
-        [ScDivQuantityList("flux", true, UnitType1 = EUnitType.eutPower, UnitType2 = EUnitType.eutArea, DataSourceIsSI = false, Unit1 = EUnitType.eutPower, Unit2 = EUnitType.eutArea)]
+        [ScDivQuantityList("flux", true, UnitType1 = UnitConverter.POWER, UnitType2 = UnitConverter.AREA, DataSourceIsSI = false, Unit1 = UnitConverter.POWER, Unit2 = UnitConverter.AREA)]
         public List<DivQuantity> FLUX { set; get; }
         [ScAttribute("Fat", true, true)]
         public List<double> Fatality { set; get; }
         //fence
-        [ScQuantityList("fence.X", true, UnitType = EUnitType.eutLength)]
+        [ScQuantityList("fence.X", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xfence { set; get; }
-        [ScQuantityList("fence.Y", true, UnitType = EUnitType.eutLength)]
+        [ScQuantityList("fence.Y", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Yfence { set; get; }
-        [ScQuantityList("fence.Z", true, UnitType = EUnitType.eutLength)]
+        [ScQuantityList("fence.Z", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Zfence { set; get; }
-        [ScDivQuantityList("fence.Flux", true, UnitType1 = EUnitType.eutPower, UnitType2 = EUnitType.eutArea, DataSourceIsSI = false, Unit1 = EUnitType.eutPower, Unit2 = EUnitType.eutArea)]
+        [ScDivQuantityList("fence.Flux", true, UnitType1 = UnitConverter.POWER, UnitType2 = UnitConverter.AREA, DataSourceIsSI = false, Unit1 = UnitConverter.POWER, Unit2 = UnitConverter.AREA)]
         public List<DivQuantity> Ffence { set; get; }
         #region Rainout
 
         [ScVal("c1", true)]
         public double jetc1 { set; get; }
-        [ScQuantity("ldw", true, UnitType = EUnitType.eutLength)]
+        [ScQuantity("ldw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_dw { set; get; }
-        [ScQuantity("lcw", true, UnitType = EUnitType.eutLength)]
+        [ScQuantity("lcw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_cw { set; get; }
-        [ScQuantity("lt", true, UnitType = EUnitType.eutTime)]
+        [ScQuantity("lt", true, UnitType = UnitConverter.TIME)]
         public Quantity lim_time { set; get; }
-        [ScQuantity("Tm", true, UnitType = EUnitType.eutTemperature)]
+        [ScQuantity("Tm", true, UnitType = UnitConverter.TEMP)]
         public Quantity Tmin { set; get; }
         [ScVal("Fr", true)]
         public double fr { set; get; }
@@ -99,17 +99,17 @@ namespace calnoVio.Report.Model.Methods
         public double fc { set; get; }
         [ScVal("drop.fground", true)]
         public double dropFground { set; get; }
-        [ScQuantity("drop.tground", true, UnitType = EUnitType.eutTime)]
+        [ScQuantity("drop.tground", true, UnitType = UnitConverter.TIME)]
         public Quantity dropTground { set; get; }
-        [ScQuantity("drop.T", true, UnitType = EUnitType.eutTemperature)]
+        [ScQuantity("drop.T", true, UnitType = UnitConverter.TEMP)]
         public Quantity dropT { set; get; }
-        [ScQuantity("drop.x", true, UnitType = EUnitType.eutLength)]
+        [ScQuantity("drop.x", true, UnitType = UnitConverter.LENGTH)]
         public Quantity dropX { set; get; }
-        [ScQuantity("drop.y", true, UnitType = EUnitType.eutLength)]
+        [ScQuantity("drop.y", true, UnitType = UnitConverter.LENGTH)]
         public Quantity dropY { set; get; }
-        [ScDivQuantityList("Fri_", true, UnitType1 = EUnitType.eutMass, UnitType2 = EUnitType.eutTime)]
+        [ScDivQuantityList("Fri_", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public List<DivQuantity> fri_ { set; get; }
-        [ScDivQuantityList("Fci_", true, UnitType1 = EUnitType.eutMass, UnitType2 = EUnitType.eutTime)]
+        [ScDivQuantityList("Fci_", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public List<DivQuantity> fci_ { set; get; }
         [ScAttribute("FciX", true, true)]
         public List<double> fciX { set; get; }

@@ -47,13 +47,13 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// orifice diameter
         /// </summary>
-        [ScQuantityAttribute("D", false, Unit.Length)]
+        [ScQuantityAttribute("D", false, UnitType = UnitConverter.LENGTH)]
         public Quantity D { get; set; }
         /// <summary>
         /// Downward distance where state to evaluated
         /// (only required if >0)
         /// </summary>
-        [ScQuantityAttribute("y0", false, Unit.Length)]
+        [ScQuantityAttribute("y0", false, UnitType = UnitConverter.LENGTH)]
         public Quantity y0 { get; set; }
         /// <summary>
         /// Orifice area
@@ -63,17 +63,17 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Upstream temperature
         /// </summary>
-        [ScQuantityAttribute("T", false, Unit.TempAbs)]
+        [ScQuantityAttribute("T", false, UnitType = UnitConverter.TEMP)]
         public Quantity T { get; set; }
         /// <summary>
         /// Upstream pressure
         /// </summary>
-        [ScQuantityAttribute("P", false, Unit.Press)]
+        [ScQuantityAttribute("P", false, UnitType = UnitConverter.PRES)]
         public Quantity P { get; set; }
         /// <summary>
         /// Mass release rate
         /// </summary>
-        [ScDivQuantity("M", false, Unit.Mass, Unit.Time)]
+        [ScDivQuantity("M", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity M { get; set; }
         /// <summary>
         /// Mass fraction gas release rate FRACTION (not percent, so 30% = 0.30, not 30.0)
@@ -93,17 +93,17 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Flame length
         /// </summary>
-        [ScQuantityAttribute("flame.flen", true, Unit.Length)]
+        [ScQuantityAttribute("flame.flen", true, UnitType = UnitConverter.LENGTH)]
         public Quantity flen { get; set; }
         /// <summary>
         /// Gas jet tip velocity
         /// </summary>
-        [ScQuantityAttribute("flame.utip", true, Unit.Velocity)]
+        [ScQuantityAttribute("flame.utip", true, UnitType = UnitConverter.VELOCITY)]
         public Quantity utip { get; set; }
         /// <summary>
         /// Gas jet arcline velocity at flame tip
         /// </summary>
-        [ScQuantityAttribute("flame.co", true, Unit.Velocity)]
+        [ScQuantityAttribute("flame.co", true, UnitType = UnitConverter.VELOCITY)]
         public Quantity co { get; set; }
         /// <summary>
         /// Jet velocity Mach number at nozzle
@@ -118,7 +118,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Heat release rate
         /// </summary>
-        [ScQuantityAttribute("flame.Eb", true, Unit.Power, DataSourceIsSI = false, Unit = Unit.Btu)]
+        [ScQuantityAttribute("flame.Eb", true, UnitType = UnitConverter.POWER, DataSourceIsSI = false, Unit = UnitConverter.BTUPSEC)]
         public Quantity Eb { get; set; }
 
         //Downwind Radiation Profile Section
@@ -286,18 +286,18 @@ namespace calnoVio.Report.Model.Methods
             Tools.ObjectHelper.WireObject(sec, this);
         }
 
-        [ScQuantityAttribute("tz", true, Unit.Length)]
+        [ScQuantityAttribute("tz", true, UnitType = UnitConverter.LENGTH)]
         public Quantity tz { get; set; }
 
 
         //Radiation Profile Downwind Model inputs whichever applicable
-        [ScQuantityList("rad.dw", true, Unit.Length)]
+        [ScQuantityList("rad.dw", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> MaxDw { get; set; }
 
         /// <summary>
         /// Maximum observable downwind horizontal crosswind distance(if applicable)
         /// </summary>
-        [ScQuantityList("rad.cw", true, Unit.Length)]
+        [ScQuantityList("rad.cw", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> MaxCw { get; set; }
 
 
@@ -305,7 +305,7 @@ namespace calnoVio.Report.Model.Methods
         /// The attribute marks the flux source data as not SI, stored in the Btu and ft2 units
         /// named on it, and the conversion for display starts from SiVal.
         /// </summary>
-        [ScDivQuantityList("flux", true, Unit.Power, Unit.Area, DataSourceIsSI = false, Unit1 = Unit.Btu,  Unit2 = Unit.Ft2)]
+        [ScDivQuantityList("flux", true, UnitType1 = UnitConverter.POWER, UnitType2 = UnitConverter.AREA, DataSourceIsSI = false, Unit1 = UnitConverter.BTUPSEC,  Unit2 = UnitConverter.FEET)]
         public List<DivQuantity> FLUX { get; set; }
 
         /// <summary>
@@ -319,24 +319,24 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Downwind distance to thermal flux level
         /// </summary>
-        [ScQuantityList("fence.X", true, Unit.Length)]
+        [ScQuantityList("fence.X", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xf { get; set; }
 
         /// <summary>
         /// Downwind distance to thermal flux level
         /// </summary>
-        [ScQuantityList("fence.Y", true, Unit.Length)]
+        [ScQuantityList("fence.Y", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Yf { get; set; }
 
         /// <summary>
         /// Downwind distance to thermal flux level
         /// </summary>
-        [ScQuantityList("fence.Z", true, Unit.Length)]
+        [ScQuantityList("fence.Z", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Zf { get; set; }
         /// <summary>
         /// Requested radiation intensity levels
         /// </summary>
-        [ScDivQuantityList("fence.Flux", true, Unit.Power, Unit.Area, DataSourceIsSI = false, Unit1 = Unit.Btu, Unit2 = Unit.Ft2)]
+        [ScDivQuantityList("fence.Flux", true, UnitType1 = UnitConverter.POWER, UnitType2 = UnitConverter.AREA, DataSourceIsSI = false, Unit1 = UnitConverter.BTUPSEC, Unit2 = UnitConverter.FEET)]
         public List<DivQuantity> Ff { get; set; }
 
         /// <summary>

@@ -46,13 +46,13 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// orifice diameter
         /// </summary>
-        [ScQuantityAttribute("D", false, Unit.Length)]
+        [ScQuantityAttribute("D", false, UnitType = UnitConverter.LENGTH)]
         public Quantity D { get; set; }
         /// <summary>
         /// Downward distance where state to evaluated
         /// (only required if >0)
         /// </summary>
-        [ScQuantityAttribute("y0", false, Unit.Length)]
+        [ScQuantityAttribute("y0", false, UnitType = UnitConverter.LENGTH)]
         public Quantity y0 { get; set; }
         /// <summary>
         /// Orifice area
@@ -62,17 +62,17 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Upstream temperature
         /// </summary>
-        [ScQuantityAttribute("T", false, Unit.TempAbs)]
+        [ScQuantityAttribute("T", false, UnitType = UnitConverter.TEMP)]
         public Quantity T { get; set; }
         /// <summary>
         /// Upstream pressure
         /// </summary>
-        [ScQuantityAttribute("P", false, Unit.Press)]
+        [ScQuantityAttribute("P", false, UnitType = UnitConverter.PRES)]
         public Quantity P { get; set; }
         /// <summary>
         /// Mass release rate
         /// </summary>
-        [ScDivQuantity("M", false, Unit.Mass, Unit.Time)]
+        [ScDivQuantity("M", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity M { get; set; }
         /// <summary>
         /// Mass fraction gas release rate FRACTION (not percent, so 30% = 0.30, not 30.0)
@@ -92,16 +92,16 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Concentration near ground point directly downwind of source (if applicable)
         /// </summary>
-        [ScQuantityAttribute("ctr.Xw", true, Unit.Length)]
+        [ScQuantityAttribute("ctr.Xw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Xcdw { get; set; }
 
-        [ScQuantityAttribute("ctr.Zw", true, Unit.Length)]
+        [ScQuantityAttribute("ctr.Zw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Ycdw { get; set; }
 
-        [ScQuantityAttribute("ctr.Yw", true, Unit.Length)]
+        [ScQuantityAttribute("ctr.Yw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Wcdw { get; set; }
 
-        [ScQuantityAttribute("ctr.Aw", true, Unit.Area)]
+        [ScQuantityAttribute("ctr.Aw", true, UnitType = UnitConverter.AREA)]
         public Quantity Acdw { get; set; }
 
         [ScVal("ctr.ppm", true)]
@@ -109,35 +109,35 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Concentration along near ground centerline (if applicable)
         /// </summary>
-        [ScQuantityAttribute("edg.Xw", true, Unit.Length)]
+        [ScQuantityAttribute("edg.Xw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Xldw { get; set; }
 
-        [ScQuantityAttribute("edg.Zw", true, Unit.Length)]
+        [ScQuantityAttribute("edg.Zw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Yldw { get; set; }
 
-        [ScQuantityAttribute("edg.Yw", true, Unit.Length)]
+        [ScQuantityAttribute("edg.Yw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity Wldw { get; set; }
         [ScVal("edg.ppm", true)]
         public double Cldw { get; set; }
         /// <summary>
         /// Total release mass
         /// </summary>
-        [ScQuantityAttribute("Mt", true, Unit.Mass)]
+        [ScQuantityAttribute("Mt", true, UnitType = UnitConverter.MASS)]
         public Quantity Maxp { get; set; }
         /// <summary>
         /// Total within concentration mass
         /// </summary>
-        [ScQuantityAttribute("Mc", true, Unit.Mass)]
+        [ScQuantityAttribute("Mc", true, UnitType = UnitConverter.MASS)]
         public Quantity Mwithin { get; set; }
         /// <summary>
         /// Total above concentration mass
         /// </summary>
-        [ScQuantityAttribute("Ma", true, Unit.Mass)]
+        [ScQuantityAttribute("Ma", true, UnitType = UnitConverter.MASS)]
         public Quantity Mabove { get; set; }
         /// <summary>
         /// Time limit(if applicable)
         /// </summary>
-        [ScQuantityAttribute("tclim", true, Unit.Time)]
+        [ScQuantityAttribute("tclim", true, UnitType = UnitConverter.TIME)]
         public Quantity tt { get; set; }
 
         public override void WireSection(Section section)

@@ -48,13 +48,13 @@ namespace calnoVio.Report.Model.Methods {
         public Piping Piping { get; set; }
         public Mixture Mixture { get; private set; }
 
-        [ScQuantity("T", false, UnitType = (int)UnitInfo.UNIT_TYPE.Temperature)] public Quantity InletTemp { get; set; }
-        [ScQuantity("P", false, UnitType = (int)UnitInfo.UNIT_TYPE.Pressure)] public Quantity InletPres { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitInfo.UNIT_TYPE.Pressure)] public Quantity SurPres { get; set; }
+        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)] public Quantity InletTemp { get; set; }
+        [ScQuantity("P", false, UnitType = (int)UnitConverter.PRES)] public Quantity InletPres { get; set; }
+        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)] public Quantity SurPres { get; set; }
 
-        [ScQuantity("p.T", true, UnitType = (int)UnitInfo.UNIT_TYPE.Temperature)] public Quantity ExitTemp { get; set; }
-        [ScQuantity("p.P", true, UnitType = (int)UnitInfo.UNIT_TYPE.Pressure)] public Quantity ExitPres { get; set; }
-        [ScDivQuantity("p.M", true, UnitType1 = (int)UnitInfo.UNIT_TYPE.Mass, UnitType2 = (int)UnitInfo.UNIT_TYPE.Time)] public override DivQuantity ReliefRate { get; set; }
+        [ScQuantity("p.T", true, UnitType = (int)UnitConverter.TEMP)] public Quantity ExitTemp { get; set; }
+        [ScQuantity("p.P", true, UnitType = (int)UnitConverter.PRES)] public Quantity ExitPres { get; set; }
+        [ScDivQuantity("p.M", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)] public override DivQuantity ReliefRate { get; set; }
 
         #endregion
         #region STREAM SECTION

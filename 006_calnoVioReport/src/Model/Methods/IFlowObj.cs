@@ -255,12 +255,12 @@ namespace calnoVio.Report.Model.Methods
                 return ReliefRate;
             }
         }        
-        [ScFormat(NanMethod.String)]
+        [ScFormat(NanMethod.PrintText)]
         public double PercentPDrop { get
             {
                 return double.NaN;
             } }
-        [ScFormat(NanMethod.String)]
+        [ScFormat(NanMethod.PrintText)]
         public double PercentBackP
         {
             get
@@ -285,7 +285,7 @@ namespace calnoVio.Report.Model.Methods
                 return this.Pressure;
             }
         }        
-        [ScUnitAttribute("T",true,Unit=UnitName.T)]
+        [ScUnitAttribute("T",true,Unit=UnitName.Temp)]
         public double OutletTVal { get; set; }
         public string OutletT
         {
@@ -299,7 +299,7 @@ namespace calnoVio.Report.Model.Methods
                 return OutletTVal.ToString("#,0.00");
             }
         }
-        [ScUnitAttribute("T", true, Unit = UnitName.T)]
+        [ScUnitAttribute("T", true, Unit = UnitName.Temp)]
         public double ExitTVal { get; set; }
         public string ExitTemperature
         {

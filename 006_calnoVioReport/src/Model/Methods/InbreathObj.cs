@@ -39,12 +39,12 @@ namespace calnoVio.Report.Model.Methods
 
         public string InOut => "INBREATHING";
 
-        [ScUnit("Vt", true, Unit = UnitName.DiffVolumeDec)]
+        [ScUnit("Vt", true, Unit = UnitName.VolPerTime)]
         public double Volume { get; set; }
 
         public string OutOfInto { get; private set; }
 
-        [ScUnit("flowout", false, Unit = UnitName.DiffVolumeRate)]
+        [ScUnit("flowout", false, Unit = UnitName.VolPerTime)]
         public double MoveRate { get; set; }
 
 
@@ -57,31 +57,31 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("inout.Cd", false, IsArray = true, Format = "0.000")]
         public override double Coeff { get; set; }
 
-        [ScQuantity("inout.T", false, IsArray = true, UnitType = UnitTypeEnum.Temperature)]
+        [ScQuantity("inout.T", false, IsArray = true, UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
-        [ScQuantity("inout.P1", false, IsArray = true, UnitType = UnitTypeEnum.Pressure, IsAbsolutePressure = false)]
+        [ScQuantity("inout.P1", false, IsArray = true, UnitType = UnitConverter.PRES, IsAbsolutePressure = false)]
         public Quantity ReliefP { get; set; }
 
-        [ScQuantity("inout.P2", false, IsArray = true, UnitType = UnitTypeEnum.Pressure, IsAbsolutePressure = false)]
+        [ScQuantity("inout.P2", false, IsArray = true, UnitType = UnitConverter.PRES, IsAbsolutePressure = false)]
         public Quantity BackP { get; set; }
 
 
-        [ScUnit("liqout", true, Unit = UnitName.DiffVolumeRate)]
+        [ScUnit("liqout", true, Unit = UnitName.VolPerTime)]
         public double MoveRate2 { get; set; }
 
-        [ScUnit("thmout", true, Unit = UnitName.DiffVolumeRate)]
+        [ScUnit("thmout", true, Unit = UnitName.VolPerTime)]
         public double ThermalRate { get; set; }
 
         /// <summary>
         /// Below the 0.01 threshold, the area is written with the exponent format instead of the
         /// fixed one.
         /// </summary>
-        [ScQuantity("inout.A", true, IsArray = true, UnitType = UnitTypeEnum.Area, Format = "#,0.000",
+        [ScQuantity("inout.A", true, IsArray = true, UnitType = UnitConverter.AREA, Format = "#,0.000",
             HasFormat2 = true, Threshold = .01, Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
 
-        [ScDivQuantity("Mdot", true, IsArray = true, UnitType1 = UnitTypeEnum.Mass, UnitType2 = UnitTypeEnum.Time)]
+        [ScDivQuantity("Mdot", true, IsArray = true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public override DivQuantity ReliefRate
         {
             get => reliefRate;

@@ -66,42 +66,42 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// 방출된 액체의 온도
         /// </summary>
-        [ScQuantity("Tr", isOut: false, UnitType = UnitManager.T_TYPE)]
+        [ScQuantity("Tr", isOut: false, UnitType = UnitConverter.TEMP)]
         public Quantity Tdis { get; set; }
 
-        [ScDivQuantity("Md", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10)]
+        [ScDivQuantity("Md", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = 10)]
         public DivQuantity rate { get; set; }
 
         /// <summary>
         /// 방출된 액체의 밀도
         /// </summary>
-        [ScQuantity("rhod", isOut: false, UnitType = UnitManager.DEN_TYPE, IsOutput = true)]
+        [ScQuantity("rhod", isOut: false, UnitType = UnitConverter.DENMASS, IsOutput = true)]
         public Quantity rho_dis { get; set; }
 
         [ScQuantity("td", isOut: false, UnitType = 10)]
         public Quantity Dur { get; set; }
 
-        [ScQuantity("tiT", isOut: false, UnitType = UnitManager.T_TYPE, IsOutput = true)]
+        [ScQuantity("tiT", isOut: false, UnitType = UnitConverter.TEMP, IsOutput = true)]
         public Quantity tiT { get; set; }
 
-        [ScQuantity("Tdew", isOut: false, UnitType = UnitManager.T_TYPE, IsOutput = true)]
+        [ScQuantity("Tdew", isOut: false, UnitType = UnitConverter.TEMP, IsOutput = true)]
         public Quantity tdew { get; set; }
 
-        [ScQuantity("tiD", isOut: false, UnitType = UnitManager.L_TYPE, IsOutput = true)]
+        [ScQuantity("tiD", isOut: false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity tiD { get; set; }
 
-        [ScDivQuantity("tiM", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10, IsOutput = true)]
+        [ScDivQuantity("tiM", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = 10, IsOutput = true)]
         public DivQuantity tiM { get; set; }
 
         //SCQuantity은 Ace계산 과정에서 나누려는 단위를 애초에 계산 할 수 없는 이상 부적합
-        [ScDiv3Quantity("tiMflux", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = UnitManager.A_TYPE, UnitType3 = 10, IsOutput = true)]
+        [ScDiv3Quantity("tiMflux", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.AREA, UnitType3 = 10, IsOutput = true)]
         public Div3Quantity tiMflux { get; set; }
 
 
         /// <summary>
         /// A mass/mass ratio. WireSection prints it as stored, without unit conversion.
         /// </summary>
-        [ScDivQuantity("tiMw", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = UnitManager.M_TYPE, IsOutput = true)]
+        [ScDivQuantity("tiMw", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.MASS, IsOutput = true)]
         public DivQuantity tiMw { get; set; }
 
         [ScVal("tilfl", isOut: false, IsOutput = true)]
@@ -113,37 +113,37 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("timhc", isOut: false, IsOutput = true)]
         public double mhca { get; set; }
 
-        [ScQuantity("tpD", isOut: false, UnitType = UnitManager.L_TYPE, IsOutput = true)]
+        [ScQuantity("tpD", isOut: false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity Dmax { get; set; }
 
-        [ScDivQuantity("tpM", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10, IsOutput = true)]
+        [ScDivQuantity("tpM", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = 10, IsOutput = true)]
         public DivQuantity Mdotmax { get; set; }
 
 
 
-        [ScQuantity("ntsoil", isOut: false, UnitType = UnitManager.M_TYPE, IsOutput = true)]
+        [ScQuantity("ntsoil", isOut: false, UnitType = UnitConverter.MASS, IsOutput = true)]
         public Quantity ntsoil { get; set; }
 
 
-        [ScQuantity("mtsoilr", isOut: false, UnitType = UnitManager.M_TYPE, IsOutput = true)]
+        [ScQuantity("mtsoilr", isOut: false, UnitType = UnitConverter.MASS, IsOutput = true)]
         /// <summary>
         /// Oil retained by soil in initial event(drip term+1*50m depth)
         /// </summary>
         public Quantity mtsmtsoil_retainedoil { get; set; }
 
-        [ScQuantity("mtsoilt", isOut: false, UnitType = UnitManager.M_TYPE, IsOutput = true)]
+        [ScQuantity("mtsoilt", isOut: false, UnitType = UnitConverter.MASS, IsOutput = true)]
         /// <summary>
         /// Oil transmitted
         /// </summary>
         public Quantity mtsoil_transmitted { get; set; }
 
-        [ScQuantity("mtsoil", isOut: false, UnitType = UnitManager.M_TYPE, IsOutput = true)]
+        [ScQuantity("mtsoil", isOut: false, UnitType = UnitConverter.MASS, IsOutput = true)]
         public Quantity mtsoil { get; set; }
 
-        [ScQuantity("vtsoil", isOut: false, UnitType = UnitManager.V_TYPE, IsOutput = true)]
+        [ScQuantity("vtsoil", isOut: false, UnitType = UnitConverter.VOLUME, IsOutput = true)]
         public Quantity vtsoil { get; set; }
 
-        [ScQuantity("ztsoil", isOut: false, UnitType = UnitManager.L_TYPE, IsOutput = true)]
+        [ScQuantity("ztsoil", isOut: false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity ztsoil { get; set; }
 
         #endregion attributes
@@ -225,7 +225,7 @@ namespace calnoVio.Report.Model.Methods
 
             // Builds the labels from the current mass unit. For example, if the mass unit displays
             // as "lb", the labels become "lb/lbmol" and "lbmol".
-            var tmpUnit = UnitTool.GetCurrentUnitDisplay(UnitManager.M_TYPE);
+            var tmpUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS);
             var Lbmol = string.Format("{0}/{1}mol", tmpUnit, tmpUnit);
             dict.Add("@Lbmol", Lbmol);
 
@@ -234,7 +234,7 @@ namespace calnoVio.Report.Model.Methods
 
             // Composite flux label in mass/area/time order, matching the ScDiv3Quantity unit types
             // of tiMflux.
-            var TripUnit = string.Format("{0}/{1}/{2}", UnitTool.GetCurrentUnitDisplay(UnitManager.M_TYPE), UnitTool.GetCurrentUnitDisplay(UnitManager.A_TYPE), UnitTool.GetCurrentUnitDisplay(10));
+            var TripUnit = string.Format("{0}/{1}/{2}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA), UnitTool.GetCurrentUnitDisplay(10));
             dict.Add("@TripUnit", TripUnit);
 
             section.WireDictObject(dict, this);

@@ -76,7 +76,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Relief Volume
         /// </summary>
-        [ScUnitAttribute("Vt", true, Unit = UnitName.volume)]
+        [ScUnitAttribute("Vt", true, Unit = UnitName.Vol)]
         public double Volume{ get; set; }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Breathing rate in terms of gas volume flow - NO effect on the view, fake one
         /// </summary>
-        [ScUnitAttribute("flowin", false, Unit = UnitName.flow)]
+        [ScUnitAttribute("flowin", false, Unit = UnitName.VolPerTime)]
         public new double MoveRate { get; set; }
 
         /// <summary>
@@ -113,34 +113,34 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Relief Temperature
         /// </summary>
-        [ScQuantityAttribute("inout.T", false, IsArray = true, ArrayIndex=1 ,UnitType = UnitQuantity.TEMPERATURE)]
+        [ScQuantityAttribute("inout.T", false, IsArray = true, ArrayIndex=1 ,UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT{ get; set; }
 
         /// <summary>
         /// Relief Pressure
         /// </summary>
-        [ScQuantityAttribute("inout.P1", false, IsArray = true, ArrayIndex = 1, UnitType = UnitQuantity.PRESSURE, IsAbsolutePressure = false)]
+        [ScQuantityAttribute("inout.P1", false, IsArray = true, ArrayIndex = 1, UnitType = UnitConverter.PRES, IsAbsolutePressure = false)]
         public Quantity ReliefP { get; set; }
         /// <summary>
         /// Back Pressure
         /// </summary>
-        [ScQuantityAttribute("inout.P2", false, IsArray = true, ArrayIndex = 1, UnitType = UnitQuantity.PRESSURE, IsAbsolutePressure = false)] 
+        [ScQuantityAttribute("inout.P2", false, IsArray = true, ArrayIndex = 1, UnitType = UnitConverter.PRES, IsAbsolutePressure = false)] 
 
         public Quantity BackP { get; set; }
         /// <summary>
         /// Liquid rate
         /// </summary>
-        [ScUnitAttribute("liqin", true, Unit = UnitName.flow)]
+        [ScUnitAttribute("liqin", true, Unit = UnitName.VolPerTime)]
         public double MoveRate2 { get; set; }
         /// <summary>
         /// Thermal rate
         /// </summary>
-        [ScUnitAttribute("thmin", true, Unit = UnitName.flow)]
+        [ScUnitAttribute("thmin", true, Unit = UnitName.VolPerTime)]
         public double ThermalRate { get; set; }
         /// <summary>
         /// Relief Rate
         /// </summary>
-        [ScDivQuantityAttribute("Mdot", true, IsArray = true, UnitType1 = UnitQuantity.MASSFLOWRATE, UnitType2 = UnitQuantity.VOLUMEFLOWRATE, ArrayIndex = 1)]
+        [ScDivQuantityAttribute("Mdot", true, IsArray = true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, ArrayIndex = 1)]
         public override DivQuantity ReliefRate
         {
             // Backing field kept explicit so the override can carry the Mdot attribute and be read
@@ -151,7 +151,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Required Area
         /// </summary>
-        [ScQuantityAttribute("inout.A", true, IsArray = true, ArrayIndex = 1, UnitType = UnitQuantity.AREA, Format = "#,0.000", Format2 = "0.000E+0", Threshold = 0.01, HasFormat2 = true)]
+        [ScQuantityAttribute("inout.A", true, IsArray = true, ArrayIndex = 1, UnitType = UnitConverter.AREA, Format = "#,0.000", Format2 = "0.000E+0", Threshold = 0.01, HasFormat2 = true)]
         public override Quantity RequiredArea { get; set; }
 
         /// <summary>

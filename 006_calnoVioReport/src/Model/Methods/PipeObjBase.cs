@@ -38,7 +38,7 @@ namespace calnoVio.Report.Model.Methods
             return modelUnitSystem;
         }
 
-        [ScQuantity("T", UnitType = (int)UnitQuantityType.Temperature)]
+        [ScQuantity("T", UnitType = (int)UnitConverter.TEMP)]
         public Quantity Temp
         {
             // Each read builds a new Quantity from the stored one and sets Val from SiVal, so the
@@ -49,35 +49,35 @@ namespace calnoVio.Report.Model.Methods
         }
 
 
-        [ScQuantity("P", UnitType = (int)UnitQuantityType.Pressure)]
+        [ScQuantity("P", UnitType = (int)UnitConverter.PRES)]
         public Quantity Pressure
         {
             get { return new Quantity(pressure) { Val = UnitTool.ToP(pressure.SiVal) }; }
             set { pressure = value; }
         }
 
-        [ScQuantity("Pa", UnitType = (int)UnitQuantityType.Pressure)]
+        [ScQuantity("Pa", UnitType = (int)UnitConverter.PRES)]
         public Quantity BackP
         {
             get { return new Quantity(backP) { Val = UnitTool.ToP(backP.SiVal) }; }
             set { backP = value; }
         }
 
-        [ScQuantity("p.T", true, UnitType = (int)UnitQuantityType.Temperature)]
+        [ScQuantity("p.T", true, UnitType = (int)UnitConverter.TEMP)]
         public Quantity OutT
         {
             get { return new Quantity(outT) { Val = UnitTool.ToTemp(outT.SiVal) }; }
             set { outT = value; }
         }
 
-        [ScQuantity("p.P", true, UnitType = (int)UnitQuantityType.Pressure)]
+        [ScQuantity("p.P", true, UnitType = (int)UnitConverter.PRES)]
         public Quantity OutP
         {
             get { return new Quantity(outP) { Val = UnitTool.ToP(outP.SiVal) }; }
             set { outP = value; }
         }
 
-        [ScDivQuantity("p.M", true, UnitType1 = (int)UnitQuantityType.Mass, UnitType2 = (int)UnitQuantityType.Time)]
+        [ScDivQuantity("p.M", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
         public override DivQuantity ReliefRate
         {
             // The whole mass-per-time ratio is converted in one call from its SiVal.
@@ -85,7 +85,7 @@ namespace calnoVio.Report.Model.Methods
             set { reliefRate = value; }
         }
 
-        [ScQuantity("Area", true, Format = "#,0.000", HasFormat2 = true, Format2 = "0.000E+0", Threshold = 0.01, UnitType = (int)UnitQuantityType.Area)]
+        [ScQuantity("Area", true, Format = "#,0.000", HasFormat2 = true, Format2 = "0.000E+0", Threshold = 0.01, UnitType = (int)UnitConverter.AREA)]
         public override Quantity RequiredArea
         {
             // There is no unit conversion here, so this value is returned exactly as it was set.

@@ -4,6 +4,7 @@ using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
 using System.Collections.Generic;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Model.Methods
 {
@@ -40,28 +41,28 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("mfrac")]
         public List<double> mfrac { get; set; }
 
-        [ScQuantityAttribute("scenario.plumer.i.T", UnitType = ioUnit.UnitType.Temperature, IsFull = true)]
+        [ScQuantityAttribute("scenario.plumer.i.T", UnitType = UnitConverter.TEMP, IsFull = true)]
         public ioUnit.Quantity To { get;  set; }
 
-        [ScDivQuantity("scenario.plumer.i.U", UnitType1 = ioUnit.UnitType.Length, UnitType2 = ioUnit.UnitType.Time, IsFull = true)]
+        [ScDivQuantity("scenario.plumer.i.U", UnitType1 = UnitConverter.LENGTH, UnitType2 = UnitConverter.TIME, IsFull = true)]
         public ioUnit.DivQuantity U { get;  set; }
 
-        [ScQuantityAttribute("scenario.plumer.i.D", UnitType = ioUnit.UnitType.Length, IsFull = true)]
+        [ScQuantityAttribute("scenario.plumer.i.D", UnitType = UnitConverter.LENGTH, IsFull = true)]
         public ioUnit.Quantity D { get;  set; }
         
         #endregion
         #region Output
 
-        [ScQuantityAttribute("scenario.plumer.o.dx", UnitType = ioUnit.UnitType.Length, IsFull = true, IsOutput = true)]
+        [ScQuantityAttribute("scenario.plumer.o.dx", UnitType = UnitConverter.LENGTH, IsFull = true, IsOutput = true)]
         public ioUnit.Quantity dx { get;  set; }
         
-        [ScQuantityAttribute("scenario.plumer.o.dz", UnitType = ioUnit.UnitType.Length, IsFull = true, IsOutput = true)]
+        [ScQuantityAttribute("scenario.plumer.o.dz", UnitType = UnitConverter.LENGTH, IsFull = true, IsOutput = true)]
         public ioUnit.Quantity dz { get;  set; }
 
         [ScAttribute("scenario.plumer.o.Mw", IsFull = true, IsOutput = true)]
         public double Mw { get;  set; }
 
-        [ScDivQuantity("scenario.plumer.o.Cp", UnitType1 = ioUnit.UnitType.Energy, UnitType2 = ioUnit.UnitType.Mass, IsFull = true, IsOutput = true)]
+        [ScDivQuantity("scenario.plumer.o.Cp", UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.MASS, IsFull = true, IsOutput = true)]
         public ioUnit.DivQuantity Cp { get;  set; }
 
         [ScVal("scenario.plumer.o.Fm", IsFull = true, IsOutput = true)]

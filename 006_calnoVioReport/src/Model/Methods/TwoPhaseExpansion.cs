@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
 using System.Windows.Markup;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Model.Methods
 {
@@ -61,34 +62,34 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("Vf", IsOutput = true)]
         public List<double> FinalVapor { get; set; }
 
-        [ScQuantityAttribute("Do",  UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("Do",  UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity Do { get; set; }
 
-        [ScQuantityAttribute("Df", IsOutput = true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("Df", IsOutput = true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity Df { get; set; }
 
-        [ScQuantityAttribute("uo", IsOutput = true, UnitType = ioUnit.UnitType.Velocity)]
+        [ScQuantityAttribute("uo", IsOutput = true, UnitType = UnitConverter.VELOCITY)]
         public ioUnit.Quantity Uo { get; set; }
 
-        [ScQuantityAttribute("yo", UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("yo", UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity yo { get; set; }
 
         [ScVal("Ao")]
         public double theta { get; set; }
 
-        [ScQuantityAttribute("To", UnitType = ioUnit.UnitType.Temperature)]
+        [ScQuantityAttribute("To", UnitType = UnitConverter.TEMP)]
         public ioUnit.Quantity To { get; set; }
 
-        [ScQuantityAttribute("Po", UnitType = ioUnit.UnitType.Pressure)]
+        [ScQuantityAttribute("Po", UnitType = UnitConverter.PRES)]
         public ioUnit.Quantity Po { get; set; }
 
-        [ScQuantityAttribute("Pa", UnitType = ioUnit.UnitType.Pressure)]
+        [ScQuantityAttribute("Pa", UnitType = UnitConverter.PRES)]
         public ioUnit.Quantity Pa { get; set; }
 
-        [ScDivQuantity("Mo", UnitType1 = ioUnit.UnitType.Mass, UnitType2 = ioUnit.UnitType.Time)]
+        [ScDivQuantity("Mo", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public ioUnit.DivQuantity Mo { get; set; }
 
-        [ScDivQuantity("Nc0", UnitType1 = ioUnit.UnitType.Mass, UnitType2 = ioUnit.UnitType.Time)]
+        [ScDivQuantity("Nc0", UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public ioUnit.DivQuantity No { get; set; }
 
         [ScVal("Xfs", true)]
@@ -97,7 +98,7 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Xo")]
         public double Xo { get; set; }
 
-        [ScQuantityAttribute("td", UnitType = ioUnit.UnitType.Time)]
+        [ScQuantityAttribute("td", UnitType = UnitConverter.TIME)]
         public ioUnit.Quantity tdis { get; set; }
 
         [ScVal("Cl")]
@@ -115,37 +116,37 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("c1", true)]
         public double jetc1 { get; set; }
 
-        [ScQuantityAttribute("ldw",  true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("ldw",  true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity lim_dw { get; set; }
 
-        [ScQuantityAttribute("lcw",  true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("lcw",  true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity lim_cw { get; set; }
 
-        [ScQuantityAttribute("lzw", true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("lzw", true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity lim_zw { get; set; }
 
-        [ScQuantityAttribute("lt",  true, UnitType = ioUnit.UnitType.Time)]
+        [ScQuantityAttribute("lt",  true, UnitType = UnitConverter.TIME)]
         public ioUnit.Quantity lim_time { get; set; }
 
-        [ScQuantityAttribute("Tm", true, UnitType = ioUnit.UnitType.Temperature)]
+        [ScQuantityAttribute("Tm", true, UnitType = UnitConverter.TEMP)]
         public ioUnit.Quantity Tmin { get; set; }
 
-        [ScQuantityAttribute("uf",true, UnitType = ioUnit.UnitType.Velocity)]
+        [ScQuantityAttribute("uf",true, UnitType = UnitConverter.VELOCITY)]
         public ioUnit.Quantity Uf { get; set; }
 
-        [ScQuantityAttribute("rhogf", true, UnitType = ioUnit.UnitType.Density)]
+        [ScQuantityAttribute("rhogf", true, UnitType = UnitConverter.DENMASS)]
         public ioUnit.Quantity rhogf { get; set; }
 
-        [ScQuantityAttribute("rholf", true, UnitType = ioUnit.UnitType.Density)]
+        [ScQuantityAttribute("rholf", true, UnitType = UnitConverter.DENMASS)]
         public ioUnit.Quantity rholf { get; set; }
         
-        [ScQuantityAttribute("rhomf", true, UnitType = ioUnit.UnitType.Density)]
+        [ScQuantityAttribute("rhomf", true, UnitType = UnitConverter.DENMASS)]
         public ioUnit.Quantity rhomf { get; set; }
 
-        [ScQuantityAttribute("Tf", UnitType = ioUnit.UnitType.Temperature)]
+        [ScQuantityAttribute("Tf", UnitType = UnitConverter.TEMP)]
         public ioUnit.Quantity Tf { get; set; }
 
-        [ScQuantityAttribute("ae", IsOutput = true, UnitType = ioUnit.UnitType.Energy)]
+        [ScQuantityAttribute("ae", IsOutput = true, UnitType = UnitConverter.ENERGY)]
         public ioUnit.Quantity ae { get; set; }
 
         [ScVal("Wea", true)]
@@ -157,19 +158,19 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Nvi", true)]
         public double Nvi { get; set; }
 
-        [ScQuantityAttribute("dd", true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("dd", true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity Dd { get; set; }
 
-        [ScQuantityAttribute("Ddt", true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("Ddt", true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity Ddt { get; set; }
 
-        [ScQuantityAttribute("Ddm", true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("Ddm", true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity Ddm { get; set; }
         
         [ScVal("nd", true, Format = "0.###E+0")]
         public double nd { get; set; }
 
-        [ScQuantityAttribute("md", true, UnitType = ioUnit.UnitType.Mass, Format = "0.###E+0")]
+        [ScQuantityAttribute("md", true, UnitType = UnitConverter.MASS, Format = "0.###E+0")]
         public ioUnit.Quantity md { get; set; }
 
         [ScVal("Fr", true)]
@@ -181,22 +182,22 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("drop.fground", true)]
         public double dropFground { get; set; }
 
-        [ScQuantityAttribute("drop.tground", true, UnitType = ioUnit.UnitType.Time)]
+        [ScQuantityAttribute("drop.tground", true, UnitType = UnitConverter.TIME)]
         public ioUnit.Quantity dropTground { get; set; }
 
-        [ScQuantityAttribute("drop.T", true, UnitType = ioUnit.UnitType.Temperature)]
+        [ScQuantityAttribute("drop.T", true, UnitType = UnitConverter.TEMP)]
         public ioUnit.Quantity dropT { get; set; }
 
-        [ScQuantityAttribute("drop.x", true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("drop.x", true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity dropX { get; set; }
 
-        [ScQuantityAttribute("drop.y", true, UnitType = ioUnit.UnitType.Length)]
+        [ScQuantityAttribute("drop.y", true, UnitType = UnitConverter.LENGTH)]
         public ioUnit.Quantity dropY { get; set; }
 
-        [ScDivQuantityList("Fri_", true, UnitType1 = ioUnit.UnitType.Mass, UnitType2 = ioUnit.UnitType.Time)]
+        [ScDivQuantityList("Fri_", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public List<ioUnit.DivQuantity> fri_ { get; set; }
 
-        [ScDivQuantityList("Fci_", true, UnitType1 = ioUnit.UnitType.Mass, UnitType2 = ioUnit.UnitType.Time)]
+        [ScDivQuantityList("Fci_", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public List<ioUnit.DivQuantity> fci_ { get; set; }
 
         [ScAttribute( "FciX", true,true)]

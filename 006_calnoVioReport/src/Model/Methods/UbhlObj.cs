@@ -238,7 +238,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Set Pressure from relief vent manually
         /// </summary>
-        [ScQuantityAttribute("Pset", false, UnitType = UnitQuantity.PRESSURE)]
+        [ScQuantityAttribute("Pset", false, UnitType = UnitConverter.PRES)]
         public Quantity PSet { get; set; }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Backpressure
         /// </summary>
-        [ScQuantityAttribute("Pb", false, UnitType = UnitQuantity.PRESSURE)]
+        [ScQuantityAttribute("Pb", false, UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
         /// <summary>
@@ -274,13 +274,13 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Relief Temperature
         /// </summary>
-        [ScQuantityAttribute("Tr", false, UnitType = UnitQuantity.TEMPERATURE)]
+        [ScQuantityAttribute("Tr", false, UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
         /// <summary>
         /// Latent heat
         /// </summary>
-        [ScUnitAttribute("DHv", true, Unit = UnitName.energyPerMassComp)]
+        [ScUnitAttribute("DHv", true, Unit = UnitName.EnergyPerMass)]
         public double LatentHeat { get; set; }
 
         /// <summary>
@@ -298,13 +298,13 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Relief Tate
         /// </summary>
-        [ScDivQuantityAttribute("Mr", false, UnitType1 = UnitQuantity.MASSFLOWRATE, UnitType2 = UnitQuantity.VOLUMEFLOWRATE)]
+        [ScDivQuantityAttribute("Mr", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public override DivQuantity ReliefRate { get; set; }
 
         /// <summary>
         /// Required Area
         /// </summary>
-        [ScQuantityAttribute("Area", true, UnitType = UnitQuantity.AREA, Format = "#,0.000", Format2 = "0.000E+0", Threshold = 0.01, HasFormat2 = true)]
+        [ScQuantityAttribute("Area", true, UnitType = UnitConverter.AREA, Format = "#,0.000", Format2 = "0.000E+0", Threshold = 0.01, HasFormat2 = true)]
         public override Quantity RequiredArea { get; set; }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get minimum latent heat value
         /// </summary>
-        [ScUnitAttribute("user.dhmin", false, Unit = UnitName.energyPerMassComp)]
+        [ScUnitAttribute("user.dhmin", false, Unit = UnitName.EnergyPerMass)]
         public double MinLatentHeat { get; set; }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Get latent heat which user used
         /// </summary>
-        [ScUnitAttribute("user.dh", false, Unit = UnitName.energyPerMassComp)]
+        [ScUnitAttribute("user.dh", false, Unit = UnitName.EnergyPerMass)]
         public double UserLatentHeat { get; set; }
 
         /// <summary>

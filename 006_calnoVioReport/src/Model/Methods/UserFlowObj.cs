@@ -45,7 +45,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// Flow Area provided by user
         /// </summary>
-        [ScQuantity("Ah", false, Unit.Area, Format = "#,0.000", HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
+        [ScQuantity("Ah", false, UnitType = UnitConverter.AREA, Format = "#,0.000", HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
         public Quantity FlowArea { get; set; }
         /// <summary>
         /// Fluid phase: liquid, vapor or com[pressed gas
@@ -146,12 +146,12 @@ namespace calnoVio.Report.Model.Methods
             int num = i + 1;
             // The raw list values are wrapped as Quantity objects with the given unit so that
             // SiVal can feed the UnitTool conversions below.
-            Quantity sourceT = new Quantity(Unit.TempAbs, SourceT[i]);
-            Quantity sourceP = new Quantity(Unit.Press, SourceP[i]);
-            Quantity flowT = new Quantity(Unit.TempAbs, FlowT[i]);
-            Quantity flowP = new Quantity(Unit.Press, FlowP[i]);
-            Quantity backP = new Quantity(Unit.Press, BackP[i]);
-            DivQuantity flowrate = new DivQuantity(Unit.Mass, Unit.Time, FlowRate[i]);
+            Quantity sourceT = new Quantity(UnitConverter.TEMP, SourceT[i]);
+            Quantity sourceP = new Quantity(UnitConverter.PRES, SourceP[i]);
+            Quantity flowT = new Quantity(UnitConverter.TEMP, FlowT[i]);
+            Quantity flowP = new Quantity(UnitConverter.PRES, FlowP[i]);
+            Quantity backP = new Quantity(UnitConverter.PRES, BackP[i]);
+            DivQuantity flowrate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, FlowRate[i]);
 
             Dictionary<string, string> kvDict = new Dictionary<string, string>
             {

@@ -50,28 +50,28 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("mfrac", false)]
         public List<double> molefrac { get; set; }
 
-        [ScQuantity("Do", isOut: false, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("Do", isOut: false, UnitType = UnitConverter.LENGTH)]
         public Quantity Do { get; set; }
 
-        [ScQuantity("yo", isOut: false, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("yo", isOut: false, UnitType = UnitConverter.LENGTH)]
         public Quantity yo { get; set; }
 
         [ScVal("Ao", isOut: false)]
         public double theta { get; set; }
 
-        [ScQuantity("To", isOut: false, UnitType = UnitManager.T_TYPE)]
+        [ScQuantity("To", isOut: false, UnitType = UnitConverter.TEMP)]
         public Quantity To { get; set; }
 
-        [ScQuantity("Po", isOut: false, UnitType = UnitManager.P_TYPE)]
+        [ScQuantity("Po", isOut: false, UnitType = UnitConverter.PRES)]
         public Quantity Po { get; set; }
 
-        [ScQuantity("Pa", isOut: false, UnitType = UnitManager.P_TYPE)]
+        [ScQuantity("Pa", isOut: false, UnitType = UnitConverter.PRES)]
         public Quantity Pa { get; set; }
 
-        [ScDivQuantity("Mc0", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10)]
+        [ScDivQuantity("Mc0", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = 10)]
         public DivQuantity Mo { get; set; }
 
-        [ScDivQuantity("Nc0", isOut: false, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10)]
+        [ScDivQuantity("Nc0", isOut: false, UnitType1 = UnitConverter.MASS, UnitType2 = 10)]
         public DivQuantity No { get; set; }
 
         [ScVal("vofc", isOut: false)]
@@ -89,19 +89,19 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("c1", isOut: true)]
         public double jetc1 { get; set; }
 
-        [ScQuantity("ldw", isOut: true, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("ldw", isOut: true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_dw { get; set; }
 
-        [ScQuantity("lcw", isOut: true, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("lcw", isOut: true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_cw { get; set; }
 
-        [ScQuantity("lzw", isOut: true, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("lzw", isOut: true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_zw { get; set; }
 
         [ScQuantity("lt", isOut: true, UnitType = 10)]
         public Quantity lim_time { get; set; }
 
-        [ScQuantity("Tm", isOut: true, UnitType = UnitManager.T_TYPE)]
+        [ScQuantity("Tm", isOut: true, UnitType = UnitConverter.TEMP)]
         public Quantity Tmin { get; set; }
 
         [ScVal("Fr", isOut: true)]
@@ -116,23 +116,23 @@ namespace calnoVio.Report.Model.Methods
         [ScQuantity("drop.tground", isOut: true, UnitType = 10)]
         public Quantity dropTground { get; set; }
 
-        [ScQuantity("drop.T", isOut: true, UnitType = UnitManager.T_TYPE)]
+        [ScQuantity("drop.T", isOut: true, UnitType = UnitConverter.TEMP)]
         public Quantity dropT { get; set; }
 
-        [ScQuantity("drop.x", isOut: true, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("drop.x", isOut: true, UnitType = UnitConverter.LENGTH)]
         public Quantity dropX { get; set; }
 
-        [ScQuantity("drop.y", isOut: true, UnitType = UnitManager.L_TYPE)]
+        [ScQuantity("drop.y", isOut: true, UnitType = UnitConverter.LENGTH)]
         public Quantity dropY { get; set; }
 
         /// <summary>
         /// Rainout mass rate per component, followed by one extra entry for the liquid row. The
         /// rainout table reads index n only when Count is exactly n+1.
         /// </summary>
-        [ScDivQuantityList("Fri_", isOut: true, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10)]
+        [ScDivQuantityList("Fri_", isOut: true, UnitType1 = UnitConverter.MASS, UnitType2 = 10)]
         public List<DivQuantity> fri_ { get; set; }
 
-        [ScDivQuantityList("Fci_", isOut: true, UnitType1 = UnitManager.M_TYPE, UnitType2 = 10)]
+        [ScDivQuantityList("Fci_", isOut: true, UnitType1 = UnitConverter.MASS, UnitType2 = 10)]
         public List<DivQuantity> fci_ { get; set; }
 
 

@@ -49,16 +49,16 @@ namespace calnoVio.Report.Model.PidElements
 		[ScAttribute("Schdi", false, true)]
 		public string Schdi { get; set; }
 
-		[ScUnitAttribute("Id", Unit = UnitName.diameter)]
+		[ScUnitAttribute("Id", Unit = UnitName.Len)]
 		public double IDi { get; set; }
 
-		[ScUnitAttribute("odi", Unit = UnitName.diameter)]
+		[ScUnitAttribute("odi", Unit = UnitName.Len)]
 		public double ODi { get; set; }
 
-		[ScUnitAttribute("flowai", Unit = UnitName.area)]
+		[ScUnitAttribute("flowai", Unit = UnitName.Area)]
 		public double Areai { get; set; }
 
-		[ScUnitAttribute("deltai", Unit = UnitName.diameter)]
+		[ScUnitAttribute("deltai", Unit = UnitName.Len)]
 		public double WallThicknessi { get; set; }
 
 		[ScAttribute("Npso", false, true)]
@@ -67,22 +67,22 @@ namespace calnoVio.Report.Model.PidElements
 		[ScAttribute("Schdo", false, true)]
 		public string Schdo { get; set; }
 
-		[ScUnitAttribute("Od", Unit = UnitName.diameter)]
+		[ScUnitAttribute("Od", Unit = UnitName.Len)]
 		public double IDo { get; set; }
 
-		[ScUnitAttribute("odo", Unit = UnitName.diameter)]
+		[ScUnitAttribute("odo", Unit = UnitName.Len)]
 		public double ODo { get; set; }
 
-		[ScUnitAttribute("flowao", Unit = UnitName.area)]
+		[ScUnitAttribute("flowao", Unit = UnitName.Area)]
 		public double Areao { get; set; }
 
-		[ScUnitAttribute("deltao", Unit = UnitName.diameter)]
+		[ScUnitAttribute("deltao", Unit = UnitName.Len)]
 		public double WallThicknesso { get; set; }
 
 		/// <summary>
 		/// Format "0.##" prints at most two decimals and drops trailing zeros, so 3.0 shows as "3".
 		/// </summary>
-		[ScQuantity(UnitType = UnitName.coordinat, Format = "0.##")]
+		[ScQuantity(UnitType = UnitConverter.LENGTH, Format = "0.##")]
 		public Quantity Length { get; set; }
 
 		/// <summary>

@@ -22,7 +22,7 @@ namespace calnoVio.Report.Model.PidElements
             get { return "orf"; }
         }
 
-        [ScQuantity(UnitType = UnitType.Length, Format = "0.##")]
+        [ScQuantity(UnitType = UnitConverter.LENGTH, Format = "0.##")]
         public Quantity Length { get; set; }
 
         [ScVal(Format = "0.##")]
@@ -31,7 +31,7 @@ namespace calnoVio.Report.Model.PidElements
         /// <summary>
         /// The flow area size.
         /// </summary>
-        [ScQuantity("flowa", false, UnitType = UnitType.FlowArea)]
+        [ScQuantity("flowa", false, UnitType = UnitConverter.AREA)]
         public Quantity FlowArea { get; set; }
        
         /// <summary>

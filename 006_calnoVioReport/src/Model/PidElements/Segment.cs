@@ -33,13 +33,13 @@ namespace calnoVio.Report.Model.PidElements
 
 		#region Input
 
-		[ScQuantity(UnitType = UnitName.coordinat, Format = "0.##")]
+		[ScQuantity(UnitType = UnitConverter.LENGTH, Format = "0.##")]
 		public Quantity Length { get; set; }
 
 		[ScVal(Format = "0.##")]
 		public double Angle { get; set; }
 
-		[ScQuantity("eps", UnitType = UnitName.coordinat, Format = "0.#########")]
+		[ScQuantity("eps", UnitType = UnitConverter.LENGTH, Format = "0.#########")]
 		public Quantity Roughness { get; set; }
 
 		/// <summary>
@@ -97,17 +97,17 @@ namespace calnoVio.Report.Model.PidElements
 			}
 		}
 
-		[ScUnitAttribute("Id", Unit = UnitName.diameter)]
+		[ScUnitAttribute("Id", Unit = UnitName.Len)]
 		public double IDi { get; set; }
 
 
-		[ScUnitAttribute("Od", Unit = UnitName.diameter)]
+		[ScUnitAttribute("Od", Unit = UnitName.Len)]
 		public double ODi { get; set; }
 
-		[ScUnitAttribute("flowa", Unit = UnitName.area)]
+		[ScUnitAttribute("flowa", Unit = UnitName.Area)]
 		public double Areai { get; set; }
 
-		[ScUnitAttribute("delta", Unit = UnitName.diameter)]
+		[ScUnitAttribute("delta", Unit = UnitName.Len)]
 		public double WallThicknessi { get; set; }
 
 		[ScAttribute()]
