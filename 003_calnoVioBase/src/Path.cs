@@ -35,7 +35,7 @@ namespace calnoVio.Base
                 try
                 {
                     bool sc64AndType = false;
-                    foreach (DictionaryEntry item in Environment.GetEnvironmentVariables(EnvironmentVariableTarget.User))
+                    foreach (DictionaryEntry item in UserVariables())
                     {
                         // Key matching ignores case. The number in the key, for example 120 from
                         // CALNOVIO_PSO_SC_120, selects the matching BANKS, HZD, TPP and ID
@@ -59,17 +59,13 @@ namespace calnoVio.Base
                             };
                             temp.WorkingDirectory = System.IO.Path.Combine(temp.SuperChemsLocation, "WSUPER");
                             temp.BanksPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_" + num.ToString());
                             temp.HzdPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_HZD_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_HZD_" + num.ToString());
                             temp.TppPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_TPP_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_TPP_" + num.ToString());
                             temp.IdPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_ID_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_ID_" + num.ToString());
                             temp.ExeFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "TEAL.EXE");
                             // From key number 110 upward, BIPS.DAT is taken from the banks folder
                             // when it exists there. Otherwise it comes from the WSUPER working
@@ -131,7 +127,7 @@ namespace calnoVio.Base
                         return;
                     }
 
-                    foreach (DictionaryEntry item in Environment.GetEnvironmentVariables(EnvironmentVariableTarget.User))
+                    foreach (DictionaryEntry item in UserVariables())
                     {
                         if (item.Key.ToString().ToLower().Contains("calnovio_pso_sc"))
                         {
@@ -149,17 +145,13 @@ namespace calnoVio.Base
                             };
                             temp.WorkingDirectory = System.IO.Path.Combine(temp.SuperChemsLocation, "WSUPER");
                             temp.BanksPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_" + num.ToString());
                             temp.HzdPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_HZD_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_HZD_" + num.ToString());
                             temp.TppPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_TPP_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_TPP_" + num.ToString());
                             temp.IdPath =
-                                Environment.GetEnvironmentVariable("CALNOVIO_PSO_BANKS_ID_" + num.ToString(),
-                                    EnvironmentVariableTarget.User);
+                                UserVariable("CALNOVIO_PSO_BANKS_ID_" + num.ToString());
                             temp.ExeFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "TEAL.EXE");
                             temp.ErunFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "ERUN.EXE");
                             temp.BipsPath = System.IO.Path.Combine(temp.WorkingDirectory, "BIPS.DAT");
@@ -200,7 +192,7 @@ namespace calnoVio.Base
                     var strPath = Environment.GetEnvironmentVariable("calnoVio_PSO", EnvironmentVariableTarget.Machine);
                     if (string.IsNullOrEmpty(strPath))
                     {
-                        strPath = Environment.GetEnvironmentVariable("calnoVio_PSO", EnvironmentVariableTarget.User);
+                        strPath = UserVariable("calnoVio_PSO");
                     }
                     if (string.IsNullOrEmpty(strPath))
                     {
@@ -294,7 +286,7 @@ namespace calnoVio.Base
 
         public static string LicenseServer
         {
-            get { return Environment.GetEnvironmentVariable("calnoVio_PSO_License_Server", EnvironmentVariableTarget.User); }
+            get { return UserVariable("calnoVio_PSO_License_Server"); }
         }
 
         /// <summary>
@@ -437,6 +429,20 @@ namespace calnoVio.Base
             public string DefaultFilex64 { get; set; }
             public bool x86Only { get; set; }
             public bool x64Only { get; set; }
+        }
+
+        /// <summary>
+        /// The user-level variables; where the platform keeps none (Mono), the process environment.
+        /// </summary>
+        private static IDictionary UserVariables()
+        {
+            var vars = Environment.GetEnvironmentVariables(EnvironmentVariableTarget.User);
+            return vars.Count > 0 ? vars : Environment.GetEnvironmentVariables();
+        }
+
+        private static string UserVariable(string name)
+        {
+            return Environment.GetEnvironmentVariable(name, EnvironmentVariableTarget.User) ?? Environment.GetEnvironmentVariable(name);
         }
 
         /// <summary>
