@@ -10,7 +10,7 @@ using calnoVio.Report.Reports.Charts;
 using calnoVio.ReportCommon;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
-using calnoVio.Report.Helpers;
+using Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

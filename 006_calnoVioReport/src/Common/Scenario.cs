@@ -1,4 +1,3 @@
-using calnoVio.ScObj.Comment;
 using System;
 using System.Collections.Generic;
 using System.Linq;

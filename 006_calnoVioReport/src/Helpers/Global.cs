@@ -9,7 +9,6 @@ using System.IO;
 using System.Timers;
 using System.Windows.Xps.Packaging;
 using System.Windows.Xps;
-using calnoVio.Report.Common.Operations;
 using System.Reflection;
 
 namespace Helpers

@@ -1,26 +1,14 @@
 using System;
 using System.Collections.Generic;
 
-using Databanks;
-using Databanks.DataAccess;
 
-using Harvard.iO;
 
-using calnoVio.Databank;
 using calnoVio.ioUnit;
-using calnoVio.Report.Fabrication;
-using calnoVio.Report.Model.Extensions;
-using calnoVio.Report.Model.Mapper;
 using calnoVio.Report.Model.PidElements;
-using calnoVio.Report.Model.Validator;
-using calnoVio.Report.ViewModel;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ScObj.Interface;
 
-using iQp.Core;
 
-using ReportCommon.Helper;
 
 namespace calnoVio.Report.Model
 {

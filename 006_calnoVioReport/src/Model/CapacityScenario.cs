@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using calnoVio.Report.Common;
-using calnoVio.Report.Helpers;
 using calnoVio.Report.Model.Methods;
 using calnoVio.ioUnit;
 using calnoVio.ScObj;

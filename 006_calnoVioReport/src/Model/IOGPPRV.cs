@@ -1,6 +1,5 @@
 #region Using Directives
 
-using ioBaseLib;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;
 using calnoVio.ScObj;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using calnoVio.ioUnit;
 using calnoVio.ScObj;
-using calnoVio.ScObj.Interfaces;
 using calnoVio.ScObj.Attributes;
 
 namespace calnoVio.Report.Model

@@ -1,5 +1,4 @@
 using System;
-using calnoVio.Report.Helpers;
 using calnoVio.Report.Model.Methods;
 
 namespace calnoVio.Report.Model

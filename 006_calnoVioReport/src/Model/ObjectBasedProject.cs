@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using prireRel;
 using calnoVio.ScObj;
-using calnoVio.ScRPT.Common;
 using calnoVio.ReportCommon;
 using calnoVio.Report.Common;
-using obtaDex;
-using obtaDex2;
-using calnoVio.ScLib.MathModels;
-using calnoVio.ScObj.Enums;
 
 namespace calnoVio.Report.Model
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
 using calnoVio.ioUnit;
-using calnoVio.Report.Model.VesselElements;
 using calnoVio.Report.Model.PidElements;
 
 namespace calnoVio.Report.Model

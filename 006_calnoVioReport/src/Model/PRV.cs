@@ -4,11 +4,7 @@ using System.Linq;
 using System.Reflection;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;
-using calnoVio.Report.Common.INC;
-using calnoVio.Report.Model.KeyValue;
-using calnoVio.Report.Model.NodeGroup;
 using calnoVio.Report.Tools;
-using calnoVio.ServiceProvider;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
 

@@ -1,7 +1,6 @@
 using calnoVio.DBObj;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
-using calnoVio.ScObj.UnitConversion;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,8 @@
 using System;
 using calnoVio.ScObj.Attributes;
 using calnoVio.ScObj;
-using i = calnoVio.ioUnit.UtilityFunctions;
 using calnoVio.ioUnit;
-using calnoVio.SpecSheetExcelGenerator;
 using System.Windows.Forms;
-using calnoVio.ScObj.PropertyControls;
-using calnoVio.ioUnit.GasProp;
 using calnoVio.Report.Model.Methods;
 using calnoVio.Report.Model;
 

@@ -4,7 +4,6 @@ using System;
 using calnoVio.ScObj;
 using calnoVio.ioUnit;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ioDB;
 
 #endregion
 

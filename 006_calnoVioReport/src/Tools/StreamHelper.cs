@@ -1,5 +1,3 @@
-using calnoVio.DataObject;
-using calnoVio.docu;
 using calnoVio.Report.Model;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;

@@ -1,4 +1,3 @@
-using calnoVio.docu;
 using log4net;
 using System;
 using System.CodeDom;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using calnoVio.ioUnit;
 using System.Windows;
 using System.Windows.Markup;
-using calnoVio.docu;
 using calnoVio.ScObj;
 
 namespace calnoVio.Report.Tools

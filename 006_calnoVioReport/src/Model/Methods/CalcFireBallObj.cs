@@ -5,13 +5,8 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Linq;
 
-using calnoVio.Report.Model.MethodBases;
 using calnoVio.Report.Tools;
-using calnoVio.Report.Model.Common;
-using calnoVio.Refs;
-using calnoVio.Report.Writers;
 using calnoVio.ScObj;
-using OrcaXmlFileLib.Tools;
 using calnoVio.ScObj.Attributes;
 using calnoVio.ioUnit;
 

@@ -7,11 +7,8 @@ using System.Windows;
 
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.Model;
 using calnoVio.ioUnit;
 using calnoVio.Report.Tools;
-using calnoVio.Report.Flow;
-using calnoVio.SpecSheetExcelGenerator;
 
 namespace calnoVio.Report.Model.Methods
 {

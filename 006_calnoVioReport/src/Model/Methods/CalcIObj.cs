@@ -4,10 +4,8 @@ using System.Windows.Documents;
 using calnoVio.Report.Reports;
 using calnoVio.Report.Tools;
 using calnoVio.ioUnit;
-using calnoVio.SGNET;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using ReportCommon;
 
 namespace calnoVio.Report.Model.Methods
 {

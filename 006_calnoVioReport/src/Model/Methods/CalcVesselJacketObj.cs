@@ -5,11 +5,8 @@ using calnoVio.ScObj.Attributes;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using calnoVio.databanks;
-using calnoVio.Report.Extensions;
 using calnoVio.Report.Reports;
 using calnoVio.Report.Tools;
-using ioTableLib.helpers;
 using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Model.Methods

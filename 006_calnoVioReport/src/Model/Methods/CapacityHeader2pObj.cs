@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
-using ioTableLib.helpers;
 using calnoVio.ioUnit;
 using calnoVio.Report.Reports;
 using calnoVio.Report.Tools;

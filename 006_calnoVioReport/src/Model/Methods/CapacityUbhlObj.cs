@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Documents;
 
-using calnoVio.Report.Model.ScObj;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;

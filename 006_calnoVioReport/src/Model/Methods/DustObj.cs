@@ -1,6 +1,5 @@
 using calnoVio.DBObj;
 using calnoVio.ioUnit;
-using calnoVio.Report.Controls;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;

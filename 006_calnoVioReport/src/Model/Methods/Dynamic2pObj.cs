@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Databanks;
 using calnoVio.ScObj;
 using calnoVio.ioUnit;
 using calnoVio.ScObj.Attributes;
 using calnoVio.Report.Tools;
 using System.Windows.Documents;
-using calnoVio.AppCommon;
-using calnoVio.Report.Helpers;
+using Helpers;
 using calnoVio.Report.Reports;
 using System.Windows.Markup;
 using calnoVio.Report.Model;

@@ -4,21 +4,14 @@ using System.Linq;
 
 using calnoVio.ScObj.Attributes;
 using calnoVio.ioUnit;
-using calnoVio.Report.Model.Relief;
-using calnoVio.Report.Model.Stream;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.Report.Reports;
-using calnoVio.Report.Model.Pip;
 using System.Windows.Documents;
 using calnoVio.Report.Common;
-using State = calnoVio.Report.Model.Stream.StreamObject.StateCalculated;
-using calnoVio.DataBank5;
 using System.Windows.Markup;
 using calnoVio.DBObj;
 using System.IO;
-using calnoVio.SpecSheet.HTMLGenerator;
-using calnoVio.Report.HTML;
 using log4net;
 
 namespace calnoVio.Report.Model.Methods

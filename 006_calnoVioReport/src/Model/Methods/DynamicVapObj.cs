@@ -3,7 +3,6 @@ using calnoVio.Report.Reports;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ScRow;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 
 using calnoVio.ScObj.Attributes;
 using calnoVio.ScObj;
-using calnoVio.DB;
 using calnoVio.ioUnit;
 using calnoVio.Report.Tools;
 using calnoVio.Report.Reports;

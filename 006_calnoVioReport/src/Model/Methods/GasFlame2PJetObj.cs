@@ -6,7 +6,6 @@ using calnoVio.Report.Tools;
 using System.Windows.Markup;
 using calnoVio.ScObj.Attributes;
 using calnoVio.ScObj;
-using calnoVio.Report.Model.Scenario;
 
 namespace calnoVio.Report.Model.Methods
 {

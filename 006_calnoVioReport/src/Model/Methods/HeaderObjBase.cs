@@ -1,12 +1,9 @@
 using calnoVio.DBObj;
 using calnoVio.ioUnit;
 using calnoVio.Report.Model.PidElements;
-using calnoVio.Report.Model.TreeUtils;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ScObj.Browse;
-using calnoVio.ScObj.Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;

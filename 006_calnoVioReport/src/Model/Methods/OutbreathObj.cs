@@ -4,7 +4,6 @@ using calnoVio.ioUnit;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using SpecSheetExcelGenerator_NS;
 using System;
 using System.Collections.Generic;
 using System.Linq;

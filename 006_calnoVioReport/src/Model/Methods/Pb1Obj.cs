@@ -1,13 +1,8 @@
 using calnoVio.ioUnit;
-using calnoVio.Refs;
-using calnoVio.Report.Model.MethodBases;
 using calnoVio.Report.Tools;
-using calnoVio.Report.Writers;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ScObj.Lib;
 using log4net;
-using OrcaXmlFileLib.Tools;
 using System;
 using System.Collections.Generic;
 using System.Windows.Documents;

@@ -1,7 +1,6 @@
 using calnoVio.ioUnit;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ScObj.Flow;
 
 namespace calnoVio.Report.Model.Methods
 {

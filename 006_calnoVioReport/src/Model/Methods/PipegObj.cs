@@ -1,7 +1,6 @@
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using SpecSheetExcelGenerator_NS;
 using System.Collections.Generic;
 using System.Linq;
 

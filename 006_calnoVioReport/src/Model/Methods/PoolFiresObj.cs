@@ -12,10 +12,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Windows.Markup;
-using calnoVio.SpecSheetExcelGenerator;
 using System.Windows.Ink;
 using System.Runtime.CompilerServices;
-using calnoVio.ioBase;
 using System.Windows.Threading;
 using System.Xml.Linq;
 

@@ -1,4 +1,3 @@
-using calnoVio.Report.Model.Methods.BLEVE;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;

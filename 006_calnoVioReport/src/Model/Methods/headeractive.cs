@@ -6,7 +6,6 @@ using calnoVio.ScObj.Attributes;
 using System.Windows.Documents;
 using calnoVio.ioUnit;
 using calnoVio.Report.Tools;
-using calnoVio.Report.Builder;
 using System.Windows;
 
 namespace calnoVio.Report.Model.Methods
