@@ -1,0 +1,40 @@
+using System.Linq;
+using Xunit;
+using zalneTec;
+using zalneTec.App;
+
+namespace Libraries.Tests
+{
+    public class ZalneTecTests
+    {
+        [Fact]
+        public void Library_ReadsManufacturersFromItsDatabase()
+        {
+            var manufacturers = new Library().getManufacturerList(Library.DeviceType.PRV);
+
+            Assert.Equal("--- No Filter ---", manufacturers.Rows[0]["Name"]);
+            Assert.Contains("Address", manufacturers.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+        }
+
+        [Theory]
+        [InlineData(Library.DeviceType.PRV)]
+        [InlineData(Library.DeviceType.RD)]
+        public void ReliefDeviceImport_LoadsDevicesAndManufacturers(Library.DeviceType type)
+        {
+            var vm = new ReliefDeviceImportVM(type);
+
+            Assert.Equal("--- No Filter ---", vm.Manufacturers.Rows[0]["Name"]);
+            Assert.Equal("--- No Filter ---", vm.Models.Rows[0]["Model"]);
+            Assert.Equal("Relief Devices: (0 found)", vm.Stats);
+        }
+
+        [Fact]
+        public void ImportPRVBackP_LoadsModelsAndCurves()
+        {
+            var vm = new ImportPRVBackPVM();
+
+            Assert.Equal(0, vm.Models.Rows.Count);
+            Assert.Contains("PercentBP", vm.Curves.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+        }
+    }
+}
