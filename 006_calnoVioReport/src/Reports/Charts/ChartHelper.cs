@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
 using Helpers;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -913,9 +914,9 @@ namespace calnoVio.Report.Reports.Charts
                     case "m2p":
                     case ("mugf"):
                         chart.lblTitle.Content = "Pressure History";
-                        chart.txtXAxis.Text = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uTime));
-                        chart.txtYAxis.Text = string.Format("Vessel Contents Pressure, {0}", UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
-                        chart.stacPres.Text = string.Format("Vessel contents pressure, {0}", UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                        chart.txtXAxis.Text = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                        chart.txtYAxis.Text = string.Format("Vessel Contents Pressure, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+                        chart.stacPres.Text = string.Format("Vessel contents pressure, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                         break;
                 }
 
@@ -1730,7 +1731,7 @@ namespace calnoVio.Report.Reports.Charts
                         chart.AxialDistanceList = time;
                         chart.DepthList = depth;
                         // The axis label is rebuilt to show the user's current length unit.
-                        chart.depth.Text = string.Format("Average Pool Liquid Depth. {0}", UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uLength));
+                        chart.depth.Text = string.Format("Average Pool Liquid Depth. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                         break;
                 }
 
@@ -2445,7 +2446,7 @@ namespace calnoVio.Report.Reports.Charts
                         // yields a null section.
                         double MaxRadius = (diam.Max());
                         MaxRadius /= 2;
-                        string timeDisplay = UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uTime);
+                        string timeDisplay = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
 
                         for (int i = 0; i < 10; i++)
                         {
@@ -2572,7 +2573,7 @@ namespace calnoVio.Report.Reports.Charts
                 chart.xDistanceList = Xd.ToLog10();
 
                 chart.oppList = OPprofile;
-                chart.opc.Text = string.Format("Overpressure, {0}", UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                chart.opc.Text = string.Format("Overpressure, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 chart.opcList = Op;
                 // The extra series and its label are made visible here, because the chart hides
                 // them by default.
@@ -2906,7 +2907,7 @@ namespace calnoVio.Report.Reports.Charts
                             chart.opp.Visibility = Visibility.Visible;
                             chart.oppLine.Visibility = Visibility.Visible;
 
-                            chart.opp.Text = string.Format("Overpressure, {0}", UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                            chart.opp.Text = string.Format("Overpressure, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                         }
                         break;
                     default:
@@ -2916,10 +2917,10 @@ namespace calnoVio.Report.Reports.Charts
                             chart.AdList = Ad.ToLog10();
                             chart.oppList = OPprofile;
                             chart.opcList = Op;
-                            chart.opp.Text = "Overpressure " + UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure);
+                            chart.opp.Text = "Overpressure " + UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES);
                             chart.opc.Visibility = Visibility.Visible;
                             chart.opcLine.Visibility = Visibility.Visible;
-                            chart.opp.Text = "Overpressure " + UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure);
+                            chart.opp.Text = "Overpressure " + UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES);
                         }
                         break;
 
@@ -3033,11 +3034,11 @@ namespace calnoVio.Report.Reports.Charts
 
                     // Impulses are printed with thousands separators and three decimals, for
                     // example 1234.5 as "1,234.500".
-                    chart.front.Text = string.Format("Front Wall. Impulse = {0:#,0.000}{1}", Ifw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
-                    chart.side.Text = string.Format("Side Wall. Impulse = {0:#,0.000}{1}", Isw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
-                    chart.rear.Text = string.Format("Rear Wall. Impulse = {0:#,0.000}{1}", Irw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                    chart.front.Text = string.Format("Front Wall. Impulse = {0:#,0.000}{1}", Ifw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+                    chart.side.Text = string.Format("Side Wall. Impulse = {0:#,0.000}{1}", Isw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+                    chart.rear.Text = string.Format("Rear Wall. Impulse = {0:#,0.000}{1}", Irw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                     chart.lblTitle.Content = string.Format("Front, Side, and Rear Wall Loadings. X={0}, H={1}, W={2}, L={3}{4}", Distance, height, width, langth,
-                        UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uLength));
+                        UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 }
 
                 Size size = new Size(604.8, 288);
@@ -3131,11 +3132,11 @@ namespace calnoVio.Report.Reports.Charts
                     chart.xrearList = rwt;
                     chart.RearList = rwp;
 
-                    chart.front.Text = string.Format("Front Wall. Impulse = {0:#,0.000}{1}", Ifw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
-                    chart.rear.Text = string.Format("Rear Wall. Impulse = {0:#,0.000}{1}", Irw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                    chart.front.Text = string.Format("Front Wall. Impulse = {0:#,0.000}{1}", Ifw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+                    chart.rear.Text = string.Format("Rear Wall. Impulse = {0:#,0.000}{1}", Irw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
                     chart.lblTitle.Content = string.Format("BUILDING FRAME LOADING. X={0}, H={1}, W={2}, L={3}{4}", Distance, height, width, langth,
-                        UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uLength));
+                        UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 }
 
                 Size size = new Size(604.8, 288);
@@ -3219,10 +3220,10 @@ namespace calnoVio.Report.Reports.Charts
                     chart.xfrontList = fwt;
                     chart.FrontList = fwp;
 
-                    chart.front.Text = string.Format("Front Wall. Impulse = {0:#,0.000}{1}", Ifw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                    chart.front.Text = string.Format("Front Wall. Impulse = {0:#,0.000}{1}", Ifw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
                     chart.lblTitle.Content = string.Format("FRONT LOADING. X={0}, H={1}, W={2}, L={3}{4}", Distance, height, width, langth,
-                        UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uLength));
+                        UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 }
 
                 Size size = new Size(604.8, 288);
@@ -3306,10 +3307,10 @@ namespace calnoVio.Report.Reports.Charts
                     chart.xsideList = swt;
                     chart.SideList = swp;
 
-                    chart.side.Text = string.Format("Side Wall. Impulse = {0:#,0.000}{1}", Isw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                    chart.side.Text = string.Format("Side Wall. Impulse = {0:#,0.000}{1}", Isw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
                     chart.lblTitle.Content = string.Format("Side Wall Loadings. X={0}, H={1}, W={2}, L={3}{4}", Distance, height, width, langth,
-                        UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uLength));
+                        UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 }
 
                 Size size = new Size(604.8, 288);
@@ -3392,10 +3393,10 @@ namespace calnoVio.Report.Reports.Charts
                     chart.xrearList = rwt;
                     chart.RearList = rwp;
 
-                    chart.rear.Text = string.Format("Rear Wall. Impulse = {0:#,0.000}{1}", Irw, UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uPressure));
+                    chart.rear.Text = string.Format("Rear Wall. Impulse = {0:#,0.000}{1}", Irw, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
                     chart.lblTitle.Content = string.Format("Rear Wall Loadings. X={0}, H={1}, W={2}, L={3}{4}", Distance, height, width, langth,
-                        UnitTool.GetCurrentUnitDisplay((int)UnitEnum.uLength));
+                        UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 }
 
                 Size size = new Size(604.8, 288);
@@ -3716,7 +3717,7 @@ namespace calnoVio.Report.Reports.Charts
                 // Po is converted to the user's absolute pressure unit before it is used as the
                 // scale factor, so the scaled pressures come out in that unit.
                 double Po = UnitTool.ToAbsoluteP(db.GetVal(key0, double.NaN));
-                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.uPressure);
+                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
                 string key = string.Format("{0}.scenario.{1}{2}", name, model, tBubPath);
                 string key1 = string.Format("{0}.scenario.{1}{2}", name, model, pBubPath);
@@ -3870,7 +3871,7 @@ namespace calnoVio.Report.Reports.Charts
                 kr = db.GetList(key0);
                 mflux0 = db.GetList(key1);
                 double Po = UnitTool.ToAbsoluteP(db.GetVal(pkey, double.NaN));
-                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.uPressure);
+                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
                 MassFluxVsP_POChart chart = new MassFluxVsP_POChart(model);
                 chart.modelTitle.Text = string.Format("Mass Flux vs P / PO  Po = {0} ({1})", Po.ToString("0.##"), pUnit);
@@ -3947,7 +3948,7 @@ namespace calnoVio.Report.Reports.Charts
                     zoaccu2.Add(temp);
                 }
                 xflash0 = db.GetList(key1);
-                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.uPressure);
+                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
                 FlashFractionVsPipePOChart chart = new FlashFractionVsPipePOChart(model);
                 chart.modelTitle.Text = string.Format("Flash Fraction vs P / PO  Po = {0} ({1})", Po.ToString("0.##"), pUnit);
@@ -4030,7 +4031,7 @@ namespace calnoVio.Report.Reports.Charts
                     double temp = item * Po;
                     zoaccu2.Add(temp);
                 }
-                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.uPressure);
+                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
                 PressureVsDensityChart chart = new PressureVsDensityChart(model);
                 chart.modelTitle.Text = string.Format("Pressure vs Density  Po = {0} ({1})", Po.ToString("0.##"), pUnit);
@@ -4105,7 +4106,7 @@ namespace calnoVio.Report.Reports.Charts
                 kr = db.GetList(key);
                 kr0 = db.GetList(key0);
                 double Po = UnitTool.ToAbsoluteP(db.GetVal(key1, double.NaN));
-                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.uPressure);
+                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
                 TemperatureVsPressureChart chart = new TemperatureVsPressureChart(model);
                 chart.modelTitle.Text = string.Format("Temperature vs Pressure  Po = {0} ({1})", Po.ToString("0.##"), pUnit);
@@ -4183,7 +4184,7 @@ namespace calnoVio.Report.Reports.Charts
                 kr = db.GetList(key);
                 kr0 = db.GetList(key0);
                 double Po = UnitTool.ToAbsoluteP(db.GetVal(key1, double.NaN));
-                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.uPressure);
+                string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
                 SpeedOfSoundVsPressureChart chart = new SpeedOfSoundVsPressureChart(model);
                 chart.modelTitle.Text = string.Format("Speed Of Sound Vs Pressure  Po = {0} ({1})", Po.ToString("0.##"), pUnit);

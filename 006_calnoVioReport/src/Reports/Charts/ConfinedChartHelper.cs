@@ -52,7 +52,7 @@ namespace calnoVio.Report.Reports.Charts
 			get { return "scenario.confined"; }
 		}
 
-		[ScQuantityListAttribute("t", false, IsOutput = true, UnitType = (int)UnitTool.EnumUnit.Time)]
+		[ScQuantityListAttribute("t", false, IsOutput = true, UnitType = UnitConverter.TIME)]
 		public List<Quantity> TimeList
 		{
 			get
@@ -65,7 +65,7 @@ namespace calnoVio.Report.Reports.Charts
 			}
 		}
 
-		[ScQuantityListAttribute("Pr", false, IsOutput = true, UnitType = (int)UnitTool.EnumUnit.P)]
+		[ScQuantityListAttribute("Pr", false, IsOutput = true, UnitType = UnitConverter.PRES)]
 		public List<Quantity> PressList
 		{
 			get
@@ -87,16 +87,16 @@ namespace calnoVio.Report.Reports.Charts
 		[ScAttribute("Eg", false, true, IsOutput = true)]
 		public List<double> Eg { get; set; }
 
-		[ScDivQuantityListAttribute("Sf", false, IsOutput = true, UnitType1 = (int)UnitTool.EnumUnit.Len, UnitType2 = (int)UnitTool.EnumUnit.Time)]
+		[ScDivQuantityListAttribute("Sf", false, IsOutput = true, UnitType1 = UnitConverter.LENGTH, UnitType2 = UnitConverter.TIME)]
 		public List<DivQuantity> FlameSpeed { get; set; }
 
-		[ScQuantityListAttribute("Tb", false, IsOutput = true, UnitType = (int)UnitTool.EnumUnit.T)]
+		[ScQuantityListAttribute("Tb", false, IsOutput = true, UnitType = UnitConverter.TEMP)]
 		public List<Quantity> Tb { get; set; }
 
-		[ScQuantityListAttribute("Tu", false, IsOutput = true, UnitType = (int)UnitTool.EnumUnit.T)]
+		[ScQuantityListAttribute("Tu", false, IsOutput = true, UnitType = UnitConverter.TEMP)]
 		public List<Quantity> Tu { get; set; }
 
-		[ScQuantityListAttribute("Tf", false, IsOutput = true, UnitType = (int)UnitTool.EnumUnit.T)]
+		[ScQuantityListAttribute("Tf", false, IsOutput = true, UnitType = UnitConverter.TEMP)]
 		public List<Quantity> Tf { get; set; }
 
 		public override void AfterRead()
@@ -310,7 +310,7 @@ namespace calnoVio.Report.Reports.Charts
 			foreach (var dblValue in dblValsList)
 			{
 				var convertedValue = (double)dblValue; ;
-				calnoVio.ioUnit.UnitConverter.Convert((int)UnitTool.EnumUnit.P, 9, 11, ref convertedValue);
+				calnoVio.ioUnit.UnitConverter.Convert(UnitConverter.PRES, 9, 11, ref convertedValue);
 				resultList.Add(convertedValue);
 			}
 

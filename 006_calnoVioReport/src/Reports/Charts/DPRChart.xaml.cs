@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -58,15 +59,15 @@ namespace calnoVio.Report.Reports.Charts
             if (this.ModelKey == "lpool")
             {
                 //Y axis label change:                
-                this.txtXAxis.Text = $"Radius. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uLength_m)}";
-                this.txtYAxis.Text = $"Average Pool Depth. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uLength_m)}";
+                this.txtXAxis.Text = $"Radius. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
+                this.txtYAxis.Text = $"Average Pool Depth. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
 
             }
             else if(this.ModelKey == "hcfp")
             {
                 //Y axis label change:
-                this.txtXAxis.Text = $"Pool Diameter. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uLength_m)}";                
-                this.txtYAxis.Text = $"Average Pool Depth. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uLength_m)}";                
+                this.txtXAxis.Text = $"Pool Diameter. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";                
+                this.txtYAxis.Text = $"Average Pool Depth. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";                
             }
         }
         #endregion constructors

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 namespace calnoVio.Report.Reports.Charts
 {
     public partial class DensityChart
@@ -77,10 +78,10 @@ namespace calnoVio.Report.Reports.Charts
             InitializeComponent();
 
             // Set titles
-            txtXAxis.Text = $"Axis Distance. {UnitTool.GetCurrentUnitDisplay(UnitTool.Axial_distance_short)}";
-            txtYAxis.Text = $"Fluid Density. {UnitTool.GetCurrentUnitDisplay(UnitTool.Density_short)}";
-            density.Text = $"Density. {UnitTool.GetCurrentUnitDisplay(UnitTool.Density_short)}";
-            densityLiq.Text = $"Density. {UnitTool.GetCurrentUnitDisplay(UnitTool.Density_short)}";
+            txtXAxis.Text = $"Axis Distance. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
+            txtYAxis.Text = $"Fluid Density. {UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS)}";
+            density.Text = $"Density. {UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS)}";
+            densityLiq.Text = $"Density. {UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS)}";
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -23,9 +24,9 @@ namespace calnoVio.Report.Reports.Charts
             // layout pass runs WireData.
             this.ModelKey = model;
             InitializeComponent();
-            txtXAxis.Text = "Axis Distance. " + UnitTool.GetCurrentUnitDisplay(UnitOrg.Length);
-            txtYAxis.Text = "Arrival Time. " + UnitTool.GetCurrentUnitDisplay(UnitOrg.Time);
-            arrival.Text = "Arrival Time. " + UnitTool.GetCurrentUnitDisplay(UnitOrg.Time);
+            txtXAxis.Text = "Axis Distance. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+            txtYAxis.Text = "Arrival Time. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
+            arrival.Text = "Arrival Time. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
         }
         public List<double> AxialDistanceList
         {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 
 
 namespace calnoVio.Report.Reports.Charts
@@ -35,7 +36,7 @@ namespace calnoVio.Report.Reports.Charts
                 // Throws KeyNotFoundException for an unknown model key. The catch logs it and
                 // returns null.
                 string scTitle = Constants.Model_Name_Dict[scModel];
-                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var levelLegend = new List<string>();
                 levelLegend.Add(string.Format("Elevation {0}", levelUnit));
                 
@@ -46,12 +47,12 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Downwind Distance, {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string xLegend = string.Format("Downwind Distance, {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.Yd");
                 yList.Add(yList1);
 
-                string yLegend = string.Format("Elevation. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string yLegend = string.Format("Elevation. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
 
                 var lineChart = new BaseLineChart("Droplet Trajectory", scTitle, xLegend, yLegend, levelLegend, xList, yList);
                 section = lineChart.GetChart();
@@ -85,7 +86,7 @@ namespace calnoVio.Report.Reports.Charts
             try
             {
                 string scTitle = Constants.Model_Name_Dict[scModel];
-                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var levelLegend = new List<string>();
                 // Legend entries are matched to the y series by position, so keep this order in
                 // step with the yList.Add calls below.
@@ -97,7 +98,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.Uy");
                 yList.Add(yList1);
@@ -106,8 +107,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 // The velocity unit is built as length unit over time unit, for example "m/s". The
                 // y values themselves are not converted here.
-                string yLegend = string.Format("Velocity. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH),
-                    ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string yLegend = string.Format("Velocity. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
+                    ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 var lineChart = new BaseLineChart("Droplet Velocity Components vs Time", scTitle, xLegend, yLegend, levelLegend, xList, yList);
                 section = lineChart.GetChart();
@@ -147,7 +148,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.DD");
                 yList.Add(yList1);
@@ -192,7 +193,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.MD");
                 yList.Add(yList1);
@@ -227,7 +228,7 @@ namespace calnoVio.Report.Reports.Charts
             try
             {
                 string scTitle = Constants.Model_Name_Dict[scModel];
-                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TEMP));
+                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
                 var levelLegend = new List<string>();
                 levelLegend.Add(string.Format("Droplet Temperature {0}", levelUnit));
@@ -237,7 +238,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.TD");
                 yList.Add(yList1);
@@ -281,7 +282,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string xLegend = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.tdrop.o.C.0");
                 // Rounds to three decimals for display, for example 0.12345 becomes 0.123. Values
@@ -325,7 +326,7 @@ namespace calnoVio.Report.Reports.Charts
             try
             {
                 string scTitle = Constants.Model_Name_Dict[scModel];
-                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var levelLegend = new List<string>();
                 levelLegend.Add(string.Format("Uy"));
                 levelLegend.Add(string.Format("Ux"));
@@ -335,15 +336,15 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.Uy");
                 yList.Add(yList1);
                 var yList2 = sdb.GetList($"{ scName}.scenario.drops.o.Ux");
                 yList.Add(yList2);
 
-                string yLegend = string.Format("Velocity. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH),
-                    ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TIME));
+                string yLegend = string.Format("Velocity. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
+                    ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 var lineChart = new BaseLineChart("Droplet Velocity Components vs Downwind Distance", scTitle, xLegend, yLegend, levelLegend, xList, yList);
                 section = lineChart.GetChart();
@@ -383,7 +384,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.DD");
                 yList.Add(yList1);
@@ -424,7 +425,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.MD");
                 yList.Add(yList1);
@@ -456,7 +457,7 @@ namespace calnoVio.Report.Reports.Charts
             try
             {
                 string scTitle = Constants.Model_Name_Dict[scModel];
-                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TEMP));
+                string levelUnit = string.Format("{0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
                 var levelLegend = new List<string>();
                 levelLegend.Add(string.Format("Droplet Temperature {0}", levelUnit)) ;
@@ -466,7 +467,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.TD");
                 yList.Add(yList1);
@@ -524,7 +525,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     xList[i] = ScObj.UnitTool.ToTime(xList[i]);
                 }
-                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.LENGTH));
+                string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.tdrop.o.C.0");
                 for (i = 0; i < yList1.Count; i++)

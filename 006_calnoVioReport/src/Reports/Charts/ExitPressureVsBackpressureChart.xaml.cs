@@ -1,6 +1,4 @@
-using calnoVio.CsvParse;
 using calnoVio.Databanks;
-using calnoVio.Windows.Services.Misc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -45,8 +44,8 @@ namespace calnoVio.Report.Reports.Charts
 
             if (ModelKey == "iflow")
             {
-                txtXAxis.Text = string.Format("Backpressure. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.PRESSG));
-                txtYAxis.Text = string.Format("Exit Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(Database.UNITS.Category.TEMP));
+                txtXAxis.Text = string.Format("Backpressure. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+                txtYAxis.Text = string.Format("Exit Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
             }
         }
 

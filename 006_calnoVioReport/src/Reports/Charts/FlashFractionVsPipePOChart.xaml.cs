@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -55,7 +56,7 @@ namespace calnoVio.Report.Reports.Charts
             // Axis captions are set only for the "iflow" model; any other key leaves them blank.
             if (ModelKey == "iflow")
             {
-                txtXAxis.Text = string.Format("Nozzle Backpressure. {0}", UnitTool.GetCurrentUnitDisplay((int)UnitType.Pressure));
+                txtXAxis.Text = string.Format("Nozzle Backpressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 txtYAxis.Text = string.Format("Mole Fraction Vapor.");
             }
         }

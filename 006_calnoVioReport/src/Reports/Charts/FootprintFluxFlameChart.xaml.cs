@@ -6,9 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using IO.Utilities;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -34,8 +34,8 @@ namespace calnoVio.Report.Reports.Charts
             InitializeComponent();
             // Both axes use the length unit current when the chart is built; a later unit change
             // does not relabel them.
-            this.txtXAxis.Text = string.Format("Downwind Distance., {0}", UnitTool.GetCurrentUnitDisplay((int)KnownUnit.Length));
-            this.txtYAxis.Text = string.Format("Crosswind Distance., {0}", UnitTool.GetCurrentUnitDisplay((int)KnownUnit.Length));
+            this.txtXAxis.Text = string.Format("Downwind Distance., {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+            this.txtYAxis.Text = string.Format("Crosswind Distance., {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
 
             this.LegendList = new List<string>();
 

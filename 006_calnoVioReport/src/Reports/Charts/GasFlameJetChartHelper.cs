@@ -11,6 +11,7 @@ using calnoVio.Report.Common;
 using Helpers;
 using calnoVio.ScObj;
 using calnoVio.DBObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -46,7 +47,7 @@ namespace calnoVio.Report.Reports.Charts
                 double targetElevation = db.GetVal(String.Format("{0}.thermal.i.Z", _sctThm), Double.NaN);
                 targetElevation = UnitTool.ToLen(targetElevation);
 
-                string m = UnitTool.GetCurrentUnitDisplay(UnitConstants.LU);
+                string m = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string title = "Limiting Flux Contours" + String.Format(" at {0:#,0.00##} {1} Elevation", targetElevation, m);
 
                 string xLabel = String.Format("Downwind Distance. {0}", m);
@@ -121,8 +122,8 @@ namespace calnoVio.Report.Reports.Charts
                     {
                         Brush brush = brushes[i % maxColors];
 
-                        string tm = UnitTool.GetCurrentUnitDisplay(UnitConstants.PW);
-                        string am = UnitTool.GetCurrentUnitDisplay(UnitConstants.AR);
+                        string tm = UnitTool.GetCurrentUnitDisplay(UnitConverter.POWER);
+                        string am = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
 
                         double val = UnitTool.ToPowerPerArea(fluxes[i]);
                         // The flux is first converted to the current unit, then multiplied by 1000
@@ -293,7 +294,7 @@ namespace calnoVio.Report.Reports.Charts
                 if (nf <= 0)
                     return null;
 
-                string lenDisp = UnitTool.GetCurrentUnitDisplay(UnitConstants.LU);
+                string lenDisp = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string title = "Vertical Thermal Radiation Profiles";
                 string xLabel = String.Format("Downwind Distance. {0}", lenDisp);
@@ -328,8 +329,8 @@ namespace calnoVio.Report.Reports.Charts
 
                         Brush brush = brushes[j % maxColors];
 
-                        string tm = UnitTool.GetCurrentUnitDisplay(UnitConstants.PW);
-                        string am = UnitTool.GetCurrentUnitDisplay(UnitConstants.AR);
+                        string tm = UnitTool.GetCurrentUnitDisplay(UnitConverter.POWER);
+                        string am = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
                         
                         valR = UnitTool.ToPowerPerArea(fluxes[j]);
 
@@ -346,8 +347,8 @@ namespace calnoVio.Report.Reports.Charts
                         }
                         else
                         {
-                            am = UnitTool.GetSiUnitDisplay(UnitConstants.AR);
-                            tm = UnitTool.GetSiUnitDisplay(UnitConstants.PW);
+                            am = UnitTool.GetSiUnitDisplay(UnitConverter.AREA);
+                            tm = UnitTool.GetSiUnitDisplay(UnitConverter.POWER);
                             valR = UnitTool.ToPowerPerAreaFromCurrentToSi(valR);
                         }
 
@@ -548,7 +549,7 @@ namespace calnoVio.Report.Reports.Charts
                 // title. An empty or missing list throws, and the exception is logged.
                 double tGVal = UnitTool.ToLen(db.GetList(String.Format("{0}.scenario.gfjet.o.sound.user.z", scName))[0]);
 
-                string m = UnitTool.GetCurrentUnitDisplay(UnitConstants.LU);
+                string m = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string title = "Noise Contours at User Specified Noise Limits" + String.Format(". Target elevation =  {0:#,0.00##} {1}", tGVal, m);
 
                 string xLabel = String.Format("Downwind Distance. {0}", m);
@@ -654,7 +655,7 @@ namespace calnoVio.Report.Reports.Charts
             {
                 int i;
 
-                string m = UnitTool.GetCurrentUnitDisplay(UnitConstants.LU);
+                string m = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string title = "Vertical Noise Contours at User Specified Noise Limits";
 
                 string xLabel = String.Format("Radial Distance. {0}", m);
@@ -753,7 +754,7 @@ namespace calnoVio.Report.Reports.Charts
             {
                 int i, j;
 
-                string m = UnitTool.GetCurrentUnitDisplay(UnitConstants.LU);
+                string m = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string t = "Jet Path";
                 string x = String.Format("Downwind Distance. {0}", m);
                 string y = String.Format("Elevation. {0}", m);

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Linq;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -36,9 +37,9 @@ namespace calnoVio.Report.Reports.Charts
         public ImpulseProfileChart()
         {
             InitializeComponent();
-            txtXAxis.Text = string.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitCategories.LENGTH));
-            txtYAxis.Text = string.Format("Steady State Impulse. {0}", UnitTool.GetCurrentUnitDisplay(UnitCategories.FORCE));
-            impulse.Text = string.Format("Steady State Impulse. {0}", UnitTool.GetCurrentUnitDisplay(UnitCategories.FORCE));
+            txtXAxis.Text = string.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+            txtYAxis.Text = string.Format("Steady State Impulse. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.FORCE));
+            impulse.Text = string.Format("Steady State Impulse. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.FORCE));
 
         }
 

@@ -49,25 +49,25 @@ namespace calnoVio.Report.Reports.Charts
         /// <summary>
         /// Gets or sets the Time List .
         /// </summary>
-        [ScQuantityListAttribute("Time", true, UnitType = DPL.Misc.US.Time)]
+        [ScQuantityListAttribute("Time", true, UnitType = UnitConverter.TIME)]
         public List<Quantity> TimeList { get; set; }
 
         /// <summary>
         /// Gets or sets the Pressure List .
         /// </summary>
-        [ScQuantityListAttribute("Pres", true, UnitType = DPL.Misc.US.Press)]
+        [ScQuantityListAttribute("Pres", true, UnitType = UnitConverter.PRES)]
         public List<Quantity> PressList { get; set; }
 
         /// <summary>
         /// Gets or sets the Temperature List .
         /// </summary>
-        [ScQuantityListAttribute("Temp", true, UnitType = DPL.Misc.US.Temp)]
+        [ScQuantityListAttribute("Temp", true, UnitType = UnitConverter.TEMP)]
         public List<Quantity> TempList { get; set; }
 
         /// <summary>
         /// Gets or sets the Flow List .
         /// </summary>
-        [ScDivQuantityListAttribute("Flow", true, UnitType1 = DPL.Misc.US.Mass, UnitType2 = DPL.Misc.US.Time)]
+        [ScDivQuantityListAttribute("Flow", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public List<DivQuantity> FlowList { get; set; }
 
         [ScAttribute("Fred", true, true)]
@@ -81,15 +81,15 @@ namespace calnoVio.Report.Reports.Charts
 
         [ScAttribute("Tcrit", true, true)]
         public List<double> TcritList { get; set; }
-        [ScDivQuantityListAttribute("Tdot", true, UnitType1 = DPL.Misc.US.EnTTRat, UnitType2 = DPL.Misc.US.Time)]
+        [ScDivQuantityListAttribute("Tdot", true, UnitType1 = UnitConverter.DELTA_T, UnitType2 = UnitConverter.TIME)]
         public List<DivQuantity> TdotList { get; set; }
-        [ScDivQuantityListAttribute("Pdot", true, UnitType1 = DPL.Misc.US.Press, UnitType2 = DPL.Misc.US.Time)]
+        [ScDivQuantityListAttribute("Pdot", true, UnitType1 = UnitConverter.PRES, UnitType2 = UnitConverter.TIME)]
         public List<DivQuantity> PdotList { get; set; }
-        [ScQuantityListAttribute("Mvap", true, UnitType = DPL.Misc.US.Mass)]
+        [ScQuantityListAttribute("Mvap", true, UnitType = UnitConverter.MASS)]
         public List<Quantity> MvapList { get; set; }
-        [ScQuantityListAttribute("p1rd", true, UnitType = DPL.Misc.US.Press)]
+        [ScQuantityListAttribute("p1rd", true, UnitType = UnitConverter.PRES)]
         public List<Quantity> P1rdList { get; set; }
-        [ScQuantityListAttribute("p2rd", true, UnitType = DPL.Misc.US.Press)]
+        [ScQuantityListAttribute("p2rd", true, UnitType = UnitConverter.PRES)]
         public List<Quantity> P2rdList { get; set; }
 
         public override void AfterRead()
@@ -486,7 +486,7 @@ namespace calnoVio.Report.Reports.Charts
                     // The value is converted by UnitConverter between the unit indices 9 and 11 of
                     // the pressure type. The result replaces the value at the same position, so
                     // the output keeps the input order and count.
-                    UnitConverter.Convert(DPL.Misc.US.Press, 9, 11, ref valInPa);
+                    UnitConverter.Convert(UnitConverter.PRES, 9, 11, ref valInPa);
                     progressAndPercentageList.Add(valInPa);
                 }
             }

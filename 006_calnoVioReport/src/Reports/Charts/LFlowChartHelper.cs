@@ -2,15 +2,12 @@ using calnoVio.DBObj;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;
 using calnoVio.Report.Reports.Charts.Common;
-using calnoVio.Report.Reports.FormArrenger;
-using calnoVio.Report.Reports.PBFormArrenger;
 using System.Collections.Generic;
 using System.Windows.Documents;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
 using System;
-using Databanks;
 using calnoVio.ScObj;
 
 namespace calnoVio.Report.Reports.Charts

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 
 
 namespace calnoVio.Report.Reports.Charts
@@ -28,7 +29,7 @@ namespace calnoVio.Report.Reports.Charts
             string filename = "Pool Emission Rate Chart";
             try
             {
-                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(ParameterId.MassFlowRate)}/{UnitTool.GetCurrentUnitDisplay(ParameterId.Time)}";
+                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
 
                 var db = SuperHelper.Db;
 
@@ -90,7 +91,7 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
 
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ytitle = string.Format("Pool Emission Rate. {0}", unit_dsp);
                 string subTitle = Constants.Model_Name_Dict["lpool"];
 
@@ -116,7 +117,7 @@ namespace calnoVio.Report.Reports.Charts
             string filename = "Pool Mass Flow Chart";
             try
             {
-                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(ParameterId.MassFlowRate)}/{UnitTool.GetCurrentUnitDisplay(ParameterId.Time)}";
+                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
 
                 var db = SuperHelper.Db;
                 List<string> catNms = new List<string>();
@@ -160,7 +161,7 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
 
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ytitle = string.Format("Pool Emission Rate. {0}", unit_dsp);
                 string subTitle = Constants.Model_Name_Dict["lpool"];
 
@@ -187,7 +188,7 @@ namespace calnoVio.Report.Reports.Charts
             string filename = "Pool Composition Chart";
             try
             {
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ytitle = "Mass Fraction";
                 string subTitle = Constants.Model_Name_Dict[model];
 
@@ -238,8 +239,8 @@ namespace calnoVio.Report.Reports.Charts
             string filename = "Mass Loss Rate To Spill Surface as A Function of Time";
             try
             {
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time)); 
-                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(ParameterId.MassFlowRate)}/{UnitTool.GetCurrentUnitDisplay(ParameterId.Time)}"; 
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)); 
+                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}"; 
                 string ytitle = string.Format("Mass Loss Rate to Spill Surface. {0}", unit_dsp);
                 string subTitle = Constants.Model_Name_Dict[model];
 
@@ -310,9 +311,9 @@ namespace calnoVio.Report.Reports.Charts
             try
             {
                 string prefix = scName + ".scenario." + model + ".";
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
-                string unitD = string.Format(UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
-                string unitMfl = string.Format(UnitTool.GetCurrentUnitDisplay(ParameterId.Length));
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string unitD = string.Format(UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string unitMfl = string.Format(UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 string ytitle = string.Format("Average Pool Depth {0}", unitMfl);
                 string axislable = string.Format("Depth");
                 string subTitle = Constants.Model_Name_Dict[model];
@@ -360,9 +361,9 @@ namespace calnoVio.Report.Reports.Charts
             try
             {
                 string prefix = scName + ".scenario." + model + ".";
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
-                string unitD = string.Format(UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
-                string unitMfl = $@"{UnitTool.GetCurrentUnitDisplay(ParameterId.MassFlowRate)}/{UnitTool.GetCurrentUnitDisplay(ParameterId.Time)}";
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string unitD = string.Format(UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string unitMfl = $@"{UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
                 string ytitle = $@"Overall Pool Mass Loss Rate {unitMfl}";
                 string axislable = string.Format("Pool Mass Loss Rate as A Function of Time");
                 string subTitle = Constants.Model_Name_Dict[model];

@@ -5,7 +5,7 @@ using System.Windows.Documents;
 using calnoVio.DBObj;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;
-using calnoVio.Report.Helpers;
+using Helpers;
 using calnoVio.Report.Model;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ReportCommon;
@@ -3207,7 +3207,7 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ylabel = string.Format("Mass Fraction");
 
                 BaseLineChart theChart = new BaseLineChart("Total Composition History", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
@@ -3268,7 +3268,7 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(allMassList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ylabel = string.Format("Mass Fraction");
 
                 BaseLineChart theChart = new BaseLineChart("Liquid Composition History", modelDesc, xlabel, ylabel, legendList, timeList, yVarList);
@@ -3328,7 +3328,7 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(allMassList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ylabel = string.Format("Mass Fraction");
 
                 BaseLineChart theChart = new BaseLineChart("Vapor Composition History", modelDesc, xlabel, ylabel, legendList, timeList, yVarList);
@@ -3395,8 +3395,8 @@ namespace calnoVio.Report.Reports.Charts
                 // entry.
                 yVarList.Add(totalMassList);
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
-                string ylabel = string.Format("Total Mass {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string ylabel = string.Format("Total Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
 
                 BaseLineChart theChart = new BaseLineChart("Total Component Mass History", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
                 csect = theChart.GetChart();
@@ -3456,8 +3456,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 yVarList.Add(totalMassList);
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
-                string ylabel = string.Format("Liquid Mass {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string ylabel = string.Format("Liquid Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 BaseLineChart theChart = new BaseLineChart("Liquid Component Mass History", modelDesc, xlabel, ylabel, legendList, timeList, yVarList);
                 csect = theChart.GetChart();
             }
@@ -3517,8 +3517,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 yVarList.Add(totalMassList);
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
-                string ylabel = string.Format("Vapor Mass {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string ylabel = string.Format("Vapor Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 BaseLineChart theChart = new BaseLineChart("Vapor Component Mass History", modelDesc, xlabel, ylabel, legendList, timeList, yVarList);
                 csect = theChart.GetChart();
             }
@@ -3577,7 +3577,7 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(allMassList);
                 }
 
-                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TEMP));
+                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
                 string ylabel = string.Format("Mass Fraction");
 
                 BaseLineChart theChart = new BaseLineChart("Total Composition Vs. Temperature", modelDesc, xlabel, ylabel, legendList, flowTempList, yVarList);
@@ -3636,7 +3636,7 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(allMassList);
                 }
 
-                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TEMP));
+                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
                 string ylabel = string.Format("Mass Fraction");
 
                 theChart = new BaseLineChart("Liquid Composition Vs Temperature", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
@@ -3693,7 +3693,7 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(allMassList);
                 }
 
-                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TEMP));
+                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
                 string ylabel = string.Format("Mass Fraction");
 
                 theChart = new BaseLineChart("Vapor Composition Vs Temperature", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
@@ -3751,7 +3751,7 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 yVarList.Add(totalMassList);
 
-                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TEMP));
+                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
                 string ylabel = string.Format("Mass Fraction");
 
                 theChart = new BaseLineChart("Total Component Mass Vs Temp", modelDesc, xlabel, ylabel, legendList, flowTempList, yVarList);
@@ -3809,8 +3809,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 yVarList.Add(totalMassList);
 
-                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TEMP));
-                string ylabel = string.Format("Liquid Mass {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS));
+                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                string ylabel = string.Format("Liquid Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 theChart = new BaseLineChart("Liquid Component Mass Vs Temperature", modelDesc, xlabel, ylabel, legendList, flowTempList, yVarList);
             }
             catch (Exception localException)
@@ -3866,8 +3866,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 yVarList.Add(totalMassList);
 
-                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TEMP));
-                string ylabel = string.Format("Vapor Mass {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS));
+                string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                string ylabel = string.Format("Vapor Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 theChart = new BaseLineChart("Vapor Component Mass Vs Temperature", modelDesc, xlabel, ylabel, legendList, flowTempList, yVarList);
             }
             catch (Exception localException)
@@ -4060,10 +4060,10 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 ////////////// plug flow liquid - end/////////////////////////////////
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ylabel = string.Format("{0}/{1}",
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS),
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 theChart = new BaseLineChart("Overall Flow Rate History - All Piping", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
             }
@@ -4126,10 +4126,10 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(cVaporList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ylabel = string.Format("{0}/{1}",
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS),
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 theChart = new BaseLineChart("All Piping", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
             }
             catch (Exception localException)
@@ -4177,10 +4177,10 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(p1VaporList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));  // sec
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));  // sec
                 string ylabel = string.Format("{0}/{1}",
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS),
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 theChart = new BaseLineChart("Primary Piping", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
             }
@@ -4227,10 +4227,10 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(p2VaporList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));  // sec
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));  // sec
                 string ylabel = string.Format("{0}/{1}",
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS),
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 theChart = new BaseLineChart("Secondary Piping", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
             }
@@ -4278,10 +4278,10 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(p3VaporList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));  // sec
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));  // sec
                 string ylabel = string.Format("{0}/{1}",
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS),
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 theChart = new BaseLineChart("Tertiary Piping", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
             }
@@ -4328,10 +4328,10 @@ namespace calnoVio.Report.Reports.Charts
                     yVarList.Add(pbVaporList);
                 }
 
-                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));  // sec
+                string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));  // sec
                 string ylabel = string.Format("{0}/{1}",
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.MASS),
-                    UnitTool.GetCurrentUnitDisplay(Constants.DIM.TIME));
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                    UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 theChart = new BaseLineChart("Bottom Piping", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
             }

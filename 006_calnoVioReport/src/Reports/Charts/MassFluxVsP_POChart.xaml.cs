@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -48,8 +49,8 @@ namespace calnoVio.Report.Reports.Charts
             // and time units, for example "{mass}/{length}/{time}".
             if (ModelKey == "iflow")
             {
-                txtXAxis.Text = string.Format("Nozzle Backpressure. {0}", UnitTool.GetCurrentUnitDisplay((int)UnitType.Pressure));
-                txtYAxis.Text = string.Format("Mass Flux. {0}/{1}/{2}", UnitTool.GetCurrentUnitDisplay((int)UnitType.MASSFLOW), UnitTool.GetCurrentUnitDisplay((int)UnitType.LENGTH), UnitTool.GetCurrentUnitDisplay((int)UnitType.TIME));
+                txtXAxis.Text = string.Format("Nozzle Backpressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+                txtYAxis.Text = string.Format("Mass Flux. {0}/{1}/{2}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
             }
         }
 

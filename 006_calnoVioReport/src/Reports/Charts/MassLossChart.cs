@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Controls;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -31,11 +32,11 @@ namespace calnoVio.Report.Reports.Charts
         {
             InitializeComponent();
 
-            txtXAxis.Text = String.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitType.TemperatureDifferenceUnit));
+            txtXAxis.Text = String.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
             // The unit label is built from the mass rate, length and temperature-difference unit
             // displays, joined with slashes.
-            txtYAxis.Text = String.Format("Overall Mass Flux Leaving Pool Surface. {0}/{1}/{2}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitType.MassRateUnit),
-                calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitType.LengthUnit), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitType.TemperatureDifferenceUnit));
+            txtYAxis.Text = String.Format("Overall Mass Flux Leaving Pool Surface. {0}/{1}/{2}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS),
+                calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
         }
 
         private System.Collections.Generic.List<ChartCurve> graphDataList;

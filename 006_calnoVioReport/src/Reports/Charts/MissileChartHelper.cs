@@ -3,11 +3,10 @@ using calnoVio.Report.Common;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
-using calnoVio.ScObj.UnitTool;
+using static calnoVio.ScObj.UnitTool;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static calnoVio.Report.Reports.Charts.Common.Definitions;
 using System.Windows.Documents;
 
 

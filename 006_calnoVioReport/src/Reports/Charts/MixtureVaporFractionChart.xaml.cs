@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -23,7 +24,7 @@ namespace calnoVio.Report.Reports.Charts
             // pass.
             this.ModelKey = model;
             InitializeComponent();
-            txtXAxis.Text = "Axis Distance. " + UnitTool.GetCurrentUnitDisplay(UnitOrg.Length);
+            txtXAxis.Text = "Axis Distance. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
             txtYAxis.Text = "Mixture Vapor Fraction";
         }
         public List<double> AxialDistanceList

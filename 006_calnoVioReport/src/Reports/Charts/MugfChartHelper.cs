@@ -253,7 +253,7 @@ namespace calnoVio.Report.Reports.Charts
             {
                 dArea = db.GetVal(string.Format("{0}.vessel.i.JacketAt", strVesselName), double.NaN);
             }
-            vArea = new Quantity(Unit.Area, dArea);
+            vArea = new Quantity(UnitConverter.AREA, dArea);
 
             // This converts the bound lists in place, so AfterRead must run only once per load or
             // the values get converted twice. Every list indexed here must be at least as long as
@@ -854,8 +854,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Component Flow History - All Piping", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                    xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -968,8 +968,8 @@ namespace calnoVio.Report.Reports.Charts
                     }                 
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Component Flow History - Primary Piping", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                    xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1082,8 +1082,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Component Flow History - Secondary Piping", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                    xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1196,8 +1196,8 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Component Flow History - Tertiary Piping", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                    xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1310,8 +1310,8 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Component Flow History - Bottom Piping", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                    xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1420,8 +1420,8 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Component Flow History - Fusible Plugs", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                    xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1519,9 +1519,9 @@ namespace calnoVio.Report.Reports.Charts
                 }
 
                 gSeries.Add(totalValue);
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
-                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(Unit.Mass), UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 BaseLineChart baselineChart = new BaseLineChart("Overall Flow History", modelDesc, xAxisTitle, yAxisTitle, strListFlow,
                     xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1577,7 +1577,7 @@ namespace calnoVio.Report.Reports.Charts
                     gSeries.Add(fracVector);
                 }
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string yAxisTitle = string.Format("Mass Fraction");
                 BaseLineChart baselineChart = new BaseLineChart("Mass Fraction History", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                     xAxisData, gSeries);
@@ -1642,7 +1642,7 @@ namespace calnoVio.Report.Reports.Charts
                 }
 
 
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string yAxisTitle = string.Format("Mole Fraction");
                 BaseLineChart baselineChart = new BaseLineChart("Mole Fraction History", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                     xAxisData, gSeries);
@@ -1720,9 +1720,9 @@ namespace calnoVio.Report.Reports.Charts
                 }
 
                 gSeries.Add(Ndot_total);
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
-                string yAxisTitle = string.Format("Mass {0}", UnitTool.GetCurrentUnitDisplay(Unit.Mass));
+                string yAxisTitle = string.Format("Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 BaseLineChart baselineChart = new BaseLineChart("Component Mass History", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                       xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1798,9 +1798,9 @@ namespace calnoVio.Report.Reports.Charts
                     value2 = 0;
                 }
                 gSeries.Add(Ndot_total);
-                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Time));
+                string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
-                string yAxisTitle = string.Format("Number Of Moles {0}mol", UnitTool.GetCurrentUnitDisplay(Unit.Mass));
+                string yAxisTitle = string.Format("Number Of Moles {0}mol", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 BaseLineChart baselineChart = new BaseLineChart("Component Mole History", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                       xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -1860,7 +1860,7 @@ namespace calnoVio.Report.Reports.Charts
                     gSeries.Add(fracVector);
                 }
 
-                string xAxisTitle = string.Format("Temperature, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Temp));
+                string xAxisTitle = string.Format("Temperature, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
                 string yAxisTitle = string.Format("Mass Fraction");
                 BaseLineChart baselineChart = new BaseLineChart("Mass Fraction vs Temperature", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                     xAxisData, gSeries);
@@ -1921,7 +1921,7 @@ namespace calnoVio.Report.Reports.Charts
 
 
                 {
-                    string xAxisTitle = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Temp));
+                    string xAxisTitle = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
                     string yAxisTitle = string.Format("Mole Fraction");
                     
                     
@@ -1998,8 +1998,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 gSeries.Add(Ndot_total);
 
-                string xAxisTitle = string.Format("Temperature, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Temp));
-                string yAxisTitle = string.Format("Mass {0}", UnitTool.GetCurrentUnitDisplay(Unit.Mass));
+                string xAxisTitle = string.Format("Temperature, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                string yAxisTitle = string.Format("Mass {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 BaseLineChart baselineChart = new BaseLineChart("Component Mass vs Temperature", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                     xAxisData, gSeries);
                 section = baselineChart.GetChart();
@@ -2072,8 +2072,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 gSeries.Add(Ndot_total);
 
-                string xAxisTitle = string.Format("Temperature, {0}", UnitTool.GetCurrentUnitDisplay(Unit.Temp));
-                string yAxisTitle = string.Format("Number of Moles {0}mole", UnitTool.GetCurrentUnitDisplay(Unit.Mass));
+                string xAxisTitle = string.Format("Temperature, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                string yAxisTitle = string.Format("Number of Moles {0}mole", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
                 BaseLineChart baselineChart = new BaseLineChart("Component Moles vs Temperature", modelDesc, xAxisTitle, yAxisTitle, gCompNames,
                     xAxisData, gSeries);
                 section = baselineChart.GetChart();

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 namespace calnoVio.Report.Reports.Charts
 {
   /// <summary>
@@ -27,7 +28,7 @@ namespace calnoVio.Report.Reports.Charts
         // Every database key for this chart starts with this prefix, so scName and scModel must
         // match the stored scenario and model names exactly.
         var sp = $"{scName}.scenario.{scModel}.";
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
         var XDescription = $"Radial Distance. " + Dunit;   //  All units are in TF - radial distance
         var YDescription = $"Sound Pressure Level. dB";    //  All units are in dB
@@ -108,7 +109,7 @@ namespace calnoVio.Report.Reports.Charts
         if (dataEleva == null)
         { return ret_val; }
         double zz = UnitTool.ToLen(dataEleva[0]);
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
         var chartSubTitle = $"Sound Pressure Level at User Defined Limits. Elevation =  {zz:#,0.00##} {Dunit}";
 
         var xDescription = $"Downwind Distance. {Dunit}";
@@ -254,7 +255,7 @@ namespace calnoVio.Report.Reports.Charts
         // zz is read only to check that an elevation exists. Its value does not appear in this
         // chart.
         double zz = UnitTool.ToLen(dataEleva[0]);
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
         var xDescription = $"Radial Distance. {Dunit}";
         var yDescription = $"Elevation. {Dunit}";
@@ -379,7 +380,7 @@ namespace calnoVio.Report.Reports.Charts
       try
       {
         string sp = $"{scName}.scenario.{model}.";
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
         var xDescription = $"Frequency. Hz";
         // The y unit follows the current length unit, so the database values are assumed to
@@ -431,7 +432,7 @@ namespace calnoVio.Report.Reports.Charts
       {
         var db = SuperHelper.Db;
         string sp = $"{scName}.scenario.{scModel}.";
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
         // A missing FreqX becomes NaN and still goes through ToLen, so the subtitle can read
         // "NaN".
@@ -509,8 +510,8 @@ namespace calnoVio.Report.Reports.Charts
       {
         var db = SuperHelper.Db;
         string sp = $"{scName}.scenario.{scModel}.";
-        string Tunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.TIME);
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Tunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
         // A missing elevation list throws here, and the catch returns null.
         var elevation = db.GetList(sp + "o.sound.user.z");
@@ -559,7 +560,7 @@ namespace calnoVio.Report.Reports.Charts
       {
         var db = SuperHelper.Db;
         string sp = $"{scName}.scenario.{model}.";
-        string Dunit = UnitTool.GetCurrentUnitDisplay(ConstantDocumentType.LENGTH);
+        string Dunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
         var chartSubTitle = "Radial Distance to User Specified Noise Limits";
         var xDescription = $"Radial Distance. {Dunit}";

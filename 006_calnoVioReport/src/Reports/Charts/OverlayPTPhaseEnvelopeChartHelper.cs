@@ -9,6 +9,7 @@ using calnoVio.Databanks;
 using calnoVio.ScObj;
 
 using calnoVio.Report.Reports.Charts.Common;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -78,18 +79,18 @@ namespace calnoVio.Report.Reports.Charts
             {
                 // Labels use the unit selected at call time. ProcessChart converts values with the
                 // same current units, so labels and plotted numbers agree.
-                string xAxisLegend = string.Format("Temperature. {0}", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Temp));
+                string xAxisLegend = string.Format("Temperature. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
-                string yAxisLegend = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string yAxisLegend = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
                 // This first legend entry belongs to the o.Temp/o.Pres series added first. Legend
                 // titles follow the order in which series are added, so reorder both together.
-                legTitle.Add(new LegendData { Title = "Pressure. " + UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure) });
+                legTitle.Add(new LegendData { Title = "Pressure. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES) });
 
-                string legTitle2 = string.Format("Dew Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle2 = string.Format("Dew Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle2 });
 
-                string legTitle3 = string.Format("Bubble Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle3 = string.Format("Bubble Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle3 });
 
                 // Get the chart
@@ -155,16 +156,16 @@ namespace calnoVio.Report.Reports.Charts
 
             try
             {
-                string xAxisLegend = string.Format("Temperature. {0}", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Temp));
+                string xAxisLegend = string.Format("Temperature. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
-                string yAxisLegend = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string yAxisLegend = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
-                legTitle.Add(new LegendData { Title = "Pressure. " + UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure) });
+                legTitle.Add(new LegendData { Title = "Pressure. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES) });
 
-                string legTitle2 = string.Format("Dew Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle2 = string.Format("Dew Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle2 });
 
-                string legTitle3 = string.Format("Bubble Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle3 = string.Format("Bubble Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle3 });
 
                 // The key ends in a dot so suffixes append directly. For example, scName "S1" and
@@ -225,24 +226,24 @@ namespace calnoVio.Report.Reports.Charts
 
             try
             {
-                string xAxisLegend = string.Format("Temperature. {0}", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Temp));
-                string yAxisLegend = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string xAxisLegend = string.Format("Temperature. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                string yAxisLegend = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
                 // Five titles for five series, in this order: the plain pressure series, then dew
                 // initial, dew final, bubble initial and bubble final, matching the order of the
                 // calls below.
-                legTitle.Add(new LegendData { Title = "Pressure. " + UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure) });
+                legTitle.Add(new LegendData { Title = "Pressure. " + UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES) });
 
-                string legTitle2 = string.Format("Dew Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle2 = string.Format("Dew Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle2 });
 
-                string legTitle3 = string.Format("Dew Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle3 = string.Format("Dew Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle3 });
 
-                string legTitle4 = string.Format("Bubble Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle4 = string.Format("Bubble Point Pressure. {0} - Initial Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle4 });
 
-                string legTitle5 = string.Format("Bubble Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(Report.Helpers.Properties.Pressure));
+                string legTitle5 = string.Format("Bubble Point Pressure. {0} - Final Conditions", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
                 legTitle.Add(new LegendData { Title = legTitle5 });
 
                 // Get the chart

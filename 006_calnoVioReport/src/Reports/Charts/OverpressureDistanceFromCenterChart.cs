@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -54,9 +55,9 @@ namespace calnoVio.Report.Reports.Charts
         {
             InitializeComponent();
 
-            this.txtXAxis.Text = string.Format("Distance from center of cloud. {0}", UnitTool.GetCurrentUnitDisplay(EnumSCType.Length));
-            this.txtYAxis.Text = string.Format("Overpress. {0}", UnitTool.GetCurrentUnitDisplay(EnumSCType.Overpressure));
-            this.dp.Text = string.Format("Overpress. {0}", UnitTool.GetCurrentUnitDisplay(EnumSCType.Overpressure));
+            this.txtXAxis.Text = string.Format("Distance from center of cloud. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+            this.txtYAxis.Text = string.Format("Overpress. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+            this.dp.Text = string.Format("Overpress. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
         }
 
         private void ConvertToGraphData()

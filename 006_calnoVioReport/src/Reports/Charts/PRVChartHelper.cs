@@ -1,4 +1,3 @@
-using calnoVio.ScObj.Databanks;
 using calnoVio.ScObj;
 using calnoVio.Report.Model;
 using System;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Controls;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -34,8 +35,8 @@ namespace calnoVio.Report.Reports.Charts
 
             // The time label uses the temperature-difference unit display. Any change to the unit
             // type also changes the label text.
-            txtXAxis.Text = String.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitType.TemperatureDifferenceUnit));
-            txtYAxis.Text = String.Format("Liquid Vapor Pressure at Pool Surface. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitType.PressureUnit));
+            txtXAxis.Text = String.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+            txtYAxis.Text = String.Format("Liquid Vapor Pressure at Pool Surface. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
         }
 
         private System.Collections.Generic.List<ChartCurve> graphDataList;

@@ -8,7 +8,6 @@ using System.Windows.Shapes;
 
 using calnoVio.ScObj;
 
-using ioDB6;
 
 
 namespace calnoVio.Report.Reports.Charts

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -47,13 +48,13 @@ namespace calnoVio.Report.Reports.Charts
 
             this.ModelKey = model;
 
-            this.txtXAxis.Text = $"Time. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uTime_s)}";
+            this.txtXAxis.Text = $"Time. {UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
             //Load units from UnitSetup
             if (this.ModelKey == "hcfp")
             {
                 //Y axis label change:                
-                this.txtYAxis.Text = $"Overall Pool Mass Loss Rate. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uMassFlow_kgps)}/{UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uTime_s)}";
-                this.mdot.Text = $"Overall Pool Mass Loss Rate. {UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uMassFlow_kgps)}/{UnitTool.GetCurrentUnitDisplay((int)PREDICT6CALCVARUNITS.uTime_s)}";
+                this.txtYAxis.Text = $"Overall Pool Mass Loss Rate. {UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
+                this.mdot.Text = $"Overall Pool Mass Loss Rate. {UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
             }
         }
         #endregion constructors

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -16,8 +17,8 @@ namespace calnoVio.Report.Reports.Charts
         public PoolDiameterChart()
         {
             this.InitializeComponent();
-            txtXAxis.Text = $"X Coordinate, {UnitTool.GetCurrentUnitDisplay(UnitType.Distance)}";
-            txtYAxis.Text = $"Y Coordinate., {UnitTool.GetCurrentUnitDisplay(UnitType.Distance)}";
+            txtXAxis.Text = $"X Coordinate, {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
+            txtYAxis.Text = $"Y Coordinate., {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
             this.LegendList = new List<string>();
             // The sample legend line is saved as XAML so that AddLegend can parse a fresh copy for
             // each entry.

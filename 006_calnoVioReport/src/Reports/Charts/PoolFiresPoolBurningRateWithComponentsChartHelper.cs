@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using calnoVio.Report.Common;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.Report.Model;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -25,7 +26,7 @@ namespace calnoVio.Report.Reports.Charts
             string filename = "Pool Fires Pool Burning Rate Chart";
             try
             {
-                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(ParameterId.MassFlowRate)}/{UnitTool.GetCurrentUnitDisplay(ParameterId.Time)}";
+                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
 
                 var db = SuperHelper.Db;
 
@@ -74,7 +75,7 @@ namespace calnoVio.Report.Reports.Charts
                     y.Add(dotms);
                 }
 
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ytitle = string.Format("Pool Burning Rate. {0}", unit_dsp);
                 string subtitle = Constants.Model_Name_Dict["hcfp"];
 
@@ -100,8 +101,8 @@ namespace calnoVio.Report.Reports.Charts
             string filename = "Mass Loss Rate To Spill Chart";
             try
             {
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
-                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(ParameterId.MassFlowRate)}/{UnitTool.GetCurrentUnitDisplay(ParameterId.Time)}";
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                string unit_dsp = $@"{UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
                 string ytitle = string.Format("Mass Loss Rate to Spill Surface. {0}", unit_dsp);
                 string subTitle = Constants.Model_Name_Dict[model];
 
@@ -175,7 +176,7 @@ namespace calnoVio.Report.Reports.Charts
             Section retValue = null;
             try
             {
-                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(ParameterId.Time));
+                string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ytitle = "Pool Burning Rate";
                 List<string> catNms = new List<string>();
                 // Only one legend name is given, but one series is added per component, so the

@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -55,7 +56,7 @@ namespace calnoVio.Report.Reports.Charts
         {
             InitializeComponent();
 
-            this.txtXAxis.Text = string.Format("Distance from center of cloud. {0}", UnitTool.GetCurrentUnitDisplay(EnumSCType.Length));
+            this.txtXAxis.Text = string.Format("Distance from center of cloud. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             this.txtYAxis.Text = string.Format("Positive phase duration. ms");
             this.ts.Text = string.Format("Positive phase duration. ms");
         }

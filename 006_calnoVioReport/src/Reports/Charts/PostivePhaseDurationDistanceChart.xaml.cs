@@ -9,8 +9,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Microsoft.Win32;
 using calnoVio.ScObj;
-using calnoVio.ScObj.DeviceStuff;
-using calnoVio.ScObj.AcousticStuff;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -43,7 +42,7 @@ namespace calnoVio.Report.Reports.Charts
 		{
 			InitializeComponent();
 
-			this.txtXAxis.Text = String.Format("Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitName.Distance2));
+			this.txtXAxis.Text = String.Format("Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
 			this.txtYAxis.Text = String.Format("Postive phase duration. ms");
 			this.ppd.Text = String.Format("Positive phase duration .ms");
 		}

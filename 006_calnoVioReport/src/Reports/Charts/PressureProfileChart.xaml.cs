@@ -1,4 +1,3 @@
-using calnoVio.QData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Linq;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -37,9 +38,9 @@ namespace calnoVio.Report.Reports.Charts
         public PressureProfileVsTChart()
         {
             InitializeComponent();
-            txtXAxis.Text = string.Format("Fluid Temperature. {0}", UnitTool.GetCurrentUnitDisplay(UnitCategories.TEMPERATURE));
-            txtYAxis.Text = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitCategories.ACOUSTICPRESSURE));
-            stacPres.Text = string.Format("Static Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitCategories.ACOUSTICPRESSURE));
+            txtXAxis.Text = string.Format("Fluid Temperature. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+            txtYAxis.Text = string.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+            stacPres.Text = string.Format("Static Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
         }
 

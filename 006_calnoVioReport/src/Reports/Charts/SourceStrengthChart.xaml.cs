@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Controls;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -24,9 +25,9 @@ namespace calnoVio.Report.Reports.Charts
         public SourceStrengthChart()
         {
             this.InitializeComponent();
-            this.txtXAxis.Text = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitDimension.Time));
-            this.txtYAxis.Text = string.Format("Rate. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitDimension.Velocity), ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitDimension.Time));
-            this.rate.Text = string.Format("Rate. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitDimension.Velocity), ScObj.UnitTool.GetCurrentUnitDisplay(ScObj.UnitDimension.Time));
+            this.txtXAxis.Text = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+            this.txtYAxis.Text = string.Format("Rate. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+            this.rate.Text = string.Format("Rate. {0}/{1}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
         }
 
         private void ConvertToGraphData()

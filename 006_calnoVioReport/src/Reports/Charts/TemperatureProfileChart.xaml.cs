@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Documents;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -67,33 +68,33 @@ namespace calnoVio.Report.Reports.Charts
             if (ModelKey == "pipeg" || ModelKey == "pipel" || ModelKey == "pipe2p" || ModelKey == "header2p" || ModelKey == "headerl"
                 || ModelKey == "m2p" || ModelKey == "headerg"|| ModelKey == "mugf")
             {
-                txtXAxis.Text = string.Format("Axis Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Length));
-                txtYAxis.Text = string.Format("Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
+                txtXAxis.Text = string.Format("Axis Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+                txtYAxis.Text = string.Format("Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
-                temp.Text = string.Format("Fluid Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                stag.Text = string.Format("Stag. Temp. Temp. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                innWall.Text = string.Format("Inn Wall Adiabic. Temp. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                dewPoint.Text = string.Format("Dew Point. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                bubPoint.Text = string.Format("Bub Point. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
+                temp.Text = string.Format("Fluid Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                stag.Text = string.Format("Stag. Temp. Temp. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                innWall.Text = string.Format("Inn Wall Adiabic. Temp. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                dewPoint.Text = string.Format("Dew Point. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                bubPoint.Text = string.Format("Bub Point. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
             }
             else if(ModelKey == "m2p" || ModelKey == "mugf")
             {
                 lblTitle.Content = "Temperature History";
-                txtXAxis.Text =  string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Min));
-                txtYAxis.Text = string.Format("Vessel Contents Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
+                txtXAxis.Text =  string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                txtYAxis.Text = string.Format("Vessel Contents Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
-                temp.Text = string.Format("Vessel contents Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
+                temp.Text = string.Format("Vessel contents Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
             }
             else if(ModelKey == "lpool" || ModelKey == "hcfp")
             {
-                txtXAxis.Text = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Min));
-                txtYAxis.Text = string.Format("Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
+                txtXAxis.Text = string.Format("Time. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+                txtYAxis.Text = string.Format("Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 
-                temp.Text = string.Format("Liquid Surface. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                stag.Text = string.Format("Spill Surface. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                innWall.Text = string.Format("Liquid Bulk. Temp. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
-                bubPoint.Text = string.Format("Bub Point. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(MeasurementUnit.Temp));
+                temp.Text = string.Format("Liquid Surface. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                stag.Text = string.Format("Spill Surface. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                innWall.Text = string.Format("Liquid Bulk. Temp. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                bubPoint.Text = string.Format("Bub Point. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
             }
         }
 

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 namespace calnoVio.Report.Reports.Charts
 {
     /// <summary>
@@ -62,9 +63,9 @@ namespace calnoVio.Report.Reports.Charts
             InitializeComponent();
 
             // Set titles
-            txtXAxis.Text = $"dT/dZ. {UnitTool.GetCurrentUnitDisplay(UnitTool.Axial_distance_short)}";
-            txtYAxis.Text = $"Fluid Temperature. {UnitTool.GetCurrentUnitDisplay(UnitTool.Temperature_short)}";
-            temp.Text = $"Fluid Temperature. {UnitTool.GetCurrentUnitDisplay(UnitTool.Temperature_short)}";
+            txtXAxis.Text = $"dT/dZ. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
+            txtYAxis.Text = $"Fluid Temperature. {UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP)}";
+            temp.Text = $"Fluid Temperature. {UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP)}";
         }
 
         /// <summary>

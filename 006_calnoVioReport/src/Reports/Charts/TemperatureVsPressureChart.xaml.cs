@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -50,8 +51,8 @@ namespace calnoVio.Report.Reports.Charts
 
 			if (this.ModelKey == "iflow")
 			{
-				txtXAxis.Text = string.Format("Nozzle Backpressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay((int)UnitTool.EnumUnit.P));
-				txtYAxis.Text = string.Format("Temperature. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay((int)UnitTool.EnumUnit.T));
+				txtXAxis.Text = string.Format("Nozzle Backpressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+				txtYAxis.Text = string.Format("Temperature. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
 			}
 		}
 

@@ -6,6 +6,7 @@ using calnoVio.DBObj;
 using calnoVio.Report.Common;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -21,7 +22,7 @@ namespace calnoVio.Report.Reports.Charts
             var index = 0;
             DBManager ioDB = SuperHelper.Db;
             var model = Constants.Model_Name_Dict[scModel];
-            var unitDis = string.Format("{0}", UnitTool.GetCurrentUnitDisplay((int)UnitTool.EnumUnit.Dist));
+            var unitDis = string.Format("{0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             var legendList = new List<string>();
 
             legendList.Add(string.Format("Jet radius {0}", unitDis));
@@ -37,14 +38,14 @@ namespace calnoVio.Report.Reports.Charts
                 index++;
             }
 
-            var xTitle = string.Format("Axial Distance, ({0})", UnitTool.GetCurrentUnitDisplay((int)UnitTool.EnumUnit.Dist));
+            var xTitle = string.Format("Axial Distance, ({0})", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             var yList = new List<List<double>>();
 
             List<double> jetRadiusList = ioDB.GetList(string.Format("{0}.scenario.gexp.o.Rj", scName));
             // There is a single Y series, matching the single legend entry.
             yList.Add(jetRadiusList);
 
-            var yTitle = string.Format("Radius. {0}", UnitTool.GetCurrentUnitDisplay((int)UnitTool.EnumUnit.Dist));
+            var yTitle = string.Format("Radius. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             var titleKey = "Jet Radius";
 
             BaseLineChart jetRadChart = new BaseLineChart(titleKey, model, xTitle, yTitle, legendList, xList, yList);

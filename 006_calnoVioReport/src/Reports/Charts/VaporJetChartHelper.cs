@@ -14,6 +14,7 @@ namespace calnoVio.Report.Reports.Charts
 	using Helpers;
 	using System.Windows.Documents;
 	using System.Windows.Media;
+	using calnoVio.ioUnit;
 
 	public static class VaporJetChartHelper
 	{
@@ -29,7 +30,7 @@ namespace calnoVio.Report.Reports.Charts
 			DBManager db	= SuperHelper.Db;
 			try
 			{
-				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput); ;
 				string yTitle = string.Format("Elevation. {0}", strOutput); ;
 
@@ -258,7 +259,7 @@ namespace calnoVio.Report.Reports.Charts
 				}
 				#endregion
 
-				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				List<double> arrXList = new List<double>();
 				List<double> arrYList = new List<double>();
 				foreach (double d in arrX)
@@ -321,7 +322,7 @@ namespace calnoVio.Report.Reports.Charts
 			{
 				string strPre = scName + ".scenario." + model + ".";
 				int IVPlane = db.GetInt(strPre + "o.iVPlane", 0);
-				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				string yTitle = string.Format("Concentration.PPM");
 
@@ -393,8 +394,8 @@ namespace calnoVio.Report.Reports.Charts
 			try
 			{
 				string strPre = scName + ".scenario." + model + ".";
-				string velocityunits = UnitTool.GetCurrentUnitDisplay(UnitTool.Velocity_Type);
-				string lenUnits = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string velocityunits = UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY);
+				string lenUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance {0}", lenUnits);
 				string yTitle = string.Format("Velocity. {0}", velocityunits);
 
@@ -460,8 +461,8 @@ namespace calnoVio.Report.Reports.Charts
 			{
 				List<LegendData> lstLengends = new List<LegendData>();
 				string strPre = scName + ".scenario." + model + ".";
-				string densityUnits = UnitTool.GetCurrentUnitDisplay(UnitTool.Density_Type);
-				string lenUnits = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string densityUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS);
+				string lenUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance {0}", lenUnits);
 				string yTitle = string.Format("Centerline Density {0}", densityUnits);
 
@@ -516,8 +517,8 @@ namespace calnoVio.Report.Reports.Charts
 			try
 			{
 				string strPre = scName + ".scenario." + model + ".";
-				string densityUnits = UnitTool.GetCurrentUnitDisplay(UnitTool.Temp_Type);
-				string lenUnits = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string densityUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP);
+				string lenUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance {0}", lenUnits);
 				string yTitle = string.Format("Centerline Temperature. {0}", densityUnits);
 
@@ -573,7 +574,7 @@ namespace calnoVio.Report.Reports.Charts
 			{
 				string strPre = scName + ".scenario." + model + ".";
 				int IVPlane = db.GetInt(strPre + "o.iVPlane", 0);
-				strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				string yTitle = string.Format("Centerline Angle (degrees)", strOutput);
 
@@ -635,7 +636,7 @@ namespace calnoVio.Report.Reports.Charts
 			{
 				string strPre = scName + ".scenario." + model + ".";
 				int IVPlane = db.GetInt(strPre + "o.iVPlane", 0);
-				strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				string yTitle = string.Format("Centerline Elevation {0}", strOutput);
 
@@ -693,11 +694,11 @@ namespace calnoVio.Report.Reports.Charts
 			{
 				string strPre = scName + ".scenario." + model + ".";
 				int IVPlane = db.GetInt(strPre + "o.iVPlane", 0);
-				strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				// strOutput changes from length units to time units here. The X title has already
 				// been formatted with the length unit.
-				strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Time_Type);
+				strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
 
 				string yTitle = string.Format("Time   {0}", strOutput);
 
@@ -755,7 +756,7 @@ namespace calnoVio.Report.Reports.Charts
 				string strPPFPResult = db.GetDesc(strPPFP, "");
 				if (!string.IsNullOrWhiteSpace(strPPFPResult))
 				{
-					string strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Area_Type);
+					string strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
 					char[] delimiter = new char[] { ' ' };
 					string[] strList = strPPFPResult.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);// result to string[]
 					double ppm = Convert.ToDouble(strList[0]);
@@ -811,7 +812,7 @@ namespace calnoVio.Report.Reports.Charts
 				string strPre = scName + ".scenario.jetd.";
 				List<LegendData> lstLegends = new List<LegendData>();
 
-				strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				string yTitle = string.Format("Elevation. {0}", strOutput);
 
@@ -913,12 +914,12 @@ namespace calnoVio.Report.Reports.Charts
 				bool IsMaxWidthZero = false;
 				double maxwidth = 0;
 				List<LegendData> lstLegends = new List<LegendData>();
-				strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				string yTitle = string.Format("Crosswind Distance. {0}", strOutput);
 				double upperDist = db.GetVal(scName + ".scenario.jetd.i.y1", double.NaN);
 				upperDist = UnitTool.ToLen(upperDist);
-				UnitTool.GetCurrentUnitDisplay(UnitTool.Area_Type);
+				UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
 				string contours = db.GetDesc(scName + ".scenario.jetd.o.ppm.legend.0", "");
 				double area = 0;
 
@@ -1042,7 +1043,7 @@ namespace calnoVio.Report.Reports.Charts
 				bool IsMaxWidthZero = false;
 				double maxwidth = 0;
 				List<LegendData> lstLegends = new List<LegendData>();
-				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitTool.Len_Type);
+				string strOutput = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 				string xTitle = string.Format("Downwind Distance. {0}", strOutput);
 				string yTitle = string.Format("Crosswind Distance. {0}", strOutput);
 				string strTitle2 = string.Empty;

@@ -7,7 +7,6 @@ using calnoVio.Report.Tools;
 using log4net;
 using calnoVio.ReportCommon;
 using calnoVio.ScObj;
-using SplitAndMergeWPFWindowApp;
 using System;
 using System.Collections.Generic;
 using System.Data;

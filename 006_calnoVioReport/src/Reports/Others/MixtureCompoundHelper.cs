@@ -11,7 +11,6 @@ using calnoVio.Report.Model;
 using calnoVio.ScObj;
 using calnoVio.ioUnit;
 using log4net;
-using ReactionHelper;
 
 namespace calnoVio.Report.Reports.Others
 {
@@ -106,8 +105,8 @@ namespace calnoVio.Report.Reports.Others
                     // The flammability limits come from the compound bank at the same id, while MW
                     // and NBP come from the bank data entry.
                     Compound cmpd = new CompoundBankManager().CompoundAt(id);
-                    ufl = cmpd.Pcp[PcpIndex.UPLIM].Val;
-                    lfl = cmpd.Pcp[PcpIndex.LWLIM].Val;
+                    ufl = cmpd.Pcp[Compound.Upper_Flammability_Limit].Val;
+                    lfl = cmpd.Pcp[Compound.Lower_Flammability_Limit].Val;
                     found = true;
                     break;
                 }
@@ -322,7 +321,7 @@ namespace calnoVio.Report.Reports.Others
                 Table tblNoiseSum = noiseSummarySectionElement.Blocks.FirstBlock.NextBlock as Table;
                 TableRowGroup trgNoiseSumUserHdr = noiseSummarySectionElement.GetElementByName<TableRowGroup>("trgNoiseSumUserHdr");
                 Dictionary<string, string> dict = new Dictionary<string, string>();
-                dict.Add("@uLen1", UnitTool.GetCurrentUnitDisplay(UnitType.LENGTH));
+                dict.Add("@uLen1", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 trgNoiseSumUserHdr.WireDict(dict);
 
                 TableRowGroup trgNoiseSumUser = noiseSummarySectionElement.GetElementByName<TableRowGroup>("trgNoiseSumUser");
@@ -388,7 +387,7 @@ namespace calnoVio.Report.Reports.Others
 
                 TableRowGroup trgNoiseSumFenceHdr = noiseSummarySectionElement.GetElementByName<TableRowGroup>("trgNoiseSumFenceHdr");
                 dict = new Dictionary<string, string>();
-                dict.Add("@uLen1", UnitTool.GetCurrentUnitDisplay(UnitType.LENGTH));
+                dict.Add("@uLen1", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 trgNoiseSumFenceHdr.WireDict(dict);
 
                 TableRowGroup trgNoiseSumFence = noiseSummarySectionElement.GetElementByName<TableRowGroup>("trgNoiseSumFence");

@@ -3,7 +3,6 @@ using calnoVio.Databanks;
 using calnoVio.ioUnit;
 using calnoVio.Report.Model;
 using calnoVio.ScObj;
-using calnoVio.ScObj.Parameters;
 using System;
 using System.Collections.Generic;
 using System.IO;

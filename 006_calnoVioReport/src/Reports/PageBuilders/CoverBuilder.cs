@@ -1,4 +1,3 @@
-using Databanks;
 using calnoVio.Report.Common;
 using System.Collections.Generic;
 

@@ -1,8 +1,7 @@
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
-using calnoVio.Report.ViewModel;
 using calnoVio.ScObj;
-using ReportCommon;
+using calnoVio.ReportCommon;
 using System.Collections.Generic;
 using System.Windows.Documents;
 

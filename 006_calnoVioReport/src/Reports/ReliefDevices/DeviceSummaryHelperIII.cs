@@ -313,7 +313,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
             else
             {
                 dict.Add("@OverPUnit", "%");
-                dict.Add("@OutletTUnit", UnitTool.GetCurrentUnitDisplay(QUANTITY.deltaT));
+                dict.Add("@OutletTUnit", UnitTool.GetCurrentUnitDisplay(UnitConverter.DELTA_T));
             }
 
             // Backpressure is not reported for low-pressure vents and open pipes.
@@ -333,7 +333,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 string backPcontribution = NumberHelper.GetBackP(capSc, true);
                 dict.Add("@BackpressureValue", backPcontribution);
                 dict.Add("@Backpressure", NumberHelper.GetBackPStr(capSc, false));
-                string backPDisplayUnit = UnitTool.GetCurrentUnitDisplay(QUANTITY.P);
+                string backPDisplayUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES);
                 dict.Add("@BackpressureUnit", backPDisplayUnit);
             }
             dict.Add("@Fluid", capSc.Mixture);

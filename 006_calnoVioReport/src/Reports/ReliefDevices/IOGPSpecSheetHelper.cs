@@ -6,11 +6,9 @@ using calnoVio.Report.Model;
 using calnoVio.Report.Reports.ReliefDevices;
 using calnoVio.Report.Tools;
 
-using calnoVio.Logger;
 using calnoVio.DBObj;
 using calnoVio.Report.Model.Methods;
 using System.IO;
-using calnoVio.Report.Model.CustomObjectType;
 
 namespace calnoVio.Report.Reports.ReliefDevices
 {

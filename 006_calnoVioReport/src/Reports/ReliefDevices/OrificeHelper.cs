@@ -1,7 +1,6 @@
 using calnoVio.Report.Model;
-using calnoVio.Report.ViewModel;
 using calnoVio.ScObj;
-using ReportCommon;
+using calnoVio.ReportCommon;
 using System.Collections.Generic;
 using System.Windows.Documents;
 using UnitTool = calnoVio.ScObj.UnitTool;

@@ -225,14 +225,14 @@ namespace calnoVio.Report.Reports.ReliefDevices
             dict.Add("@PSet", StringHelper.ToStrWithUnit(rd.BurstP, "#,0.00"));
             // Marked pressures are printed as raw numbers with the current pressure unit label and
             // are not converted here.
-            dict.Add("@MaxMarkedPres", string.Format("{0:0.00} {1}", rd.PressureRangeHigh, UnitTool.GetCurrentUnitDisplay(QUANTITY.P)));
-            dict.Add("@MinMarkedPres", string.Format("{0:0.00} {1}", rd.PressureRangeLow, UnitTool.GetCurrentUnitDisplay(QUANTITY.P)));
+            dict.Add("@MaxMarkedPres", string.Format("{0:0.00} {1}", rd.PressureRangeHigh, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES)));
+            dict.Add("@MinMarkedPres", string.Format("{0:0.00} {1}", rd.PressureRangeLow, UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES)));
 
             if (rd.BurstP.IsValid && maxCapSc != null && maxCapSc.Vessel != null && maxCapSc.Vessel.MaxP.IsValid)
             {
                 // Both pressures are converted to Pa so the ratio has no units.
-                double maxOperatingP = maxCapSc.Vessel.MaxP.To(SI.Pa);
-                double maxMarkedPres = rd.BurstP.To(SI.Pa);
+                double maxOperatingP = maxCapSc.Vessel.MaxP.To(UnitConverter.PA);
+                double maxMarkedPres = rd.BurstP.To(UnitConverter.PA);
                 // Operating ratio in percent. For example, 900 kPa over a 1000 kPa burst pressure
                 // gives "90.00 %".
                 double result = maxOperatingP * 100 / maxMarkedPres;

@@ -3,16 +3,14 @@ using calnoVio.ioUnit;
 using calnoVio.Report.Common;
 using calnoVio.Report.Model;
 using calnoVio.Report.Model.Methods;
-using calnoVio.Report.Model.ToolObjects;
 using calnoVio.Report.Tools;
-using calnoVio.Report.View;
 using calnoVio.ScObj;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Documents;
-using Report.Helpers;
+using Helpers;
 
 namespace calnoVio.Report.Reports.ReliefDevices
 {

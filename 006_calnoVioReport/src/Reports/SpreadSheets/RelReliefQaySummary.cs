@@ -1,9 +1,8 @@
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
-using calnoVio.Report.ViewModel;
 using calnoVio.ScObj;
 using log4net;
-using ReportCommon;
+using calnoVio.ReportCommon;
 using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Documents;

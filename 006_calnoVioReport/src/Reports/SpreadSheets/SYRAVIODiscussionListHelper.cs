@@ -534,7 +534,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
 
             // The UD unit system takes the user's own units. Any other choice sets a built-in
             // system. This must run before any value is converted.
-            if (USCurUnits == ioUnit.UnitSystem.UD)
+            if (USCurUnits == ioUnit.UnitSystem.UserDefined)
             {
                 SuperHelper.SetUserDefinedUnits(userDefinedUnits);
             }

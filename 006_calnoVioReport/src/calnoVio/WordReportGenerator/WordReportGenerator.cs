@@ -117,7 +117,7 @@ namespace calnoVio.WordReportGenerator
                 // Lookups are done in the US unit system. The explicit conversions below (PSIA to
                 // PSIG, metres to inches, square metres to square feet) rely on the values that
                 // system returns.
-                SuperHelper.SetUnitSystem(UnitSystem.iUs);
+                SuperHelper.SetUnitSystem(UnitSystem.English);
 
                 try
                 {
@@ -265,7 +265,7 @@ namespace calnoVio.WordReportGenerator
                                     searchFor = searchFor.Substring(0, searchFor.Length - ".Get.ToCelsius".Length).Replace("vessel", "").Replace(".i.", "").Replace(".", "");
                                     val = ((Quantity)scenarioVesselRd.vessel.GetPropValue(searchFor)).SiVal;
                                     // SiVal is in kelvin; the stored result is in degrees Celsius.
-                                    UnitConverter.Convert(UnitsEnum.UOM_K, Unit.UOM_idxKELVIN, Unit.UOM_idxCELSIUS, ref val);
+                                    UnitConverter.Convert(UnitConverter.TEMP, UnitConverter.DEGK, UnitConverter.DEGC, ref val);
                                     str = val.ToString();
                                 }
                                 else if (searchFor.EndsWith(".GetPressure"))
@@ -274,20 +274,20 @@ namespace calnoVio.WordReportGenerator
                                     val = ((Quantity)scenarioVesselRd.vessel.GetPropValue(searchFor)).Val;
                                     // Val is taken as PSIA and converted to gauge, then rounded to
                                     // 6 decimals so conversion noise is not printed.
-                                    UnitConverter.Convert(UnitsEnum.UOM_Pa, Unit.UOM_idxPSIA, Unit.UOM_idxPSIG, ref val);
+                                    UnitConverter.Convert(UnitConverter.PRES, UnitConverter.PSIA, UnitConverter.PSIG, ref val);
                                     val = Math.Round(val, 6);
                                     str = val.ToString() + " PSIG";
                                 }
                                 else if (searchFor.EndsWith(".GetUnit") || searchFor.EndsWith(".GetUnit.ToInch"))
                                 {
-                                    var qt = new Quantity(UnitsEnum.UOM_m, 0.0);
+                                    var qt = new Quantity(UnitConverter.LENGTH, 0.0);
                                     if (searchFor.Contains(".Mass.GetUnit"))
                                     {
                                         searchFor = searchFor.Replace(".Mass.GetUnit", "");
                                         // A key containing ".o." is read as an output entry.
                                         // GetVal returns NaN when the entry is missing.
                                         val = GetVal(searchFor, searchFor.Contains(".o."));
-                                        qt = new Quantity(UnitsEnum.UOM_kg, val);
+                                        qt = new Quantity(UnitConverter.MASS, val);
                                         str = qt.ToString("0");
                                     }
                                     else if (searchFor.Contains(".Length.GetUnit"))
@@ -299,11 +299,11 @@ namespace calnoVio.WordReportGenerator
                                         searchFor = searchFor.Replace(".Length.GetUnit.ToInch", "")
                                                              .Replace(".Length.GetUnit", "");
                                         val = GetVal(searchFor, searchFor.Contains(".o."));
-                                        qt = new Quantity(UnitsEnum.UOM_m, val);
+                                        qt = new Quantity(UnitConverter.LENGTH, val);
                                         val = qt.Val;
                                         if (hasInches)
                                         {
-                                            UnitConverter.Convert(UnitsEnum.UOM_m, Unit.UOM_idxMETER, Unit.UOM_idxINCH, ref val);
+                                            UnitConverter.Convert(UnitConverter.LENGTH, UnitConverter.METERS, UnitConverter.INCHES, ref val);
                                             val = Math.Round(val, 2);
                                             str = val.ToString() + " in";
                                         }
@@ -314,7 +314,7 @@ namespace calnoVio.WordReportGenerator
                                     {
                                         searchFor = searchFor.Replace(".Pressure.GetUnit", "");
                                         val = GetVal(searchFor, searchFor.Contains(".o."));
-                                        qt = new Quantity(UnitsEnum.UOM_Pa, val);
+                                        qt = new Quantity(UnitConverter.PRES, val);
                                         str = qt.ToString();
                                     }
                                     else if (searchFor.Contains(".Area.GetUnit"))
@@ -323,7 +323,7 @@ namespace calnoVio.WordReportGenerator
                                         val = GetVal(searchFor, searchFor.Contains(".o."));
                                         // Area is printed in square feet as a bare number, without
                                         // a unit label.
-                                        UnitConverter.Convert(UnitsEnum.UOM_m2, Unit.UOM_idxMETER_SQUARE, Unit.UOM_idxFOOT_SQUARE, ref val);
+                                        UnitConverter.Convert(UnitConverter.AREA, UnitConverter.METERS, UnitConverter.FEET, ref val);
                                         str = val.ToString();
 
                                     }
@@ -331,7 +331,7 @@ namespace calnoVio.WordReportGenerator
                                     {
                                         searchFor = searchFor.Replace(".Volume.GetUnit", "");
                                         val = GetVal(searchFor, searchFor.Contains(".o."));
-                                        qt = new Quantity(UnitsEnum.UOM_m3, val);
+                                        qt = new Quantity(UnitConverter.VOLUME, val);
                                         str = qt.ToString("0");
                                     }
                                 }
@@ -394,17 +394,17 @@ namespace calnoVio.WordReportGenerator
                                             val = GetVal(searchFor, searchFor.Contains(".o."));
                                             // The stored value is taken as bar gauge and printed
                                             // in PSIG with 3 decimals.
-                                            UnitConverter.Convert(UnitsEnum.UOM_Pa, Unit.UOM_idxBARGAUGE, Unit.UOM_idxPSIG, ref val);
+                                            UnitConverter.Convert(UnitConverter.PRES, UnitConverter.BARG, UnitConverter.PSIG, ref val);
                                             str = val.ToString("0.000") + " PSIG";
                                         }
                                         else if (searchFor.EndsWith(".GetUnit"))
                                         {
-                                            var qt = new Quantity(UnitsEnum.UOM_m, 0.0);
+                                            var qt = new Quantity(UnitConverter.LENGTH, 0.0);
                                             if (searchFor.Contains(".Mass.GetUnit"))
                                             {
                                                 searchFor = searchFor.Replace(".Mass.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_kg, val);
+                                                qt = new Quantity(UnitConverter.MASS, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }
@@ -412,7 +412,7 @@ namespace calnoVio.WordReportGenerator
                                             {
                                                 searchFor = searchFor.Replace(".Length.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_m, val);
+                                                qt = new Quantity(UnitConverter.LENGTH, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }
@@ -420,14 +420,14 @@ namespace calnoVio.WordReportGenerator
                                             {
                                                 searchFor = searchFor.Replace(".Area.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                UnitConverter.Convert(UnitsEnum.UOM_m2, Unit.UOM_idxMETER_SQUARE, Unit.UOM_idxFOOT_SQUARE, ref val);
+                                                UnitConverter.Convert(UnitConverter.AREA, UnitConverter.METERS, UnitConverter.FEET, ref val);
                                                 str = val.ToString("0.000");
                                             }
                                             else if (searchFor.Contains(".Volume.GetUnit"))
                                             {
                                                 searchFor = searchFor.Replace(".Volume.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_m3, val);
+                                                qt = new Quantity(UnitConverter.VOLUME, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }
@@ -478,17 +478,17 @@ namespace calnoVio.WordReportGenerator
                                         {
                                             searchFor = searchFor.Replace(".GetPressure", "");
                                             val = GetVal(searchFor, searchFor.Contains(".o."));
-                                            UnitConverter.Convert(UnitsEnum.UOM_Pa, Unit.UOM_idxBARGAUGE, Unit.UOM_idxPSIG, ref val);
+                                            UnitConverter.Convert(UnitConverter.PRES, UnitConverter.BARG, UnitConverter.PSIG, ref val);
                                             str = val.ToString("0.000") + " PSIG";
                                         }
                                         else if (searchFor.EndsWith(".GetUnit"))
                                         {
-                                            var qt = new Quantity(UnitsEnum.UOM_m, 0.0);
+                                            var qt = new Quantity(UnitConverter.LENGTH, 0.0);
                                             if (searchFor.Contains(".Mass.GetUnit"))
                                             {
                                                 searchFor = searchFor.Replace(".Mass.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_kg, val);
+                                                qt = new Quantity(UnitConverter.MASS, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }
@@ -496,7 +496,7 @@ namespace calnoVio.WordReportGenerator
                                             {
                                                 searchFor = searchFor.Replace(".Length.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_m, val);
+                                                qt = new Quantity(UnitConverter.LENGTH, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }
@@ -504,7 +504,7 @@ namespace calnoVio.WordReportGenerator
                                             {
                                                 searchFor = searchFor.Replace(".Pressure.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_Pa, val);
+                                                qt = new Quantity(UnitConverter.PRES, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }
@@ -512,14 +512,14 @@ namespace calnoVio.WordReportGenerator
                                             {
                                                 searchFor = searchFor.Replace(".Area.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                UnitConverter.Convert(UnitsEnum.UOM_m2, Unit.UOM_idxMETER_SQUARE, Unit.UOM_idxFOOT_SQUARE, ref val);
+                                                UnitConverter.Convert(UnitConverter.AREA, UnitConverter.METERS, UnitConverter.FEET, ref val);
                                                 str = val.ToString("0.000");
                                             }
                                             else if (searchFor.Contains(".Volume.GetUnit"))
                                             {
                                                 searchFor = searchFor.Replace(".Volume.GetUnit", "");
                                                 val = GetVal(searchFor, searchFor.Contains(".o."));
-                                                qt = new Quantity(UnitsEnum.UOM_m3, val);
+                                                qt = new Quantity(UnitConverter.VOLUME, val);
                                                 var tmpVal = qt.Val;
                                                 str = tmpVal.ToString("0.000") + " " + qt.UnitDisplay;
                                             }

@@ -38,7 +38,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 double squarePoolWidth = db.GetVal($"{entryBase}o.RectW", double.NaN);
                 double squarePoolLength = db.GetVal($"{entryBase}o.RectL", double.NaN);
                 double roundPoolDia = db.GetVal($"{entryBase}o.Dmax", double.NaN);
-                var lengthUnits = UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length);
+                var lengthUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = String.Format("Downwind Distance. {0}", lengthUnits);
                 string yTitle = String.Format("Crosswind Distance. {0}", lengthUnits);
                 string chartTitle = String.Format("{0} - Footprint Flux Flame",
@@ -61,7 +61,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 for (int i = 0; i < minRaduisSize; i++)
                 {
                     var brush = minRadiusBrushes[i % minRaduisSize];
-                    string temp = $"{list2[i].Val:0.0##} {UnitTool.GetCurrentUnitDisplay(UnitType_Group.Heat_Flux)}/{UnitTool.GetCurrentUnitDisplay(UnitType_Group.Area)}";
+                    string temp = $"{list2[i].Val:0.0##} {UnitTool.GetCurrentUnitDisplay(UnitConverter.POWER)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA)}";
                     legendDatas.Add(new LegendData{ Title = temp, Brush = brush });
                     var diameter = imageDistanceX[i];
                     // Each distance is passed as the ring size in the current length unit.
@@ -118,7 +118,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 double squarePoolWidth = db.GetVal($"{entryBase}o.RectW", double.NaN);
                 double squarePoolLength = db.GetVal($"{entryBase}o.RectL", double.NaN);
                 double roundPoolDia = db.GetVal($"{entryBase}o.Dmax", double.NaN);
-                var lengthUnits = UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length);
+                var lengthUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = String.Format("Downwind Distance. {0}", lengthUnits);
                 string yTitle = String.Format("Crosswind Distance. {0}", lengthUnits);
                 string chartTitle = String.Format("{0} - Footprint Flux Flame (Delayed)",
@@ -140,7 +140,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 for (int i = 0; i < minRaduisSize; i++)
                 {
                     var brush = radiusBrushes[i % minRaduisSize];
-                    string temp = $"{list2[i].Val:0.0##} {UnitTool.GetCurrentUnitDisplay(UnitType_Group.Heat_Flux)}/{UnitTool.GetCurrentUnitDisplay(UnitType_Group.Area)}";
+                    string temp = $"{list2[i].Val:0.0##} {UnitTool.GetCurrentUnitDisplay(UnitConverter.POWER)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA)}";
                     legendDatas.Add(new LegendData { Title = temp, Brush = brush });
                     var diameter = imageDistanceX[i];
                     chart.AddCircleData(diameter, brush);
@@ -192,7 +192,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 double squarePoolWidth    = db.GetVal($"{entryBase}o.RectW", double.NaN);
                 double squarePoolLength   = db.GetVal($"{entryBase}o.RectL", double.NaN);
                 double roundPoolDia       = db.GetVal($"{entryBase}o.Dmax", double.NaN);
-                var lengthUnits           = UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length);
+                var lengthUnits           = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle      = $"Downwind Distance. {lengthUnits}";
                 string yTitle      = $"Crosswind Distance. {lengthUnits}";
                 string chartTitle         = calnoVio.Report.Common.Constants.Model_Name_Dict["hcfp"];
@@ -246,8 +246,8 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
             List<DivQuantity> list4 = new List<DivQuantity>();
             try
             {
-                int flux      = (int)UnitType_Group.Heat_Flux;
-                int area      = (int)UnitType_Group.Area;
+                int flux      = UnitConverter.POWER;
+                int area      = UnitConverter.AREA;
                 UnitType unit = UnitManager.Instance.GetUnitType(flux);
                 UnitType unit2 = UnitManager.Instance.GetUnitType(area);
                 var num = UnitTool.Power_Type.CurrentUnitIndex;
@@ -259,10 +259,10 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 {
                     foreach (var diameter in list3)
                     {
-                        var valueToSi = unit.Convert((int)MathCommonUnits.Flux, unit.SiIndex, diameter);
+                        var valueToSi = unit.Convert(UnitConverter.KWATT, unit.SiIndex, diameter);
                         // The area factor is the same for every element, since it converts 1 and
                         // not the value.
-                        var valueFromSi = unit2.Convert((int)MathCommonUnits.Area, unit2.SiIndex, 1);
+                        var valueFromSi = unit2.Convert(UnitConverter.METERS, unit2.SiIndex, 1);
                         list4.Add(new DivQuantity(flux, area, valueToSi / valueFromSi));
                     }
                 }

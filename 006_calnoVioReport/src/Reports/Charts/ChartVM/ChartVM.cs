@@ -6,7 +6,6 @@ using calnoVio.DBObj;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;
 using calnoVio.Report.Reports.Charts.Common;
-using calnoVio.Report.Reports.Charts.Interfaces;
 using calnoVio.ScObj;
 
 namespace calnoVio.Report.Reports.Charts.ChartVM

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.ChartVM
 {
@@ -28,11 +29,11 @@ namespace calnoVio.Report.Reports.Charts.ChartVM
                     string fatalityString      = f.Replace('_', ' ');
                     // The title gives the thermal target height already converted to the current
                     // length unit.
-                    ChartTitle = $"Fatality, {fatalityString} at {this.ThermalTargetZ()} {UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length)}";
+                    ChartTitle = $"Fatality, {fatalityString} at {this.ThermalTargetZ()} {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
 
-                    SetAxis(Axis.X, "Downwind Distance", UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length),
+                    SetAxis(Axis.X, "Downwind Distance", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
                             (x) => UnitTool.ToLen(x));
-                    SetAxis(Axis.Y, "Crosswind Distance", UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length),
+                    SetAxis(Axis.Y, "Crosswind Distance", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
                             (y) => UnitTool.ToLen(y));
 
                     this.AddSeries(GetFatalityPoints(fatality), GetFatalityValues());

@@ -1,5 +1,6 @@
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.ChartVM
 {
@@ -21,9 +22,9 @@ namespace calnoVio.Report.Reports.Charts.ChartVM
                 () =>
                 {
                     ChartTitle = "Centerline Profile";
-                    SetAxis(Axis.X, "Downwind Distance", UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length),
+                    SetAxis(Axis.X, "Downwind Distance", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
                             (x) => UnitTool.ToLen(x));
-                    SetAxis(Axis.Y, "Centerline Elevation", UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length),
+                    SetAxis(Axis.Y, "Centerline Elevation", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
                             (y) => UnitTool.ToLen(y));
 
                     // The series label falls back to the Y axis label, so the Y axis must be set

@@ -1,5 +1,6 @@
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.ChartVM
 {
@@ -12,7 +13,7 @@ namespace calnoVio.Report.Reports.Charts.ChartVM
                 () =>
                 {
                     ChartTitle = "DistanceUserDefinedNoiseLimits";
-                    SetAxis(Axis.X, "Radial Distance", UnitTool.GetCurrentUnitDisplay(UnitType_Group.Length),
+                    SetAxis(Axis.X, "Radial Distance", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH),
                             (x) => UnitTool.ToLen(x));
                     SetAxis(Axis.Y, "Sound Pressure Level", "dBA");
 

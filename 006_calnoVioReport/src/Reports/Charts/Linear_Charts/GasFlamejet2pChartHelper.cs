@@ -9,6 +9,7 @@ using calnoVio.ScObj;
 using Helpers;
 using System.Windows.Media;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -62,15 +63,15 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 for (int j = 0; j < nf; j++)
                 {
                     Brush brush = redgradient[j % turn];
-                    string kwunit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siPOWERPERAREA);
-                    string unit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siHCFLUX);
+                    string kwunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
+                    string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.POWER);
                     double values = UnitTool.ToPowerPerArea(fls[j]);
                     // Area units based on centimetres are swapped for the SI display units. The
                     // flux value is converted back to SI so that the number matches the label.
                     if (kwunit.Contains("cm"))
                     {
-                        kwunit = UnitTool.GetSiUnitDisplay((int)SiAu.siPOWERPERAREA);
-                        unit = UnitTool.GetSiUnitDisplay((int)SiAu.siHCFLUX);
+                        kwunit = UnitTool.GetSiUnitDisplay(UnitConverter.AREA);
+                        unit = UnitTool.GetSiUnitDisplay(UnitConverter.POWER);
                         values = UnitTool.ToPowerPerAreaFromCurrentToSi(values);
                     }
                     else if (string.Compare(kwunit, "in²") == 0)
@@ -176,7 +177,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 // Every result key for this scenario and model begins with this prefix, for
                 // example "<scenario>.scenario.2pjet.o.Uj".
                 string m = $"{scName}.scenario.{model}.";
-                string yUnit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siCONCNORM);
+                string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY);
                 string xUnit = UnitTool.GetCurrentUnitDisplay(5);
 
                 string xName;
@@ -277,7 +278,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string yUnit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siTEMP);
+                string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP);
                 string xUnit = UnitTool.GetCurrentUnitDisplay(5);
 
                 string xName;
@@ -365,7 +366,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string yUnit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siDENSITY);
+                string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS);
                 string xUnit = UnitTool.GetCurrentUnitDisplay(5);
 
 
@@ -686,7 +687,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string yUnit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siTIME);
+                string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
                 string xUnit = UnitTool.GetCurrentUnitDisplay(5);
 
                 string xName;
@@ -952,13 +953,13 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         yes[i][j + num] = UnitTool.ToLen(-yetemps[num - j - 1]);
                     }
                     Brush brush = redgradient[i];
-                    string kwunit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siPOWERPERAREA);
-                    string unit = UnitTool.GetCurrentUnitDisplay((int)SiAu.siHCFLUX);
+                    string kwunit = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
+                    string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.POWER);
                     fl = UnitTool.ToPowerPerArea(fls[i]);
                     if (kwunit.Contains("cm"))
                     {
-                        kwunit = UnitTool.GetSiUnitDisplay((int)SiAu.siPOWERPERAREA);
-                        unit = UnitTool.GetSiUnitDisplay((int)SiAu.siHCFLUX);
+                        kwunit = UnitTool.GetSiUnitDisplay(UnitConverter.AREA);
+                        unit = UnitTool.GetSiUnitDisplay(UnitConverter.POWER);
                         fl = UnitTool.ToPowerPerAreaFromCurrentToSi(fl);
                     }
                     else if (string.Compare(kwunit, "in²") == 0)

@@ -3,15 +3,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using ioUnitLib;
 using System.Windows.Media;
 using calnoVio.Report.Reports.Charts.Common;
 using System.Windows.Documents;
-using calnoVio.Report.Parameters;
 using calnoVio.DBObj;
 using static calnoVio.ScObj.UnitTool;
 using calnoVio.Report.Tools;
 using calnoVio.Report.Common;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -205,8 +204,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
-                string vUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Velocity_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string vUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY);
                 string xAxisText, yAxisText;
                 
                 if (model == "2pjet")
@@ -277,8 +276,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
-                string vUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Temperature_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string vUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP);
                 string xAxisText, yAxisText;
 
                 if (model == "2pjet")
@@ -351,8 +350,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
-                string dUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Density_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string dUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS);
                 string xAxisText, yAxisText;
 
                 if (model == "2pjet")
@@ -423,7 +422,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText, yAxisText;
 
                 if (model == "2pjet")
@@ -488,7 +487,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText, yAxisText;
 
                 if (model == "2pjet")
@@ -550,7 +549,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText, yAxisText;
 
                 if (model == "2pjet")
@@ -612,8 +611,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
-                string tUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Time_Type.ID);
+                string lUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string tUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
                 string xAxisText, yAxisText;
 
                 if (model == "2pjet")
@@ -686,7 +685,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string unit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText = string.Format("Jet Downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Jet 1/2 Width.{0}", unit);
 
@@ -770,7 +769,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 // The trapezoid area under one edge is doubled to cover both sides. Multiplying by
                 // (1 - half_width) makes the area 0 when the footprint has no width.
                 Area = (Math.Abs(2.0 * Area)) * (1.0 - half_width);
-                var tempUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                var tempUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 // The area unit is shown as the length unit followed by "2", for example "m2".
                 string title = string.Format("FOOTPRINT; {0:0.0} ppm; {1:0.0}{2}2", Cl, Area, tempUnit);
                 string modelName = Constants.Model_Name_Dict[model];
@@ -820,7 +819,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 DBManager db = SuperHelper.Db;
                 string path = string.Format("{0}.scenario.{1}.", scName, model);
-                string unit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string title = "Jet Profile";
                 string xAxisText = string.Format("Jet downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Jet elevation. {0}", unit);
@@ -958,7 +957,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 string nullString;
                 List<LegendData> legends = new List<LegendData>();
-                string unit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText = string.Format("Downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Elevation. {0}", unit);
                 string title = "Jet Path";
@@ -1050,11 +1049,11 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 string labelText;
 
                 List<LegendData> legends = new List<LegendData>();
-                string unit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText = string.Format("Downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Crosswind Distance. {0}", unit);
                 double y1conc = UnitTool.ToLen(db.GetVal(string.Format("{0}.scenario.2pjet.i.y1", scName), double.NaN));
-                string concUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Unitless_Type.ID);
+                string concUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.None);
                 string title = string.Format("Footprint", new object[] { });
                 string modelName = Constants.Model_Name_Dict["2pjet"];
                 BaseChartLongLegend chart = new BaseChartLongLegend(title, modelName, xAxisText, yAxisText, legends);
@@ -1149,7 +1148,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 string path = string.Format("{0}.scenario.2pjet.", scName);
                 string labelText;
                 List<LegendData> legends = new List<LegendData>();
-                string unit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText = string.Format("Downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Elevation. {0}", unit);
                 string title = "Jet Path";
@@ -1262,7 +1261,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 List<LegendData> legends = new List<LegendData>();
                                 
-                string unit = UnitTool.GetCurrentUnitDisplay(UnitTool.Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText = string.Format("Downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Crosswind Distance. {0}", unit);
                 double y1conc = UnitTool.ToLen(db.GetVal(string.Format("{0}.scenario.2pjet.i.y1", scName), double.NaN));

@@ -1,6 +1,6 @@
 using calnoVio.DBObj;
 using calnoVio.Report.Common;
-using calnoVio.Report.Helpers;
+using Helpers;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
 using System.Windows.Media;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -47,9 +48,9 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 List<LegendData> LegendData = new List<LegendData>();
 
-                string footprintUnit = UnitTool.GetCurrentUnitDisplay(Unit.Area);
-                string footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
-                string downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                string footprintUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
+                string footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string Title_Left = "Downwind Distance (" + downUnit + ")";
                 string Title_Bottom = "Maximum Crosswind Distance (" + footUnit + ")";
 
@@ -154,8 +155,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 List<double> zdn = new List<double>();//unadjusted zup list
                 string modelId = scName + ".scenario." + model + ".";
                 double ppm = db.GetVal(modelId + "o.plt.PPM", Double.NaN);
-                string footprintUnit = UnitTool.GetCurrentUnitDisplay(Unit.Area);
-                string downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                string footprintUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
+                string downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string Title_Left = "Downwind Distance (" + downUnit + ")";
                 string Title_Bottom = "Maximum Crosswind Distance (" + downUnit + ")";
 
@@ -235,8 +236,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 string scenario = $"{scName}.scenario.{model}.";
 
-                var footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
-                var downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                var footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var Title_Left = $"Downwind Distance. ({downUnit})";
                 // The axis is labelled in PPM without unit conversion because only the first
                 // component's concentration is plotted.
@@ -297,10 +298,10 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 string scenario = $"{scName}.scenario.{model}.";
 
-                var footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                var footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 // downUnit holds the area unit here, and it appears only in the legend text. The
                 // axis uses the length unit.
-                var downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Area);
+                var downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
                 var Title_Left = $"Downwind Distance ({footUnit})";
                 var Title_Bottom = $"Isopleth Area Profile";
                 var modelName = Constants.Model_Name_Dict[model];
@@ -361,8 +362,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 List<LegendData> Legend_Data = new List<LegendData>();
 
                 //Variable Declaraion
-                var footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
-                var downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                var footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var Title_Left = $"Downwind Distance ({downUnit})";//downUnit is downwind disppaly real value from scObj
                 var Title_Bottom = $"Crosswind Distance ({footUnit})";//footUnit is crosswind disppaly real value from scObj
                 var dwdnx = db.GetList(scenario + "o.dw(x).PPM");
@@ -413,7 +414,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     total *= 2;//mirror
                     total = UnitTool.ToArea(total);
                     footprint[i] = total;
-                    var footPrintAreaUnitDisplay = UnitTool.GetCurrentUnitDisplay(Unit.Area);
+                    var footPrintAreaUnitDisplay = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
                     // dwdnx supplies one concentration per component, and Series_Colors must have
                     // at least compnum entries. Otherwise the index throws and the whole chart is
                     // dropped.
@@ -465,8 +466,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 List<LegendData> Legend_Data = new List<LegendData>();
 
-                var footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
-                var downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                var footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string Title_Left = "Downwind Distance (" + downUnit + ")";
                 string Title_Bottom = "Elevation (" + footUnit + ")";
 
@@ -547,7 +548,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     area[i] = Math.Abs(2 * area[i]);
                     area[i] = UnitTool.ToArea(area[i]);
 
-                    var footPrintAreaUnitDisplay = UnitTool.GetCurrentUnitDisplay(Unit.Area);
+                    var footPrintAreaUnitDisplay = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
                     // The legend is added to after the chart object is built, and a legend entry
                     // and a polygon are added in the same order per index. dwdnStatic needs one
                     // value per component.
@@ -596,8 +597,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 string dwName = $"{scenario}o{ext}.dw(x).";
                 string cwName = $"{scenario}o{ext}.cw(x).";
 
-                var footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
-                var downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                var footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var Title_Left = $"Downwind Distance ({downUnit})";
                 var Title_Bottom = $"Crosswind Distance ({footUnit})";
 
@@ -671,7 +672,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                             break;
                     }
 
-                    var footprintUnitStirng = UnitTool.GetCurrentUnitDisplay(Unit.Area);
+                    var footprintUnitStirng = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
                     // Series_Colors must cover every level, or the index throws and the chart is
                     // lost.
                     Legend_Data.Add(new LegendData { Title = $"{footprintPrefix}{ppm[i]:0.00} PPM; Footprint = {footprint[i]:0.####} {footprintUnitStirng}", Brush = ChartConstants.Series_Colors[i] });
@@ -724,8 +725,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 string vertdwdnName = $"{scenario}.o{extension}.zw.x(x).";//vertical profile height or dw  portion
                 string vertcwupName = $"{scenario}.o{extension}.zw.zup(x).";
                 string vertcwdnName = $"{scenario}.o{extension}.zw.zdn(x).";
-                var footUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
-                var downUnit = UnitTool.GetCurrentUnitDisplay(Unit.Length);
+                var footUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var downUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var Title_Left = $"Downwind Distance ({downUnit})";
                 var Title_Bottom = $"Elevation ({footUnit})";
 
@@ -805,7 +806,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
 
 
-                    var footprintUnit = UnitTool.GetCurrentUnitDisplay(Unit.Area);
+                    var footprintUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
                     // The unit text is followed by a literal 2. The prefix set by the switch is
                     // not included in this title.
                     Legend_Data.Add(new LegendData { Title = $"{ppm[i]:0.00} PPM; Footprint = {area[i]:0.####} {footprintUnit}2", Brush = ChartConstants.Series_Colors[i] });

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -28,8 +29,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 var db = ScObj.SuperHelper.Db;
                 var scPath = $"{scName}.scenario.{model}.";
-                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Time);
-                var chartYUnity = $"{ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Mass)}/{ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Time)}";
+                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
+                var chartYUnity = $"{ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}/{ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME)}";
 
                 var strTitle = $"Time. {chartUnit}";
                 var strYTitle = $"Source Emission Rate or Strength. {chartYUnity}";
@@ -79,8 +80,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 var db = ScObj.SuperHelper.Db;
                 var scPath = $"{scName}.scenario.{model}.";
-                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Time);
-                var chartYUnity = $"{ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len)}";
+                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
+                var chartYUnity = $"{ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
 
                 var strTitle = $"Time. {chartUnit}";
                 var strYTitle = $"Source Dimension or Width. {chartYUnity}";
@@ -131,7 +132,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 var db = ScObj.SuperHelper.Db;
                 var scPath = $"{scName}.scenario.{model}.";
-                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Time);
+                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
                 var strTitle = $"Time. {chartUnit}";
                 var strYTitle = $"Concentration. PPM";
                 var strReferenceText = $"Concentration at User Specified Locations. PPM";
@@ -160,7 +161,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         fx[i] = ScObj.UnitTool.ToLen(fx[i]);
                         fy[i] = ScObj.UnitTool.ToLen(fy[i]);
                         fz[i] = ScObj.UnitTool.ToLen(fz[i]);
-                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len)}";
+                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
                         // Colours are picked by location index; more locations than Series_Colors
                         // holds throws.
                         chartLegendDatas.Add(new LegendData() { Title = text, Brush = Common.ChartConstants.Series_Colors[i] });
@@ -209,7 +210,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 var db = ScObj.SuperHelper.Db;
                 var scPath = $"{scName}.scenario.{model}.";
-                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Time);
+                var chartUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
                 var strTitle = $"Time. {chartUnit}";
                 var strYTitle = $"Concentration. mg/m3";
                 var strReferenceText = $"Concentration at User Specified Locations. MG/M3";
@@ -237,7 +238,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         fx[i] = ScObj.UnitTool.ToLen(fx[i]);
                         fy[i] = ScObj.UnitTool.ToLen(fy[i]);
                         fz[i] = ScObj.UnitTool.ToLen(fz[i]);
-                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len)}";
+                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
                         chartLegendDatas.Add(new LegendData() { Title = text, Brush = Common.ChartConstants.Series_Colors[i] });
 
                         for (int j = 0, count = d.Count; j < count; j++)
@@ -311,7 +312,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         fx[i] = ScObj.UnitTool.ToLen(fx[i]);
                         fy[i] = ScObj.UnitTool.ToLen(fy[i]);
                         fz[i] = ScObj.UnitTool.ToLen(fz[i]);
-                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len)}";
+                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
                         var count = t.Count;
                         // Dosage is the trapezoid integral of concentration over the whole time
                         // series. It is taken before the negative values are clamped, so negative
@@ -404,7 +405,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         fx[i] = ScObj.UnitTool.ToLen(fx[i]);
                         fy[i] = ScObj.UnitTool.ToLen(fy[i]);
                         fz[i] = ScObj.UnitTool.ToLen(fz[i]);
-                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len)}";
+                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
                         chartLegendDatas.Add(new LegendData() { Title = $"{text};{dosageArr[i]:0.00}PPM-MIN;{fatal[i]:0.00}%Fatality", Brush = Common.ChartConstants.Series_Colors[i] });
 
                         for (int j = 0, lenD = d.Count; j < lenD; j++)
@@ -482,7 +483,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         fx[i] = ScObj.UnitTool.ToLen(fx[i]);
                         fy[i] = ScObj.UnitTool.ToLen(fy[i]);
                         fz[i] = ScObj.UnitTool.ToLen(fz[i]);
-                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len)}";
+                        var text = $"({fx[i]:0},{fy[i]:0},{fz[i]:0}){ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
 
                         chartLegendDatas.Add(new LegendData() { Title = $"{text};{dosageArr[i]:0.00}PPM-MIN;{fatal[i]:0.00}%Fatality", Brush = Common.ChartConstants.Series_Colors[i] });
 
@@ -565,13 +566,13 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
 
                     var chartLegendDatas = new List<LegendData>();
-                    var chartTitle = String.Format("Footprint To User Specified Concentration Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+                    var chartTitle = String.Format("Footprint To User Specified Concentration Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
 
                     if (!isNotVisible)
                     {
                         //Updated for unit settings method in v@9.0.0.
-                        var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-                        var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+                        var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                        var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                         strXTitle = $"Downwind Distance. {chartYUnit}";
                         strYTitle = $"Crosswind Distance. {chartXUnit}";
 
@@ -707,11 +708,11 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     var chartLegendDatas = new List<LegendData>();
 
                     //Updated for unit settings method in v@9.0.0.
-                    var chartTitle = String.Format("Vertical Profile To User Specified Concentration Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+                    var chartTitle = String.Format("Vertical Profile To User Specified Concentration Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                     if (!isInvalid)
                     {
-                        var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-                        var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+                        var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                        var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                         strXTitle = $"Downwind Distance. {chartYUnit}";
                         strYTitle = $"Elevation. {chartXUnit}";
 
@@ -849,8 +850,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var chartLegendDatas = new List<LegendData>();
 
                 //Updated for unit settings method in v@9.0.0.
-                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var strXTitle = $"Downwind Distance. {chartYUnit}";
                 var strYTitle = $"Crosswind Distance. {chartXUnit}";
 
@@ -901,7 +902,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
                 }
 
-                var chartTitle = String.Format("Footprint To User Specified Dosage Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+                var chartTitle = String.Format("Footprint To User Specified Dosage Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var strModel = calnoVio.Report.Common.Constants.Model_Name_Dict[model];
                 var chart = new BaseChartLongLegend(chartTitle, strModel, strXTitle, strYTitle, chartLegendDatas);
                 // X and W hold only the last contour's lists, so this checks just the last one.
@@ -940,8 +941,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var chartLegendDatas = new List<LegendData>();
 
                 //Updated for unit settings method in v@9.0.0.
-                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var strXTitle = $"Downwind Distance. {chartYUnit}";
                 var strYTitle = $"Elevation. {chartXUnit}";
 
@@ -997,7 +998,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 }
 
 
-                var chartTitle = String.Format("Vertical Profile To User Specified Dosage Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+                var chartTitle = String.Format("Vertical Profile To User Specified Dosage Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var strModel = calnoVio.Report.Common.Constants.Model_Name_Dict[model];
                 var chart = new BaseChartLongLegend(chartTitle, strModel, strXTitle, strYTitle, chartLegendDatas);
                 if (X != null && up != null)
@@ -1037,8 +1038,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var chartLegendDatas = new List<LegendData>();
 
                 //Updated for unit settings method in v@9.0.0.
-                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var strXTitle = $"Downwind Distance. {chartYUnit}";
                 var strYTitle = $"Crosswind Distance. {chartXUnit}";
 
@@ -1086,7 +1087,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 }
 
 
-                var chartTitle = String.Format("Footprint To User Specified Fatality Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+                var chartTitle = String.Format("Footprint To User Specified Fatality Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var strModel = calnoVio.Report.Common.Constants.Model_Name_Dict[model];
                 var chart = new BaseChartLongLegend(chartTitle, strModel, strXTitle, strYTitle, chartLegendDatas);
                 if (X != null && W != null && Fk != null)
@@ -1125,8 +1126,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var chartLegendDatas = new List<LegendData>();
 
                 //Updated for unit settings method in v@9.0.0.
-                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+                var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var strXTitle = $"Downwind Distance. {chartYUnit}";
                 var strYTitle = $"Elevation. {chartXUnit}";
 
@@ -1176,7 +1177,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
 
                 // The title says concentration even though this chart plots fatality contours.
-                var chartTitle = String.Format("Footprint To User Specified Concentration Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+                var chartTitle = String.Format("Footprint To User Specified Concentration Limits at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var strModel = calnoVio.Report.Common.Constants.Model_Name_Dict[model];
                 var chart = new BaseChartLongLegend(chartTitle, strModel, strXTitle, strYTitle, chartLegendDatas);
                 if (X != null && up != null && Fk != null)
@@ -1216,8 +1217,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
 
             //Updated for unit settings method in v@9.0.0.
-            var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-            var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+            var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+            var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
             var strXTitle = $"Downwind Distance. {chartYUnit}";
             var strYTitle = $"Crosswind Distance. {chartXUnit}";
 
@@ -1266,7 +1267,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             }
 
 
-            var chartTitle = String.Format("Footprint to User Specified Fatality Limits[Optimal] at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+            var chartTitle = String.Format("Footprint to User Specified Fatality Limits[Optimal] at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             var strModel = calnoVio.Report.Common.Constants.Model_Name_Dict[model];
             var chart = new BaseChartLongLegend(chartTitle, strModel, strXTitle, strYTitle, chartLegendDatas);
             if (X != null && W != null && Fk != null)
@@ -1291,8 +1292,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             var chartLegendDatas = new List<LegendData>();
 
             //Updated for unit settings method in v@9.0.0.
-            var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
-            var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len);
+            var chartXUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+            var chartYUnit = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
             var strXTitle = $"Downwind Distance. {chartYUnit}";
             var strYTitle = $"Elevation. {chartXUnit}";
 
@@ -1338,7 +1339,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             }
 
 
-            var chartTitle = String.Format("Vertical Profile to User Specified Fatality Limits[Optimal] at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(Unit_Type.Len));
+            var chartTitle = String.Format("Vertical Profile to User Specified Fatality Limits[Optimal] at {0:0.000} {1}", GetReceptor(db, scName), ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             var strModel = calnoVio.Report.Common.Constants.Model_Name_Dict[model];
             var chart = new BaseChartLongLegend(chartTitle, strModel, strXTitle, strYTitle, chartLegendDatas);
 

@@ -7,6 +7,7 @@ using calnoVio.ScObj;
 using calnoVio.Report.Common;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.Report.Tools;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -27,7 +28,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try {
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var xTitle = String.Format("Downwind Distance. {0}", xUnit);
                 var yTitle = String.Format("Concentration. PPM");
                 var title = String.Format("Concentration. PPM");
@@ -83,8 +84,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try {
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
-                var unit = UnitTool.GetCurrentUnitDisplay(UnitType.Temperature);
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var xTitle = String.Format("Downwind Distance. {0}", xUnit);
                 var yTitle = String.Format("Temperature. {0}", unit);
                 var title = String.Format("Temperature");
@@ -125,8 +126,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try {
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
-                var unit = UnitTool.GetCurrentUnitDisplay(UnitType.Density);
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var xTitle = String.Format("Downwind Distance. {0}", xUnit);
                 var yTitle = String.Format("Density. {0}", unit);
                 var title = String.Format("Density");
@@ -164,7 +165,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try {
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var xTitle = String.Format("Downwind Distance. {0}", xUnit);
                 var yTitle = String.Format("Vapor Mole Fraction.");
                 var title = String.Format("Mixture Vapor Mole Fraction(V/F)");
@@ -205,7 +206,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 //get the data
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var xTitle = String.Format("Downwind Distance. {0}", xUnit);
                 var yTitle = String.Format("Water Vapor Mole Fraction");
                 var title = String.Format("Water Fraction Vapor");
@@ -248,8 +249,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
                 var legends = new List<LegendData>();
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
-                var yUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var yTitle = String.Format("Downwind Distance. {0}",yUnit);
                 var xTitle = String.Format("Maximum Crosswind Distance. {0}", xUnit);
                 var dws = helper.GetList(String.Format(prefix + "o.dw"));
@@ -309,8 +310,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try {
                 var helper = SuperHelper.Db;
                 var prefix = String.Format("{0}.scenario.{1}.", scName, model);
-                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
-                var yUnit = UnitTool.GetCurrentUnitDisplay(UnitType.Length);
+                var xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 var yTitle = String.Format("Downwind Distance. {0}", yUnit);
                 var xTitle = String.Format("Crosswind Distance. {0}", xUnit);
                 var legends = new List<LegendData>();

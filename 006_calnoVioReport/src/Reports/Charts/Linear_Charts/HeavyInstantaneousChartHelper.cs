@@ -1,6 +1,5 @@
 using calnoVio.DBObj;
 using calnoVio.Report.Common;
-using calnoVio.Report.Common.Configs;
 using calnoVio.Report.Reports.Charts.Common;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
@@ -8,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -27,8 +27,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string disLenUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
-                string xUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string disLenUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("Downwind Distance. {0}", xUnit);
                 string yTitle = string.Format("Crosswind Distance. {0}", disLenUnit);
 
@@ -109,8 +109,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string disLenUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
-                string xUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string disLenUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("DOWNWIND DISTANCE. {0}", xUnit);
                 string yTitle = string.Format("CROSSWIND DISTANCE. {0}", disLenUnit);
 
@@ -250,7 +250,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string uUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string uUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("Cloud Center Downwind Distance. {0}", uUnit);
                 string yTitle = "Concentration. PPM";
 
@@ -310,8 +310,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string tempUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.TEMPER);
-                string uUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string tempUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP);
+                string uUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("Cloud Center Downwind Distance. {0}", uUnit);
                 string yTitle = string.Format("Temperature. {0}", tempUnit);
 
@@ -389,8 +389,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string densityUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.DENSITY);
-                string uUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string densityUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS);
+                string uUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("Cloud Center Downwind Distance. {0}", uUnit);
                 string yTitle = string.Format("Density. {0}", densityUnit);
 
@@ -456,7 +456,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string uUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string uUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("Cloud Center Downwind Distance. {0}", uUnit);
                 string yTitle = "Vapor Mole Fraction.";
 
@@ -520,7 +520,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var dbmgr = SuperHelper.Db;
                 string scenarioPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string uUnit = UnitTool.GetCurrentUnitDisplay((int)UNITTYPE.LEN);
+                string uUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = string.Format("Cloud Center Downwind Distance. {0}", uUnit);
                 string yTitle = "Mole Fraction";
 

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -30,7 +31,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 // same model name must be used when results are stored.
                 string dbPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string downwindUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
+                string downwindUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xLabel = string.Format("Downwind Distance. {0}", downwindUnit);
                 string yLabel = string.Format("C. " + "PPM");
                 string heading = string.Format("Maximum Cloud Centerline Concentration");
@@ -88,8 +89,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 string dbPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string downwindUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
-                string timeUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Time);
+                string downwindUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string timeUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
                 string xLabel = string.Format("Downwind Distance. {0}", downwindUnit);
                 string yLabel = string.Format("Time of maximum concentration. {0}", timeUnit);
                 string heading = string.Format("Time of Maximum Concentration");
@@ -141,9 +142,9 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 string dbPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string downwindUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
+                string downwindUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 // Height uses the length unit, so both axes share one display unit.
-                string heightUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
+                string heightUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xLabel = string.Format("Downwind Distance. {0}", downwindUnit);
                 string yLabel = string.Format("Cloud Height. {0}", heightUnit);
                 string heading = string.Format("Cloud Height");
@@ -207,8 +208,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 string dbPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string downwindUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
-                string durationUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Time);
+                string downwindUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string durationUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
                 string xLabel = string.Format("Downwind Distance. {0}", downwindUnit);
                 string yLabel = string.Format("Cloud Duration. {0}", durationUnit);
                 string heading = string.Format("Cloud Duration");
@@ -261,8 +262,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 List<LegendData> legData = new List<LegendData>();
 
-                string horzUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
-                string downWindUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
+                string horzUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string downWindUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xLabel = string.Format("Downwind Distance. {0}", downWindUnit);
                 string yLabel = string.Format("Crosswind Distance. {0}", horzUnit);
                 string lc_obj1 = _db.GetDesc("scenario.i.Toxic", "");

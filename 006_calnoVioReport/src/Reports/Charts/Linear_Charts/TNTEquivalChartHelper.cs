@@ -5,7 +5,7 @@ using calnoVio.Report.Common;
 using System;
 using System.Collections.Generic;
 using System.Windows.Documents;
-using calnoVio.Report.Reports.Charts.Bare_Charts;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts
 {
@@ -23,8 +23,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 string dbPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string presUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Pres);
-                string lenUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
+                string presUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES);
+                string lenUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string heading = String.Format("Overpressure Footprint");
                 string xTitle = String.Format("X-Coordinate. {0}", lenUnit);
@@ -96,7 +96,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 string dbPath = string.Format("{0}.scenario.{1}.", scName, model);
 
-                string lenUnit = UnitTool.GetCurrentUnitDisplay((int)IVals.Vd.Id_Len);
+                string lenUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string heading = String.Format("Overpressure Footprint Structural Damage");
                 string xTitle = String.Format("X-Coordinate. {0}", lenUnit);
