@@ -27,6 +27,7 @@ namespace calnoVio.Report.Common
         /// Page geometry in WPF units of 96 per inch, so A4_Size is 8.5 x 11 inch (816 x 1056) and
         /// one inch of margin is 96.
         /// </summary>
+        public const double INCH_TO_96_DPI = 96;
         public static readonly System.Windows.Size A4_Size = new System.Windows.Size(816.0, 1056.0);
         public static readonly System.Windows.Size A4_Horz_Size = new System.Windows.Size(1056, 816);
         public static readonly System.Windows.Thickness Margin_1 = new System.Windows.Thickness(96);

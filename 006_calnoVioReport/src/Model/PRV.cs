@@ -961,7 +961,7 @@ namespace calnoVio.Report.Model
             }
         }
 
-        [ScQuantity("", false, UnitType = UnitName.SOUNDPRESS)]
+        [ScQuantity("", false, UnitType = UnitConverter.PRES)]
         public Quantity Iogp_max_sound_pressure
         {
             get { return iogp_max_sound_pressure; }

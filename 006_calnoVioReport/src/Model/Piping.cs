@@ -15,6 +15,11 @@ namespace calnoVio.Report.Model
     public class Piping : AbstractReliefDevice, IReliefDevice
     {
         /// <summary>
+        /// Relief locations: top, second, third and bottom.
+        /// </summary>
+        public const int iTop = 0, iSec = 1, iThi = 2, iBot = 3;
+
+        /// <summary>
         /// Public constant, so every Piping reports the same unit system name without needing an
         /// instance.
         /// </summary>

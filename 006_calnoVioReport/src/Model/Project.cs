@@ -77,6 +77,8 @@ namespace calnoVio.Report.Model
         public List<Orifice> OrificeList { get; set; }
         public List<Piping> PipingList { get; private set; }
         public List<Vessel> VesselList { get; private set; }
+
+        public Dictionary<string, List<string>> ScenarioModelDict { get; private set; }
         public List<Scenario> ScenarioList { get; private set; }
         public List<string> OrphanScList { get; private set; }
 

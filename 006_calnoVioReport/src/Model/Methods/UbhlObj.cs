@@ -420,5 +420,26 @@ namespace calnoVio.Report.Model.Methods
             // Always true, whatever property is passed in.
             return true;
         }
+
+        #region ICapacityObj Members, as in CapacityUbhlObj
+
+        [ScQuantity("Pr", false, UnitType = UnitConverter.PRES)]
+        public Quantity ReliefP { get; set; }
+
+        public bool HasLiq { get { return false; } }
+
+        public bool HasVap { get { return true; } }
+
+        public DivQuantity DeviceCapacity { get { throw new NotImplementedException(); } }
+
+        public double PercentPDrop { get { throw new NotImplementedException(); } }
+
+        public double PercentBackP { get { throw new NotImplementedException(); } }
+
+        public string OutletT { get { throw new NotImplementedException(); } }
+
+        public string ExitTemperature { get { throw new NotImplementedException(); } }
+
+        #endregion
     }
 }

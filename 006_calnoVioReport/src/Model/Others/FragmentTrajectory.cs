@@ -196,4 +196,20 @@ namespace calnoVio.Report.Model.Others
             return;
         }
     }
+
+    /// <summary>
+    /// Fragment shapes as stored in "Cdi", in the order fragShape lists them.
+    /// </summary>
+    public enum FragmentShape
+    {
+        RightCirlularCylinder,
+        Sphere,
+        Rod,
+        Disk,
+        Cube,
+        CubeEdgeOn,
+        LongRectangularMemberFaceOn,
+        LongRectangularMemberEdgeOn,
+        NarrowStrip
+    }
 }

@@ -67,6 +67,23 @@ namespace calnoVio.Report.Model.PidElements
         {
             get { return this.Name; }
         }
+        /// <summary>
+        /// Pipe sizes, roughness and fittings do not apply to an orifice, as in SimpleElement.
+        /// </summary>
+        public string Npsi => throw new NotSupportedException();
+        public string Schdi => throw new NotSupportedException();
+        public double IDi => throw new NotSupportedException();
+        public double ODi => throw new NotSupportedException();
+        public double Areai => throw new NotSupportedException();
+        public double WallThicknessi => throw new NotSupportedException();
+        public string Npso => throw new NotSupportedException();
+        public string Schdo => throw new NotSupportedException();
+        public double IDo => throw new NotSupportedException();
+        public double ODo => throw new NotSupportedException();
+        public double Areao => throw new NotSupportedException();
+        public double WallThicknesso => throw new NotSupportedException();
+        public Quantity Roughness => throw new NotSupportedException();
+        public System.Collections.Generic.List<double> NumberOfFittings => throw new NotSupportedException();
         #endregion
     }
 }
