@@ -117,7 +117,7 @@ namespace calnoVio.Report.Reports.Charts
 
             // The hatch brush is loaded from a compiled resource dictionary on each call, and the
             // outline is always dark red at thickness 1.
-            var resourceDictionary = new ResourceDictionary() { Source = new Uri("/jalsaRix;component/Reports/Charts/Common/Brushes.xaml", UriKind.RelativeOrAbsolute) };
+            var resourceDictionary = new ResourceDictionary() { Source = new Uri("/ioReportLib;component/Reports/Charts/Common/Brushes.xaml", UriKind.RelativeOrAbsolute) };
             var hatchBrush = resourceDictionary["hatchBrush"] as Brush;
 
             chartDataList.Add(new PolygonChartData(canvasChart, hatchBrush, Brushes.DarkRed, 1, xList, yList));

@@ -125,19 +125,27 @@ namespace calnoVio.Report.Reports.Charts
         {
             chartDataList.Add(new PointChartData(canvasChart, brush, xList, yList));
         }
-        public void AddPolygonData(List<double> xList, List<double> yList, bool showData = true,bool UserYRange = true)
+        /// <summary>
+        /// fillPolygon fills the inside with fillColor (the series colour when null); closePath
+        /// false leaves the outline open; lineBorder false draws no outline.
+        /// </summary>
+        public void AddPolygonData(List<double> xList, List<double> yList, bool showData = true,bool UserYRange = true,
+            bool fillPolygon = false, bool closePath = true, Brush fillColor = null, bool lineBorder = true)
         {
-            var PolygonData = new PolygonChartData(canvasChart, ChartConstants.Series_Colors[colorIndex++], xList, yList);
-            PolygonData.ShowData = showData;
-            PolygonData.UserYRange = UserYRange;
-            chartDataList.Add(PolygonData);
+            AddPolygonData(xList, yList, ChartConstants.Series_Colors[colorIndex++], showData, UserYRange, fillPolygon, closePath, fillColor, lineBorder);
         }
 
-        public void AddPolygonData(List<double> xList, List<double> yList, Brush brush, bool showData = true, bool UserYRange = true)
+        public void AddPolygonData(List<double> xList, List<double> yList, Brush brush, bool showData = true, bool UserYRange = true,
+            bool fillPolygon = false, bool closePath = true, Brush fillColor = null, bool lineBorder = true)
         {
             var PolygonData = new PolygonChartData(canvasChart, brush, xList, yList);
             PolygonData.ShowData = showData;
             PolygonData.UserYRange = UserYRange;
+            PolygonData.ClosePath = closePath;
+            if (fillPolygon)
+                PolygonData.Fill = fillColor ?? brush;
+            if (!lineBorder)
+                PolygonData.Thickness = 0;
             chartDataList.Add(PolygonData);
         }
 

@@ -4,6 +4,7 @@ using DocumentFormat.OpenXml.Spreadsheet;
 using Helpers;
 using calnoVio.DBObj;
 using calnoVio.Report.Model;
+using Scenario = calnoVio.Report.Model.Scenario;
 using calnoVio.Report.Model.Methods;
 using calnoVio.Report.Tools;
 using calnoVio.ReportCommon;

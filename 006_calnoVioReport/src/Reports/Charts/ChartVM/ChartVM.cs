@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Documents;
 using calnoVio.DBObj;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;

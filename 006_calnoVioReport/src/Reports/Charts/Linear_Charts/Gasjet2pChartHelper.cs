@@ -118,7 +118,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         // order and colours follow the contour order.
                         var title1 = string.Format("{0:0.00} PPM", vals[i]);
                         legends.Add(new LegendData { Title = title1, Brush = brush });
-                        chart.AddPolygonData(l_x, l_y, brush, fill: true, lineBorder: true);
+                        chart.AddPolygonData(l_x, l_y, brush, fillPolygon: true, lineBorder: true);
                     }
                 }
 
@@ -166,7 +166,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
 
                         var brush = brushes[i % ct];
-                        chart.AddPolygonData(l_x, l_y, brush, fill: false, lineBorder: false);
+                        chart.AddPolygonData(l_x, l_y, brush, fillPolygon: false, lineBorder: false);
                     }
 
                     retVal = chart.GetChart();
@@ -794,7 +794,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 }
                 else
                 {
-                    chart.AddPolygonData(xPlotList, yPlotList, fill: true, lineBorder: true);
+                    chart.AddPolygonData(xPlotList, yPlotList, fillPolygon: true, lineBorder: true);
                     retVal = chart.GetChart();
                 }
             }
@@ -924,7 +924,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 for (j = num_concs - 1; j >= 0; j--)
                 {
-                    chart.AddPolygonData(xpts[j].ToList(), ypts[j].ToList(), fill: true, lineBorder: true);
+                    chart.AddPolygonData(xpts[j].ToList(), ypts[j].ToList(), fillPolygon: true, lineBorder: true);
                 }
 
                 // The droplet line takes the series colour at the last legend index, so it matches
@@ -1017,7 +1017,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
 
                     legends.Add(new LegendData { Title = nullString, Brush = brush });
-                    chart.AddPolygonData(l_x, l_y, brush, fill: true, lineBorder: true);
+                    chart.AddPolygonData(l_x, l_y, brush, fillPolygon: true, lineBorder: true);
                 }
 
                 retVal = chart.GetChart();
@@ -1110,7 +1110,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         }
 
                         legends.Add(new LegendData { Title = labelText, Brush = brush });
-                        chart.AddPolygonData(l_x, l_y, brush, fill: true, lineBorder: true);
+                        chart.AddPolygonData(l_x, l_y, brush, fillPolygon: true, lineBorder: true);
                     }
                 }
 
@@ -1227,7 +1227,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
 
                     legends.Add(new LegendData { Title = labelText, Brush = brush });
-                    chart.AddPolygonData(l_x, l_y, brush, fill: true, lineBorder: true);
+                    chart.AddPolygonData(l_x, l_y, brush, fillPolygon: true, lineBorder: true);
                 }
 
                 retVal = chart.GetChart();
@@ -1349,7 +1349,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         }
 
                         legends.Add(new LegendData { Title = labelText, Brush = brush });
-                        chart.AddPolygonData(l_x, l_y, brush, fill: true, lineBorder: true);
+                        chart.AddPolygonData(l_x, l_y, brush, fillPolygon: true, lineBorder: true);
                     }
                 }
 

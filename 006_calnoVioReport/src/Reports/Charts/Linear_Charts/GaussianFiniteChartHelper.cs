@@ -113,7 +113,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var modelName = Constants.Model_Name_Dict[model];
 
                 var line = new BaseChartLongLegend(footprintTitle, modelName, Title_Left, Title_Bottom, LegendData);
-                line.AddPolygonData(dwdn.ToList(), cwup.ToList(), isHit: true, isRoute: true);
+                line.AddPolygonData(dwdn.ToList(), cwup.ToList(), true, true);
                 
                 chart = line.GetChart();
 
@@ -210,7 +210,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 var modelName = Constants.Model_Name_Dict[model];
 
                 var line = new BaseChartLongLegend(footprintTitle, modelName, Title_Left, Title_Bottom, LegendData);
-                line.AddPolygonData(dwdn.ToList(), zup.ToList(), isHit: true, isRoute: true);
+                line.AddPolygonData(dwdn.ToList(), zup.ToList(), true, true);
 
                 chart = line.GetChart();
 
@@ -427,7 +427,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 //chart making
                 var linechart = new BaseChartLongLegend(title_Toxic, modelName, Title_Left, Title_Bottom, Legend_Data);
                 for (int i = 0; i < compnum; i++) {
-                    linechart.AddPolygonData(dwdn[i].ToList(), cwup[i].ToList(), isHit: true, isRoute: true);                    
+                    linechart.AddPolygonData(dwdn[i].ToList(), cwup[i].ToList(), true, true);                    
                 }
                 
                 chart = linechart.GetChart();
@@ -553,7 +553,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     // and a polygon are added in the same order per index. dwdnStatic needs one
                     // value per component.
                     Legend_Data.Add(new LegendData { Title = $"{dwdnStatic[i]:0.00} PPM; Footprint = {area[i]:0.0000} {footPrintAreaUnitDisplay}", Brush = ChartConstants.Series_Colors[i] });
-                    linechart.AddPolygonData(dwdn[i].ToList(), cwup[i].ToList(), isHit: true, isRoute: true);
+                    linechart.AddPolygonData(dwdn[i].ToList(), cwup[i].ToList(), true, true);
                 }
 
                 chart = linechart.GetChart();
@@ -683,7 +683,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 var LineChart = new BaseChartLongLegend(title_Toxic, modelName, Title_Left, Title_Bottom, Legend_Data);
                 for (int i = 0; i < ppmLength; i++) {
-                    LineChart.AddPolygonData(dw[i], cw[i], isHit: true, isRoute: true);
+                    LineChart.AddPolygonData(dw[i], cw[i], true, true);
                 }
 
                 chart = LineChart.GetChart();
@@ -813,7 +813,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 }
 
                 for (int i = 0; i < ppm.Count(); i++) {
-                    LineChart.AddPolygonData(dw[i], cwup[i], isHit: true, isRoute: true);
+                    LineChart.AddPolygonData(dw[i], cwup[i], true, true);
                 }
 
                 chart = LineChart.GetChart();
