@@ -1,10 +1,10 @@
 using calnoVio.Base;
 using calnoVio.DBObj;
-using SCDefault;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Path = System.IO.Path;
 using calnoVio.ScObj.Attributes;
 
 namespace calnoVio.ScObj

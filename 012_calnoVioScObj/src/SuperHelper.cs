@@ -855,7 +855,7 @@ namespace calnoVio.ScObj
             }
             // Runs once, after every unit type has its indices.
             unitManager.UpdateCurrentUnitIndexForDelta();
-            currentUnitSystem = UnitSystem.Project;
+            currentUnitSystem = UnitSystem.SuperChems;
         }
 
         public static void SetCurrentUnits(List<Unit> list)
@@ -896,7 +896,7 @@ namespace calnoVio.ScObj
             foreach (UnitType unitType in unitManager.GetUnitTypes())
             {
                 // set to SI units
-                if (sys == UnitSystem.SI)
+                if (sys == UnitSystem.Si)
                 {
                     unitType.CurrentUnitIndex = unitType.SiIndex;
                     unitType.flow_CurrentUnitIndex = unitType.SiIndex;
@@ -920,7 +920,7 @@ namespace calnoVio.ScObj
                     unitType.props_CurrentUnitIndex = unitType.MetricIndex;
                 }
                 // set to default project unit system
-                else if (sys == UnitSystem.Project)
+                else if (sys == UnitSystem.SuperChems)
                 {
                     Double val;
                     if (Db.TryGetVarEntryVal(unitType.ScEntryName, out val))

@@ -233,7 +233,7 @@ namespace calnoVio.ScObj
         /// <summary>
         /// Convert time quantity from input data unit to SI unit
         /// </summary>
-        public static double ToTime(double val)
+        public static double ToTime(this double val)
         {
             // Each of the three named unit systems has its own current unit index. Any other value
             // of _unitSystem, including the empty default, uses the general CurrentUnitIndex.
@@ -269,7 +269,7 @@ namespace calnoVio.ScObj
         /// <summary>
         /// Convert length quantity from SI unit to input data unit
         /// </summary>
-        public static double ToLen(double val)
+        public static double ToLen(this double val)
         {
             if (_unitSystem == "flow")
                 return Len_Type.Convert(Len_Type.SiIndex, Len_Type.flow_CurrentUnitIndex, val);
@@ -359,7 +359,7 @@ namespace calnoVio.ScObj
         /// <summary>
         /// Convert pressure quantity from SI unit to input data unit
         /// </summary>
-        public static double ToP(double val)
+        public static double ToP(this double val)
         {
             if (_unitSystem == "flow")
                 return P_Type.Convert(P_Type.SiIndex, P_Type.flow_CurrentUnitIndex, val);
@@ -458,7 +458,7 @@ namespace calnoVio.ScObj
         /// <summary>
         /// Convert mass per time quantity from SI unit to Input data unit
         /// </summary>
-        public static double ToMassPerTime(double val)
+        public static double ToMassPerTime(this double val)
         {
             return ToMass(val) / ToTime(1);
         }
@@ -556,7 +556,7 @@ namespace calnoVio.ScObj
         /// <summary>
         /// Convert Area quantity from SI unit to Input data unit
         /// </summary>
-        public static double ToArea(double val)
+        public static double ToArea(this double val)
         {
             if (_unitSystem == "flow")
                 return Area_Type.Convert(Area_Type.SiIndex, Area_Type.flow_CurrentUnitIndex, val);
@@ -604,7 +604,7 @@ namespace calnoVio.ScObj
             return Area_Type.Convert(10, Area_Type.CurrentUnitIndex, val);
         }
 
-        public static double ToSiAreaFromInchSquare(double val)
+        public static double ToSiAreaFromInchSquare(this double val)
         {
             return Area_Type.Convert(10, Area_Type.SiIndex, val);
         }
@@ -640,7 +640,7 @@ namespace calnoVio.ScObj
         /// <summary>
         /// Convert temperature quantity from SI to Input data unit
         /// </summary>
-        public static double ToTemp(double val)
+        public static double ToTemp(this double val)
         {
             if (_unitSystem == "flow")
                 return Temp_Type.Convert(Temp_Type.SiIndex, Temp_Type.flow_CurrentUnitIndex, val);

@@ -1,5 +1,4 @@
 using calnoVio.DBObj;
-using calnoVio.DBObj.Exceptions;
 using calnoVio.ScObj.Attributes;
 using log4net;
 using System;

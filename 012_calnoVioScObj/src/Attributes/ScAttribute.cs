@@ -62,6 +62,16 @@ namespace calnoVio.ScObj.Attributes
         public double DefaultVal { get; set; }
 
         /// <summary>
+        /// The entry holds a two-dimensional array; a List&lt;double&gt; property takes its first row.
+        /// </summary>
+        public bool ArrayRow { get; set; }
+
+        /// <summary>
+        /// The property takes no initial value from the defaults project in NewDefault.
+        /// </summary>
+        public bool NoInit { get; set; }
+
+        /// <summary>
         /// Read the db entry's double to property. Default entry name is the property name,
         /// like Abc => Abc
         /// </summary>
@@ -96,6 +106,11 @@ namespace calnoVio.ScObj.Attributes
             else if (t == typeof(List<double>))
             {
                 List<double> array = SuperHelper.Db.GetList(entryName);
+                ArrayData ad;
+                if (ArrayRow && SuperHelper.Db.TryGetArray(entryName, out ad) && ad.Sizes.Length > 1)
+                {
+                    array = array.GetRange(0, ad.Sizes[1]);
+                }
                 info.SetValue(obj, array, null);
             }
             else if(t== typeof(List<int>))
@@ -236,6 +251,10 @@ namespace calnoVio.ScObj.Attributes
         /// <param name="info"></param>
         public virtual void NewDefault(object obj, string entryName, PropertyInfo info)
         {
+            if (NoInit)
+            {
+                return;
+            }
             // Mirrors Read, but takes values from the default database.
             Type t = info.PropertyType;
             if (t == typeof(double))
@@ -515,16 +534,26 @@ namespace calnoVio.ScObj.Attributes
         /// <summary>
         /// how a NaN value is shown as string
         /// </summary>
-        public NanMethod NanMethod { get; protected set; }
+        public NanMethod NanMethod { get; set; }
 
         public string ToStr(object obj)
         {
+            try
+            {
+                return ObjToStr(obj);
+            }
+            catch (Exception) when (NanMethod == NanMethod.CatchExcep)
+            {
+                // A value that cannot be formatted prints as empty text.
+                return "";
+            }
+        }
+
+        private string ObjToStr(object obj)
+        {
             if (obj == null)
             {
-                if (NanMethod == NanMethod.NA)
-                    return "NA";
-                else
-                    return "";
+                return NanMethod.MissingText(double.NaN);
             }
 
             // Strings are passed through without formatting.
@@ -552,12 +581,9 @@ namespace calnoVio.ScObj.Attributes
 
         protected virtual string DoubleToStr(double val)
         {
-            if (double.IsNaN(val))
+            if (NanMethod.IsMissing(val))
             {
-                if (NanMethod == NanMethod.NA)
-                    return "NA";
-                else
-                    return "";
+                return NanMethod.MissingText(val);
             }
 
             // A pattern containing "{0" is a composite format such as "{0:F1} m"; anything else is

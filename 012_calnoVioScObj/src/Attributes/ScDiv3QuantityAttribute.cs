@@ -4,7 +4,6 @@ using System;
 using System.Reflection;
 using System.Security.Policy;
 using calnoVio.ScObj;
-using calnoVio.DBObj.Exceptions;
 
 namespace calnoVio.ScObj.Attributes
 {

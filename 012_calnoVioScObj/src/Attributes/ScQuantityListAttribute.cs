@@ -1,6 +1,5 @@
 using calnoVio.ioUnit;
 using calnoVio.DBObj;
-using calnoVio.DBObj.Adpts;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -24,9 +24,9 @@ namespace calnoVio.ScObj.Attributes
             var val = base.GetVal(entryName);
             var methodName = "To" + Unit;
             // Builds "To" plus the enum member name and calls that public static UnitTool method
-            // by reflection; renaming a UnitName member without a matching method makes the lookup
-            // fail.
-            return (double)typeof(UnitTool).GetMethod(methodName, BindingFlags.Static | BindingFlags.Public).Invoke(null, new object[] { val });
+            // taking one double by reflection; renaming a UnitName member without a matching
+            // method makes the lookup fail.
+            return (double)typeof(UnitTool).GetMethod(methodName, BindingFlags.Static | BindingFlags.Public, null, new[] { typeof(double) }, null).Invoke(null, new object[] { val });
         }
     }
 }

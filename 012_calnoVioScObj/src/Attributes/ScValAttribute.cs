@@ -148,38 +148,41 @@ namespace calnoVio.ScObj.Attributes
 
         protected string ValToStr(double val)
         {
-            // NaN and, with HasNull, the -9999 sentinel, for example -9999.00005, print as "NA" or
-            // as empty text, depending on NanMethod.
-            if (double.IsNaN(val) ||
+            // NaN and, with HasNull, the -9999 sentinel, for example -9999.00005, print as
+            // NanMethod says: "NA", empty text, "0", "-" or the value's own text.
+            if (NanMethod.IsMissing(val) ||
                 (this.HasNull && Math.Abs(val- default_null_value)<default_null_precision))
             {
-                if (NanMethod == NanMethod.NA)
-                    return "NA";
-                else
-                    return "";
+                return NanMethod.MissingText(val);
             }
-            // Infinity always prints as empty text, whatever NanMethod is.
+            // Infinity prints as empty text, unless ShowFalseVal shows it as it is.
             if(double.IsInfinity(val))
+            {
+                return NanMethod == NanMethod.ShowFalseVal ? val.ToString() : "";
+            }
+            try
+            {
+                // Strictly below Threshold, so negative values also use Format2. For example, with
+                // Threshold 1, the value 0.5 uses Format2 and 1.0 uses Format.
+                if (this.HasFormat2 && val < Threshold)
+                {
+                    if (Format2 != null && Format2.Contains("{0"))
+                    {
+                        return string.Format(Format2, val);
+                    }
+                    return val.ToString(Format2);
+                }
+
+                if (Format != null && Format.Contains("{0"))
+                {
+                    return string.Format(Format, val);
+                }
+                return val.ToString(Format);
+            }
+            catch (FormatException) when (NanMethod == NanMethod.CatchExcep)
             {
                 return "";
             }
-
-            // Strictly below Threshold, so negative values also use Format2. For example, with
-            // Threshold 1, the value 0.5 uses Format2 and 1.0 uses Format.
-            if(this.HasFormat2 && val< Threshold)
-            {
-                if (Format2 != null && Format2.Contains("{0"))
-                {
-                    return string.Format(Format2, val);
-                }
-                return val.ToString(Format2);
-            }
-
-            if (Format != null && Format.Contains("{0"))
-            {
-                return string.Format(Format, val);
-            }
-            return val.ToString(Format);
         }
         #endregion
     }

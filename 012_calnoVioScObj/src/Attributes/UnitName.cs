@@ -28,6 +28,10 @@ namespace calnoVio.ScObj.Attributes
         PowerPerArea = 0x11,
         EnergyPerMass = 0x12,
         EnergyPerMassPerTemp = 0x13,
-        Velocity = 0x14
+        Velocity = 0x14,
+        /// <summary>
+        /// Gauge pressure in psig.
+        /// </summary>
+        Psig = 0x15
     }
 }
