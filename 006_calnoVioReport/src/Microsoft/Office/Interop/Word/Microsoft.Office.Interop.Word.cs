@@ -15,7 +15,6 @@ namespace Microsoft.Office.Interop.Word
 	[ComImport]
 	[DefaultMember("Range")]
 	[Guid("0002094E-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Cell
 	{
 		[DispId(0)]
@@ -29,7 +28,6 @@ namespace Microsoft.Office.Interop.Word
 	}
 	[ComImport]
 	[Guid("0002094A-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Cells : IEnumerable
 	{
 		[DispId(0)]
@@ -49,7 +47,6 @@ namespace Microsoft.Office.Interop.Word
 	[ComImport]
 	[DefaultMember("Item")]
 	[Guid("0002096C-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Documents : IEnumerable
 	{
 		[MethodImpl(MethodImplOptions.InternalCall)]
@@ -59,7 +56,6 @@ namespace Microsoft.Office.Interop.Word
 	}
 	[ComImport]
 	[Guid("000209B0-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Find
 	{
 		[MethodImpl(MethodImplOptions.InternalCall)]
@@ -77,7 +73,6 @@ namespace Microsoft.Office.Interop.Word
 	[ComImport]
 	[Guid("00020985-0000-0000-C000-000000000046")]
 	[DefaultMember("Range")]
-	[TypeIdentifier]
 	public interface HeaderFooter
 	{
 		[DispId(0)]
@@ -92,7 +87,6 @@ namespace Microsoft.Office.Interop.Word
 	}
 	[Guid("00020984-0000-0000-C000-000000000046")]
 	[ComImport]
-	[TypeIdentifier]
 	public interface HeadersFooters : IEnumerable
 	{
 		[DispId(0)]
@@ -110,7 +104,6 @@ namespace Microsoft.Office.Interop.Word
 	/// </summary>
 	[DefaultMember("Text")]
 	[ComImport]
-	[TypeIdentifier]
 	[Guid("0002095E-0000-0000-C000-000000000046")]
 	public interface Range
 	{
@@ -171,7 +164,6 @@ namespace Microsoft.Office.Interop.Word
 	[DefaultMember("Range")]
 	[ComImport]
 	[Guid("00020950-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Row
 	{
 		[DispId(0)]
@@ -195,7 +187,6 @@ namespace Microsoft.Office.Interop.Word
 	}
 	[ComImport]
 	[Guid("0002094C-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Rows : IEnumerable
 	{
 		[DispId(2)]
@@ -221,7 +212,6 @@ namespace Microsoft.Office.Interop.Word
 	[ComImport]
 	[DefaultMember("Range")]
 	[Guid("00020959-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Section
 	{
 		[DispId(0)]
@@ -254,7 +244,6 @@ namespace Microsoft.Office.Interop.Word
 	}
 	[ComImport]
 	[Guid("0002095A-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Sections : IEnumerable
 	{
 		[DispId(0)]
@@ -268,7 +257,6 @@ namespace Microsoft.Office.Interop.Word
 
 	}
 	[ComImport]
-	[TypeIdentifier]
 	[DefaultMember("Range")]
 	[Guid("00020951-0000-0000-C000-000000000046")]
 	public interface Table
@@ -297,7 +285,6 @@ namespace Microsoft.Office.Interop.Word
 	[ComImport]
 	[Guid("0002094D-0000-0000-C000-000000000046")]
 	[DefaultMember("Item")]
-	[TypeIdentifier]
 	public interface Tables : IEnumerable
 	{
 		/// <summary>
@@ -309,11 +296,6 @@ namespace Microsoft.Office.Interop.Word
 		[DispId(-4)]
 		new IEnumerator GetEnumerator();
 	}
-	/// <summary>
-	/// The TypeIdentifier names the type in Word's library, so this local copy is treated as the
-	/// same enum as the one in Word's interop assembly.
-	/// </summary>
-	[TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdAlertLevel")]
 	[Guid("DB697253-EFC0-3AE8-818D-308F530CD32F")]
 	public enum WdAlertLevel
 	{
@@ -326,7 +308,6 @@ namespace Microsoft.Office.Interop.Word
 		wdAlertsAll = -1
 	}
 	[Guid("98E477B0-5AC3-3A32-8B67-108CCA2440E2")]
-	[TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdHeaderFooterIndex")]
 	public enum WdHeaderFooterIndex
 	{
 		/// <summary>
@@ -336,7 +317,6 @@ namespace Microsoft.Office.Interop.Word
 		wdHeaderFooterFirstPage = 2,
 		wdHeaderFooterEvenPages = 3
 	}
-	[TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdReplace")]
 	[Guid("739A8B0A-D71D-3C99-84FF-1E3440263312")]
 	public enum WdReplace
 	{
@@ -350,7 +330,6 @@ namespace Microsoft.Office.Interop.Word
 	[DefaultMember("Name")]
 	[ComImport]
 	[Guid("00020970-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface _Application
 	{
 		[DispId(0)]

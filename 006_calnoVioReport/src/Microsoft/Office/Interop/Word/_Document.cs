@@ -12,7 +12,6 @@ namespace Microsoft.Office.Interop.Word
     [ComImport]
     [DefaultMember("Name")]
     [Guid("0002096B-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     public interface _Document
     {
         /// <summary>
