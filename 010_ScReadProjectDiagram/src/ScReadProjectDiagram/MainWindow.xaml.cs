@@ -77,6 +77,21 @@ namespace ScReadProjectDiagram
             MainVM.InitDiagram(SuperHelper.Db, overviewCanvas, this.diagramTabControl.Items[0] as TabItem);
             DiagramSystem overviewSys = MainVM.DiagramSystemList.FirstOrDefault(sys => sys.Name == "Overview");
             overviewSys.LoadContent(false);
+            LoadSystemTabs();
+        }
+
+        /// <summary>
+        /// Adds one tab per system after the overview has loaded, holding the overview's items and
+        /// connections that the system lists.
+        /// </summary>
+        public void LoadSystemTabs()
+        {
+            foreach (DiagramSystem sys in MainVM.DiagramSystemList.Where(s => s.Name != "Overview"))
+            {
+                RefreshSystemRootXml(sys);
+                diagramTabControl.Items.Add(sys.TabItem);
+                sys.LoadContent(false);
+            }
         }
 
         private void RefreshSystemRootXml(DiagramSystem sys)

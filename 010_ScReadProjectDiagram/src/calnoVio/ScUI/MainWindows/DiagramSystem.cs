@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Xml.Linq;
-using calnoVio.ioDB6;
 using calnoVio.ioDraw.Components;
 using calnoVio.Mvvm;
 

@@ -137,6 +137,7 @@ namespace calnoVio.ScUI.MainWindows
                 // finds it even when the file has no system items.
                 var sys = ScReadProjectDiagram.App.MainWin.MainVM.DiagramSystemList.FirstOrDefault(sys2 => sys2.Name == "Overview");
                 sys.LoadContent(false);
+                ScReadProjectDiagram.App.MainWin.LoadSystemTabs();
 
                 // HasFile and the title are updated only after the content loaded; on failure the
                 // previous file path is kept.
