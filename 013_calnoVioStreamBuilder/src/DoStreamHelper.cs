@@ -28,11 +28,11 @@ namespace calnoVio.StreamBuilder
 			{
 				int num = 1;
 				string text = "DOSTREAM";
-				string path = $"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\DOSTREAM\\";
+				string path = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC", text);
 				while (Directory.Exists(path))
 				{
 					text = $"DOSTREAM_{num++}";
-					path = $"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\{text}\\";
+					path = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC", text);
 				}
 				return text;
 			}
@@ -51,18 +51,19 @@ namespace calnoVio.StreamBuilder
 			try
 			{
 				// If the folder delete throws, the file deletes after it are skipped.
-				Directory.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\{instanceName}\\", true);
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\IOLOGIC LICENSE KEY-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\IOPUBLISHER LICENSE KEY-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\IOVIPER LICENSE KEY-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\IOVU LICENSE KEY-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\LICENSE EXPIRATION DAY-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\LICENSE EXPIRATION MONTH-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\LICENSE EXPIRATION YEAR-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\CLIENT IDENTIFICATION NUMBER-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\LICENSE USAGE COUNTER-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\PRODUCT IDENTIFICATION NUMBER-{instanceName}");
-				File.Delete($"{Base.Path.LatestVersion().BinFullPathAuto}\\INC\\USERACCESS-{instanceName}");
+				string inc = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC");
+				Directory.Delete(Path.Combine(inc, instanceName), true);
+				File.Delete(Path.Combine(inc, $"IOLOGIC LICENSE KEY-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"IOPUBLISHER LICENSE KEY-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"IOVIPER LICENSE KEY-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"IOVU LICENSE KEY-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"LICENSE EXPIRATION DAY-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"LICENSE EXPIRATION MONTH-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"LICENSE EXPIRATION YEAR-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"CLIENT IDENTIFICATION NUMBER-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"LICENSE USAGE COUNTER-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"PRODUCT IDENTIFICATION NUMBER-{instanceName}"));
+				File.Delete(Path.Combine(inc, $"USERACCESS-{instanceName}"));
 				File.Delete(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), $"{instanceName}_TEAL00.RTF"));
 			}
 			catch (Exception ex)

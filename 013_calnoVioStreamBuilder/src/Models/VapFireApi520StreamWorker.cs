@@ -1,5 +1,4 @@
 using System;
-using Databanks;
 
 namespace calnoVio.StreamBuilder.Models
 {
