@@ -101,34 +101,40 @@ namespace calnoVio.Report
         public const ulong GFJET_JETD_FREQ_PROFILES = 1UL << 14;
         public const ulong GFJET_JETD_GRAPH_OSHA_EXP_TIME_LIMITS = 1UL << 15;
         public const ulong GFJET_RADIAL_PROP = 1UL << 16;
+        public const ulong GFJET_CENTERLINE_FLAME_PROFILE = 1UL << 17; // also model 31
+        public const ulong GFJET_THERMAL_FLUX_ON_CENTERLINE = 1UL << 18; // also model 31
+        public const ulong GFJET_UNPROTECTED_CENTERLINE_THERMAL_FATALITY = 1UL << 19; // also model 31
+        public const ulong GFJET_PROTECTED_CENTERLINE_THERMAL_FATALITY = 1UL << 20; // also model 31
+        public const ulong GFJET_FIRST_DEGREE_BURN_CENTERLINE = 1UL << 21; // also model 31
+        public const ulong GFJET_SECOND_DEGREE_BURN_CENTERLINE = 1UL << 22; // also model 31
 
-        // model 24 (also 25, 26, 29, 30)
-        public const ulong OPPEAKDIST = 1UL << 0;
-        public const ulong IMPULSEDIST = 1UL << 1;
-        public const ulong DURATIONDIST = 1UL << 2;
-        public const ulong AREADIST = 1UL << 3;
-        public const ulong FROSIDEREARPROF = 1UL << 4;
-        public const ulong BUILDINGFRAMEPRESPROFILE = 1UL << 5;
-        public const ulong FRONTPRESPROFILE = 1UL << 6;
-        public const ulong SIDEPRESPROFILE = 1UL << 7;
-        public const ulong REARPRESPROFILE = 1UL << 8;
+        // model 24
+        public const ulong OPPEAKDIST = 1UL << 0; // also model 29, 30, 25, 26
+        public const ulong IMPULSEDIST = 1UL << 1; // also model 30
+        public const ulong DURATIONDIST = 1UL << 2; // also model 29, 30
+        public const ulong AREADIST = 1UL << 3; // also model 29, 30
+        public const ulong FROSIDEREARPROF = 1UL << 4; // also model 29, 30
+        public const ulong BUILDINGFRAMEPRESPROFILE = 1UL << 5; // also model 29, 30
+        public const ulong FRONTPRESPROFILE = 1UL << 6; // also model 29, 30
+        public const ulong SIDEPRESPROFILE = 1UL << 7; // also model 29, 30
+        public const ulong REARPRESPROFILE = 1UL << 8; // also model 29, 30
 
         // model 28
         public const ulong OPPEAKCENT = 1UL << 0;
         public const ulong OVERPRESCENT = 1UL << 1;
         public const ulong POSPHASEDURCENT = 1UL << 2;
 
-        // model 31 (also 35)
-        public const ulong GFJET_2P_RADIAL_VELOCITY_PROFILE = 1UL << 0;
-        public const ulong GFJET_2P_RADIAL_TEMPERATURE_PROFILE = 1UL << 1;
-        public const ulong GFJET_2P_RADIAL_DENSITY_PROFILE = 1UL << 2;
-        public const ulong GFJET_2P_MIXTURE_OVERALL_FUEL_CONCEN = 1UL << 3;
-        public const ulong GFJET_2P_MIXTURE_WATER_VAPOR_FRACTION = 1UL << 4;
+        // model 31
+        public const ulong GFJET_2P_RADIAL_VELOCITY_PROFILE = 1UL << 0; // also model 35
+        public const ulong GFJET_2P_RADIAL_TEMPERATURE_PROFILE = 1UL << 1; // also model 35
+        public const ulong GFJET_2P_RADIAL_DENSITY_PROFILE = 1UL << 2; // also model 35
+        public const ulong GFJET_2P_MIXTURE_OVERALL_FUEL_CONCEN = 1UL << 3; // also model 35
+        public const ulong GFJET_2P_MIXTURE_WATER_VAPOR_FRACTION = 1UL << 4; // also model 35
         public const ulong GFJET_2P_FLAME_PROFILES = 1UL << 5;
-        public const ulong GFJET_2P_MIXTURE_VAPOR_FRACTION = 1UL << 6;
-        public const ulong GFJET_2P_DISPEERSION_TIME = 1UL << 7;
+        public const ulong GFJET_2P_MIXTURE_VAPOR_FRACTION = 1UL << 6; // also model 35
+        public const ulong GFJET_2P_DISPEERSION_TIME = 1UL << 7; // also model 35
         public const ulong GFJET_2P_CENTER_FLAME_HORIZONTAL_THERMAL_PROFILES = 1UL << 8;
-        public const ulong GFJET_2P_JET_PATH = 1UL << 9;
+        public const ulong GFJET_2P_JET_PATH = 1UL << 9; // also model 35
         public const ulong GFJET_2P_FLAME_JETD_DIST_USER_DEFINED_NOISE_LIMITS = 1UL << 10;
         public const ulong GFJET_2P_FLAME_JETD_SOUND_PRES_LVL_AT_UD_LIMITS = 1UL << 11;
         public const ulong GFJET_2P_FLAME_JETD_VERT_SOUND_PRES_LVL_UD_LIMITS = 1UL << 12;
@@ -250,20 +256,20 @@ namespace calnoVio.Report
         public const ulong INDOOR_PRESS_VS_RATE_RISE = 1UL << 12;
         public const ulong INDOOR_PRESS_IN_CONT_BEFORE_RELIEF_DEVICE = 1UL << 13;
 
-        // model 2 (also 0, 1)
-        public const ulong PRESPROF = 1UL << 0;
-        public const ulong TEMPPROF = 1UL << 1;
-        public const ulong VELOPROF = 1UL << 2;
-        public const ulong SOUND = 1UL << 3;
-        public const ulong TEMPRATE = 1UL << 4;
-        public const ulong DENPROF = 1UL << 5;
+        // model 2
+        public const ulong PRESPROF = 1UL << 0; // also model 0, 1
+        public const ulong TEMPPROF = 1UL << 1; // also model 0, 1
+        public const ulong VELOPROF = 1UL << 2; // also model 0, 1
+        public const ulong SOUND = 1UL << 3; // also model 0
+        public const ulong TEMPRATE = 1UL << 4; // also model 0
+        public const ulong DENPROF = 1UL << 5; // also model 0
         public const ulong FRACT = 1UL << 6;
         public const ulong QUALITY = 1UL << 7;
-        public const ulong IMPULSE = 1UL << 8;
-        public const ulong MACHPROF = 1UL << 9;
-        public const ulong PVSTI = 1UL << 10;
-        public const ulong PVSTF = 1UL << 11;
-        public const ulong PVST = 1UL << 12;
+        public const ulong IMPULSE = 1UL << 8; // also model 0
+        public const ulong MACHPROF = 1UL << 9; // also model 0
+        public const ulong PVSTI = 1UL << 10; // also model 0, 1
+        public const ulong PVSTF = 1UL << 11; // also model 0, 1
+        public const ulong PVST = 1UL << 12; // also model 0, 1
 
         // model 1
         public const ulong PIPEL_IMPULSE = 1UL << 3;

@@ -3,7 +3,7 @@ using calnoVio.ScObj;
 
 namespace calnoVio.Report.Model
 {
-    public class ObjectCache
+    public static class ObjectCache
     {
         /// <summary>
         /// One static dictionary per requested type, shared by every caller in the process.
@@ -19,7 +19,7 @@ namespace calnoVio.Report.Model
             Cache_Dict.Clear();
         }
 
-        public static T Get<T>(string name)
+        public static T Get<T>(this string name)
             where T : ReadonlyObject
         {
             System.Type type = typeof(T);

@@ -7,6 +7,14 @@ namespace calnoVio.Report.Tools
     public static class MathHelper
     {
         /// <summary>
+        /// The base-10 logarithm of every value, for charts with a log axis.
+        /// </summary>
+        public static List<double> ToLog10(this List<double> list)
+        {
+            return list.Select(Math.Log10).ToList();
+        }
+
+        /// <summary>
         /// Integrates tabulated y over x from x1 to x2 with the trapezoid rule.
         /// </summary>
         public static double traprule(List<double> xList, List<double> yList, double x1, double x2)

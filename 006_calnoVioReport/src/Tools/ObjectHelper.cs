@@ -41,14 +41,14 @@ namespace calnoVio.Report.Tools
         /// Replaces only unit placeholders (@:u, @:d, @:t) in every Run under the element; values
         /// and dictionary keys are left as they are.
         /// </summary>
-        public static void WireUnit<T>(T textElm) where T : TextElement
+        public static void WireUnit<T>(this T textElm) where T : TextElement
         {
             DocumentWalker walker = new DocumentWalker();
             walker.ElementVisited += new ElementVisitedEventHandler(walker_UnitVisited);
             walker.Walk<T>(textElm);
         }
 
-        public static void WireObject<T, T2>(T txtElm, T2 data)
+        public static void WireObject<T, T2>(this T txtElm, T2 data)
             where T : TextElement
             where T2 : ScObj.ReadonlyObject
         {
@@ -57,7 +57,7 @@ namespace calnoVio.Report.Tools
             w.Walk<T>(txtElm);
         }
 
-        public static void WireDict<T>(T textElm, Dictionary<string, string> dict)
+        public static void WireDict<T>(this T textElm, Dictionary<string, string> dict)
             where T : TextElement
         {
             var w = new DocumentWalker() { Tag = dict };
@@ -65,7 +65,7 @@ namespace calnoVio.Report.Tools
             w.Walk<T>(textElm);
         }
 
-        public static void WireDictObject<T, T2>(T textElm, Dictionary<string, string> dict, T2 data)
+        public static void WireDictObject<T, T2>(this T textElm, Dictionary<string, string> dict, T2 data)
             where T : TextElement
             where T2 : ScObj.ReadonlyObject
         {

@@ -145,6 +145,14 @@ namespace calnoVio.Report.Tools
             return sb.ToString();
         }
 
+        /// <summary>
+        /// string.Format with this string as the format.
+        /// </summary>
+        public static string F(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
         public static string WireOneString(string template,string pattern, string str)
         {
             return template.Replace(pattern, HtmlEncode(str));
@@ -164,7 +172,7 @@ namespace calnoVio.Report.Tools
             return input;
         }
 
-        public static string ToStr(double val, string format)
+        public static string ToStr(this double val, string format)
         {
             if (Double.IsNaN(val))
                 return "";
@@ -177,7 +185,7 @@ namespace calnoVio.Report.Tools
             return val.ToString(format);
         }
 
-        public static string ToStrWithUnit(IQuantity q, string format)
+        public static string ToStrWithUnit(this IQuantity q, string format)
         {
             if (q == null || q.NotValid)
                 return "";
@@ -193,7 +201,7 @@ namespace calnoVio.Report.Tools
             return retVal;
         }
 
-        public static string ToStrWithUnitWithoutG(IQuantity q, string format)
+        public static string ToStrWithUnitWithoutG(this IQuantity q, string format)
         {
             if (q == null || q.NotValid)
                 return "";
@@ -203,7 +211,7 @@ namespace calnoVio.Report.Tools
             return q.Val.ToString(format) + " " + s;
         }
 
-        public static string ToShortDateStr(DateTime dt)
+        public static string ToShortDateStr(this DateTime dt)
         {
             if (dt == DateTime.MinValue)
                 return "";

@@ -17,7 +17,7 @@ namespace calnoVio.Report.Tools
         }
 
         //获取FlowDocument中的单个图元
-        public static ContainerVisual GetPartVisual<T>(T obj, double pageContentWidth) where T : Block
+        public static ContainerVisual GetPartVisual<T>(this T obj, double pageContentWidth) where T : Block
         {
             // Infinite column width with zero padding lays the block out in one column exactly
             // pageContentWidth wide. Only page 0 is returned, so content taller than one page is

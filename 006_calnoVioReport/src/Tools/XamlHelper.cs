@@ -14,7 +14,7 @@ namespace calnoVio.Report.Tools
     /// Static helpers that find named parts of report templates, recolour their text, and load
     /// templates stored as embedded resources.
     /// </summary>
-    internal class XamlHelper
+    internal static class XamlHelper
     {
         /// <summary>
         /// Search state carried in the walker's Tag: the name to match and the first object found
@@ -36,21 +36,21 @@ namespace calnoVio.Report.Tools
         /// Colours only the first block of the cell, and only when that block is a Paragraph;
         /// anything else is left untouched. Throws if col is outside the row's cells.
         /// </summary>
-        public static void TurnRed(TableRow row, int col)
+        public static void TurnRed(this TableRow row, int col)
         {
             Paragraph paragraph = row.Cells[col].Blocks.FirstBlock as Paragraph;
             if (paragraph == null) return;
             paragraph.Foreground = Brushes.Red;
             paragraph.FontWeight = FontWeights.Bold;
         }
-        public static void TurnRed(TableCell cell)
+        public static void TurnRed(this TableCell cell)
         {
             Paragraph paragraph = cell.Blocks.FirstBlock as Paragraph;
             if (paragraph == null) return;
             paragraph.Foreground = Brushes.Red;
             paragraph.FontWeight = FontWeights.Bold;
         }
-        public static void TurnRed(Run run)
+        public static void TurnRed(this Run run)
         {
             run.Foreground = Brushes.Red;
             run.FontWeight = FontWeights.Bold;
@@ -58,14 +58,14 @@ namespace calnoVio.Report.Tools
         /// <summary>
         /// Uses orange for the "yellow" state, following the same first-Paragraph rule as TurnRed.
         /// </summary>
-        public static void TurnYellow(TableRow row, int col)
+        public static void TurnYellow(this TableRow row, int col)
         {
             Paragraph paragraph = row.Cells[col].Blocks.FirstBlock as Paragraph;
             if (paragraph == null) return;
             paragraph.Foreground = Brushes.Orange;
             paragraph.FontWeight = FontWeights.Bold;
         }
-        public static void TurnGreen(TableRow row, int col)
+        public static void TurnGreen(this TableRow row, int col)
         {
             Paragraph paragraph = row.Cells[col].Blocks.FirstBlock as Paragraph;
             if (paragraph == null) return;
@@ -197,7 +197,7 @@ namespace calnoVio.Report.Tools
         /// Walks the whole document and returns the first element of any type whose Name matches,
         /// or null.
         /// </summary>
-        public static object GetElementByName(FlowDocument flowDoc, string name)
+        public static object GetElementByName(this FlowDocument flowDoc, string name)
         {
             DocumentWalker walker = new DocumentWalker();
 
@@ -217,7 +217,7 @@ namespace calnoVio.Report.Tools
         /// Like the untyped search, but only an element whose runtime type is exactly T counts as a
         /// match.
         /// </summary>
-        public static T GetElementByName<T>(FlowDocument flowDoc, string name)
+        public static T GetElementByName<T>(this FlowDocument flowDoc, string name)
             where T:class
         {
             DocumentWalker walker = new DocumentWalker();
@@ -235,7 +235,7 @@ namespace calnoVio.Report.Tools
         /// <summary>
         /// Searches the given block and its contents instead of a whole document.
         /// </summary>
-        public static T GetElementByName<T>(Block block, string name)
+        public static T GetElementByName<T>(this Block block, string name)
             where T: class
         {
             DocumentWalker walker = new DocumentWalker();
@@ -250,7 +250,7 @@ namespace calnoVio.Report.Tools
             }
             return default(T);
         }
-        public static T GetElementByName<T>(TableRowGroup trg, string name)
+        public static T GetElementByName<T>(this TableRowGroup trg, string name)
             where T : class
         {
             DocumentWalker walker = new DocumentWalker();
@@ -312,7 +312,7 @@ namespace calnoVio.Report.Tools
             }
             return false;
         }
-        public static bool RemoveTrgByName(Table table, string name)
+        public static bool RemoveTrgByName(this Table table, string name)
         {
             int i = 0;
             for(;i < table.RowGroups.Count; i++)
