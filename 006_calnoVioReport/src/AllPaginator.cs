@@ -312,7 +312,7 @@ namespace calnoVio.Report
                     }
                 }
                 TableOfContentsHelper tocHelper = new TableOfContentsHelper(docPaginatorList, systemCount);
-                docPaginator = tocHelper.GenerateReport(rootNode);
+                docPaginator = tocHelper.GenerateReport(rootNode, true);
                 if (fakeSectionList.Count != 0)
                 {
                     // They are removed in reverse order so that removing one does not shift the

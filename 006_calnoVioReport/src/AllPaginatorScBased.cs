@@ -49,7 +49,7 @@ namespace calnoVio.Report
 
             // The contents page goes in first at index 0. The cover, if any, is then inserted
             // ahead of it, so the final order is cover, author page, contents, sub-reports.
-            ContainerVisual cvTOC = new TableOfContentsHelper(docPaginatorList, 1).GenerateReport(rootNode, false);
+            DocumentPaginator cvTOC = new TableOfContentsHelper(docPaginatorList, 1).GenerateReport(rootNode, false);
             p = new PageWrapper(cvTOC);
             docPaginatorList.Insert(0, p);
             p.SetPage();
@@ -72,7 +72,7 @@ namespace calnoVio.Report
 
             if (args.ShowReportCover)
             {
-                ContainerVisual cvCover = CoverHelper.GenerateReport(args.FixedOptions.CoverFontSize, args,hasCO2,hasRptSm);
+                DocumentPaginator cvCover = CoverHelper.GenerateReport(args.FixedOptions.CoverFontSize, args,hasCO2,hasRptSm);
                 p = new PageWrapper(cvCover);
                 docPaginatorList.Insert(0, p);
                 p.SetPage();
@@ -91,17 +91,17 @@ namespace calnoVio.Report
                     var SSList = ProjectHelper.SuperChemsProjectList;
                     if (SSList.Count == 0)
                     {
-                        Messenger.Show("Cannot find 'Author and Project Information", expand: true);
+                        Messenger.Show("Cannot find 'Author and Project Information", true, true);
                         specInfo = false;
                     }
                     else if (SSList.Count > 1)
                     {
-                        Messenger.Show("The file has more than one 'Author and Project Information - The first one will be used.", expand:true);
+                        Messenger.Show("The file has more than one 'Author and Project Information - The first one will be used.", true, true);
                     }
 
                     if (specInfo)
                     {
-                        ContainerVisual cv = new AuthorHelper().GenerateReport();
+                        DocumentPaginator cv = new AuthorHelper().GenerateReport();
                         p = new PageWrapper(cv);
                         // Index 1 places the author page right after the cover and before the
                         // contents page.
@@ -194,7 +194,7 @@ namespace calnoVio.Report
             }
             catch (Exception e)
             {
-                Helpers.Global.writeLog("Vessel Error", e: e);
+                Helpers.Global.writeLog("Vessel Error", ex: e);
                 string m = e.Message;
             }
             if (!string.IsNullOrWhiteSpace(revTitle))

@@ -308,7 +308,7 @@ namespace calnoVio.Report
 
                 // The main relief page is added before any fault-tree pages, so they follow it in
                 // the report.
-                list.Add(new PageWrapper(doc.DocumentPaginator, pageTitle, (int)ReportPageTypeEnum.Relief, -1));
+                list.Add(new PageWrapper(((IDocumentPaginatorSource)doc).DocumentPaginator, pageTitle, (int)ReportPageTypeEnum.Relief, -1));
 
                 if (args.ReportTypes.HasFlag(ReportTypeEnum.FaultTreeReport))
                 {

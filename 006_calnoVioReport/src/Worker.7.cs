@@ -211,9 +211,9 @@ namespace calnoVio.Report
                     }
                 }
 
-                // USER_DEFINED takes the explicit unit list. Every other choice applies a whole
+                // UserDefined takes the explicit unit list. Every other choice applies a whole
                 // unit system.
-                if (args.FixedOptions.SelectedSystem != ioUnit.UnitSystem.USER_DEFINED)
+                if (args.FixedOptions.SelectedSystem != ioUnit.UnitSystem.UserDefined)
                 {
                     ScObj.SuperHelper.SetUnitSystem(args.FixedOptions.SelectedSystem);
                 }

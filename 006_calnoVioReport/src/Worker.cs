@@ -177,7 +177,7 @@ namespace calnoVio.Report
                 ImageHelper.SetMainLogo((args.FixedOptions.Options.HasFlag(OptionEnum.UseCompanyLogo)), args.FixedOptions.UserLogoPath);
 
                 //units setting
-                if (args.FixedOptions.SelectedSystem != UnitSystem.us)
+                if (args.FixedOptions.SelectedSystem != UnitSystem.UserDefined)
                 {
                     ScObj.SuperHelper.SetUnitSystem(args.FixedOptions.SelectedSystem);
                 }

@@ -237,5 +237,14 @@ namespace calnoVio.Report.Tools
 
             return pixelWidth;
         }
+
+        /// <summary>
+        /// The width the element asks for when given unlimited room.
+        /// </summary>
+        public static double MeasureUIElement(System.Windows.UIElement element)
+        {
+            element.Measure(new System.Windows.Size(double.PositiveInfinity, double.PositiveInfinity));
+            return element.DesiredSize.Width;
+        }
     }
 }

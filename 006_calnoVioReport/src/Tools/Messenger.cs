@@ -39,6 +39,13 @@ namespace calnoVio.Report.Tools
             }
         }
         /// <summary>
+        /// A dialog with a caption and an OK button, routed as the simple overload.
+        /// </summary>
+        public static DialogResult Show(string text, string caption)
+        {
+            return Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, false);
+        }
+        /// <summary>
         /// Same routing as the simple overload. The caption, buttons and icon only matter when a
         /// dialog is actually shown.
         /// </summary>

@@ -84,7 +84,7 @@ namespace calnoVio.Report.Model.Methods
                 TableRowGroup trgSummary = (section.Blocks.FirstBlock as Table).FindName("trg_Objects") as TableRowGroup;
                 if (trgSummary != null)
                 {
-                    WireObjects(trgSummary, true, true, false);
+                    WireObjects(trgSummary, true, true, false, false, false);
                 }
             }
             catch

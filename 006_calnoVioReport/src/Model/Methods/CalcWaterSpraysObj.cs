@@ -36,7 +36,7 @@ namespace calnoVio.Report.Model.Methods
 
         public override void WireSection(System.Windows.Documents.Section section)
         {
-            UnitNM unm = ioUnit.UnitManager.Instance;
+            ioUnit.UnitManager unm = ioUnit.UnitManager.Instance;
             // Both unit managers are switched to the "flow" system before any conversion, because
             // the UnitTool.To* calls below convert into whichever system is current. Moving this
             // after the first Add would format those values in the previous system.

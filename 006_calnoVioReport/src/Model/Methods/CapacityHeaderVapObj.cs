@@ -103,11 +103,11 @@ namespace calnoVio.Report.Model.Methods
             // two values are interpolated from the result curves further down.
             if (sc_ref != "userflow")
             {
-                TempSource = db.GetVal(String.Format("{0}.scenario.{1}.i.T", NodeScRef, sc_ref), dfltVal: Double.NaN);
-                SourceP = db.GetVal(String.Format("{0}.scenario.{1}.i.P", NodeScRef, sc_ref), dfltVal: Double.NaN);
+                TempSource = db.GetVal(String.Format("{0}.scenario.{1}.i.T", NodeScRef, sc_ref), defaultVal: Double.NaN);
+                SourceP = db.GetVal(String.Format("{0}.scenario.{1}.i.P", NodeScRef, sc_ref), defaultVal: Double.NaN);
             }
             //n.b.. These are INPUTS not outputs... this time...
-            BackP = db.GetVal(String.Format("{0}.scenario.{1}.i.Pa", NodeScRef, sc_ref), dfltVal: Double.NaN);
+            BackP = db.GetVal(String.Format("{0}.scenario.{1}.i.Pa", NodeScRef, sc_ref), defaultVal: Double.NaN);
 
             if (sc_ref.Contains("header") || sc_ref == "userflow")
             {

@@ -496,8 +496,8 @@ namespace calnoVio.Report.Model.Methods
         /// Unit labels are captured when the object is constructed, so they reflect the unit system
         /// active at that moment rather than the one set in WireSection.
         /// </summary>
-        string strCurrentUnitMass = UnitTool.GetCurrentUnitDisplay(UnitTool.Mass);
-        string strCurrentUnitTime = UnitTool.GetCurrentUnitDisplay(UnitTool.Time);
+        string strCurrentUnitMass = UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS);
+        string strCurrentUnitTime = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
 
         private const string modelUnitSystem = "flow";
 
@@ -780,7 +780,7 @@ namespace calnoVio.Report.Model.Methods
             double finalVal = 0;
             double changePerMixture = 0;
             double totalChampPerMixture = 0;
-            string curMassUnit = UnitTool.GetCurrentUnitDisplay(UnitTool.Mass);
+            string curMassUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS);
             TableRowGroup trgMixture = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_mixture");
             string rowText = XamlWriter.Save(trgMixture.Rows[0]);
             trgMixture.Rows.Clear();

@@ -180,7 +180,7 @@ namespace calnoVio.Report.Model.Methods
 
                 if (trg_Objects != null)
                 {
-                    WireObjects(trg_Objects, includePressureHole: true, includeJetFires: true, includeFires: false, includeToxic: false, includeExplosion: false);
+                    WireObjects(trg_Objects, true, true, false, false, false);
                 }
             }
             catch
