@@ -14,7 +14,7 @@ using Ionic.Zip;
 using Microsoft.Office.Interop.Excel;
 using PHAReportGenerator.Properties;
 using Application = Microsoft.Office.Interop.Excel.Application;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using DataTable = System.Data.DataTable;
 using Font = iTextSharp.text.Font;
 using Image = System.Drawing.Image;
@@ -466,7 +466,7 @@ namespace PHAReportGenerator
                         // header. A null image for this index throws here.
                         para.SpacingBefore = ((Image)arrayListImage[index]).Height;
 
-                        iTextSharp.text.Image bigLogo = iTextSharp.text.Image.GetInstance(Resources.PHAGlobalLogo_S, ImageFormat.Bmp);
+                        iTextSharp.text.Image bigLogo = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.PHAGlobalLogo_S));
                         bigLogo.SetAbsolutePosition(20, 20);
 
                         PdfPTable headertable = new PdfPTable(2);
@@ -484,7 +484,7 @@ namespace PHAReportGenerator
 
                         headertable.AddCell(cell);
 
-                        bigLogo = iTextSharp.text.Image.GetInstance(((Image)arrayListImage[index]), ImageFormat.Bmp);
+                        bigLogo = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(((Image)arrayListImage[index])));
                         // Space left for the sheet image is the page width minus the logo width
                         // minus a 100 margin. Wider images are scaled down keeping their aspect
                         // ratio, e.g. on an 1100 page with a 100-wide logo the limit is 900, so

@@ -108,6 +108,10 @@ namespace PHAReportGenerator
         public ReportColumns Columns { get; set; }
         #endregion
     }
+    /// <summary>The columns a report prints; nothing sets or reads any yet.</summary>
+    public class ReportColumns
+    {
+    }
     public class RiskMatrixOptions
     {
         public string Title { get; set; }

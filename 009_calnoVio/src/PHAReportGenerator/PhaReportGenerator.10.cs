@@ -4,10 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using DevExpress.Spreadsheet;
-using ioBaseNet.Layers.BasicData;
-using ioBaseNet.Layers.Drawings;
-using ioBaseNet.Layers.Repetition;
-using ioBaseNet.Utils.Misc;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using ContentAlignment = System.Drawing.ContentAlignment;
@@ -54,7 +50,7 @@ namespace PHAReportGenerator
                     title.BackgroundColor = _color;
                     title.HorizontalAlignment = Element.ALIGN_CENTER;
                     title.VerticalAlignment = Element.ALIGN_MIDDLE;
-                    var backgroundColor = new Color(195, 214, 155);
+                    var backgroundColor = new BaseColor(195, 214, 155);
                     
                     // The column count is 1 for the Node # column plus one for each enabled
                     // optional column. The header and data loops below must add cells for exactly
@@ -119,7 +115,7 @@ namespace PHAReportGenerator
                     // itself.
                     title.Colspan = cols;
                     table.AddCell(title);
-                    backgroundColor = new Color(195, 214, 155);
+                    backgroundColor = new BaseColor(195, 214, 155);
                     var space = new PdfPCell(new Phrase(""));
                     space.Colspan = cols;
                     space.FixedHeight = 50;
@@ -203,12 +199,12 @@ namespace PHAReportGenerator
                         if (dataSummaryIndex == 1)
                         {
                             dataSummaryIndex = 2;
-                            backgroundColor = new Color(247, 249, 242);
+                            backgroundColor = new BaseColor(247, 249, 242);
                         }
                         else
                         {
                             dataSummaryIndex = 1;
-                            backgroundColor = new Color(255, 255, 255);
+                            backgroundColor = new BaseColor(255, 255, 255);
                         }
 
                         // The node label has its "Node " prefix removed, so the narrow column
@@ -348,7 +344,7 @@ namespace PHAReportGenerator
                         // narrow.
                         PdfPTable table = new PdfPTable(5);
                         table.WidthPercentage = 100;
-                        var backgroundColor = new Color(195, 214, 155);
+                        var backgroundColor = new BaseColor(195, 214, 155);
                         int[] widths = new int[5];
                         widths[0]= 15;
                         widths[1]= 30;
@@ -401,12 +397,12 @@ namespace PHAReportGenerator
                             if (dataSummaryIndex == 1)
                             {
                                 dataSummaryIndex = 2;
-                                backgroundColor = new Color(247, 249, 242);
+                                backgroundColor = new BaseColor(247, 249, 242);
                             }
                             else
                             {
                                 dataSummaryIndex = 1;
-                                backgroundColor = new Color(255, 255, 255);
+                                backgroundColor = new BaseColor(255, 255, 255);
                             }
                             // Each value is rendered with ToString on the DataRow field. A DBNull
                             // field renders as an empty string, so the cell is still added and the

@@ -108,7 +108,7 @@ namespace PHAReportGenerator
                         // percent, so the matrix grows with the column count rather than filling
                         // the page.
                         mainTable.WidthPercentage = 100 / (oRange.Columns.Count + 2) * 2;
-                        Color bgcolor = new Color(255, 255, 255);
+                        BaseColor bgcolor = new BaseColor(255, 255, 255);
                         // Equal relative widths of 30 for every column; SetWidths needs exactly as
                         // many entries as the table has columns.
                         int[] spacings = new int[oRange.Columns.Count + 2];
@@ -119,7 +119,7 @@ namespace PHAReportGenerator
                         mainTable.SetWidths(spacings); // then set the column's __relative__ widths
                         // KeepTogether keeps each table from being split across pages.
                         mainTable.KeepTogether = true;
-                        mainTable.HorizontalAlignment = PdfPTable.ALIGN_LEFT;
+                        mainTable.HorizontalAlignment = Element.ALIGN_LEFT;
 
                         // oRange1 is reused: from here on it refers to the "Likely" range, not
                         // LikelyList, until it is reloaded for the matrix.
@@ -129,7 +129,7 @@ namespace PHAReportGenerator
                         PdfPTable xtable = new PdfPTable(3);
                         xtable.WidthPercentage = 100;
 
-                        bgcolor = new Color(255, 255, 255);
+                        bgcolor = new BaseColor(255, 255, 255);
                         mCell = new PdfPCell(_titleSelectorBold.Process("Likelihood"))
                         {
                             Border = PdfPCell.TOP_BORDER,
@@ -151,9 +151,9 @@ namespace PHAReportGenerator
                             spacings[x] = 100; // then set the column's __relative__ widths
                         }
                         xtable.SetWidths(spacings);
-                        xtable.HorizontalAlignment = PdfPTable.ALIGN_LEFT;
+                        xtable.HorizontalAlignment = Element.ALIGN_LEFT;
 
-                        bgcolor = new Color(195, 214, 155);
+                        bgcolor = new BaseColor(195, 214, 155);
                         // Row 1 of the range is the header: its first cell is replaced by "Range"
                         // and all three cells are green; bgcolor is reset to white at the end of
                         // each pass, so every later row is white.
@@ -198,7 +198,7 @@ namespace PHAReportGenerator
                             mCell.BackgroundColor = bgcolor;
                             xtable.AddCell(mCell);
 
-                            bgcolor = new Color(255, 255, 255);
+                            bgcolor = new BaseColor(255, 255, 255);
                         }
                         pRiskMatrix.Add(xtable);
 
@@ -223,7 +223,7 @@ namespace PHAReportGenerator
                         xtable = new PdfPTable(5);
                         xtable.WidthPercentage = 100;
 
-                        bgcolor = new Color(255, 255, 255);
+                        bgcolor = new BaseColor(255, 255, 255);
                         mCell = new PdfPCell(_titleSelectorBold.Process("Consequence"))
                         {
                             Border = PdfPCell.TOP_BORDER,
@@ -245,9 +245,9 @@ namespace PHAReportGenerator
                             spacings[x] = 100; // then set the column's __relative__ widths
                         }
                         xtable.SetWidths(spacings);
-                        xtable.HorizontalAlignment = PdfPTable.ALIGN_LEFT;
+                        xtable.HorizontalAlignment = Element.ALIGN_LEFT;
 
-                        bgcolor = new Color(195, 214, 155);
+                        bgcolor = new BaseColor(195, 214, 155);
 
                         for (int y = 1; y <= oRange1.Rows.Count; y++)
                         {
@@ -314,7 +314,7 @@ namespace PHAReportGenerator
                             mCell.BackgroundColor = bgcolor;
 
                             xtable.AddCell(mCell);
-                            bgcolor = new Color(255, 255, 255);
+                            bgcolor = new BaseColor(255, 255, 255);
                         }
 
                         pRiskMatrix.Add(xtable);
@@ -391,7 +391,7 @@ namespace PHAReportGenerator
                         // line up row for row.
                         for (int y = 1; y < oRange1.Rows.Count; y++)
                         {
-                            bgcolor = new Color(255, 255, 255);
+                            bgcolor = new BaseColor(255, 255, 255);
                             // No null guard here either; an empty likelihood label aborts the
                             // section.
                             mCell = new PdfPCell(_contentSelectorNormal.Process(oRange1.Cells[y, 1].Value2.ToString()));
@@ -416,7 +416,7 @@ namespace PHAReportGenerator
                                 // through ColorTranslator.FromOle to get RGB; each matrix cell
                                 // takes its own fill from the spreadsheet rather than a fixed
                                 // palette.
-                                bgcolor = new Color(System.Drawing.ColorTranslator.FromOle(Convert.ToInt32(oRange2.Cells[y, x].Interior.Color)));
+                                bgcolor = new BaseColor(System.Drawing.ColorTranslator.FromOle(Convert.ToInt32(oRange2.Cells[y, x].Interior.Color)));
                                 mCell.BackgroundColor = bgcolor;
                                 mainTable.AddCell(mCell);
                             }
@@ -443,7 +443,7 @@ namespace PHAReportGenerator
                         xtable.WidthPercentage = 100;
                         xtable.KeepTogether = true;
 
-                        bgcolor = new Color(255, 255, 255);
+                        bgcolor = new BaseColor(255, 255, 255);
                         mCell = new PdfPCell(_titleSelectorBold.Process("Risk Level"))
                         {
                             Border = PdfPCell.TOP_BORDER,
@@ -462,10 +462,10 @@ namespace PHAReportGenerator
                             spacings[x] = 100; // then set the column's __relative__ widths
                         }
                         xtable.SetWidths(spacings);
-                        xtable.HorizontalAlignment = PdfPTable.ALIGN_LEFT;
+                        xtable.HorizontalAlignment = Element.ALIGN_LEFT;
 
-                        bgcolor = new Color(195, 214, 155);
-                        Color borderColor = new Color(195, 214, 155);
+                        bgcolor = new BaseColor(195, 214, 155);
+                        BaseColor borderColor = new BaseColor(195, 214, 155);
                         for (int y = 1; y <= oRange3.Rows.Count; y++)
                         {
                             if (y == 1)
@@ -478,7 +478,7 @@ namespace PHAReportGenerator
                                 // From the second row onward the first cell takes its fill from
                                 // the sheet; row 1 keeps the initial green because it is the
                                 // header.
-                                borderColor = new Color(System.Drawing.ColorTranslator.FromOle(Convert.ToInt32(oRange3.Cells[y, 1].Interior.Color)));
+                                borderColor = new BaseColor(System.Drawing.ColorTranslator.FromOle(Convert.ToInt32(oRange3.Cells[y, 1].Interior.Color)));
                             }
 
                             mCell.Border = PdfPCell.BOX | PdfPCell.BOTTOM_BORDER | PdfPCell.TOP_BORDER;
@@ -513,7 +513,7 @@ namespace PHAReportGenerator
                             mCell.BackgroundColor = bgcolor;
 
                             xtable.AddCell(mCell);
-                            bgcolor = new Color(255, 255, 255);
+                            bgcolor = new BaseColor(255, 255, 255);
                         }
                         pRiskMatrix.Add(xtable);
 

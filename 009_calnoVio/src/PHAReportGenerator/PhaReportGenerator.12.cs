@@ -54,8 +54,8 @@ namespace PHAReportGenerator
                     mocReviewTableSummary.HeaderRows = 1;
 
                     //title and template setup
-                    iTextSharp.text.Font baseFontSmallMOC = iTextSharp.text.FontFactory.GetFont("Calibri", 11, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK);
-                    iTextSharp.text.Color greenColor = new iTextSharp.text.Color(195, 214, 155);
+                    iTextSharp.text.Font baseFontSmallMOC = iTextSharp.text.FontFactory.GetFont("Calibri", 11, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+                    iTextSharp.text.BaseColor greenColor = new iTextSharp.text.BaseColor(195, 214, 155);
 
                     PdfPCell cellMrMOCNumber = new PdfPCell(new Phrase("MOC #", baseFontSmallMOC));
                     cellMrMOCNumber.FixedHeight = 30.0f;
@@ -145,38 +145,38 @@ namespace PHAReportGenerator
                             rowCount = 2;
                             // greenColor is reused here as the stripe colour, so after the loop it
                             // no longer holds the header green.
-                            greenColor = new iTextSharp.text.Color(247, 249, 242);
+                            greenColor = new iTextSharp.text.BaseColor(247, 249, 242);
                             }
                         else
                             {
                             rowCount = 1;
-                            greenColor = new iTextSharp.text.Color(255, 255, 255);
+                            greenColor = new iTextSharp.text.BaseColor(255, 255, 255);
                             }
 
                         PdfPCell cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCNumber"].ToString()));
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_LEFT;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.Color)greenColor;
+                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
                         cellMOCNumber.VerticalAlignment = Element.ALIGN_TOP;
                         cellMOCNumber.FixedHeight = 30.0f;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
 
                         cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCDate"].ToString()));
                         cellMrMOCDate.FixedHeight = 30.0f;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.Color)greenColor;
+                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_CENTER;
                         cellMrMOCDate.VerticalAlignment = Element.ALIGN_TOP;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
 
                         cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCUnit"].ToString()));
                         cellMrMOCUnit.FixedHeight = 30.0f;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.Color)greenColor;
+                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_LEFT;
                         cellMrMOCUnit.VerticalAlignment = Element.ALIGN_TOP;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
 
                         cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCDescription"].ToString()));
                         cellMrMOCDescription.FixedHeight = 30.0f;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.Color)greenColor;
+                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_LEFT;
                         cellMrMOCDescription.VerticalAlignment = Element.ALIGN_TOP;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
@@ -191,7 +191,7 @@ namespace PHAReportGenerator
                     // The section is a one-column outer table: a title row in _color, then one
                     // borderless cell holding the whole summary table.
                     PdfPCell pMocReviewTableTitle = new PdfPCell(_titleSelectorBold.Process("MOC Review"));
-                    pMocReviewTableTitle.BackgroundColor = (iTextSharp.text.Color)_color;
+                    pMocReviewTableTitle.BackgroundColor = (iTextSharp.text.BaseColor)_color;
                     pMocReviewTableTitle.FixedHeight = 30.0f;
                     pMocReviewTableTitle.HorizontalAlignment = Element.ALIGN_CENTER;
                     pMocReviewTableTitle.VerticalAlignment = Element.ALIGN_MIDDLE;

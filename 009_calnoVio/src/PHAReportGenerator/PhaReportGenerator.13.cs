@@ -48,8 +48,8 @@ namespace PHAReportGenerator
 
                     // Every header cell uses this bold 11pt font and the green backColor;
                     // backColor is reassigned per data row further down.
-                    var hiddenFont = FontFactory.GetFont("Calibri", 11, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK);
-                    iTextSharp.text.Color backColor = new iTextSharp.text.Color(195, 214, 155);
+                    var hiddenFont = FontFactory.GetFont("Calibri", 11, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+                    iTextSharp.text.BaseColor backColor = new iTextSharp.text.BaseColor(195, 214, 155);
 
                     PdfPCell headerCell = new PdfPCell(new Phrase("Incident #", hiddenFont));
                     headerCell.FixedHeight = 30;
@@ -133,12 +133,12 @@ namespace PHAReportGenerator
                         if (rowCount == 1)
                         {
                             rowCount = 2;
-                            backColor = new iTextSharp.text.Color(247, 249, 242);
+                            backColor = new iTextSharp.text.BaseColor(247, 249, 242);
                         }
                         else
                         {
                             rowCount = 1;
-                            backColor = new iTextSharp.text.Color(255, 255, 255);
+                            backColor = new iTextSharp.text.BaseColor(255, 255, 255);
                         }
 
                         PdfPCell cell = new PdfPCell(_contentSelectorNormal.Process(rw["IncidentNumber"].ToString()));
@@ -180,7 +180,7 @@ namespace PHAReportGenerator
                     mainTable.WidthPercentage = 100;
                     PdfPCell mainHeader = new PdfPCell(_titleSelectorBold.Process("Past Incident Review"));
                     // _color is cast to the iTextSharp colour type for the section title band.
-                    mainHeader.BackgroundColor = (iTextSharp.text.Color)_color;
+                    mainHeader.BackgroundColor = (iTextSharp.text.BaseColor)_color;
                     mainHeader.FixedHeight = 30;
                     mainHeader.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
                     mainHeader.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;

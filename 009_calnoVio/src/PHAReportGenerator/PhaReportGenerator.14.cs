@@ -8,7 +8,7 @@ using Microsoft.Office.Interop.Excel;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using Font = iTextSharp.text.Font;
 using Rectangle = iTextSharp.text.Rectangle;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Image = iTextSharp.text.Image;
 
 namespace PHAReportGenerator

@@ -137,13 +137,13 @@ namespace PHAReportGenerator
     {
       Font chunkCaptionFont;
       Font chunkContentFont;
-      chunkCaptionFont = FontFactory.GetFont("Calibri", 12, Font.BOLD, iTextSharp.text.Color.BLACK);
+      chunkCaptionFont = FontFactory.GetFont("Calibri", 12, Font.BOLD, iTextSharp.text.BaseColor.Black);
       _titleSelectorBold = CreateSelector(chunkCaptionFont);
 
-      chunkContentFont = FontFactory.GetFont("Calibri", 10, Font.BOLD, iTextSharp.text.Color.BLACK);
+      chunkContentFont = FontFactory.GetFont("Calibri", 10, Font.BOLD, iTextSharp.text.BaseColor.Black);
       _contentSelectorBold = CreateSelector(chunkContentFont);
 
-      chunkContentFont = FontFactory.GetFont("Calibri", 10, Font.NORMAL, iTextSharp.text.Color.BLACK);
+      chunkContentFont = FontFactory.GetFont("Calibri", 10, Font.NORMAL, iTextSharp.text.BaseColor.Black);
       _contentSelectorNormal = CreateSelector(chunkContentFont);
     }
     private void grdReport_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
@@ -199,7 +199,7 @@ namespace PHAReportGenerator
 
       // Shading runs from _startColor at (0,30) to white at (600,0) on this writer, so the pattern
       // must be rebuilt for every new writer.
-      _shading = PdfShading.SimpleAxial(theWriter, 0f, 30f, 600f, 0f, _startColor, iTextSharp.text.Color.WHITE);
+      _shading = PdfShading.SimpleAxial(theWriter, 0f, 30f, 600f, 0f, _startColor, iTextSharp.text.BaseColor.White);
 
       _pattern = new PdfShadingPattern(_shading);
 

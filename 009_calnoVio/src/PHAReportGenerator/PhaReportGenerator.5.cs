@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using PHAReportGenerator.Properties;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Font = iTextSharp.text.Font;
 using Image = iTextSharp.text.Image;
 using Rectangle = iTextSharp.text.Rectangle;
@@ -84,7 +84,7 @@ namespace PHAReportGenerator
 						Tag = pageCorrespondance.Tag
 					};
 					arrayList.Add(pageCorrespondance2);
-					num2 += this.GetPdfPages(pageCorrespondance.FileName);
+					num2 += GetPdfPages(pageCorrespondance.FileName);
 				}
 			}
 			if (System.IO.File.Exists(PhaReportGenerator.nodesPdf))
@@ -119,7 +119,7 @@ namespace PHAReportGenerator
 			using (FileStream fileStream = new FileStream(PhaReportGenerator.tableOfContentsPdfTemp, FileMode.Create))
 			{
 				this.CreatePdfDoc(ref document, ref this._writer, fileStream, 850, 1100);
-				Font font = FontFactory.GetFont("Calibri", 18f, Font.BOLD, Color.BLACK);
+				Font font = FontFactory.GetFont("Calibri", 18f, Font.BOLD, BaseColor.Black);
 				System.Drawing.Font font2 = new System.Drawing.Font("Calibri", 18f);
 				this.AddCoverPage(document);
 				document.SetMargins(30f, 30f, 50f, 50f);
@@ -153,7 +153,7 @@ namespace PHAReportGenerator
 					Border = 0
 				};
 				pdfPTable.AddCell(pdfPCell);
-				font = FontFactory.GetFont("Verdana", 10f, 0, Color.BLACK);
+				font = FontFactory.GetFont("Verdana", 10f, 0, BaseColor.Black);
 				new List<Dictionary<string, object>>();
 				fontSelector = this.CreateSelector(font);
 				for (int i = 0; i < arrayList.Count; i++)
@@ -195,7 +195,7 @@ namespace PHAReportGenerator
 				// An empty CustomLogo means the built-in logo resource is used.
 				if (this._reportOptions.CoverPage.CustomLogo == "")
 				{
-					instance = Image.GetInstance(Resources.calnoVioLogo, ImageFormat.Bmp);
+					instance = Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.calnoVioLogo));
 				}
 				else
 				{
@@ -290,9 +290,9 @@ namespace PHAReportGenerator
 					document3.Open();
 					string text9 = text4;
 					PdfReader pdfReader4 = new PdfReader(text9);
-					Font font = FontFactory.GetFont("Calibri", 18f, Font.BOLD, Color.BLACK);
+					Font font = FontFactory.GetFont("Calibri", 18f, Font.BOLD, BaseColor.Black);
 					System.Drawing.Font font3 = new System.Drawing.Font("Calibri", 18f);
-					Font font4 = FontFactory.GetFont("Verdana", 10f, 0, Color.BLUE);
+					Font font4 = FontFactory.GetFont("Verdana", 10f, 0, BaseColor.Blue);
 					this.AddCoverPage(document3);
 					document3.SetMargins(30f, 30f, 50f, 50f);
 					document3.NewPage();
@@ -314,7 +314,7 @@ namespace PHAReportGenerator
 					Color baseColor = new Color(195, 214, 155);
 					// An axial gradient from light green to white, 600 points wide, forms the
 					// background of the heading.
-					ShadingColor backgroundColor = new ShadingColor(new PdfShadingPattern(PdfShading.SimpleAxial(instance2, 0f, 30f, 600f, 0f, baseColor, Color.WHITE)));
+					ShadingColor backgroundColor = new ShadingColor(new PdfShadingPattern(PdfShading.SimpleAxial(instance2, 0f, 30f, 600f, 0f, baseColor, BaseColor.White)));
 					pdfPCell5.BackgroundColor = backgroundColor;
 					pdfPCell5.Colspan = 2;
 					pdfPCell5.FixedHeight = 30f;
@@ -329,7 +329,7 @@ namespace PHAReportGenerator
 						Border = 0
 					};
 					pdfPTable3.AddCell(pdfPCell5);
-					font = FontFactory.GetFont("Verdana", 10f, 0, Color.BLACK);
+					font = FontFactory.GetFont("Verdana", 10f, 0, BaseColor.Black);
 					new List<Dictionary<string, object>>();
 					fontSelector2 = this.CreateSelector(font);
 					foreach (PageCorrespondance pageCorrespondance9 in arrayList)
@@ -375,7 +375,7 @@ namespace PHAReportGenerator
 					Image instance3;
 					if (this._reportOptions.CoverPage.CustomLogo == "")
 					{
-						instance3 = Image.GetInstance(Resources.calnoVioLogo, ImageFormat.Bmp);
+						instance3 = Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.calnoVioLogo));
 					}
 					else
 					{

@@ -76,7 +76,7 @@ namespace PHAReportGenerator
             if (_reportOptions.CoverPage.CustomLogo == "")
                 cell2.Colspan = 2;
 
-            var logo = Image.GetInstance(Resources.PHAGlobalLogo_S, ImageFormat.Bmp);
+            var logo = Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.PHAGlobalLogo_S));
             logo.ScaleToFit(88, 88);
             cell2.AddElement(logo);
             coverTable.AddCell(cell2);
@@ -118,7 +118,7 @@ namespace PHAReportGenerator
 
             //PHA REPORT and PROCESS SAFETY OFFICE
 
-            var titleColor = new Color(51, 77, 29);
+            var titleColor = new BaseColor(51, 77, 29);
             var titleFont = FontFactory.GetFont("Calibri", 38f, Font.BOLD, titleColor);
 
             cell2 = new PdfPCell
@@ -133,7 +133,7 @@ namespace PHAReportGenerator
             //PHAGlobal Text
             var chunk = new Chunk(" PHAGlobal®", titleFont);
             //Red
-            titleColor = new Color(200, 0, 35);
+            titleColor = new BaseColor(200, 0, 35);
             titleFont = FontFactory.GetFont("Calibri", 32, Font.NORMAL, titleColor);
 
             var chunk2 = new Chunk("Report", titleFont);
@@ -145,7 +145,7 @@ namespace PHAReportGenerator
 
             //Footing Text
             //Gray
-            titleColor = new Color(179, 179, 179);
+            titleColor = new BaseColor(179, 179, 179);
             titleFont = FontFactory.GetFont("Calibri", 17f, Font.BOLD, titleColor);
             chunk = new Chunk("  A Component of Process Safety Office®", titleFont);
             cell2.AddElement(chunk);
@@ -179,7 +179,7 @@ namespace PHAReportGenerator
             cell.Border = Rectangle.NO_BORDER;
             coverTable.AddCell(cell);
 
-            var regularFont = FontFactory.GetFont("Calibri", 11f, Font.NORMAL, Color.BLACK);
+            var regularFont = FontFactory.GetFont("Calibri", 11f, Font.NORMAL, BaseColor.Black);
             var selr = CreateSelector(regularFont);
 
             // The description goes through the selector so it renders in the 11-point regular
@@ -241,7 +241,7 @@ namespace PHAReportGenerator
             Image img;
             // url is always empty here, so the bundled logo is always used.
             if (url == "")
-                img = Image.GetInstance(Resources.calnoVioLogo, ImageFormat.Bmp);
+                img = Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.calnoVioLogo));
             else
                 img = Image.GetInstance(url);
 

@@ -31,7 +31,7 @@ namespace PHAReportGenerator
                     var pHeight = _pdfDoc.PageSize.Height;
                     var ds = GenerateOverAllAttendanceDataSet(_nodes);
                     var first = true;
-                    var nodecolor = new iTextSharp.text.Color(195, 214, 155);
+                    var nodecolor = new iTextSharp.text.BaseColor(195, 214, 155);
                     foreach (DataTable table in ds.Tables)
                     {
                         // TeamExperience is never printed, and neither is an empty table. The
@@ -94,7 +94,7 @@ namespace PHAReportGenerator
                             // the remaining colcount - 1 columns, so the row is exactly colcount
                             // cells wide.
                             mypdftable.AddCell(dummyCell);
-                            nodecolor = new iTextSharp.text.Color(195, 214, 155);
+                            nodecolor = new iTextSharp.text.BaseColor(195, 214, 155);
                             dummyCell = new PdfPCell(new Phrase("Node"));
                             // A border of 15 is top|bottom|left|right (1+2+4+8), drawing all four
                             // sides.
@@ -111,7 +111,7 @@ namespace PHAReportGenerator
                             dummyCell.BackgroundColor = nodecolor;
                             mypdftable.AddCell(dummyCell);
 
-                            nodecolor = new iTextSharp.text.Color(247, 249, 242);
+                            nodecolor = new iTextSharp.text.BaseColor(247, 249, 242);
                             //writing headers row
                             for (int k = 1; k < table.Columns.Count; k++)
                             {
@@ -150,12 +150,12 @@ namespace PHAReportGenerator
                                 if (datacolor == 1)
                                 {
                                     datacolor = 2;
-                                    nodecolor = new iTextSharp.text.Color(247, 249, 242);
+                                    nodecolor = new iTextSharp.text.BaseColor(247, 249, 242);
                                 }
                                 else
                                 {
                                     datacolor = 1;
-                                    nodecolor = new iTextSharp.text.Color(255, 255, 255);
+                                    nodecolor = new iTextSharp.text.BaseColor(255, 255, 255);
                                 }
 
                                 // Column 0 is assumed to hold the Name value. The loop below
@@ -173,21 +173,21 @@ namespace PHAReportGenerator
                                     // Any other value, including empty, prints as N.
                                     if (txt.ToLower() == "f")
                                     {
-                                        nodecolor = new iTextSharp.text.Color(218, 225, 193);
+                                        nodecolor = new iTextSharp.text.BaseColor(218, 225, 193);
                                     }
                                     else if (txt.ToLower() == "p")
                                     {
-                                        nodecolor = new iTextSharp.text.Color(232, 237, 216);
+                                        nodecolor = new iTextSharp.text.BaseColor(232, 237, 216);
                                     }
                                     else if (txt.ToLower() == "x")
                                     {
                                         txt = "";
-                                        nodecolor = new iTextSharp.text.Color(255, 255, 255);
+                                        nodecolor = new iTextSharp.text.BaseColor(255, 255, 255);
                                     }
                                     else
                                     {
                                         txt = "N";
-                                        nodecolor = new iTextSharp.text.Color(255, 255, 255);
+                                        nodecolor = new iTextSharp.text.BaseColor(255, 255, 255);
                                     }
                                     txt = txt.ToUpper();
                                     dummyCell = new PdfPCell(new Phrase(txt));
@@ -267,7 +267,7 @@ namespace PHAReportGenerator
                             c.FixedHeight = 20;
                             // These legend colours must stay equal to the F and P cell shades
                             // above, or the legend will not match the sheet.
-                            nodecolor = new iTextSharp.text.Color(218, 225, 193);
+                            nodecolor = new iTextSharp.text.BaseColor(218, 225, 193);
                             c.BackgroundColor = nodecolor;
                             legend.AddCell(c);
                             c = new PdfPCell(new Phrase(""));
@@ -280,7 +280,7 @@ namespace PHAReportGenerator
                             c = new PdfPCell(new Phrase("Partial"));
                             c.Border = 15;
                             c.FixedHeight = 20;
-                            nodecolor = new iTextSharp.text.Color(232, 237, 216);
+                            nodecolor = new iTextSharp.text.BaseColor(232, 237, 216);
                             c.BackgroundColor = nodecolor;
                             legend.AddCell(c);
                             c = new PdfPCell(new Phrase(""));
@@ -484,7 +484,7 @@ namespace PHAReportGenerator
                 {
                     c.Colspan = 2;
                 }
-                var img2 = iTextSharp.text.Image.GetInstance(Resources.PHAGlobalLogo_S, System.Drawing.Imaging.ImageFormat.Bmp);
+                var img2 = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.PHAGlobalLogo_S));
 
                 img2.ScaleToFit(88f, 88f);
                 c.AddElement(img2);
@@ -510,9 +510,9 @@ namespace PHAReportGenerator
                     c.AddElement(imgProfile);
                     maintable.AddCell(c);
                 }
-                Color myColor;
+                BaseColor myColor;
                 iTextSharp.text.Font FONT;
-                myColor = new iTextSharp.text.Color(51, 77, 29);
+                myColor = new iTextSharp.text.BaseColor(51, 77, 29);
                 FONT = FontFactory.GetFont("Calibri", 38, Font.BOLD, myColor);
 
                 c = new PdfPCell();
@@ -527,7 +527,7 @@ namespace PHAReportGenerator
                 c.VerticalAlignment = Element.ALIGN_TOP;
                 Chunk apt = new Chunk(" PHAGlobal®", FONT);
 
-                myColor = new iTextSharp.text.Color(200, 0, 35);
+                myColor = new iTextSharp.text.BaseColor(200, 0, 35);
                 FONT = FontFactory.GetFont("Calibri", 32, Font.NORMAL, myColor);
                 Chunk t2 = new Chunk("Report", FONT);
 
@@ -535,7 +535,7 @@ namespace PHAReportGenerator
                 Phrase p = new Phrase(apt);
                 p.Add(t2);
                 c.AddElement(p);
-                myColor = new iTextSharp.text.Color(0, 0, 0);
+                myColor = new iTextSharp.text.BaseColor(0, 0, 0);
                 FONT = FontFactory.GetFont("Calibri", 17, Font.BOLD, myColor);
                 t2 = new Chunk("  User supplied document", FONT);
                 c.AddElement(t2);
@@ -555,7 +555,7 @@ namespace PHAReportGenerator
                 c.Border = 0;
                 maintable.AddCell(c);
 
-                FONT = FontFactory.GetFont("Calibri", 20f, Font.NORMAL, Color.BLACK);
+                FONT = FontFactory.GetFont("Calibri", 20f, Font.NORMAL, BaseColor.Black);
                 c = new PdfPCell(new Phrase(userDefinedFileTitle, FONT));
                 c.HorizontalAlignment = Element.ALIGN_RIGHT;
                 c.Border = 0;
@@ -570,7 +570,7 @@ namespace PHAReportGenerator
                 c.FixedHeight = 150;
                 maintable.AddCell(c);
 
-                FONT = FontFactory.GetFont("Calibri", 18f, Font.NORMAL, Color.BLACK);
+                FONT = FontFactory.GetFont("Calibri", 18f, Font.NORMAL, BaseColor.Black);
 
                 c = new PdfPCell(new Phrase(userDefinedFileSubtitle, FONT));
                 c.HorizontalAlignment = Element.ALIGN_RIGHT;
@@ -584,14 +584,14 @@ namespace PHAReportGenerator
                 c = new PdfPCell();
                 c.Border = 0;
                 maintable.AddCell(c);
-                FONT = FontFactory.GetFont("Calibri", 18f, Font.NORMAL, Color.BLACK);
+                FONT = FontFactory.GetFont("Calibri", 18f, Font.NORMAL, BaseColor.Black);
 
                 iTextSharp.text.Image img3;
                 // The bottom logo is the custom logo when one is set, and the bundled logo
                 // otherwise.
                 if (_reportOptions.CoverPage.CustomLogo == "")
                 {
-                    img3 = iTextSharp.text.Image.GetInstance(Resources.calnoVioLogo, System.Drawing.Imaging.ImageFormat.Bmp);
+                    img3 = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.calnoVioLogo));
                 }
                 else
                 {
@@ -621,7 +621,7 @@ namespace PHAReportGenerator
         /// </summary>
         private string convertImagetoPDF(string sourceImage)
         {
-            var _document = new Document(iTextSharp.text.PageSize.LETTER);
+            var _document = new Document(iTextSharp.text.PageSize.Letter);
             _document.SetMargins(20, 20, 20, 20);
             var cPdfPath = Path.Combine(Path.Combine(calnoVio.Base.Path.GetFolder(), "Output.pdf"));
             PdfWriter.GetInstance(_document, new FileStream(cPdfPath, FileMode.Create, FileAccess.Write, FileShare.Read));
@@ -640,7 +640,7 @@ namespace PHAReportGenerator
             using (var tmp = autoImage)
             {
                 // iTextSharp function to read image as iTextSharp.Image object
-                iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(tmp, imageFormat);
+                iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(tmp));
 
 
                 image.Alignment = Element.ALIGN_CENTER;

@@ -116,5 +116,12 @@ namespace PHAReportGenerator.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static System.Drawing.Bitmap PHAGlobalLogo_S {
+            get {
+                object obj = ResourceManager.GetObject("PHAGlobalLogo_S", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

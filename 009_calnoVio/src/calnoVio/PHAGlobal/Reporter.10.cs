@@ -7,7 +7,9 @@ using System.Windows.Forms;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using calnoVio.PHAGlobal.HelperClasses;
+using static calnoVio.PHAGlobal.HelperClasses.Enumerations;
 using calnoVio.PHAGlobal.Abstraction;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -40,8 +42,8 @@ namespace calnoVio.PHAGlobal
 			innerPTable.AddCell(cellOuter1);
 			PdfPCell cellOuter2 = new PdfPCell();
 			cellOuter2.Border = PdfPCell.NO_BORDER;
-			iTextSharp.text.Font boldFont = FontFactory.GetFont(ApplicationFont, 10, Font.BOLD, Color.BLACK);
-			iTextSharp.text.Font font = FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, Color.BLACK);
+			iTextSharp.text.Font boldFont = FontFactory.GetFont(ApplicationFont, 10, Font.BOLD, BaseColor.Black);
+			iTextSharp.text.Font font = FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, BaseColor.Black);
 			string strDate = "";
 			// The date is first parsed with the current culture and then with the configured
 			// format exactly. Either way it is written back in the configured format, and it stays
@@ -338,7 +340,7 @@ namespace calnoVio.PHAGlobal
 						PdfPCell headerCell = new PdfPCell(new Phrase("#"))
 						{
 							HorizontalAlignment = Element.ALIGN_MIDDLE,
-							BackgroundColor = new Color(System.Drawing.Color.White)
+							BackgroundColor = new BaseColor(System.Drawing.Color.White)
 						};
 						tableData.AddCell(headerCell);
 					}
@@ -348,7 +350,7 @@ namespace calnoVio.PHAGlobal
 						{
 							FixedHeight = 50,
 							HorizontalAlignment = Element.ALIGN_MIDDLE,
-							BackgroundColor = new Color(System.Drawing.Color.White)
+							BackgroundColor = new BaseColor(System.Drawing.Color.White)
 						};
 						tableData.AddCell(headerCell);
 					}
@@ -404,7 +406,7 @@ namespace calnoVio.PHAGlobal
 								// suffix, holding an HTML colour string such as "#FFFFFF". An
 								// error here or in the row-span lookup is caught below and that
 								// cell is skipped.
-								Color color = new Color(System.Drawing.ColorTranslator.FromHtml(DatarowHolder.Cells[theGrid.Columns[DataCell.ColumnIndex].Name + "_BG"].Value.ToString()));
+								BaseColor color = new BaseColor(System.Drawing.ColorTranslator.FromHtml(DatarowHolder.Cells[theGrid.Columns[DataCell.ColumnIndex].Name + "_BG"].Value.ToString()));
 								tableCell.BackgroundColor = color;
 								tableData.AddCell(tableCell);
 							}
@@ -582,7 +584,7 @@ namespace calnoVio.PHAGlobal
 						PdfPCell headerCell = new PdfPCell(new Phrase("#"))
 						{
 							HorizontalAlignment = Element.ALIGN_MIDDLE,
-							BackgroundColor = new Color(System.Drawing.Color.White)
+							BackgroundColor = new BaseColor(System.Drawing.Color.White)
 						};
 						tableData.AddCell(headerCell);
 					}
@@ -592,7 +594,7 @@ namespace calnoVio.PHAGlobal
 						{
 							FixedHeight = 50,
 							HorizontalAlignment = Element.ALIGN_MIDDLE,
-							BackgroundColor = new Color(System.Drawing.Color.White)
+							BackgroundColor = new BaseColor(System.Drawing.Color.White)
 						};
 						tableData.AddCell(headerCell);
 					}
@@ -637,7 +639,7 @@ namespace calnoVio.PHAGlobal
 									Rowspan = Convert.ToInt32(GetValueIfNull(DatarowHolder[DataCell.ColumnName.Replace("Numbering", "") + "RowsCount"].ToString(), 0))
 								};
 
-								Color color = new Color(System.Drawing.ColorTranslator.FromHtml(DatarowHolder[DataCell.ColumnName + "_BG"].ToString()));
+								BaseColor color = new BaseColor(System.Drawing.ColorTranslator.FromHtml(DatarowHolder[DataCell.ColumnName + "_BG"].ToString()));
 								tableCell.BackgroundColor = color;
 								tableData.AddCell(tableCell);
 							}

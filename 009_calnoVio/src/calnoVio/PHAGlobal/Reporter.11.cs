@@ -13,7 +13,7 @@ using iTextSharp.text.pdf;
 
 using calnoVio.PHAGlobal.Abstraction;
 using calnoVio.PHAGlobal.HelperClasses;
-using DevExpress.XtraEditors;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -52,7 +52,7 @@ namespace calnoVio.PHAGlobal
                             {
                                 if (!GetColumnPrintStatus(nc, true)) continue;
                             }
-                            if (nc.Usage == (long)Enumerations.ColumnUsage.LOPAInternalRiskLevel)
+                            if (nc.Usage == (long)Enumerations.ColumnUsage.LOPA_Risk_Level)
                             {
                                 // The internal risk level column is deduplicated by name only.
                                 // Every other column is also dropped when an earlier node already
@@ -184,7 +184,7 @@ namespace calnoVio.PHAGlobal
                 {
                     if (nd.TemplateType == Enumerations.TemplateType.LOPA)
                     {
-                        NodeColumn colInt = nd.Columns.Where(c => c.Usage == (long)Enumerations.ColumnUsage.LOPAInternalRiskLevel).FirstOrDefault();
+                        NodeColumn colInt = nd.Columns.Where(c => c.Usage == (long)Enumerations.ColumnUsage.LOPA_Risk_Level).FirstOrDefault();
                         // colNum is the node's first non-numbering column by ID. Its cell fills
                         // FirstColumn, and when it is numbered, the cell one to its left fills
                         // FirstColumnNumbering.
@@ -284,7 +284,7 @@ namespace calnoVio.PHAGlobal
                         if (nd.TemplateType == Enumerations.TemplateType.LOPA)
                         {
                             //Identifying the internal risk cell and the column numbering column
-                            NodeColumn colInt = nd.Columns.Where(c => c.Usage == (long)Enumerations.ColumnUsage.LOPAInternalRiskLevel).FirstOrDefault();
+                            NodeColumn colInt = nd.Columns.Where(c => c.Usage == (long)Enumerations.ColumnUsage.LOPA_Risk_Level).FirstOrDefault();
                             NodeColumn colNum = nd.Columns.OrderBy(c => c.ID).Where(c => !c.IsNumberingColumn).FirstOrDefault();
 
                             if (colInt != null && colInt.location >= 0)
@@ -711,7 +711,7 @@ namespace calnoVio.PHAGlobal
                         if (nc != null)
                         {
                             int usage = (int)nc.Usage;
-                            if (usage == (int)Enumerations.ColumnUsage.Risk || usage == (int)Enumerations.ColumnUsage.Consequences || usage == (int)Enumerations.ColumnUsage.Likelihood || usage == (int)Enumerations.ColumnUsage.HistoricalLikelihood)
+                            if (usage == (int)Enumerations.ColumnUsage.R || usage == (int)Enumerations.ColumnUsage.C || usage == (int)Enumerations.ColumnUsage.L || usage == (int)Enumerations.ColumnUsage.HistoricalLikelihood)
                             {
                                 if (dt.Columns.Contains("ConsequencesRows"))
                                 {
@@ -797,9 +797,9 @@ namespace calnoVio.PHAGlobal
         {
             try
             {
-                _titleSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 12, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK));
-                _contentSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK));
-                _contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.Color.BLACK));
+                _titleSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black));
+                _contentSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black));
+                _contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black));
             }
             catch (Exception ex)
             {

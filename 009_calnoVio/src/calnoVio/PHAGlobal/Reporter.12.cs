@@ -14,9 +14,7 @@ using calnoVio.PHAGlobal;
 using calnoVio.PHAGlobal.Classes;
 using calnoVio.PHAGlobal.Abstraction;
 using calnoVio.PHAGlobal.HelperClasses;
-using calnoVio.PHAGlobal.PHAReports;
-using RiskAssessmentMatrix;
-using PHAGlobal;
+using static calnoVio.PHAGlobal.HelperClasses.Enumerations;
 using System.Net.Mail;
 using System.Drawing.Imaging;
 
@@ -24,7 +22,7 @@ namespace calnoVio.PHAGlobal
 {
     public static partial class Reporter
     {
-        private static readonly iTextSharp.text.Color _startColor = PrinterHelper.GetProductColor();
+        private static readonly iTextSharp.text.BaseColor _startColor = PrinterHelper.GetProductColor();
         private static string ApplicationFont = "Lucinda Sans";
         private static string RiskSelect = "";
         private static PHAReportGenerator.frmControls _frmControls = new PHAReportGenerator.frmControls();
@@ -130,7 +128,7 @@ namespace calnoVio.PHAGlobal
             dt.Columns.Add(new DataColumn(Translation.GetString("lblNode")));
             switch (TemplateType)
             {
-                case TemplateType.NONE:
+                case TemplateType.UnSpecified:
                 // NONE is treated as HAZOP, and LOPA nodes are skipped in this branch.
                 case TemplateType.HAZOP:
                     #region HAZOP
@@ -187,7 +185,7 @@ namespace calnoVio.PHAGlobal
                     {
                         // Only nodes whose template is neither HAZOP nor NONE are taken, so the
                         // two cases never mix nodes.
-                        if (Node.TemplateType != TemplateType.HAZOP && Node.TemplateType != TemplateType.NONE)
+                        if (Node.TemplateType != TemplateType.HAZOP && Node.TemplateType != TemplateType.UnSpecified)
                         {
                             var RecommendationFooter = Node.Columns.FirstOrDefault(c => c.Usage == (int)ColumnsType.LayerNo);
                             if (RecommendationFooter != null)
@@ -499,7 +497,7 @@ namespace calnoVio.PHAGlobal
                 cb.BeginText();
                 // The alpha given to the colour is not applied to the fill; the transparency comes
                 // from the 0.65 fill opacity in the graphics state above.
-                cb.SetColorFill(new iTextSharp.text.Color(150, 150, 150, 150));
+                cb.SetColorFill(new iTextSharp.text.BaseColor(150, 150, 150, 150));
                 cb.SetFontAndSize(bf, 60);
                 cb.ShowTextAligned(iTextSharp.text.Element.ALIGN_CENTER, "Generated with lanneTec", width, height, 45);
                 cb.EndText();

@@ -3,8 +3,6 @@ using System.IO;
 using System.Data;
 using System.Linq;
 using System.Drawing;
-using DevExpress.Utils;
-using ioBase.Studyspace;
 using System.Collections.Generic;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
@@ -13,9 +11,9 @@ using iText = iTextSharp.text;
 using ExcelApp = DevExpress.Spreadsheet;
 using iTextPDF = iTextSharp.text.pdf;
 using calnoVio.PHAGlobal.Abstraction;
-using calnoVio.PHAGlobal.Classes.iAdCan;
 using calnoVio.PHAGlobal.HelperClasses;
 using System.Text;
+using calnoVio.PHAGlobal.Classes;
 
 
 namespace calnoVio.PHAGlobal
@@ -261,7 +259,7 @@ namespace calnoVio.PHAGlobal
 
                             table.SetWidths(widths);
 
-                            var font = FontFactory.GetFont(ApplicationFont, 11, iText.Font.BOLD, iText.Color.WHITE);
+                            var font = FontFactory.GetFont(ApplicationFont, 11, iText.Font.BOLD, iText.BaseColor.White);
                             var tblHeaderCl = PrinterHelper.GetProductColor();
 
                             PdfPCell cell = new PdfPCell(new Phrase("Protocol", font));
@@ -289,12 +287,12 @@ namespace calnoVio.PHAGlobal
                                 if (backGroundColor == 1)
                                 {
                                     backGroundColor = 2;
-                                    tblHeaderCl = new iText.Color(209, 209, 224);
+                                    tblHeaderCl = new iText.BaseColor(209, 209, 224);
                                 }
                                 else
                                 {
                                     backGroundColor = 1;
-                                    tblHeaderCl = new iText.Color(255, 255, 255);
+                                    tblHeaderCl = new iText.BaseColor(255, 255, 255);
                                 }
 
                                 var node = GlobalClasses.CurrentStudy.Nodes.First(x => x.Name.Equals(ele));
@@ -325,9 +323,9 @@ namespace calnoVio.PHAGlobal
                             }
                             // The total row continues the alternation from the last protocol row.
                             if (backGroundColor == 1)
-                                tblHeaderCl = new iText.Color(209, 209, 224);
+                                tblHeaderCl = new iText.BaseColor(209, 209, 224);
                             else
-                                tblHeaderCl = new iText.Color(255, 255, 255);
+                                tblHeaderCl = new iText.BaseColor(255, 255, 255);
                             cell = new PdfPCell(new Phrase("Total"));
                             cell.FixedHeight = 30;
                             cell.VerticalAlignment = 5;
@@ -366,7 +364,7 @@ namespace calnoVio.PHAGlobal
                             var ptable = new PdfPTable(1);
                             ptable.WidthPercentage = 100f;
 
-                            var pcell = new PdfPCell(_contentSelectorBold.Process(calnoVio.PHAGlobal.HelperClasses.Translation.GetString("chkFindingSummary")));
+                            var pcell = new PdfPCell(_contentSelectorBold.Process(calnoVio.PHAGlobal.Classes.Translation.GetString("chkFindingSummary")));
                             pcell.BackgroundColor = _color;
                             pcell.FixedHeight = 30;
                             pcell.Border = 0;
@@ -432,7 +430,7 @@ namespace calnoVio.PHAGlobal
 
                     table.SetWidths(widths);
 
-                    var font = FontFactory.GetFont(ApplicationFont, 11, iText.Font.BOLD, iText.Color.WHITE);
+                    var font = FontFactory.GetFont(ApplicationFont, 11, iText.Font.BOLD, iText.BaseColor.White);
                     var tblHeaderCl = PrinterHelper.GetProductColor();
 
                     PdfPCell cell = new PdfPCell(new Phrase("Protocol", font));
@@ -495,7 +493,7 @@ namespace calnoVio.PHAGlobal
                     var ptable = new PdfPTable(1);
                     ptable.WidthPercentage = 100f;
 
-                    var pcell = new PdfPCell(_titleSelectorBold.Process(calnoVio.PHAGlobal.HelperClasses.Translation.GetString("chkAuditTeamByProtocol")));
+                    var pcell = new PdfPCell(_titleSelectorBold.Process(calnoVio.PHAGlobal.Classes.Translation.GetString("chkAuditTeamByProtocol")));
                     pcell.BackgroundColor = _color;
                     pcell.FixedHeight = 30;
                     pcell.Border = 0;

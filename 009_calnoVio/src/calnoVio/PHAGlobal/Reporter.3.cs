@@ -47,7 +47,7 @@ namespace calnoVio.PHAGlobal
 					teamTable.HeaderRows = 1;
 					teamTable.SetWidths(new int[] { 30, 70 });
 
-					Font font = FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, iTextSharp.text.Color.WHITE);
+					Font font = FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, iTextSharp.text.BaseColor.White);
 					var HeaderBackground = PrinterHelper.GetProductColor();
 					PdfPCell cell = new PdfPCell(new Phrase("Team Member", font));
 					cell.FixedHeight = 30;
@@ -188,9 +188,9 @@ namespace calnoVio.PHAGlobal
 		{
 			try
 			{
-				_titleSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 12, Font.BOLD, iTextSharp.text.Color.BLACK));
-				_contentSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, Font.BOLD, iTextSharp.text.Color.BLACK));
-				_contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, iTextSharp.text.Color.BLACK));
+				_titleSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 12, Font.BOLD, iTextSharp.text.BaseColor.Black));
+				_contentSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, Font.BOLD, iTextSharp.text.BaseColor.Black));
+				_contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, iTextSharp.text.BaseColor.Black));
 				string filename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, $"SummaryofRecommendations.pdf");
 
 				using (FileStream fs = new FileStream(filename, FileMode.Append))
@@ -368,7 +368,7 @@ namespace calnoVio.PHAGlobal
 												// exactly one row, and the Rowspan branch below
 												// always adds the cell.
 												var RowsSpan = Convert.ToInt32(GetValueIfNull(row[colm.ColumnName + "Rows"], 0));
-												iTextSharp.text.Color thisColor = iTextSharp.text.Color.WHITE;
+												iTextSharp.text.BaseColor thisColor = iTextSharp.text.BaseColor.White;
 
 												NodeColumn ThisCol = Nodes.Where(c => !(c.TemplateType == TemplateType.LOPA)).FirstOrDefault().Columns.Where(cc => cc.Name == colm.ColumnName).FirstOrDefault();
 												// Numbering cells are drawn rotated 90 degrees to
@@ -380,7 +380,7 @@ namespace calnoVio.PHAGlobal
 												// colour string.
 												if (ThisCol != null && tbl.Columns.Contains("RiskColor") && ThisCol.Usage == StandardColumns.RiskLevel)
 												{
-													thisColor = new iTextSharp.text.Color(System.Drawing.ColorTranslator.FromHtml(row["RiskColor"].ToString()));
+													thisColor = new iTextSharp.text.BaseColor(System.Drawing.ColorTranslator.FromHtml(row["RiskColor"].ToString()));
 												}
 												RowsSpan = 1;
 												if (RowsSpan != 0)
@@ -522,14 +522,14 @@ namespace calnoVio.PHAGlobal
 												Phrase phrase = _contentSelectorNormal.Process(tbl.Rows[tbl.Rows.IndexOf(row)][colm].ToString());
 
 												var RowsSpan = Convert.ToInt32(GetValueIfNull(row[colm.ColumnName + "Rows"], 0));
-												iTextSharp.text.Color thisColor = iTextSharp.text.Color.WHITE;
+												iTextSharp.text.BaseColor thisColor = iTextSharp.text.BaseColor.White;
 												NodeColumn ThisCol = Nodes.Where(c => c.TemplateType == TemplateType.LOPA).FirstOrDefault().Columns.Where(cc => cc.Name == colm.ColumnName).FirstOrDefault();
 												var WriteDirecion = (colm.ColumnName.Contains("Numbering")) ? 90 : 0;
 												// LOPA tables take their colour from the
 												// LOPARiskLevel usage instead of RiskLevel.
 												if (ThisCol != null && tbl.Columns.Contains("RiskColor") && ThisCol.Usage == StandardColumns.LOPARiskLevel)
 												{
-													thisColor = new iTextSharp.text.Color(System.Drawing.ColorTranslator.FromHtml(row["RiskColor"].ToString()));
+													thisColor = new iTextSharp.text.BaseColor(System.Drawing.ColorTranslator.FromHtml(row["RiskColor"].ToString()));
 												}
 												RowsSpan = 1;
 												if (RowsSpan != 0)

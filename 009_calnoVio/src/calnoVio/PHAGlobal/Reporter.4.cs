@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.util;
 using System.Text;
 using System.Windows.Forms;
 using calnoVio.PHAGlobal.Abstraction;
@@ -12,6 +13,7 @@ using iTextSharp.text.pdf;
 using iTextSharp.text.pdf.draw;
 using PHAReportGenerator.Properties;
 using System.IO;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -113,19 +115,19 @@ namespace calnoVio.PHAGlobal
                     // Each outline entry is a Hashtable with Title, Action, Page and Kids keys, as
                     // iTextSharp's PdfCopy outline list expects. Each kidsN list is the Kids of
                     // mapN.
-                    Hashtable map0 = new Hashtable();
-                    ArrayList kids0 = new ArrayList();
+                    var map0 = new NullValueDictionary<string, object>();
+                    var kids0 = new List<INullValueDictionary<string, object>>();
 
-                    Hashtable map1 = new Hashtable();
-                    ArrayList kids1 = new ArrayList();
+                    var map1 = new NullValueDictionary<string, object>();
+                    var kids1 = new List<INullValueDictionary<string, object>>();
 
-                    Hashtable map2 = new Hashtable();
-                    ArrayList kids2 = new ArrayList();
+                    var map2 = new NullValueDictionary<string, object>();
+                    var kids2 = new List<INullValueDictionary<string, object>>();
 
-                    Hashtable map3 = new Hashtable();
-                    ArrayList kids3 = new ArrayList();
+                    var map3 = new NullValueDictionary<string, object>();
+                    var kids3 = new List<INullValueDictionary<string, object>>();
 
-                    ArrayList outlines = new ArrayList();
+                    var outlines = new List<INullValueDictionary<string, object>>();
 
                     map0.Add("Title", Application.ProductName + " Report");
                     map0.Add("Action", "GoTo");
@@ -149,7 +151,7 @@ namespace calnoVio.PHAGlobal
                     {
                         // The child map goes into its list before its keys are filled in. It is a
                         // reference, so the values set below still reach the outline.
-                        var mapChildren = new Hashtable();
+                        var mapChildren = new NullValueDictionary<string, object>();
 
                         switch (Section.SectionType)
                         {
@@ -250,7 +252,7 @@ namespace calnoVio.PHAGlobal
                     string sourcePath = inputFilePath;
                     PdfReader pdfReader1 = new PdfReader(sourcePath);
 
-                    Font fontTOC1 = FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, Color.BLACK);
+                    Font fontTOC1 = FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, BaseColor.Black);
 
                     pdfDoc.SetMargins(30, 30, 50, 50);
                     pdfDoc.NewPage();
@@ -266,10 +268,10 @@ namespace calnoVio.PHAGlobal
 
                     PdfPCell cell = new PdfPCell(CreateSelector(fontTOC1).Process(Translation.GetString("txtTableofContents")));
 
-                    Color productColor = PrinterHelper.GetProductColor();
+                    BaseColor productColor = PrinterHelper.GetProductColor();
                     // A horizontal gradient runs from the product color at x 0 to white at x 600,
                     // behind the heading cell.
-                    ShadingColor shading = new ShadingColor(new PdfShadingPattern(PdfShading.SimpleAxial(writer, 0, 30, 600, 0, productColor, Color.WHITE)));
+                    ShadingColor shading = new ShadingColor(new PdfShadingPattern(PdfShading.SimpleAxial(writer, 0, 30, 600, 0, productColor, BaseColor.White)));
 
                     cell.BackgroundColor = shading;
                     cell.Colspan = 2;
@@ -287,7 +289,7 @@ namespace calnoVio.PHAGlobal
 
                     tableLayout.AddCell(cell);
 
-                    fontTOC1 = FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, Color.BLACK);
+                    fontTOC1 = FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, BaseColor.Black);
 
                     FontSelector _selector = CreateSelector(fontTOC1);
 
@@ -301,8 +303,8 @@ namespace calnoVio.PHAGlobal
                     mct.AddRegularColumns(72, 750, 24, 1);
 
                     Paragraph p;
-                    Font fPages = FontFactory.GetFont(ApplicationFont, Convert.ToInt32(options.Paperoptions.TOCFontSize), Font.NORMAL, Color.BLUE);
-                    Font fTitle = FontFactory.GetFont(ApplicationFont, Convert.ToInt32(options.Paperoptions.TOCFontSize), Font.NORMAL, Color.BLACK);
+                    Font fPages = FontFactory.GetFont(ApplicationFont, Convert.ToInt32(options.Paperoptions.TOCFontSize), Font.NORMAL, BaseColor.Blue);
+                    Font fTitle = FontFactory.GetFont(ApplicationFont, Convert.ToInt32(options.Paperoptions.TOCFontSize), Font.NORMAL, BaseColor.Black);
 
                     foreach (var item in options.Sections)
                     {
@@ -439,9 +441,9 @@ namespace calnoVio.PHAGlobal
                     int[] headers = { 20, 40, 40 }; //Header Widths
                     dataTable.SetWidths(headers);
 
-                    Font fh = FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, Color.BLACK);
+                    Font fh = FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, BaseColor.Black);
 
-                    Color cellColor = PrinterHelper.GetProductColor();
+                    BaseColor cellColor = PrinterHelper.GetProductColor();
                     PdfPCell cell = new PdfPCell(new Phrase(Translation.GetString("Node"), fh));
                     cell.FixedHeight = 30;
                     cell.BackgroundColor = cellColor;
@@ -474,12 +476,12 @@ namespace calnoVio.PHAGlobal
                         if (i == 1)
                         {
                             i = 2;
-                            cellColor = new Color(247, 249, 242);
+                            cellColor = new BaseColor(247, 249, 242);
                         }
                         else
                         {
                             i = 1;
-                            cellColor = new Color(255, 255, 255);
+                            cellColor = new BaseColor(255, 255, 255);
                         }
 
                         // The table holds node names, and each row is looked up in the study by
@@ -522,7 +524,7 @@ namespace calnoVio.PHAGlobal
                     PdfPTable tableLayout = new PdfPTable(1);
                     tableLayout.WidthPercentage = 100;
 
-                    PdfPCell cell1 = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, Color.BLACK)).Process(Translation.rm.GetString("chkNodeSummary")));
+                    PdfPCell cell1 = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, BaseColor.Black)).Process(Translation.rm.GetString("chkNodeSummary")));
                     cell1.BackgroundColor = _color;
                     cell1.FixedHeight = 30f;
                     cell1.HorizontalAlignment = PdfPCell.ALIGN_CENTER;

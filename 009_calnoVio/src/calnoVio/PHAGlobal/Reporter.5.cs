@@ -1,12 +1,8 @@
 using DevExpress.Spreadsheet;
-using DevExpress.XtraSpreadsheet.Model;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using ioAdvertise;
-using ioBase;
 using System;
 using System.Collections.Generic;
-using DevExpress.Office.Utils;
 using System.Data;
 using System.Drawing;
 using System.Linq;

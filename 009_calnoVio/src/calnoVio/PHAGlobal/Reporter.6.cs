@@ -7,14 +7,13 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraSpreadsheet;
 using calnoVio.PHAGlobal.Abstraction;
-using calnoVio.PHAGlobal.PHAResources.Dialogs.Options;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using calnoVio.PHAGlobal.HelperClasses;
-using PHAGlobal.HelperClasses;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using System.IO.Compression;
 using Ionic.Zip;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -50,9 +49,9 @@ namespace calnoVio.PHAGlobal
                         // The title is two points larger and the bold content one point larger
                         // than the configured font size. With a configured size of 10, that gives
                         // 12 for titles, 10 for body text and 11 for column headers.
-                        Font fntTitle = FontFactory.GetFont(options.RiskMatrixoptions.Font, options.RiskMatrixoptions.FontSize + 2, Font.BOLD, Color.BLACK);
-                        Font fntContent = FontFactory.GetFont(options.RiskMatrixoptions.Font, options.RiskMatrixoptions.FontSize, Font.NORMAL, Color.BLACK);
-                        Font fntContentBold = FontFactory.GetFont(options.RiskMatrixoptions.Font, options.RiskMatrixoptions.FontSize + 1, Font.BOLD, Color.BLACK);
+                        Font fntTitle = FontFactory.GetFont(options.RiskMatrixoptions.Font, options.RiskMatrixoptions.FontSize + 2, Font.BOLD, BaseColor.Black);
+                        Font fntContent = FontFactory.GetFont(options.RiskMatrixoptions.Font, options.RiskMatrixoptions.FontSize, Font.NORMAL, BaseColor.Black);
+                        Font fntContentBold = FontFactory.GetFont(options.RiskMatrixoptions.Font, options.RiskMatrixoptions.FontSize + 1, Font.BOLD, BaseColor.Black);
 
                         // In iTextSharp, SetPageSize and SetMargins apply from the next page on,
                         // so they must come before NewPage to take effect here.
@@ -71,7 +70,7 @@ namespace calnoVio.PHAGlobal
                         // This banner uses the application font at a fixed 11 points instead of
                         // the risk matrix font options. That keeps it matching the other section
                         // banners.
-                        var table1 = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, Color.BLACK)).Process(Translation.rm.GetString("frmR1Matrix")))
+                        var table1 = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, BaseColor.Black)).Process(Translation.rm.GetString("frmR1Matrix")))
                         {
                             FixedHeight = 30,
                             BackgroundColor = _color,

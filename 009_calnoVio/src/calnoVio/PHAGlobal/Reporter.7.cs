@@ -13,6 +13,7 @@ using calnoVio.PHAGlobal.Abstraction;
 using calnoVio.PHAGlobal;
 using System.Text;
 using Paragraph = iTextSharp.text.Paragraph;
+using calnoVio.PHAGlobal.Classes;
 
 
 namespace calnoVio.PHAGlobal
@@ -62,7 +63,7 @@ namespace calnoVio.PHAGlobal
                             };
                             PdfPTable scopeTable = new PdfPTable(1);
                             scopeTable.WidthPercentage = 100;
-                            PdfPCell scopeCell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, 0, iTextSharp.text.Color.BLACK)).Process(Translation.rm.GetString("frmProjectDescription")))
+                            PdfPCell scopeCell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, 0, iTextSharp.text.BaseColor.Black)).Process(Translation.rm.GetString("frmProjectDescription")))
                             {
                                 Border = 0,
                                 FixedHeight = 30,
@@ -102,7 +103,7 @@ namespace calnoVio.PHAGlobal
                             };
                             PdfPTable notesTable = new PdfPTable(1);
                             notesTable.WidthPercentage = 100;
-                            PdfPCell notesCell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, 0, iTextSharp.text.Color.BLACK)).Process(Translation.rm.GetString("pgNotes")))
+                            PdfPCell notesCell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, 0, iTextSharp.text.BaseColor.Black)).Process(Translation.rm.GetString("pgNotes")))
                             {
                                 Border = 0,
                                 FixedHeight = 30,
@@ -173,8 +174,8 @@ namespace calnoVio.PHAGlobal
                     projectTable.SetWidths(widths);
 
                     //Fields
-                    Font headerFontSelector = FontFactory.GetFont(ApplicationFont, 11, 1, iTextSharp.text.Color.BLACK);
-                    iTextSharp.text.Color _coloro = PrinterHelper.GetProductColor();
+                    Font headerFontSelector = FontFactory.GetFont(ApplicationFont, 11, 1, iTextSharp.text.BaseColor.Black);
+                    iTextSharp.text.BaseColor _coloro = PrinterHelper.GetProductColor();
 
                     PdfPCell c1 = new PdfPCell(new Phrase(Translation.GetString("colIncident"), headerFontSelector))
                     {
@@ -245,12 +246,12 @@ namespace calnoVio.PHAGlobal
                         if (cnt == 1)
                         {
                             cnt = 2;
-                            _coloro = new iTextSharp.text.Color(247, 249, 242);
+                            _coloro = new iTextSharp.text.BaseColor(247, 249, 242);
                         }
                         else
                         {
                             cnt = 1;
-                            _coloro = new iTextSharp.text.Color(255, 255, 255);
+                            _coloro = new iTextSharp.text.BaseColor(255, 255, 255);
                         }
 
                         c1 = new PdfPCell(_contentSelectorNormal.Process(dr["Incident#"].ToString()))
@@ -293,7 +294,7 @@ namespace calnoVio.PHAGlobal
                     };
                     PdfPTable outerTable = new PdfPTable(1);
                     outerTable.WidthPercentage = 100;
-                    PdfPCell cell1_outer = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, 0, iTextSharp.text.Color.BLACK)).Process(Translation.rm.GetString("chkPI")))
+                    PdfPCell cell1_outer = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, 0, iTextSharp.text.BaseColor.Black)).Process(Translation.rm.GetString("chkPI")))
                     {
                         BackgroundColor = _color,
                         Border = 0,
@@ -524,7 +525,7 @@ namespace calnoVio.PHAGlobal
         /// </summary>
         private static string convertImagetoPDF(string sourceImage, bool fitImageToPage)
         {
-            var doc = new Document(PageSize.LETTER, 20f, 20f, 20f, 20f);
+            var doc = new Document(PageSize.Letter, 20f, 20f, 20f, 20f);
 
             string outputPdfPath = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "Output.pdf");
 
@@ -541,7 +542,7 @@ namespace calnoVio.PHAGlobal
                     image_FromDisk.PixelFormat == System.Drawing.Imaging.PixelFormat.Format4bppIndexed ||
                     image_FromDisk.PixelFormat == System.Drawing.Imaging.PixelFormat.Format8bppIndexed ? System.Drawing.Imaging.ImageFormat.Tiff : System.Drawing.Imaging.ImageFormat.Jpeg;
 
-                var image = Image.GetInstance(image_FromDisk, format);
+                var image = Image.GetInstance(PrinterHelper.ImageBytes(image_FromDisk));
                 image.Alignment = Element.ALIGN_CENTER;
                 if (fitImageToPage)
                 {
@@ -643,7 +644,7 @@ namespace calnoVio.PHAGlobal
                     {
                         c1.Colspan = 1;
                     }
-                    Image appLogo = Image.GetInstance(Resources.AppLogoImage, System.Drawing.Imaging.ImageFormat.Bmp);
+                    Image appLogo = Image.GetInstance(PrinterHelper.ImageBytes(Resources.AppLogoImage));
                     appLogo.ScaleToFit(88, 88);
                     c1.AddElement(appLogo);
                     table.AddCell(c1);
@@ -670,7 +671,7 @@ namespace calnoVio.PHAGlobal
                         customLogo.ScaleToFit(cscw, csc);
                         c1.AddElement(customLogo);
                     }
-                    iTextSharp.text.Color _coloro = PrinterHelper.GetProductColor();
+                    iTextSharp.text.BaseColor _coloro = PrinterHelper.GetProductColor();
                     Font headerFontSelector = FontFactory.GetFont(ApplicationFont, 38, 1, _coloro);
 
 
@@ -705,7 +706,7 @@ namespace calnoVio.PHAGlobal
 
                     c1.AddElement(p);
 
-                    _coloro = new iTextSharp.text.Color(0, 0, 0);
+                    _coloro = new iTextSharp.text.BaseColor(0, 0, 0);
                     headerFontSelector = FontFactory.GetFont(ApplicationFont, 17, 1, _coloro);
                     c1head = new Chunk("  " + Translation.rm.GetString("appendix"), headerFontSelector);
 
@@ -736,7 +737,7 @@ namespace calnoVio.PHAGlobal
                         Border = 0
                     };
                     table.AddCell(emptyCell);
-                    headerFontSelector = FontFactory.GetFont(ApplicationFont, 20, 0, iTextSharp.text.Color.BLACK);
+                    headerFontSelector = FontFactory.GetFont(ApplicationFont, 20, 0, iTextSharp.text.BaseColor.Black);
                     c1 = new PdfPCell(new Phrase(a.Title, headerFontSelector))
                     {
                         HorizontalAlignment = PdfPCell.ALIGN_RIGHT,
@@ -760,7 +761,7 @@ namespace calnoVio.PHAGlobal
                     table.AddCell(c1);
 
 
-                    headerFontSelector = FontFactory.GetFont(ApplicationFont, 18, 0, iTextSharp.text.Color.BLACK);
+                    headerFontSelector = FontFactory.GetFont(ApplicationFont, 18, 0, iTextSharp.text.BaseColor.Black);
                     c1 = new PdfPCell(new Phrase(specimenNumber, headerFontSelector))
                     {
                         HorizontalAlignment = PdfPCell.ALIGN_RIGHT,
@@ -779,11 +780,11 @@ namespace calnoVio.PHAGlobal
                     };
                     table.AddCell(c1);
 
-                    headerFontSelector = FontFactory.GetFont(ApplicationFont, 18, 0, iTextSharp.text.Color.BLACK);
+                    headerFontSelector = FontFactory.GetFont(ApplicationFont, 18, 0, iTextSharp.text.BaseColor.Black);
                     Image logoImage;
                     if (string.IsNullOrEmpty(options.Coverpageoptions.customLogoPath))
                     {
-                        logoImage = Image.GetInstance(Resources.calnoVioLogo, System.Drawing.Imaging.ImageFormat.Bmp);
+                        logoImage = Image.GetInstance(PrinterHelper.ImageBytes(Resources.calnoVioLogo));
                     }
                     else
                     {

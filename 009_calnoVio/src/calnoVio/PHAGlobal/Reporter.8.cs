@@ -7,17 +7,14 @@ using System.Windows.Forms;
 using System.Reflection;
 using calnoVio.PHAGlobal.Abstraction;
 using System.IO;
-using calnoVio.PHAGlobal.DB;
 using calnoVio.PHAGlobal.HelperClasses;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using calnoVio.PHAGlobal.HelperClasses.Education;
 using System.Windows;
 using System.Diagnostics.CodeAnalysis;
 using Ionic.Zip;
-using calnoVio.PHAGlobal.Abstraction.Classes;
 using PHAReportGenerator.Properties;
-using calnoVio.PHAGlobal.Abstraction.Entities;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -89,12 +86,12 @@ namespace calnoVio.PHAGlobal
 
                     cell = new PdfPCell { Border = 0, Colspan = 1 };
                     System.Drawing.Image img = Resources.PSMProLogo_NoBackground;
-                    Image image2 = Image.GetInstance(img, System.Drawing.Imaging.ImageFormat.Png);
+                    Image image2 = Image.GetInstance(PrinterHelper.ImageBytes(img));
                     image2.ScaleToFit(88, 88);
                     cell.AddElement(image2);
                     htmlTable.AddCell(cell);
 
-                    Color cs = new Color(51, 77, 29);
+                    BaseColor cs = new BaseColor(51, 77, 29);
                     Font f = FontFactory.GetFont(ApplicationFont, 38, Font.BOLD, cs);
                     // Title cell. With the logo before it, this completes row 2.
                     cell = new PdfPCell { FixedHeight = 90, Border = 0, Colspan = 2, PaddingTop = 0, VerticalAlignment = Element.ALIGN_TOP, PaddingLeft = 20 };
@@ -123,7 +120,7 @@ namespace calnoVio.PHAGlobal
                         cell.AddElement(p);
 
 
-                        cs = new Color(179, 179, 179);
+                        cs = new BaseColor(179, 179, 179);
                         f = FontFactory.GetFont(ApplicationFont, 17, Font.BOLD, cs);
 
                         var version = System.Reflection.Assembly.GetExecutingAssembly();
@@ -134,7 +131,7 @@ namespace calnoVio.PHAGlobal
                     }
                     else
                     {
-                        cs = new Color(255, 255, 255);
+                        cs = new BaseColor(255, 255, 255);
                         f = FontFactory.GetFont(ApplicationFont, 38, Font.BOLD, cs);
                         // c1 is replaced on the next line, so only "PSM", "Pro™ " and "Report"
                         // appear in the title.
@@ -154,7 +151,7 @@ namespace calnoVio.PHAGlobal
                         cell.AddElement(p);
 
 
-                        cs = new Color(179, 179, 179);
+                        cs = new BaseColor(179, 179, 179);
                         f = FontFactory.GetFont(ApplicationFont, 17, Font.BOLD, cs);
 
                         // The grey subtitle under the front-cover title comes from the Comments
@@ -182,7 +179,7 @@ namespace calnoVio.PHAGlobal
 
                     // The cover font size option is converted with Convert.ToInt32, so a
                     // non-numeric value throws and sends the method to its catch block.
-                    f = FontFactory.GetFont(ApplicationFont, Convert.ToInt32(options.Paperoptions.CoverPageFontSize), Font.NORMAL, Color.BLACK);
+                    f = FontFactory.GetFont(ApplicationFont, Convert.ToInt32(options.Paperoptions.CoverPageFontSize), Font.NORMAL, BaseColor.Black);
                     // The large left padding of 350 keeps the right-aligned description within the
                     // right-hand part of the page.
                     cell = new PdfPCell(CreateSelector(f).Process(options.Coverpageoptions.description)) { HorizontalAlignment = Element.ALIGN_RIGHT, Border = 0, Padding = 1, Colspan = 2, PaddingRight = 30, PaddingLeft = 350 };
@@ -195,13 +192,13 @@ namespace calnoVio.PHAGlobal
 
                     cell = new PdfPCell { Border = 0, FixedHeight = 90 };
                     htmlTable.AddCell(cell);
-                    f = FontFactory.GetFont(ApplicationFont, 18, Font.NORMAL, Color.BLACK);
+                    f = FontFactory.GetFont(ApplicationFont, 18, Font.NORMAL, BaseColor.Black);
                     Image objPictureFrame;
                     // An empty customLogoPath selects the built-in logo. Any other value is loaded
                     // as an image path.
                     if (options.Coverpageoptions.customLogoPath == "")
                     {
-                        objPictureFrame = Image.GetInstance(Resources.calnoVioLogo, System.Drawing.Imaging.ImageFormat.Bmp);
+                        objPictureFrame = Image.GetInstance(PrinterHelper.ImageBytes(Resources.calnoVioLogo));
                     }
                     else
                     {
@@ -267,7 +264,7 @@ namespace calnoVio.PHAGlobal
                     htmlTable.WidthPercentage = 100;
                     // HeaderRows makes the first row repeat when a table breaks across pages.
                     htmlTable.HeaderRows = 1;
-                    var hpf = iTextSharp.text.FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, Color.BLACK);
+                    var hpf = iTextSharp.text.FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, BaseColor.Black);
                     var bSGrey = PrinterHelper.GetProductColor();
 
                     var pHtml = new Paragraph();
@@ -277,7 +274,7 @@ namespace calnoVio.PHAGlobal
                     htmlTableObj.WidthPercentage = 100;
 
 
-                    var cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, Color.BLACK)).Process(Translation.rm.GetString("chkExecutiveSummary")))
+                    var cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, BaseColor.Black)).Process(Translation.rm.GetString("chkExecutiveSummary")))
                     {
                         BackgroundColor = _color,
                         FixedHeight = 30,
@@ -332,7 +329,7 @@ namespace calnoVio.PHAGlobal
                     // Relative widths on the 800-point text width (850 minus 25 + 25 margins) give
                     // 80, 80, 160 and 480 points.
                     htmlTable.SetWidths(new int[] { 10, 10, 20, 60 });
-                    var hpf = iTextSharp.text.FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, Color.BLACK);
+                    var hpf = iTextSharp.text.FontFactory.GetFont(ApplicationFont, 11, Font.BOLD, BaseColor.Black);
                     var bSGrey = PrinterHelper.GetProductColor();
 
                     var cell = new PdfPCell(new Phrase("MOC #", hpf))
@@ -409,12 +406,12 @@ namespace calnoVio.PHAGlobal
                         if (toggle == 1)
                         {
                             toggle = 2;
-                            bSGrey = new Color(247, 249, 242);
+                            bSGrey = new BaseColor(247, 249, 242);
                         }
                         else
                         {
                             toggle = 1;
-                            bSGrey = new Color(255, 255, 255);
+                            bSGrey = new BaseColor(255, 255, 255);
                         }
 
                         // Only the first column has a fixed height of 30. The other cells in the
@@ -459,7 +456,7 @@ namespace calnoVio.PHAGlobal
                     htmlTableObj.WidthPercentage = 100;
 
 
-                    cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, Color.BLACK)).Process(Translation.rm.GetString("chkMOC")))
+                    cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11, Font.NORMAL, BaseColor.Black)).Process(Translation.rm.GetString("chkMOC")))
                     {
                         BackgroundColor = _color,
                         Border = 0,

@@ -30,13 +30,13 @@ namespace calnoVio.PHAGlobal
             IWorkbook workbook = GlobalClasses.CurrentStudy.book;
             FontSelector selector;
 
-            iTextSharp.text.Font fontd = FontFactory.GetFont(ApplicationFont, 12, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK);
+            iTextSharp.text.Font fontd = FontFactory.GetFont(ApplicationFont, 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
             if (options.Paperoptions != null)
             {
                 // CustomFontSize is a string and goes through int.Parse, so a non-numeric value
                 // throws here, before the try block, and reaches the caller instead of producing
                 // an empty list.
-                selector = CreateSelector(FontFactory.GetFont(options.Paperoptions.CustomFont != null ? options.Paperoptions.CustomFont : ApplicationFont, options.Paperoptions.CustomFontSize != null ? int.Parse(options.Paperoptions.CustomFontSize) : 12, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK));
+                selector = CreateSelector(FontFactory.GetFont(options.Paperoptions.CustomFont != null ? options.Paperoptions.CustomFont : ApplicationFont, options.Paperoptions.CustomFontSize != null ? int.Parse(options.Paperoptions.CustomFontSize) : 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black));
             }
             else
             {
@@ -892,8 +892,8 @@ namespace calnoVio.PHAGlobal
                                                 #region If Not numbering
                                                 if (cell.ColumnName.IndexOf("Numbering", StringComparison.OrdinalIgnoreCase) == -1)
                                                 {
-                                                    iTextSharp.text.Color cellColor = new iTextSharp.text.Color(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName + "_BG"].ToString())));
-                                                    iTextSharp.text.Color fgcellColor = new iTextSharp.text.Color(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName + "_FG"].ToString())));
+                                                    iTextSharp.text.BaseColor cellColor = new iTextSharp.text.BaseColor(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName + "_BG"].ToString())));
+                                                    iTextSharp.text.BaseColor fgcellColor = new iTextSharp.text.BaseColor(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName + "_FG"].ToString())));
 
                                                     // Selectors are reused when font, size, style,
                                                     // foreground and background all match, so a selector
@@ -925,7 +925,7 @@ namespace calnoVio.PHAGlobal
                                                         // do not use the cached one chosen above, so the
                                                         // cache only serves empty cells.
                                                         _contentSelectorNormal = new FontSelector();
-                                                        fgcellColor = new iTextSharp.text.Color(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName + "_FG"].ToString())));
+                                                        fgcellColor = new iTextSharp.text.BaseColor(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName + "_FG"].ToString())));
                                                         iTextSharp.text.Font cfont = FontFactory.GetFont(row[cell.ColumnName + "_Font"].ToString(), Convert.ToInt32(row[cell.ColumnName + "_FS"].ToString()), Convert.ToInt32(row[cell.ColumnName + "_FStyle"].ToString()), fgcellColor);
                                                         _contentSelectorNormal.AddFont(cfont);
 
@@ -945,17 +945,17 @@ namespace calnoVio.PHAGlobal
                                                 //Write the numbering columns
                                                 else
                                                 {
-                                                    iTextSharp.text.Color cellColor = new iTextSharp.text.Color(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_BG"].ToString())));
-                                                    iTextSharp.text.Color fgcellColor;
+                                                    iTextSharp.text.BaseColor cellColor = new iTextSharp.text.BaseColor(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_BG"].ToString())));
+                                                    iTextSharp.text.BaseColor fgcellColor;
                                                     // A stored foreground of 0 is read as black before
                                                     // decoding the OLE colour for numbering cells.
                                                     if (Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_FG"].ToString()) == 0)
                                                     {
-                                                        fgcellColor = new iTextSharp.text.Color(System.Drawing.Color.Black);
+                                                        fgcellColor = new iTextSharp.text.BaseColor(System.Drawing.Color.Black);
                                                     }
                                                     else
                                                     {
-                                                        fgcellColor = new iTextSharp.text.Color(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_FG"].ToString())));
+                                                        fgcellColor = new iTextSharp.text.BaseColor(ColorTranslator.FromOle(Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_FG"].ToString())));
                                                     }
 
                                                     if (FontSelectors.Any(af => af.Font == row[cell.ColumnName.Replace("Numbering", "") + "_Font"].ToString() && af.FontSize == Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_FS"].ToString()) && af.FontStyle == Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_FStyle"].ToString()) && af.FG == Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_FG"].ToString()) && af.BG == Convert.ToInt32(row[cell.ColumnName.Replace("Numbering", "") + "_BG"].ToString())))

@@ -10,8 +10,8 @@ using System.Windows.Forms;
 using iTextSharp.text;
 using Ionic.Zip;
 using iTextSharp.text.pdf;
-using ioAdvertise;
 using System.Xml.Serialization;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -52,7 +52,7 @@ namespace calnoVio.PHAGlobal
                             // we create a reader for a certain document
                             if (excludeCoverPage)
                             {
-                                if (report.Section == HelperClasses.Translation.GetString("chkCoverpage") || report.Section.Equals("Disclaimer"))
+                                if (report.Section == Classes.Translation.GetString("chkCoverpage") || report.Section.Equals("Disclaimer"))
                                 {
                                     // A skipped cover or disclaimer section still advances the
                                     // page counter by one. Later sections therefore keep the page
@@ -217,7 +217,7 @@ namespace calnoVio.PHAGlobal
                     0, 30,
                     600, 0,
                     _startColor,
-                    Color.WHITE);
+                    BaseColor.White);
                 _pattern = new PdfShadingPattern(_shading);
                 _color = new ShadingColor(_pattern);
             }
@@ -330,7 +330,7 @@ namespace calnoVio.PHAGlobal
 
                 // DoEvents lets the status box repaint during the long sheet scan.
                 Application.DoEvents();
-                lblStatus.Text += " " + Environment.NewLine + HelperClasses.Translation.GetString("txtConsolidatingColumns");
+                lblStatus.Text += " " + Environment.NewLine + Classes.Translation.GetString("txtConsolidatingColumns");
                 // Scrolling is done only when the box is placed on a form.
                 if (lblStatus.Parent != null)
                 {
@@ -477,7 +477,7 @@ namespace calnoVio.PHAGlobal
                 foreach (DataRow drRiskLevel in Abstraction.GlobalClasses.CurrentStudy.RiskMatrixData.Tables["MatrixRiskLevel"].Rows)
                 {
                     Application.DoEvents();
-                    lblStatus.Text += string.Format(" {0}{1} {2} : {3} ", Environment.NewLine, HelperClasses.Translation.GetString("readingreport"), HelperClasses.Translation.GetString("frmRiskLevelSelector"), drRiskLevel["Letter"]);
+                    lblStatus.Text += string.Format(" {0}{1} {2} : {3} ", Environment.NewLine, Classes.Translation.GetString("readingreport"), Classes.Translation.GetString("frmRiskLevelSelector"), drRiskLevel["Letter"]);
                     if (lblStatus.Parent != null)
                     {
                         lblStatus.SelectionStart = lblStatus.TextLength;

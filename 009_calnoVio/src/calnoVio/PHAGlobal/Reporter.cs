@@ -1,7 +1,6 @@
 using Ionic.Zip;
 using calnoVio.PHAGlobal.Abstraction;
 using calnoVio.PHAGlobal.HelperClasses;
-using calnoVio.PHAGlobal.UIForms.Abstraction;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System;
@@ -12,6 +11,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal
 {
@@ -87,9 +87,9 @@ namespace calnoVio.PHAGlobal
                 // The selectors are stored in static fields that the section builders share. They
                 // must be created before any section is built, and only one report can be built at
                 // a time.
-                _titleSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 12f, Font.BOLD, Color.BLACK));
-                _contentSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 10f, Font.BOLD, Color.BLACK));
-                _contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10f, Font.NORMAL, Color.BLACK));
+                _titleSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 12f, Font.BOLD, BaseColor.Black));
+                _contentSelectorBold = CreateSelector(FontFactory.GetFont(ApplicationFont, 10f, Font.BOLD, BaseColor.Black));
+                _contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10f, Font.NORMAL, BaseColor.Black));
                 int stepsCount = options.nodes.Count;
                 if (options.MOCReview) stepsCount++;
                 if (options.PIReview) stepsCount++;
@@ -337,7 +337,7 @@ namespace calnoVio.PHAGlobal
                         paragraph.SpacingBefore = 15f;
                         PdfPTable table = new PdfPTable(1);
                         table.WidthPercentage = 100f;
-                        PdfPCell cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, Color.BLACK)).Process(Translation.rm.GetString("mnuFaultTree")));
+                        PdfPCell cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, BaseColor.Black)).Process(Translation.rm.GetString("mnuFaultTree")));
                         cell.Border = Rectangle.NO_BORDER;
                         cell.FixedHeight = 30f;
                         cell.BackgroundColor = _color;
@@ -394,7 +394,7 @@ namespace calnoVio.PHAGlobal
                 // The PDF is read into memory first, so the same path can be overwritten at the
                 // end without the reader holding the file open.
                 byte[] bytes = File.ReadAllBytes(targetPDF);
-                Font blackFont = FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, Color.BLACK);
+                Font blackFont = FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, BaseColor.Black);
                 using (var stream = new MemoryStream())
                 {
                     PdfReader reader = new PdfReader(bytes);
@@ -457,7 +457,7 @@ namespace calnoVio.PHAGlobal
                     paragraph.SpacingBefore = 15f;
                     PdfPTable table = new PdfPTable(1);
                     table.WidthPercentage = 100f;
-                    PdfPCell cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, Color.BLACK)).Process(Translation.rm.GetString("lblDisclaimer")));
+                    PdfPCell cell = new PdfPCell(CreateSelector(FontFactory.GetFont(ApplicationFont, 11f, Font.NORMAL, BaseColor.Black)).Process(Translation.rm.GetString("lblDisclaimer")));
                     cell.FixedHeight = 30f;
                     cell.BackgroundColor = _color;
                     cell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;

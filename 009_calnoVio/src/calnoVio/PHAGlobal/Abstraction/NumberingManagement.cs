@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Spreadsheet;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal.Abstraction
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Spreadsheet;
 using Color = System.Drawing.Color;
+using calnoVio.PHAGlobal.Classes;
 
 namespace calnoVio.PHAGlobal.Abstraction
 {

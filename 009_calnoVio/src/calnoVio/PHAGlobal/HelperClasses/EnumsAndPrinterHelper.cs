@@ -137,7 +137,11 @@ namespace calnoVio.PHAGlobal.HelperClasses
             Existing_Countermeasures = 83,
             Vulnerability = 84,
             New_Countermeasures = 85,
-            FaultTree = 86
+            FaultTree = 86,
+            HistoricalLikelihood = 87,
+            SafeguardResult = 88,
+            SeverityLevel = 89,
+            CustomPrior = 90
         }
 
         /// <summary>
@@ -216,7 +220,9 @@ namespace calnoVio.PHAGlobal.HelperClasses
 			InternalCover,
 			ExecutiveSummary,
 			Disclaimer,
-			FaultTree
+			FaultTree,
+			RiskMatrix,
+			CoverPageFindingSummary
 		}
 
 		/// <summary>
@@ -281,6 +287,34 @@ namespace calnoVio.PHAGlobal.HelperClasses
 	/// Holds the paper size and font lists for the report settings, plus the product colour and
 	/// logo for PDF output.
 	/// </summary>
+	/// <summary>Usages (ColumnUsage numbers) of the risk-matrix columns of a node.</summary>
+	public static class StandardColumns
+	{
+		public const int RiskLevel = (int)Enumerations.ColumnUsage.R;
+		public const int LOPARiskLevel = (int)Enumerations.ColumnUsage.LOPA_Risk_Level;
+		public const int Acceptable = 91;
+		public const int Unacceptable = 92;
+	}
+
+	/// <summary>Usages of the columns that an ioLogic recommendation table reads.</summary>
+	public enum ColumnsType
+	{
+		RiskColumn = Enumerations.ColumnUsage.R,
+		ActionRecommendation = Enumerations.ColumnUsage.Recommendation,
+		Action = Enumerations.ColumnUsage.ActionTaken,
+		LayerNo = 93,
+		LayerName = 94
+	}
+
+	/// <summary>RowNumbering is a sheet location; the others are usages of the risk columns.</summary>
+	public enum Columns
+	{
+		RowNumbering = 2,
+		Existing_Risk = Enumerations.ColumnUsage.R,
+		Intermediate_Risk = Enumerations.ColumnUsage.LOPA_Risk_Level,
+		Resultant_After_Risk = 95
+	}
+
 	public static class PrinterHelper
 	{
 		/// <summary>
@@ -376,9 +410,19 @@ namespace calnoVio.PHAGlobal.HelperClasses
 		/// <summary>
 		/// Returns a new colour each call, as red 53, green 143, blue 92.
 		/// </summary>
-		internal static iTextSharp.text.Color GetProductColor()
+		/// <summary>An image as PNG bytes, the form iTextSharp reads images in.</summary>
+		internal static byte[] ImageBytes(System.Drawing.Image image)
 		{
-			iTextSharp.text.Color color = new iTextSharp.text.Color(53, 143, 92);
+			using (var stream = new System.IO.MemoryStream())
+			{
+				image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+				return stream.ToArray();
+			}
+		}
+
+		internal static iTextSharp.text.BaseColor GetProductColor()
+		{
+			iTextSharp.text.BaseColor color = new iTextSharp.text.BaseColor(53, 143, 92);
 			return color;
 		}
 
@@ -387,7 +431,7 @@ namespace calnoVio.PHAGlobal.HelperClasses
 		/// </summary>
 		internal static iTextSharp.text.Image GetProductLogo()
 		{
-			iTextSharp.text.Image logo = iTextSharp.text.Image.GetInstance(PHAReportGenerator.Properties.Resources.AppLogoImage, System.Drawing.Imaging.ImageFormat.Bmp);
+			iTextSharp.text.Image logo = iTextSharp.text.Image.GetInstance(ImageBytes(PHAReportGenerator.Properties.Resources.AppLogoImage));
 			return logo;
 		}
 	}

@@ -12,7 +12,7 @@ using Microsoft.Office.Core;    using System.Globalization;
 /// Late-bound Excel interior; Color is passed as a variant through dispatch id 99, so callers give
 /// and receive it as an object.
 /// </summary>
-[ComImport(), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020870-0000-0000-C000-000000000046"), TypeIdentifier()]
+[ComImport(), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020870-0000-0000-C000-000000000046")]
 public interface Interior
 {
     [DispId(99)]
