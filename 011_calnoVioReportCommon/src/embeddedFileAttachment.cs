@@ -14,6 +14,11 @@ namespace calnoVio.ReportCommon
         public int From, To;
         public int TotalPages;
 
+        /// <summary>
+        /// The pages that the report takes from the file: all of them, or From to To.
+        /// </summary>
+        public override int Pages => SelectionMode == PageSelectionMode.Range ? To - From + 1 : TotalPages;
+
         public override bool IsValid => true;
 
         public override XElement Save()
