@@ -5,7 +5,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using System.Windows;
+using System.Windows.Forms;
 using calnoVio.Base;
 using System.Diagnostics;
 using calnoVio.ScObj.Logging;
@@ -166,7 +166,7 @@ namespace calnoVio.ScObj
             // check if the file exists. Show an error if not.
             if (!File.Exists(ealFile))
             {
-                MessageBox.Show(ealFile + " does not exist", "File not found", MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ealFile + " does not exist", "File not found", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
 
@@ -186,7 +186,7 @@ namespace calnoVio.ScObj
 
                 if (idx < 0)
                 {
-                    MessageBox.Show("No memory for ERUN. Please close some of the running ERUN processes!", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show("No memory for ERUN. Please close some of the running ERUN processes!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Log4.Debug("No memory for ERUN. Please close some of the running ERUN processes!");
                     return null;
                 }
@@ -200,7 +200,7 @@ namespace calnoVio.ScObj
             {
                 if (HasErun(true))
                 {
-                    MessageBox.Show("There are other SuperChems™ process(es) open. Please close running ERUN/TEAL processes!", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show("There are other SuperChems™ process(es) open. Please close running ERUN/TEAL processes!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     LicenseHelper.RemoveLicenseOverride();
                     return null;
                 }

@@ -88,5 +88,17 @@ namespace ScObj.Tests
             Assert.Equal("Please prepare the SuperChems™ file before generating report!", result);
             Assert.False(SuperHelper.Db.HasVarEntry("streambuilder.Error"));
         }
+
+        [Fact]
+        public void ErunStartsTheEngineOnTheOpenProject()
+        {
+            DBManager db = Project();
+            System.IO.File.WriteAllText(System.IO.Path.Combine(calnoVio.Base.Path.SuperChemsDirectory, "WSUPER", "SCUI_manageprojectfiles.EAL"), "");
+
+            SuperHelper.Erun("SCUI_manageprojectfiles.EAL", false, false, true);
+            db.Reload();
+
+            Assert.Equal(-1, db.GetVal("SCUI_manageprojectfiles.Error"));
+        }
     }
 }
