@@ -194,7 +194,7 @@ namespace calnoVio.Report
                     }
                     else if (bFixedSection)
                     {
-                        if (section is ReportCommon.BlankAttachment || section is ReportCommon.PdfAttachment)
+                        if (section is ReportCommon.BlankAttachment || section is ReportCommon.EmbeddedFileAttachment)
                         {
                             fakeSectionList.Add(new Tuple<int, PageWrapper>(index, new PageWrapper(null, section.Title)));
                             index++;
@@ -511,14 +511,14 @@ namespace calnoVio.Report
         /// </summary>
         private void CreateObjectBasedCalcPages(List<PageWrapper> list, ReportArgs args)
         {
-            if (args.ReportMethod == ReportMethodEnum.CalcByObjectThenType)
+            if (args.ReportMethod == ReportMethodEnum.ScenarioBased)
             {
                 foreach (Scenario sc in ProjectHelper.Project.ScenarioList)
                 {
                     CreateOne(list, sc, sc.Name, args);
                 }
             }
-            else if (args.ReportMethod == ReportMethodEnum.CalcByVessel)
+            else if (args.ReportMethod == ReportMethodEnum.EquipmentBased)
             {
                 foreach (Vessel vessel in ProjectHelper.Project.VesselList)
                 {
@@ -541,7 +541,7 @@ namespace calnoVio.Report
                     }
                 }
             }
-            else if (args.ReportMethod == ReportMethodEnum.CalcByTypeThenObject)
+            else if (args.ReportMethod == ReportMethodEnum.ModelBased)
             {
                 List<KeyValuePair<string, string>> listModelNameDict = Constants.Model_Name_Dict.ToList();
                 // Model types are ordered by their display names.

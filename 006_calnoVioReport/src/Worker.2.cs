@@ -310,7 +310,7 @@ namespace calnoVio.Report
                 // the report.
                 list.Add(new PageWrapper(((IDocumentPaginatorSource)doc).DocumentPaginator, pageTitle, (int)ReportPageTypeEnum.Relief, -1));
 
-                if (args.ReportTypes.HasFlag(ReportTypeEnum.FaultTreeReport))
+                if (args.ReportTypes.HasFlag(ReportTypeEnum.FaultTree))
                 {
                     FaultTreeGraphHelper fhelper = new FaultTreeGraphHelper(sc);
                     List<Tuple<DocumentPaginator, double, double>> list_faul_models = fhelper.GenerateReports();

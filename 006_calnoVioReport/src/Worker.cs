@@ -248,14 +248,14 @@ namespace calnoVio.Report
             // Vessel reports always include the equipment summary (10) and Stream reports always
             // include the calculation pages (22), whatever the user deselected. Without these
             // there would be no pages for the chosen method.
-            if (args.ReportMethod == ReportMethodEnum.Vessel)
+            if (args.ReportMethod == ReportMethodEnum.EquipmentBased)
             {
                 if (selectedIndicies.Contains(10) == false)
                 {
                     selectedIndicies.Add(10);
                 }
             }
-            else if (args.ReportMethod == ReportMethodEnum.Stream)
+            else if (args.ReportMethod == ReportMethodEnum.ModelBased)
             {
                 if (selectedIndicies.Contains(22) == false)
                 {
@@ -718,7 +718,7 @@ namespace calnoVio.Report
 
         private void CreateObjectBasedCalcPages(List<PageWrapper> list)
         {
-            if (args.ReportMethod == ReportMethodEnum.Scenario)
+            if (args.ReportMethod == ReportMethodEnum.ScenarioBased)
             {
                 foreach (Scenario sc in ProjectHelper.Project.ScenarioList)
                 {
@@ -728,7 +728,7 @@ namespace calnoVio.Report
                     CreateOne(list, sc, sc.Name);
                 }
             }
-            else if (args.ReportMethod == ReportMethodEnum.Vessel)
+            else if (args.ReportMethod == ReportMethodEnum.EquipmentBased)
             {
                 foreach (Vessel vessel in ProjectHelper.Project.VesselList)
                 {
@@ -760,7 +760,7 @@ namespace calnoVio.Report
                 //multi models can be handled
                 try
                 {
-                    if (args.ReportMethod == ReportMethodEnum.Stream)
+                    if (args.ReportMethod == ReportMethodEnum.ModelBased)
                     {
                         //make scs as holders
                         MakeScenarioModelList();

@@ -172,7 +172,7 @@ namespace calnoVio.Report.Model
 
             switch (reportMethod)
             {
-                case ReportMethodEnum.VesselBased:
+                case ReportMethodEnum.ScenarioBased:
 
                     // Every given name gets a ScenarioSimple entry, but only names without
                     // "Default" and without a leading "_" get a full Scenario. For example, "_tmp"
@@ -215,7 +215,7 @@ namespace calnoVio.Report.Model
                         }
                     }
                     break;
-                case ReportMethodEnum.SystemBased:
+                case ReportMethodEnum.EquipmentBased:
 
                     // In this mode objList holds vessel names, so every scenario in the database
                     // is scanned in sorted name order and kept only when its vessel is one of
@@ -277,7 +277,7 @@ namespace calnoVio.Report.Model
 
                     break;
 
-                case ReportMethodEnum.PipingBased:
+                case ReportMethodEnum.ModelBased:
                     //foreach object get scenario
 
 
