@@ -31,6 +31,10 @@ namespace ReportCommon.Tests
             Assert.True(args.FixedOptions.Has(OptionEnum.Pdf));
             Assert.False(args.FixedOptions.Has(OptionEnum.Xps));
             Assert.False(args.FixedOptions.Has(OptionEnum.Pdf | OptionEnum.Xps));
+
+            // The audit runs as a scenario-key report.
+            Assert.True(ReportMethodEnum.AuditStreamsByVessel.HasFlag(ReportMethodEnum.ScKeyBased));
+            Assert.False(ReportMethodEnum.ScKeyBased.HasFlag(ReportMethodEnum.AuditStreamsByVessel));
         }
 
         [Fact]
