@@ -28,10 +28,10 @@ namespace WinFormReport
             // pages to insert there. Blank pages are never merged as files; they are stamped in
             // after the merge.
             List<Tuple<int, int>> blankPageList = new List<Tuple<int, int>>();
-            List<PdfAttachment> tmpList = new List<PdfAttachment>();
+            List<EmbeddedFileAttachment> tmpList = new List<EmbeddedFileAttachment>();
             // These are the cover pages created here. Their temporary files are deleted in the
             // finally block, while the caller's own PDFs in tmpList are left in place.
-            List<PdfAttachment> inList = new List<PdfAttachment>();
+            List<EmbeddedFileAttachment> inList = new List<EmbeddedFileAttachment>();
             // These are the GUID-named files written to TempDir, deleted in the finally block
             // whether or not the build succeeds.
             List<string> embFiles = new List<string>();
@@ -140,7 +140,7 @@ namespace WinFormReport
                             {
                                 // A cover goes into the merged stream, but the blank pages after
                                 // it are only recorded for later insertion.
-                                PdfAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, blankSect.Subtitle);
+                                EmbeddedFileAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, blankSect.Subtitle);
                                 tmpList.Add(pdfCover);
                                 inList.Add(pdfCover);
                                 // The cover occupies page offsetCount, so the blanks start one
@@ -161,12 +161,12 @@ namespace WinFormReport
                         #endregion
 
                         #region Media
-                        else if (section is PdfAttachment)      // PDF 파일이 있을 때
+                        else if (section is EmbeddedFileAttachment)      // PDF 파일이 있을 때
                         {
-                            PdfAttachment pdfSect = section as PdfAttachment;
+                            EmbeddedFileAttachment pdfSect = section as EmbeddedFileAttachment;
                             if (pdfSect.HasCoverPage)           //커버 기능이 설정되어 있으면
                             {
-                                PdfAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, pdfSect.Subtitle);
+                                EmbeddedFileAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, pdfSect.Subtitle);
                                 tmpList.Add(pdfCover);
                                 inList.Add(pdfCover);
                                 tmpList.Add(pdfSect);
@@ -202,7 +202,7 @@ namespace WinFormReport
 
                         // These are pages 1 to tocPages of the generated report. For example, a
                         // title page of 1 page and a TOC of 2 pages select pages 1 to 3.
-                        var tocAttachment = new PdfAttachment()
+                        var tocAttachment = new EmbeddedFileAttachment()
                         {
                             SelectionMode = PageSelectionMode.Selectively,
                             From = 1,
@@ -236,7 +236,7 @@ namespace WinFormReport
 
                         // The body is taken as the last bodyPages pages of the report. For
                         // example, with 40 pages and 35 body pages, this selects pages 6 to 40.
-                        var bodyAttachment = new PdfAttachment()
+                        var bodyAttachment = new EmbeddedFileAttachment()
                         {
                             SelectionMode = PageSelectionMode.Selectively,
                             From = reportPageCount - bodyPages + 1,
@@ -246,12 +246,12 @@ namespace WinFormReport
                         tmpList.Add(bodyAttachment);
                     }
                     #endregion
-                    else if (section is PdfAttachment)
+                    else if (section is EmbeddedFileAttachment)
                     {
-                        PdfAttachment pdfSect = section as PdfAttachment;
+                        EmbeddedFileAttachment pdfSect = section as EmbeddedFileAttachment;
                         if (pdfSect.HasCoverPage)           //커버 기능이 설정되어 있으면
                         {
-                            PdfAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, pdfSect.Subtitle);
+                            EmbeddedFileAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, pdfSect.Subtitle);
                             tmpList.Add(pdfCover);
                             inList.Add(pdfCover);
                             tmpList.Add(pdfSect);
@@ -272,7 +272,7 @@ namespace WinFormReport
                         BlankAttachment blankSect = section as BlankAttachment;
                         if (blankSect.HasCoverPage)                     //커버 기능이 설정되어 있으면
                         {
-                            PdfAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, blankSect.Subtitle);
+                            EmbeddedFileAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), section.Title, blankSect.Subtitle);
                             tmpList.Add(pdfCover);
                             inList.Add(pdfCover);
                             blankPageList.Add(new Tuple<int, int>(offsetCount + 1, section.Pages));
@@ -292,7 +292,7 @@ namespace WinFormReport
                         // no pages and no bookmark, so the page offsets stay consistent.
                         try
                         {
-                            PdfAttachment embPdf = CreatePdfAttachment(section as EmbeddedFileAttachment);
+                            EmbeddedFileAttachment embPdf = CreatePdfAttachment(section as EmbeddedFileAttachment);
                             if (embPdf != null)
                             {
                                 // The cover flag is copied from the section by
@@ -300,7 +300,7 @@ namespace WinFormReport
                                 // attachment.
                                 if (embPdf.HasCoverPage)           //커버 기능이 설정되어 있으면
                                 {
-                                    PdfAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), embPdf.Title, embPdf.Subtitle);
+                                    EmbeddedFileAttachment pdfCover = CreateCoverPage(Path.Combine(MainForm.TempDir, string.Format("{0}.pdf", Guid.NewGuid())), embPdf.Title, embPdf.Subtitle);
                                     tmpList.Add(pdfCover);
                                     inList.Add(pdfCover);
                                     tmpList.Add(embPdf);
@@ -372,7 +372,7 @@ namespace WinFormReport
                 {
                     File.Delete(sTempPath);
                 }
-                foreach (PdfAttachment pdfAttach in inList)
+                foreach (EmbeddedFileAttachment pdfAttach in inList)
                 {
                     if (pdfAttach.FilePath != null && File.Exists(pdfAttach.FilePath))
                     {
@@ -517,7 +517,7 @@ namespace WinFormReport
                 stamper = new PdfStamper(reader, fs);
                 for (int i = 0; i < pageCount; i++)
                 {
-                    stamper.InsertPage(pageNumber, iTextSharp.text.PageSize.LETTER);
+                    stamper.InsertPage(pageNumber, iTextSharp.text.PageSize.Letter);
                 }
                 return null;
             }
@@ -541,7 +541,7 @@ namespace WinFormReport
         /// Writes a one-page cover with a centred title and subtitle. It returns null on failure,
         /// after showing the error to the user.
         /// </summary>
-        public static PdfAttachment CreateCoverPage(string outPath, string title, string subTitle)
+        public static EmbeddedFileAttachment CreateCoverPage(string outPath, string title, string subTitle)
         {
             iTextSharp.text.Document document = null;
             FileStream fs = null;
@@ -557,11 +557,11 @@ namespace WinFormReport
                 // The leading newlines push the title down the page.
                 iTextSharp.text.Paragraph title1 = new iTextSharp.text.Paragraph("\n\n\n\n\n\n" + title,
                     FontFactory.GetFont(FontFactory.HELVETICA, 26, iTextSharp.text.Font.BOLD,
-                                        new iTextSharp.text.Color(0, 0, 0)));
+                                        new iTextSharp.text.BaseColor(0, 0, 0)));
                 title1.Alignment = Element.ALIGN_CENTER;
                 iTextSharp.text.Paragraph subTitle1 = new iTextSharp.text.Paragraph("\n" + subTitle,
                     FontFactory.GetFont(FontFactory.HELVETICA, 11, iTextSharp.text.Font.ITALIC,
-                                        new iTextSharp.text.Color(0, 0, 0)));
+                                        new iTextSharp.text.BaseColor(0, 0, 0)));
                 subTitle1.Alignment = Element.ALIGN_CENTER;
 
                 Chapter cover = new Chapter(title1, 1);
@@ -570,7 +570,7 @@ namespace WinFormReport
                 cover.Add(subTitle1);
 
                 document.Add(cover);
-                return new PdfAttachment() { FilePath = outPath, TotalPages = 1, SelectionMode = PageSelectionMode.All };
+                return new EmbeddedFileAttachment() { FilePath = outPath, TotalPages = 1, SelectionMode = PageSelectionMode.All };
             }
             catch (Exception e)
             {
@@ -635,7 +635,7 @@ namespace WinFormReport
         /// missing or its type is not handled. PDFs are used in place, while images and
         /// Word-readable documents are converted to a PDF next to the source.
         /// </summary>
-        public static PdfAttachment CreatePdfAttachment(EmbeddedFileAttachment source)
+        public static EmbeddedFileAttachment CreatePdfAttachment(EmbeddedFileAttachment source)
         {
             string sourcePath = source.FilePath;
             if (!File.Exists(sourcePath))
@@ -660,7 +660,7 @@ namespace WinFormReport
             {
                 // Only a source PDF keeps its page selection. Converted files always use all of
                 // their pages.
-                PdfAttachment newAttachment = new PdfAttachment
+                EmbeddedFileAttachment newAttachment = new EmbeddedFileAttachment
                     {
                         FilePath = sourcePath,
                         SelectionMode = source.SelectionMode,
@@ -681,7 +681,7 @@ namespace WinFormReport
                 string stDstPath = sourcePath.Remove(sourcePath.Length - extension.Length) + ".pdf";
                 if (ConvertImageToPdf(sourcePath, stDstPath))
                 {
-                    PdfAttachment newAttachment = new PdfAttachment()
+                    EmbeddedFileAttachment newAttachment = new EmbeddedFileAttachment()
                     {
                         FilePath = stDstPath,
                         SelectionMode = PageSelectionMode.All,
@@ -751,7 +751,7 @@ namespace WinFormReport
                 }
                 // dst is the intended output path even if the conversion failed. GetPageCount then
                 // throws, and the caller skips this section.
-                PdfAttachment newAttachment = new PdfAttachment()
+                EmbeddedFileAttachment newAttachment = new EmbeddedFileAttachment()
                 {
                     FilePath = dst.ToString(),
                     SelectionMode = PageSelectionMode.All,
@@ -770,7 +770,7 @@ namespace WinFormReport
         /// Selectively means pages From to To inclusive, 1-based. It returns the first error
         /// message and stops.
         /// </summary>
-        public static string MergePdf(string outPath, List<PdfAttachment> pdfList)
+        public static string MergePdf(string outPath, List<EmbeddedFileAttachment> pdfList)
         {
             iTextSharp.text.Document document = null;
             FileStream fs = null;
@@ -783,7 +783,7 @@ namespace WinFormReport
                 writer = new PdfCopy(document, fs);
                 document.Open();
 
-                foreach (PdfAttachment pdfInfo in pdfList)
+                foreach (EmbeddedFileAttachment pdfInfo in pdfList)
                 {
                     string workspaceStatus = null;
                     if (pdfInfo.SelectionMode == PageSelectionMode.All)

@@ -3,6 +3,7 @@ using calnoVio.Report.Model;
 using calnoVio.ReportCommon;
 using System;
 using System.IO;
+using Path = System.IO.Path;
 using System.Collections;
 using System.Diagnostics;
 using System.Reflection;
@@ -192,12 +193,12 @@ namespace WinFormReport.Helpers
                     // Only the extension text ".cor" is swapped; if the input has another
                     // extension the path stays the same and the .log checks see the input file
                     // itself.
-                    string logfile = inputFileFullPath.ReplaceString(".cor", ".log", StringComparison.OrdinalIgnoreCase);
+                    string logfile = global::Helpers.Global.ReplaceString(inputFileFullPath, ".cor", ".log", StringComparison.OrdinalIgnoreCase);
 
                     if (File.Exists(logfile))
                     {
-                        File.Copy(logfile, logfile.ReplaceString(".log", ".result", StringComparison.OrdinalIgnoreCase), true);
-                        File.Copy(logfile, logfile.ReplaceString(".log", ".done", StringComparison.OrdinalIgnoreCase), true);
+                        File.Copy(logfile, global::Helpers.Global.ReplaceString(logfile, ".log", ".result", StringComparison.OrdinalIgnoreCase), true);
+                        File.Copy(logfile, global::Helpers.Global.ReplaceString(logfile, ".log", ".done", StringComparison.OrdinalIgnoreCase), true);
                         File.Delete(logfile);
                     }
                 }
@@ -224,7 +225,7 @@ namespace WinFormReport.Helpers
                 catch { }
                 try
                 {
-                    File.Delete(passedFileName.ReplaceString(".txt", ".config", StringComparison.OrdinalIgnoreCase));
+                    File.Delete(global::Helpers.Global.ReplaceString(passedFileName, ".txt", ".config", StringComparison.OrdinalIgnoreCase));
                 }
                 catch { }
             }

@@ -13,7 +13,7 @@ namespace WinFormReport.Helpers
         /// Here logOnly logs without the warning flag, while the other overloads pass bWarning
         /// through.
         /// </summary>
-        public static DialogResult Show(string text, bool logOnly, bool bWarning = false)
+        public static DialogResult Show(string text, bool logOnly = false, bool bWarning = false)
         {
             if (Global.isService)
             {
@@ -37,7 +37,7 @@ namespace WinFormReport.Helpers
             }
         }
 
-        public static DialogResult Warning(string text, bool logOnly, bool bWarning = false)
+        public static DialogResult Warning(string text, bool logOnly = false, bool bWarning = false)
         {
             if (Global.isService)
             {
@@ -170,7 +170,7 @@ namespace WinFormReport.Helpers
         /// Owner overloads attach the dialog to the given window; the same silent modes apply
         /// first.
         /// </summary>
-        public static DialogResult Warning(IWin32Window owner, string text, bool logOnly, bool bWarning = false)
+        public static DialogResult Warning(IWin32Window owner, string text, bool logOnly = false, bool bWarning = false)
         {
             if (Global.isService)
             {

@@ -6,14 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using calnoVio.ioAdvertise;
-using ioUnit2;
-using Newtonsoft.Json;
 using System.Security.Cryptography;
 using PHAReportGenerator;
-using calnoVio.ioAuditorReportGenerator.AuditorReport;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Filtering;
-using calnoVio.Backend.Api.Entities;
 using File = System.IO.File;
 
 namespace WinFormReport.lanneTec

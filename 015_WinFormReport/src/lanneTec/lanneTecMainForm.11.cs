@@ -652,7 +652,7 @@ namespace WinFormReport.lanneTec
                     }
                     else if (secType == "pdf")
                     {
-                        var pdf = new PdfAttachment()
+                        var pdf = new EmbeddedFileAttachment()
                         {
                             Title = userSectionE.Element("title").Value,
                             FilePath = userSectionE.Element("path").Value,

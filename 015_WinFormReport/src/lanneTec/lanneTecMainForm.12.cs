@@ -11,29 +11,14 @@ using PdfSharp.Xps;
 using System.Xml.Linq;
 using System.Windows;
 using System.Windows.Documents;
-using ScObj;
-using Utilities;
-using iO.Serialization.ScDocument;
 using WinFormReport.Helpers;
 using DevExpress.XtraEditors;
 using PHAReportGenerator;
-using calnoVio.Report.PHA;
-using PHAReportGenerator.PHA.ReportGenerator;
 using Helpers;
-using ioAdvertise;
-using calnoVio.ReportCommon.Audit;
-using calnoVio.AuditorReportGenerator.Audit.Report;
 using calnoVio.ReportCommon;
-using calnoVio.AuditorReportGenerator.Model;
-using calnoVio.AuditorReportGenerator.ReportGenerator;
-using WinFormReport.Base;
 using calnoVio.Report.Model;
-using iO.Serialization.Settings.Enum;
-using iO.Serialization.Settings;
-using iO.Serialization.Settings.Constants;
 using calnoVio.ioUnit;
 #if !DEMO
-using RestSharp;
 #endif
 using Global = WinFormReport.Helpers.Global;
 

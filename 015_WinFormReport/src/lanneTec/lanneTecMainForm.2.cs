@@ -13,7 +13,6 @@ using System.Xml;
 using calnoVio.ioAdvertise;
 using calnoVio.PHAGlobal.HelperClasses;
 using calnoVio.ScObj;
-using calnoVio.ScObj.Properties;
 using DevExpress.XtraEditors;
 using WinFormReport.Helpers;
 using WinFormReport.Properties;
@@ -32,7 +31,7 @@ namespace WinFormReport.lanneTec
         public string defaultClientString = "Client Approval";
         public string defaultSupervisorString = "Reviewer Approval";
         public bool bShowPSOCustomInfoDlg = true;
-        private readonly iTextSharp.text.Color _startColor = new iTextSharp.text.Color(195, 214, 155);
+        private readonly iTextSharp.text.BaseColor _startColor = new iTextSharp.text.BaseColor(195, 214, 155);
         private iTextSharp.text.Document _pdfDoc = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(1700, 1100));
         private System.Collections.ArrayList _reportOrder = new System.Collections.ArrayList();
         private System.Collections.ArrayList _nodSummaryColumns = new System.Collections.ArrayList();

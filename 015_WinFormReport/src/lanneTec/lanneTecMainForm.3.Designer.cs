@@ -8,34 +8,13 @@ using WPARAM = System.IntPtr;
 using LPARAM = System.IntPtr;
 using LRESULT = System.IntPtr;
 using DevExpress.XtraTab;
-using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.DXErrorProvider;
 using calnoVio.ioAdvertise;
-using DevExpress.XtraGrid.Columns;
 using log4net;
-using DevExpress.Utils.Menu;
-using DevExpress.XtraRichEdit.API.Word;
-using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraTreeList;
-using calnoVio.zalneTec;
-using DevExpress.XtraGrid.Registrator;
-using DevExpress.XtraTreeList.StyleFormatConditions;
-using DevExpress.XtraGrid;
-using OfficeOpenXml;
-using DevExpress.XtraRichEdit;
-using DevExpress.XtraRichEdit.Layout;
-using DevExpress.XtraRichEdit.Export;
-using DevExpress.XtraRichEdit.API.Native;
-using DevExpress.XtraSplashScreen;
-using System.Net.Http;
+using zalneTec;
 using System.IO.Compression;
-using System.Text.Json;
 using System.Net.Sockets;
 using System.Security.Policy;
-using DevExpress.Pdf.Native;
-using DevExpress.XtraPrinting;
 namespace WinFormReport.lanneTec
 {
     partial class lanneTecMainForm

@@ -418,7 +418,7 @@ namespace WinFormReport.lanneTec
             theWriter = PdfWriter.GetInstance(theDoc, thestream);
             theDoc.Open();
 
-            _shading = PdfShading.SimpleAxial(theWriter, 0, 30, 600, 0, _startColor, iTextSharp.text.Color.WHITE);
+            _shading = PdfShading.SimpleAxial(theWriter, 0, 30, 600, 0, _startColor, iTextSharp.text.BaseColor.WHITE);
             _pattern = new PdfShadingPattern(_shading);
             _color = new ShadingColor(_pattern);
         }

@@ -1,19 +1,13 @@
 using System;
 using System.Windows.Forms;
-using calnoVio.ioDB;
-using calnoVio.ioUnits;
 using WinFormReport.Controls;
 using PHAReportGenerator;
 using log4net;
-using RestSharp;
 using Microsoft.Win32;
 using System.Runtime.Serialization.Json;
 using System.Net.NetworkInformation;
-using Newtonsoft.Json;
 using System.Security.Cryptography;
-using calnoVio.ioCommon;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
-using calnoVio.ioCommon.Data;
 
 namespace WinFormReport.lanneTec
 {

@@ -10,23 +10,11 @@ using calnoVio.ioAdvertise;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
-using Newtonsoft.Json;
-using RestSharp;
 using Label = System.Windows.Forms.Label;
-using Model = calnoVio.ioReportLib.Model;
-using OptForVessel = WinFormReport.ioPSD.OptForVessel;
 using Point = System.Drawing.Point;
 using Unit = calnoVio.ioUnit.Unit;
-using WinFormReport.EquipmentExcel;
-using calnoVio.ioDB6;
-using WinFormReport.PSD;
 using iTextSharp.text.pdf;
-using WinFormReport.PlanningDesign;
-using calnoVio.ioReportLib;
-using WinFormReport.ioPlanDesign;
-using calnoVio.ioAuditorReportGenerator;
-using WinFormReport.DataBridge;
-using ScObj;
+using ioAuditorReportGenerator;
 using System.Windows.Forms;
 
 // ReSharper disable RedundantBoolCompare

@@ -1,23 +1,7 @@
 using DevExpress.Utils;
-using DevExpress.XtraEditors.Controls;
 using calnoVio.ioAdvertise;
-using calnoVio.ioAuditorReportGenerator;
-using calnoVio.ioAuditorReportGenerator.FindingsSummary;
-using calnoVio.ioReport.ReportGenerator.ioReportGenerateModel;
-using calnoVio.ioReport.ReportGenerator.ioReportModelDefinitions;
-using calnoVio.ioReport.ReportGenerator.ioReportModels;
-using calnoVio.ioReportLibrary.Layout.ScObj;
-using calnoVio.ioSystem.Units;
-using calnoVio.zalneTec;
-using calnoVio.PHAReportGenerator.Common;
-using calnoVio.PHAReportGenerator.Models;
-using calnoVio.ReportGenerator.SubReports;
-using Newtonsoft.Json;
-using OlmReport;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
-using ScObj;
+using ioAuditorReportGenerator;
+using zalneTec;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -26,7 +10,6 @@ using System.Drawing;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using WinFormReport.ioOptions;
 
 
 namespace WinFormReport.lanneTec
