@@ -49,11 +49,11 @@ namespace calnoVio.Report.Model.Methods
                 {
                     if (li[4] is calnoVio.DBObj.VarData vdd)
                     {
-                        ExitSS = vdd.Val.ToForce();
+                        ExitSS = UnitTool.ToForce(vdd.Val);
                     }
                     if (li[5] is calnoVio.DBObj.VarData vdd2)
                     {
-                        MaxSS = vdd2.Val.ToForce();
+                        MaxSS = UnitTool.ToForce(vdd2.Val);
                     }
                 }
             }

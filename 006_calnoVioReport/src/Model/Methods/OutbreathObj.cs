@@ -19,7 +19,7 @@ namespace calnoVio.Report.Model.Methods
     public class OutbreathObj: CalcObject
     {
         private DivQuantity reliefRate;
-        const string modelUnitSystem = UnitManager.UNITS_FLOW;
+        const string modelUnitSystem = "flow";
 
         /// <summary>
         /// Create a instance based on the model's name

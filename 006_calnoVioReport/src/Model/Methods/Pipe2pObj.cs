@@ -16,7 +16,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// The two-phase report is always shown in the flow unit system.
         /// </summary>
-        const string modelUnitSystem = UnitManager.UNITS_FLOW;
+        const string modelUnitSystem = "flow";
 
         /// <summary>
         /// Constructs a Pipe2p Object; passes its name in the base constructor.

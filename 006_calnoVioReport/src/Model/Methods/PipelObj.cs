@@ -16,7 +16,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// The liquid pipe report is always cast in the flow unit system.
         /// </summary>
-        const string modelUnitSystem = UnitManager.UNITS_FLOW;
+        const string modelUnitSystem = "flow";
 
         /// <summary>
         /// PipeLiquid calculation object

@@ -19,7 +19,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// WireSection also sets this system as the global one before it fills the tables.
         /// </summary>
-        const string modelUnitSystem = UnitManager.UNITS_FLOW;
+        const string modelUnitSystem = "flow";
 
         //fill them when we know table rows numbers based on stream numbers
         /// <summary>
