@@ -77,6 +77,14 @@ namespace calnoVio.Report.Model
         [ScAttribute]
         public int Edit { get; set; }
 
+        /// <summary>
+        /// Values of Edit: in the Type state the disk is given by its size (NPS), as Constants.Edit_Nps.
+        /// </summary>
+        public static class EditState
+        {
+            public const int Type = Common.Constants.Edit_Nps;
+        }
+
         [ScAttribute]
         public string Nps { get; set; }
 
