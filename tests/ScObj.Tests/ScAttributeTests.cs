@@ -53,6 +53,7 @@ namespace ScObj.Tests
             db.SetVarEntry("V1.vessel.i.T", 300, "T");
             db.SetVarEntry("V1.vessel.i.Pset", 101325, "Pset");
             db.SetVarEntryDesc("V1.vessel.i.Desc", "Feed drum");
+            db.SetVarEntry("units.temperature", UnitConverter.DEGF, "project temperature unit");
             db.SetArray("V1.vessel.o.Ndot", new ArrayData { Data = new double[] { 1, 2, 3, 4, 5, 6 }, Sizes = new[] { 2, 3 } }, "Ndot");
             db.SaveFile();
             return new DBManager(db.FileName);
@@ -85,11 +86,14 @@ namespace ScObj.Tests
             var english = new Vessel("V1");
             SuperHelper.SetUnitSystem(UnitSystem.Metric);
             var metric = new Vessel("V1");
+            SuperHelper.SetUnitSystem(UnitSystem.SuperChems);
+            var project = new Vessel("V1");
             SuperHelper.SetUnitSystem(UnitSystem.Si);
 
             Assert.Equal("80.33", ScBaseObject.GetAttrib(Get("Temp")).ToStr(english.Temp));
             Assert.Equal(26.85, metric.Temp.Val, 6);
             Assert.Equal(300, metric.Temp.SiVal, 6);
+            Assert.Equal("F", project.Temp.UnitDisplay);
         }
 
         [Fact]
