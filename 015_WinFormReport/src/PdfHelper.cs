@@ -204,7 +204,7 @@ namespace WinFormReport
                         // title page of 1 page and a TOC of 2 pages select pages 1 to 3.
                         var tocAttachment = new EmbeddedFileAttachment()
                         {
-                            SelectionMode = PageSelectionMode.Selectively,
+                            SelectionMode = PageSelectionMode.Range,
                             From = 1,
                             To = tocPages,
                             FilePath = reportPdfPath
@@ -238,7 +238,7 @@ namespace WinFormReport
                         // example, with 40 pages and 35 body pages, this selects pages 6 to 40.
                         var bodyAttachment = new EmbeddedFileAttachment()
                         {
-                            SelectionMode = PageSelectionMode.Selectively,
+                            SelectionMode = PageSelectionMode.Range,
                             From = reportPageCount - bodyPages + 1,
                             To = reportPageCount,
                             FilePath = reportPdfPath
@@ -790,7 +790,7 @@ namespace WinFormReport
                     {
                         workspaceStatus = MergePdf(writer, pdfInfo.FilePath);
                     }
-                    else if (pdfInfo.SelectionMode == PageSelectionMode.Selectively)
+                    else if (pdfInfo.SelectionMode == PageSelectionMode.Range)
                     {
                         workspaceStatus = MergePdf(writer, pdfInfo.FilePath, pdfInfo.From, pdfInfo.To);
                     }

@@ -38,9 +38,9 @@ namespace WinFormReport
             userDefined_Full = Path.Combine(Input1, "userDefinedUnits.txt");
             UnitDepot.UserUnits = UnitUtility.LoadUserDefinedUnits(userDefined_Full);
 
-            UnitDepot.SiUnits = UnitUtility.GetUnits(UnitSystem.SI);
-            UnitDepot.EnglishUnits = UnitUtility.GetUnits(UnitSystem.EnglishUnit);
-            UnitDepot.MetricUnits = UnitUtility.GetUnits(UnitSystem.MetricUnit);
+            UnitDepot.SiUnits = UnitUtility.GetUnits(UnitSystem.Si);
+            UnitDepot.EnglishUnits = UnitUtility.GetUnits(UnitSystem.English);
+            UnitDepot.MetricUnits = UnitUtility.GetUnits(UnitSystem.Metric);
         }
 
 
@@ -117,15 +117,15 @@ namespace WinFormReport
             else
             {
                 UnitSystem sys = UnitUtility.GetSystem(unitList);
-                if (sys == UnitSystem.SI)
+                if (sys == UnitSystem.Si)
                 {
                     return "<SI units>";
                 }
-                else if (sys == UnitSystem.EnglishUnit)
+                else if (sys == UnitSystem.English)
                 {
                     return "<English units>";
                 }
-                else if (sys == UnitSystem.MetricUnit)
+                else if (sys == UnitSystem.Metric)
                 {
                     return "<Metric units>";
                 }

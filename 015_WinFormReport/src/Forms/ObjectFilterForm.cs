@@ -29,7 +29,7 @@ namespace WinFormReport.Forms
         public ObjectFilterForm(string corFile, ReportMethodEnum method)
         {
             InitializeComponent();
-            bool equipment = method.HasFlag(ReportMethodEnum.EquipBased);
+            bool equipment = method.HasFlag(ReportMethodEnum.EquipmentBased);
             Text = equipment ? "Select equipment" : "Select scenarios";
             lstObjects.Items.AddRange(LoadNames(corFile, equipment).ToArray());
         }

@@ -159,17 +159,17 @@ namespace WinFormReport.Helpers
         /// </summary>
         public static DLFilterType GetFilterTypeFromString(string filter)
         {
-            if (filter == "LT") { return DLFilterType.LT; }
-            if (filter == "LTE") { return DLFilterType.LTE; }
-            if (filter == "EQ") { return DLFilterType.EQ; }
-            if (filter == "GT") { return DLFilterType.GT; }
-            if (filter == "GTE") { return DLFilterType.GTE; }
+            if (filter == "LT") { return DLFilterType.LessThan; }
+            if (filter == "LTE") { return DLFilterType.LessThanEqualsTo; }
+            if (filter == "EQ") { return DLFilterType.Equals; }
+            if (filter == "GT") { return DLFilterType.GreaterThan; }
+            if (filter == "GTE") { return DLFilterType.GreaterThanEqualsTo; }
             if (filter.ToLower() == "contains") { return DLFilterType.Contains; }
-            if (filter.ToLower() == "notcontains") { return DLFilterType.NotContains; }
-            if (filter == "NOTEQ") { return DLFilterType.NOTEQ; }
+            if (filter.ToLower() == "notcontains") { return DLFilterType.DoesNotContain; }
+            if (filter == "NOTEQ") { return DLFilterType.NotEqualsTo; }
             // Checked last so that names like "notbetween" are not caught by an earlier test;
             // order matters if new names are added.
-            if (filter.ToLower().Contains("between")) { return DLFilterType.BETWEEN; }
+            if (filter.ToLower().Contains("between")) { return DLFilterType.Between; }
 
             return DLFilterType.Other;
         }

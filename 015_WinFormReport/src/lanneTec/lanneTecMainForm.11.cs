@@ -329,14 +329,14 @@ namespace WinFormReport.lanneTec
             // Report methods are checked in order and only the first matching one is used; the
             // per-type files are produced only for the process-loss-event method, and each
             // selected report type adds its own file.
-            if (_uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ByProcessLossEvent))
+            if (_uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScKeyBased))
             {
-                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Full))
+                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.FullReport))
                 {
                     fileList.Add(System.IO.Path.Combine(_uiSettings.OutDir, $"{fileName} - Full.{fileType}"));
                 }
 
-                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Overpressure))
+                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.OverpressureReport))
                 {
                     fileList.Add(System.IO.Path.Combine(_uiSettings.OutDir,
                         $"{fileName} - Overpressure.{fileType}"));
@@ -348,11 +348,11 @@ namespace WinFormReport.lanneTec
                         $"{fileName} - SpecSheet.{fileType}"));
                 }
 
-                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Visio))
+                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.VisioPIDReport))
                 {
                     fileList.Add(System.IO.Path.Combine(_uiSettings.OutDir, $"{fileName} - VisioPID.{fileType}"));
                 }
-                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.PSOFlowDiagram))
+                if (_uiSettings.ReportTypes.HasFlag(ReportTypeEnum.PSODiagram))
                 {
                     fileList.Add(System.IO.Path.Combine(_uiSettings.OutDir, $"{fileName} - PSODiagram.{fileType}"));
                 }
@@ -668,7 +668,7 @@ namespace WinFormReport.lanneTec
                             pdf.SelectionMode = mode;
                             // Page bounds are read only for the Selected mode; other modes leave
                             // From and To at their defaults.
-                            if (mode == PageSelectionMode.Selected)
+                            if (mode == PageSelectionMode.Range)
                             {
                                 pdf.From = int.Parse(pdfMode.Attribute("from").Value);
                                 pdf.To = int.Parse(pdfMode.Attribute("to").Value);

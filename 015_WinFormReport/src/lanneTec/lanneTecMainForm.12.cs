@@ -561,7 +561,7 @@ namespace WinFormReport.lanneTec
                     {
                         RunScKeyBased(bgWorker, workerArgs, uiSettings, reportArgs);
                     }
-                    else if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScBased) || uiSettings.ReportMethod.HasFlag(ReportMethodEnum.EquipBased) || uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ModelBased))
+                    else if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScenarioBased) || uiSettings.ReportMethod.HasFlag(ReportMethodEnum.EquipmentBased) || uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ModelBased))
                     {
                         RunObjectBased(bgWorker, workerArgs, uiSettings, reportArgs);
                     }

@@ -91,11 +91,11 @@ namespace WinFormReport.lanneTec
             }
             // units stays null for every system except USER, so FixedOptions.UnitList is null for
             // the built-in systems.
-            UnitSystem unitSystem = UnitSystem.None;
+            UnitSystem unitSystem = UnitSystem.Other;
             List<calnoVio.ioUnit.Unit> units = null;
             if (rbtnSiUnit.Checked)
             {
-                unitSystem = UnitSystem.SI;
+                unitSystem = UnitSystem.Si;
             }
             else if (rbtnEnglishUnit.Checked)
             {
@@ -107,11 +107,11 @@ namespace WinFormReport.lanneTec
             }
             else if (rbtnScUnit.Checked)
             {
-                unitSystem = UnitSystem.SC;
+                unitSystem = UnitSystem.SuperChems;
             }
             else if (rbtnUserUnits.Checked)
             {
-                unitSystem = UnitSystem.USER;
+                unitSystem = UnitSystem.UserDefined;
 
                 // User units must already have been loaded; choosing the USER radio button alone
                 // is not enough.
@@ -158,27 +158,27 @@ namespace WinFormReport.lanneTec
             }
             if (chkPID.Checked)
             {
-                _uiSettings.ReportTypes |= ReportTypeEnum.PIDFormatingStyle;
+                _uiSettings.ReportTypes |= ReportTypeEnum.VisioPid;
             }
             if (chkFullwithSpecSheet.Checked)
             {
-                _uiSettings.ReportTypes |= ReportTypeEnum.FullReportwithSpecSheet;
+                _uiSettings.ReportTypes |= ReportTypeEnum.FullWithSpecSheets;
             }
             if (chkVisioPageOnly.Checked)
             {
-                _uiSettings.ReportTypes |= ReportTypeEnum.PSVFlowDiagram;
+                _uiSettings.ReportTypes |= ReportTypeEnum.VisioPIDReport;
             }
             if (chkPSFlowDiag.Checked)
             {
                 _uiSettings.ReportTypes |= ReportTypeEnum.PSFlowDiagram;
             }
             if(chkPSFlowDiagPageOnly.Checked) {
-                _uiSettings.ReportTypes |= ReportTypeEnum.PSVFlowDiagramPageOnly;
+                _uiSettings.ReportTypes |= ReportTypeEnum.PSODiagram;
             }
 
             if (rbtnUserLogo.Checked)
             {
-                _uiSettings.FixedOptions.AddOption(OptionEnum.UserLogo);
+                _uiSettings.FixedOptions.AddOption(OptionEnum.UseCompanyLogo);
                 _uiSettings.FixedOptions.UserLogoPath = _currentLogoPath;
             }
             if (chkXps.Checked)
@@ -213,15 +213,15 @@ namespace WinFormReport.lanneTec
             {
                 if (rbtnFormat0.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDot;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                 }
                 else if (rbtnFormat00.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDotZZ;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                 }
                 else if (rbtnFormat000.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDotZZZZ;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                 }
             }
 
@@ -229,15 +229,15 @@ namespace WinFormReport.lanneTec
             {
                 if (rbtnFormat0.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDot;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                 }
                 else if (rbtnFormat00.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDotZZ;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                 }
                 else if (rbtnFormat000.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDotZZZZ;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                 }
             }
 
@@ -260,12 +260,12 @@ namespace WinFormReport.lanneTec
             else if (this.rbtnScBased.Checked)
             {
                 /* SC based report */
-                _uiSettings.ReportMethod = ReportMethodEnum.ScBased;
+                _uiSettings.ReportMethod = ReportMethodEnum.ScenarioBased;
             }
             else if (this.rbtnEquipBased.Checked)
             {
                 /* Equip based report */
-                _uiSettings.ReportMethod = ReportMethodEnum.EquipBased;
+                _uiSettings.ReportMethod = ReportMethodEnum.EquipmentBased;
             }
 
             // Every existing output file for every input is renamed to a backup before any report
@@ -351,12 +351,12 @@ namespace WinFormReport.lanneTec
                 string selectionString;
                 if (rbtnScBased.Checked)
                 {
-                    dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.ScBased);
+                    dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.ScenarioBased);
                     selectionString = "scenarios";
                 }
                 else
                 {
-                    dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.EquipBased);
+                    dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.EquipmentBased);
                     selectionString = "equipments";
                 }
                 if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -390,15 +390,15 @@ namespace WinFormReport.lanneTec
             {
                 if (rbtnFormat0.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDot;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                 }
                 else if (rbtnFormat00.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDotZZ;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                 }
                 else if (rbtnFormat000.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZDotZZZZ;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                 }
             }
            
@@ -485,7 +485,7 @@ namespace WinFormReport.lanneTec
                 {
                     _uiSettings.FixedOptions.ContentSectionSequenceSC = SectionNames.Default_SequenceSC;
                 }
-                TreeNodeCollection allNodes = _uiSettings.FixedOptions.ContentSectionSelectionSC;
+                var allNodes = _uiSettings.FixedOptions.ContentSectionSelectionSC;
                 lanneTecContentFilterForm dlg = new lanneTecContentFilterForm(_uiSettings.FixedOptions.ContentSectionSequenceSC, _uiSettings.FixedOptions.ContentSectionSelectionSC, equipOnly, modelOnly, scKeyBased, this);
                 // The stored sequence and selection change only when the dialog returns OK;
                 // cancelling keeps the previous choice.
@@ -503,7 +503,7 @@ namespace WinFormReport.lanneTec
                     _uiSettings.FixedOptions.ContentSectionSequence = SectionNames.Default_Sequence;
                 }
 
-                TreeNodeCollection allNodes = _uiSettings.FixedOptions.ContentSectionSelection;
+                var allNodes = _uiSettings.FixedOptions.ContentSectionSelection;
                 lanneTecContentFilterForm dlg = new lanneTecContentFilterForm(_uiSettings.FixedOptions.ContentSectionSequence, _uiSettings.FixedOptions.ContentSectionSelection, equipOnly, modelOnly, scKeyBased, this);
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
@@ -561,7 +561,7 @@ namespace WinFormReport.lanneTec
             else if (rbtnScBased.Checked)
             {
                 Cursor = Cursors.WaitCursor;
-                ObjectFilterForm dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.ScBased);
+                ObjectFilterForm dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.ScenarioBased);
                 Cursor = Cursors.Default;
                 string selectionString = "scenarios";
                 if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -578,7 +578,7 @@ namespace WinFormReport.lanneTec
             else if (rbtnEquipBased.Checked)
             {
                 Cursor = Cursors.WaitCursor;
-                ObjectFilterForm dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.EquipBased);
+                ObjectFilterForm dlg = new ObjectFilterForm(_uiSettings.InputFiles[0], ReportMethodEnum.EquipmentBased);
                 Cursor = Cursors.Default;
                 string selectionString = "equipments";
                 if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -875,11 +875,11 @@ namespace WinFormReport.lanneTec
         /// <returns></returns>
         public UnitSystem GetCurrentSelectedUnits()
         {
-            UnitSystem unitSystem = UnitSystem.None;
+            UnitSystem unitSystem = UnitSystem.Other;
 
             if (rbtnSiUnit.Checked)
             {
-                unitSystem = UnitSystem.SI;
+                unitSystem = UnitSystem.Si;
             }
             else if (rbtnEnglishUnit.Checked)
             {
@@ -891,11 +891,11 @@ namespace WinFormReport.lanneTec
             }
             else if (rbtnScUnit.Checked)
             {
-                unitSystem = UnitSystem.SC;
+                unitSystem = UnitSystem.SuperChems;
             }
             else if (rbtnUserUnits.Checked)
             {
-                unitSystem = UnitSystem.USER;
+                unitSystem = UnitSystem.UserDefined;
 
                 // USER is returned even when no user units are loaded. The warning is the only
                 // signal, so callers must check _userDefinedUnits themselves.

@@ -19,6 +19,7 @@ using WinFormReport.Helpers;
 using WinFormReport.Properties;
 using Global = WinFormReport.Helpers.Global;
 using Path = calnoVio.Base.Path;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 namespace WinFormReport.lanneTec
 {
     public partial class lanneTecMainForm : XtraForm
@@ -34,21 +35,21 @@ namespace WinFormReport.lanneTec
             List<string> files = new List<string>();
             txtOutput.Clear();
             chkFull.Checked = true;
-            const UnitSystem selectedSystem = UnitSystem.EnglishInch;
+            const UnitSystem selectedSystem = UnitSystem.English;
             chkPdf.Checked = true;
             _uiSettings.InputFiles = files;
             _uiSettings.ClearOptions();
             _uiSettings.OutDir = cmbDir.Text;
             // |= adds FULL to the report types ClearOptions left behind instead of replacing them.
-            _uiSettings.ReportTypes |= ReportTypeEnum.FULL;
+            _uiSettings.ReportTypes |= ReportTypeEnum.FullReport;
             _uiSettings.FixedOptions.CoverFontSize = GetFontSizeType();
-            _uiSettings.FixedOptions.Accuracy = AccuracyEnum.FOUR_SIGNIFICANT;
+            _uiSettings.FixedOptions.Accuracy = AccuracyEnum.NoRoundingAtAll;
             _uiSettings.FixedOptions.SelectedSystem = selectedSystem;
             // A null unit list and a null section list take the place of any explicit selection
             // left from an earlier run.
             _uiSettings.FixedOptions.UnitList = null;
             _uiSettings.FixedOptions.SectionList = null;
-            _uiSettings.ReportMethod = ReportMethodEnum.Gamma;
+            _uiSettings.ReportMethod = ReportMethodEnum.AuditStreamsByVessel;
             txtOutput.Text = "";
             _currMsg = "";
             _prevMsg = "";

@@ -119,7 +119,7 @@ namespace WinFormReport.lanneTec
 
                     // The file is processed before the viewer opens it, so the viewer shows the
                     // finished file and does not hold it open while it is being changed.
-                    EncryptPDF(PdfFile,adsfile);
+                    calnoVio.PHAGlobal.Reporter.EncryptPDF(PdfFile,adsfile);
                     Process.Start(new ProcessStartInfo(PdfFile));
                 }
             }
@@ -418,7 +418,7 @@ namespace WinFormReport.lanneTec
             theWriter = PdfWriter.GetInstance(theDoc, thestream);
             theDoc.Open();
 
-            _shading = PdfShading.SimpleAxial(theWriter, 0, 30, 600, 0, _startColor, iTextSharp.text.BaseColor.WHITE);
+            _shading = PdfShading.SimpleAxial(theWriter, 0, 30, 600, 0, _startColor, iTextSharp.text.BaseColor.White);
             _pattern = new PdfShadingPattern(_shading);
             _color = new ShadingColor(_pattern);
         }

@@ -11,6 +11,8 @@ using DevExpress.XtraEditors;
 using calnoVio.PHAGlobal;
 using WinFormReport.Helpers;
 using calnoVio.PHAGlobal.HelperClasses;
+using static calnoVio.PHAGlobal.HelperClasses.Enumerations;
+using calnoVio.PHAGlobal.Classes;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using PHAGlobal = calnoVio.PHAGlobal;
@@ -265,7 +267,7 @@ namespace WinFormReport.lanneTec
 						sectionOrder = sectionOrder + rootIndex + 1 + ReportNodesRoot.Nodes.Count;
 
 					oSection.Order = sectionOrder;
-					oSection.SectionType = ReportSectionType.ProjectDescription;
+					oSection.SectionType = ReportSectionType.ProjectInfo;
 
 					PHAGlobal.Reporter.options.Sections.Add(oSection);
 				}
@@ -393,7 +395,7 @@ namespace WinFormReport.lanneTec
 					
 					//Set to highest
 					oSection.Order = Int32.MaxValue;
-					oSection.SectionType = ReportSectionType.Appendices;
+					oSection.SectionType = ReportSectionType.Appendix;
 					PHAGlobal.Reporter.options.Sections.Add(oSection);
 				}
 
@@ -408,7 +410,7 @@ namespace WinFormReport.lanneTec
 					// Base nodes take consecutive orders starting at rootIndex. For example, with
 					// rootIndex 2 the nodes get orders 2, 3, 4 and so on, in tree order.
 					oSection.Order = ReportNodesRoot.Nodes.IndexOf(oNode) + rootIndex;
-					oSection.SectionType = ReportSectionType.BaseNode;
+					oSection.SectionType = ReportSectionType.Node;
 					PHAGlobal.Reporter.options.Sections.Add(oSection);
 				}
 

@@ -268,11 +268,11 @@ namespace WinFormReport.lanneTec
             // Custom_Units remains the system only when no unit option is checked. A null unitList
             // means the chosen built-in system is used. A list is passed only for user-defined
             // units.
-            UnitSystem selectedSystem = UnitSystem.Custom_Units;
+            UnitSystem selectedSystem = UnitSystem.UserDefined;
             List<Unit> unitList = null;
             if (rbtnSiUnit.Checked)
             {
-                selectedSystem = UnitSystem.SI;
+                selectedSystem = UnitSystem.Si;
             }
             else if (rbtnEnglishUnit.Checked)
             {
@@ -318,11 +318,11 @@ namespace WinFormReport.lanneTec
             // ENABLE OPTIONS
             if (chkFull.Checked)
             {
-                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.Full;
+                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.FullReport;
             }
             if (chkOverpressure.Checked)
             {
-                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.Overpressure;
+                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.OverpressureReport;
             }
             if (chkSpecSheet.Checked)
             {
@@ -330,7 +330,7 @@ namespace WinFormReport.lanneTec
             }
             if (chkPID.Checked)
             {
-                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.PID;
+                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.VisioPid;
             }
             if (chkFullwithSpecSheet.Checked)
             {
@@ -338,33 +338,33 @@ namespace WinFormReport.lanneTec
             }
             if (chkVisioPageOnly.Checked)
             {
-                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.VisioPageOnly;
+                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.VisioPIDReport;
             }
             if (chkPSFlowDiag.Checked)
             {
-                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.PSFlowDiag;
+                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.PSFlowDiagram;
             }
             if (chkPSFlowDiagPageOnly.Checked)
             {
-                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.PSFlowDiagPageOnly;
+                _uiSettings.ReportTypes = _uiSettings.ReportTypes | ReportTypeEnum.PSODiagram;
             }
             if (rbtnUserLogo.Checked)
             {
-                _uiSettings.FixedOptions.AddOption(OptionEnum.UserLogo);
+                _uiSettings.FixedOptions.AddOption(OptionEnum.UseCompanyLogo);
                 _uiSettings.FixedOptions.UserLogoPath = _currentLogoPath;
             }
             if (chkXps.Checked)
             {
-                _uiSettings.FixedOptions.AddOption(OptionEnum.GenerateXps);
+                _uiSettings.FixedOptions.AddOption(OptionEnum.Xps);
             }
             if (chkPdf.Checked)
             {
-                _uiSettings.FixedOptions.AddOption(OptionEnum.GeneratePdf);
+                _uiSettings.FixedOptions.AddOption(OptionEnum.Pdf);
             }
             _uiSettings.FixedOptions.CoverFontSize = GetFontSizeType();
 
             // TOLERANCE
-            _uiSettings.FixedOptions.Accuracy = AccuracyEnum.FullDigits;
+            _uiSettings.FixedOptions.Accuracy = AccuracyEnum.NoRoundingAtAll;
             if (!String.IsNullOrEmpty(Global.percentTolerance))
             {
                 if (Global.percentTolerance == "0")
@@ -387,30 +387,30 @@ namespace WinFormReport.lanneTec
             {
                 if (rbtnFormat0.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZeroDecimal;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                 }
                 else if (rbtnFormat00.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.OneDecimal;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                 }
                 else if (rbtnFormat000.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.TwoDecimals;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                 }
             }
             if (chkTolerance.Checked)
             {
                 if (rbtnFormat0.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.ZeroDecimal;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                 }
                 else if (rbtnFormat00.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.OneDecimal;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                 }
                 else if (rbtnFormat000.Checked)
                 {
-                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.TwoDecimals;
+                    _uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                 }
             }
 
