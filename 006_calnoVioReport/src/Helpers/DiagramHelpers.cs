@@ -78,7 +78,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
         {
             if (!HasDrawing(entry))
                 return new List<string>();
-            string file = Path.Combine(Base.Path.GetFolder(), Guid.NewGuid().ToString("N") + ".vsd");
+            string file = Path.Combine(Base.Path.GetFolder(), Guid.NewGuid().ToString("N") + ".vsdx");
             if (!SuperHelper.Db.GetVisio(entry, file))
                 return new List<string>();
             string dir = Run("VisioConverter.exe", "\"" + file + "\" \"{0}\"" + (mode == null ? "" : " " + mode));
