@@ -9,18 +9,11 @@ using System.IO;
 
 using calnoVio.ReportCommon;
 using calnoVio.ioUnit;
+using WinFormReport.Forms;
 
-using Tools = WinFormReport.Helpers.Tools;
 using System.Xml.Linq;
-using ScObj;
-using Newtonsoft.Json.Linq;
 using System.Drawing.Drawing2D;
-using calnoVio;
-using calnoVio.zalneTec;
-using Newtonsoft.Json;
 using Global = WinFormReport.Helpers.Global;
-using HandleProgress = WinFormReport.Helpers.HandleProgress;
-using Tool = WinFormReport.Helpers.Tool;
 
 namespace WinFormReport
 {
@@ -859,22 +852,22 @@ namespace WinFormReport
 		{
 			// UserDef stays when the SC unit or user unit button is checked. SC shows no dialog,
 			// and the user-unit selection is handled by the block below.
-			UnitSystem target = UnitSystem.UserDef;
+			UnitSystem target = UnitSystem.UserDefined;
 
 			if (rbtnSiUnit.Checked)
 			{
-				target = UnitSystem.SI;
+				target = UnitSystem.Si;
 			}
 			else if (rbtnEnglishUnit.Checked)
 			{
-				target = UnitSystem.Engineering;
+				target = UnitSystem.English;
 			}
 			else if (rbtnMetricUnit.Checked)
 			{
 				target = UnitSystem.Metric;
 			}
 
-			if (target != UnitSystem.UserDef)
+			if (target != UnitSystem.UserDefined)
 			{
 				ViewUnitForm form = new ViewUnitForm(target) { Owner = this };
 				form.ShowDialog();

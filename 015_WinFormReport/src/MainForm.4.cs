@@ -8,26 +8,18 @@ using System.Runtime.CompilerServices;
 using Microsoft.Win32;
 using System.Linq;
 using WinFormReport.Forms;
+using WinFormReport.lanneTec;
 
 using WinFormReport.Controls;
 using WinFormReport.Helpers;
 using calnoVio.ScObj;
-using calnoVio.Help;
-using calnoVio.AuditorReport;
 
 using calnoVio.ReportCommon;
-using calnoVio.Report.Reports.FaultTree;
-using calnoVio.Report.Reports.PipeHydrostatics;
 using calnoVio.Report.Reports.ReliefDevices;
-using calnoVio.Logging;
-using calnoVio.Exceptions;
-using calnoVio.Advertise;
 using System.IO;
 using calnoVio.ioUnit;
 using calnoVio.DBObj;
 using zalneTec;
-using zalneTec.Tools;
-using ioLayout.BackEnd.Schedules.Page;
 
 namespace WinFormReport
 {
@@ -88,7 +80,7 @@ namespace WinFormReport
 
                 // Only the first checked file feeds the scenario filter; any further checked files
                 // are passed on in InputFiles but not offered for selection.
-                ObjectFilterForm objectFilterForm = new ObjectFilterForm(checkedFiles[0], ReportMethodEnum.Scenario_Based);
+                ObjectFilterForm objectFilterForm = new ObjectFilterForm(checkedFiles[0], ReportMethodEnum.ScenarioBased);
                 this.Cursor = Cursors.Default;
                 if (objectFilterForm.ShowDialog(this) == DialogResult.OK)
                 {
@@ -126,27 +118,27 @@ namespace WinFormReport
                 return;
             }
 
-            UnitSystem selectedUnitEnum = UnitSystem.UNKNOWN;
+            UnitSystem selectedUnitEnum = UnitSystem.Other;
             List<Unit> unitList = null;
             if (rbtnSiUnit.Checked)
             {
-                selectedUnitEnum = UnitSystem.SI_UNIT;
+                selectedUnitEnum = UnitSystem.Si;
             }
             else if (rbtnEnglishUnit.Checked)
             {
-                selectedUnitEnum = UnitSystem.ENGLISH_UNIT;
+                selectedUnitEnum = UnitSystem.English;
             }
             else if (rbtnMetricUnit.Checked)
             {
-                selectedUnitEnum = UnitSystem.METRIC_UNIT;
+                selectedUnitEnum = UnitSystem.Metric;
             }
             else if (rbtnScUnit.Checked)
             {
-                selectedUnitEnum = UnitSystem.ADVANCE;
+                selectedUnitEnum = UnitSystem.SuperChems;
             }
             else if (rbtnUserUnits.Checked)
             {
-                selectedUnitEnum = UnitSystem.USER_DEFINED_UNIT;
+                selectedUnitEnum = UnitSystem.UserDefined;
                 // A null list stops the run, but an empty user-defined list is accepted.
                 if (userDefinedUnits == null)
                 {
@@ -219,81 +211,81 @@ namespace WinFormReport
             // testing Enabled.
             if (chkFull.Checked)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.FULL_REPORT;
+                uiSettings.ReportTypes |= ReportTypeEnum.FullReport;
             }
 
             if (chkOverpressure.Checked && chkOverpressure.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.OVERPRESSURE_REPORT;
+                uiSettings.ReportTypes |= ReportTypeEnum.OverpressureReport;
             }
 
             // The Excel flag is only added together with the spec sheet flag, never on its own.
             if (chkSpecSheet.Checked && chkSpecSheet.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.DEVICE_SPEC_SHEET;
+                uiSettings.ReportTypes |= ReportTypeEnum.SpecSheet;
                 if (chkSpecSheetExcel.Checked && chkSpecSheetExcel.Enabled)
                 {
-                    uiSettings.ReportTypes |= ReportTypeEnum.EXCEL_FORMAT;
+                    uiSettings.ReportTypes |= ReportTypeEnum.FileIO_ExcelSpecSheet;
                 }
             }
 
             if (chkPID.Checked && chkPID.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.GENERATE_PID;
+                uiSettings.ReportTypes |= ReportTypeEnum.VisioPid;
             }
             if (chkFullwithSpecSheet.Checked && chkFullwithSpecSheet.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.FULL_WITH_SPEC_SHEET;
+                uiSettings.ReportTypes |= ReportTypeEnum.FullWithSpecSheets;
             }
 
             if (chkVisioPageOnly.Checked && chkVisioPageOnly.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.GENERATE_PID_ONLY;
+                uiSettings.ReportTypes |= ReportTypeEnum.VisioPIDReport;
             }
             if (chkPSFlowDiag.Checked && chkPSFlowDiag.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.GENERATE_PSFLOW;
+                uiSettings.ReportTypes |= ReportTypeEnum.PSFlowDiagram;
             }
 
             if (chkPSFlowDiagPageOnly.Checked && chkPSFlowDiagPageOnly.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.GENERATE_PSFLOWONLY;
+                uiSettings.ReportTypes |= ReportTypeEnum.PSODiagram;
             }
             #region PFD flow diagram
             if (chkPFDFlowDiag.Checked && chkPFDFlowDiag.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.GENERATE_PFDFLOW;
+                uiSettings.ReportTypes |= ReportTypeEnum.PFDFlowDiagram;
             }
             if (chkPFDFlowDiagPageOnly.Checked && chkPFDFlowDiagPageOnly.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.GENERATE_PFDFLOWONLY;
+                uiSettings.ReportTypes |= ReportTypeEnum.PFDDiagramReport;
             }
             #endregion
             if (chkIncludeFaultTree.Checked && chkIncludeFaultTree.Enabled)
             {
-                uiSettings.ReportTypes |= ReportTypeEnum.INCLUDE_FAULTRTEE;
+                uiSettings.ReportTypes |= ReportTypeEnum.FaultTree;
             }
 
             //-----------
             if (rbtnUserLogo.Checked)
             {
-                uiSettings.FixedOptions.AddOption(OptionEnum.SHOW_CUSTOM_LOGO);
+                uiSettings.FixedOptions.AddOption(OptionEnum.UseCompanyLogo);
             }
             uiSettings.FixedOptions.UserLogoPath = currentLogoPath;
             //-----------
             if (chkXps.Checked)
             {
-                uiSettings.FixedOptions.AddOption(OptionEnum.GENERATE_XPS);
+                uiSettings.FixedOptions.AddOption(OptionEnum.Xps);
             }
             if (chkPdf.Checked)
             {
-                uiSettings.FixedOptions.AddOption(OptionEnum.GENERATE_PDF);
+                uiSettings.FixedOptions.AddOption(OptionEnum.Pdf);
             }
             uiSettings.FixedOptions.CoverFontSize = GetFontSizeType();
 
             // Accuracy starts at Integer and only the sig-digit combo below can raise it; the
             // radio buttons set from Global.percentTolerance change the UI but not this value.
-            uiSettings.FixedOptions.Accuracy = AccuracyEnum.Integer;
+            uiSettings.FixedOptions.Accuracy = AccuracyEnum.NoRoundingAtAll;
             if (!string.IsNullOrEmpty(Global.percentTolerance))
             {
                 if (Global.percentTolerance == "0")
@@ -321,19 +313,19 @@ namespace WinFormReport
                         rbtnFormat0.Checked = true;
                         rbtnFormat00.Checked = false;
                         rbtnFormat000.Checked = false;
-                        uiSettings.FixedOptions.Accuracy = AccuracyEnum.OneDigit;
+                        uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                         break;
                     case "0.0":
                         rbtnFormat0.Checked = false;
                         rbtnFormat00.Checked = true;
                         rbtnFormat000.Checked = false;
-                        uiSettings.FixedOptions.Accuracy = AccuracyEnum.TwoDigit;
+                        uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                         break;
                     case "0.00":
                         rbtnFormat0.Checked = false;
                         rbtnFormat00.Checked = false;
                         rbtnFormat000.Checked = true;
-                        uiSettings.FixedOptions.Accuracy = AccuracyEnum.ThreeDigit;
+                        uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                         break;
                     // Any other text, or no selection, leaves Accuracy at Integer.
                     default:
@@ -355,19 +347,19 @@ namespace WinFormReport
             //-----------
             if (rbtnScKeyBased.Checked)
             {
-                uiSettings.ReportMethod = ReportMethodEnum.Relief_Scenario_Based;
+                uiSettings.ReportMethod = ReportMethodEnum.ScKeyBased;
             }
             else if (rbtnModelBased.Checked)
             {
-                uiSettings.ReportMethod = ReportMethodEnum.Simulation_Model_Based;
+                uiSettings.ReportMethod = ReportMethodEnum.ModelBased;
             }
             else if (rbtnScBased.Checked)
             {
-                uiSettings.ReportMethod = ReportMethodEnum.Scenario_Based;
+                uiSettings.ReportMethod = ReportMethodEnum.ScenarioBased;
             }
             else if (rbtnEquipBased.Checked)
             {
-                uiSettings.ReportMethod = ReportMethodEnum.Equipment_Based;
+                uiSettings.ReportMethod = ReportMethodEnum.EquipmentBased;
             }
 
             // Every existing output file is moved aside before any report is built; an IOException
@@ -376,7 +368,7 @@ namespace WinFormReport
             {
                 try
                 {
-                    string[] outNames = GetOutputFileNames(inFull);
+                    List<string> outNames = GetOutputFileNames(inFull);
                     foreach (string outFull in outNames)
                     {
                         if (File.Exists(outFull))
@@ -444,13 +436,13 @@ namespace WinFormReport
                 if (rbtnScBased.Checked)
                 {
                     objectFilterForm = new ObjectFilterForm(uiSettings.InputFiles[0],
-                        ReportMethodEnum.Scenario_Based);
+                        ReportMethodEnum.ScenarioBased);
                     title = "scenarios";
                 }
                 else
                 {
                     objectFilterForm = new ObjectFilterForm(uiSettings.InputFiles[0],
-                        ReportMethodEnum.Equipment_Based);
+                        ReportMethodEnum.EquipmentBased);
                     title = "equipments";
                 }
                 this.Cursor = Cursors.Default;
@@ -479,20 +471,20 @@ namespace WinFormReport
         /// </summary>
         public AccuracyEnum GetFixedAccuracyOption()
         {
-            uiSettings.FixedOptions.Accuracy = AccuracyEnum.Integer;
+            uiSettings.FixedOptions.Accuracy = AccuracyEnum.NoRoundingAtAll;
             if (chkTolerance.Checked)
             {
                 if (rbtnFormat0.Checked)
                 {
-                    uiSettings.FixedOptions.Accuracy = AccuracyEnum.OneDigit;
+                    uiSettings.FixedOptions.Accuracy = AccuracyEnum.One;
                 }
                 else if (rbtnFormat00.Checked)
                 {
-                    uiSettings.FixedOptions.Accuracy = AccuracyEnum.TwoDigit;
+                    uiSettings.FixedOptions.Accuracy = AccuracyEnum.Tenths;
                 }
                 else if (rbtnFormat000.Checked)
                 {
-                    uiSettings.FixedOptions.Accuracy = AccuracyEnum.ThreeDigit;
+                    uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                 }
             }
             return uiSettings.FixedOptions.Accuracy;
@@ -544,6 +536,14 @@ namespace WinFormReport
             if (!chkFull.Checked)
             {
                 chkFullwithSpecSheet.Checked = chkFull.Checked;
+            }
+
+            // The full report's cover carries the approval block: its wording is asked for when
+            // the user checks Full.
+            if (chkFull.Checked && !Global.isService && Global.MainFormLoaded && this.bShowPSOCustomInfoDlg)
+            {
+                using (var approval = new CustomTextApproval.CustomApprovalText(this))
+                    approval.ShowDialog(this);
             }
 
             #region PsoFlow diagram
@@ -863,7 +863,7 @@ namespace WinFormReport
                 {
                     uiSettings.FixedOptions.ContentSectionSequenceSC = SectionNames.Default_SequenceSC;
                 }
-                ContentFilterForm form = new ContentFilterForm(uiSettings.FixedOptions.ContentSectionSequenceSC,
+                lanneTecContentFilterForm form = new lanneTecContentFilterForm(uiSettings.FixedOptions.ContentSectionSequenceSC,
                     uiSettings.FixedOptions.ContentSectionSelectionSC, isVesselAssessment, isAuditReport, useSpectCaptionSC, this);
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {
@@ -885,7 +885,7 @@ namespace WinFormReport
                 uiSettings.FixedOptions.ContentSectionSelection = 8388607;
             }
             {
-                ContentFilterForm form = new ContentFilterForm(uiSettings.FixedOptions.ContentSectionSequence,
+                lanneTecContentFilterForm form = new lanneTecContentFilterForm(uiSettings.FixedOptions.ContentSectionSequence,
                      uiSettings.FixedOptions.ContentSectionSelection, isVesselAssessment, isAuditReport, useSpectCaptionSC, this);
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {

@@ -10,9 +10,6 @@ using System.Security.Policy;
 
 using calnoVio.ReportCommon;
 using calnoVio.ScObj;
-using DevExpress.Data;
-using calnoVio.Base.Models;
-using Newtonsoft.Json;
 using calnoVio.Report.Model;
 using WinFormReport.Helpers;
 
@@ -735,15 +732,15 @@ namespace WinFormReport
             List<string> pdfFullNames = new List<string>();
             // The order is xps, then pdf, then docx, and each enabled format adds its own set of
             // names for the same input file.
-            if (uiSettings.FixedOptions.Has(OptionEnum.IsXpsVisible))
+            if (uiSettings.FixedOptions.Has(OptionEnum.Xps))
             {
                 pdfFullNames.AddRange(GetOutputFileNames(fileFull, "xps"));
             }
-            if (uiSettings.FixedOptions.Has(OptionEnum.IsVisible))
+            if (uiSettings.FixedOptions.Has(OptionEnum.Pdf))
             {
                 pdfFullNames.AddRange(GetOutputFileNames(fileFull, "pdf"));
             }
-            if (uiSettings.FixedOptions.Has(OptionEnum.IsDocXVisible))
+            if (uiSettings.FixedOptions.Has(OptionEnum.Docx))
             {
                 pdfFullNames.AddRange(GetOutputFileNames(fileFull, "docx"));
             }
@@ -758,20 +755,20 @@ namespace WinFormReport
             // methods are checked in order, and the first flag that is set yields a single name.
             if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScKeyBased))
             {
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Full_Report))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.FullReport))
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - Full.{1}", fileName, fileType)));
                 }
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.OverpressureOnly))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.OverpressureReport))
                 {
                     names.Add(Path
                     .Combine(uiSettings.OutDir, string.Format("{0} - Overpressure.{1}", fileName, fileType)));
                 }
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Spec_Sheet))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.SpecSheet))
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - SpecSheet.{1}", fileName, fileType)));
                 }
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Spec_VISIOPID))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.VisioPIDReport))
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - VisioPID.{1}", fileName, fileType)));
                 }
@@ -779,18 +776,18 @@ namespace WinFormReport
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - PSFlowDiagram.{1}", fileName, fileType)));
                 }
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Spec_VISIOPFD))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.PFDDiagramReport))
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - PFDFlowDiagram.{1}", fileName, fileType)));
                 }
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.Spec_SheetXLS))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.FileIO_ExcelSpecSheet))
                 {
                     // The spec-sheet workbook is always .xlsx, whatever fileType is, so calling
                     // this for several formats adds the same workbook path each time.
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - SpecSheets.xlsx", fileName)));
                 }
             }
-            else if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScBased))
+            else if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScenarioBased))
             {
                 names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - ScenarioBased.{1}", fileName, fileType)));
             }

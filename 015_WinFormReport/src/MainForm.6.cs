@@ -10,11 +10,9 @@ using System.Xml.Linq;
 using WinFormReport.Helpers;
 using calnoVio.ioUnit;
 using Microsoft.Win32;
-using RestSharp;
 using calnoVio.ScObj;
 using System.Text;
 using System.Security.Cryptography;
-using Newtonsoft.Json.Linq;
 
 using calnoVio.ReportCommon;
 

@@ -1,33 +1,12 @@
 using log4net;
 using log4net.Config;
 using DevExpress.XtraEditors;
-using ioAdvertise;
-using ioReportLib.Report.Cover.DataHelper;
-using ioReportLib.Report.CoverReport.CoverPage;
-using WinFormReport.Properties;
-using iORule.SettingsUtil;
-using iORule.SettingsUtil.Reader;
-using iORule.SettingsUtil.Writer;
-using calnoVio.Common;
 using calnoVio.DBObj;
 using calnoVio.ioUnit;
 using calnoVio.Report.Common;
-using calnoVio.Report.Contracts;
-using calnoVio.Report.EquipmentReport.DischargeStatus;
-using calnoVio.Report.EquipmentReport.EquipmentReportHelper.TableSettings;
-using calnoVio.Report.EquipmentReport.RelatedProperties;
-using EnvironmentHelper;
 using Helpers;
 using calnoVio.ReportCommon;
-using calnoVio.ReportCommon.Cover.DataHelper;
-using calnoVio.ReportCommon.Cover.SiteInformation;
-using calnoVio.ReportCommon.CoverReport.CoverPage;
-using calnoVio.Report.LetterReport;
-using calnoVio.Scenarios;
 using calnoVio.ScObj;
-using calnoVio.Tools;
-using calnoVio.Report.Common.CommonUtility;
-using calnoVio.Report.LetterReport.SignificantBasisEvent;
 using WinFormReport.Controls;
 using WinFormReport.Forms;
 using WinFormReport.Helpers;
@@ -40,7 +19,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Newtonsoft.Json;
 using Global = WinFormReport.Helpers.Global;
 
 namespace WinFormReport
@@ -269,7 +247,7 @@ namespace WinFormReport
                     }
                     else if (subValue == "pdf")
                     {
-                        PdfAttachment tempSec = new PdfAttachment();
+                        EmbeddedFileAttachment tempSec = new EmbeddedFileAttachment();
                         tempSec.Title = elem.Element("title").Value;
                         tempSec.FilePath = elem.Element("path").Value;
                         tempSec.TotalPages = int.Parse(elem.Element("pages").Value);
@@ -737,7 +715,7 @@ namespace WinFormReport
             thread.SetApartmentState(ApartmentState.STA);
             // The sender and DoWorkEventArgs are passed along so the STA thread can report
             // progress and set Result or Cancel on the same worker.
-            thread.Start(new WorkerParameters { Sender = sender, Args = e, UISettings = uiSettings });
+            thread.Start(new workerParameters { Sender = sender, Args = e, UISettings = uiSettings });
             try
             {
                 thread.Join();

@@ -72,7 +72,7 @@ namespace WinFormReport
             List<Unit> unitSystemUser = null;
             if (rbtnSiUnit.Checked)
             {
-                unitSystem = UnitSystem.SI;
+                unitSystem = UnitSystem.Si;
             }
             else if (rbtnEnglishUnit.Checked)
             {
@@ -84,11 +84,11 @@ namespace WinFormReport
             }
             else if (rbtnScUnit.Checked)
             {
-                unitSystem = UnitSystem.SuperchemsIUnits;
+                unitSystem = UnitSystem.SuperChems;
             }
             else if (rbtnUserUnits.Checked)
             {
-                unitSystem = UnitSystem.User;
+                unitSystem = UnitSystem.UserDefined;
                 // User units require a loaded unit list; without one the run is aborted here,
                 // after BeforeDoWork has already run, and the settings group is made to blink to
                 // draw attention.
@@ -145,9 +145,11 @@ namespace WinFormReport
 
             try
             {
-                var discussionList = new DiscussionListHelper();
+                var discussionList = new SYRAVIODiscussionListHelper();
                 var fixedAccuracyOption = GetFixedAccuracyOption();
-                e.Result = discussionList.CreateReport(list, out_dir,unitType, fixedAccuracyOption, bReliefSystemChoice, bDisplayAllFlow);
+                e.Result = discussionList.CreateReport(list, out_dir,unitType, fixedAccuracyOption, bReliefSystemChoice, bDisplayAllFlow,
+                    Helper.selectedDLColumns ?? new ArrayList(), (BackgroundWorker)sender, e, Global.continueforUnPrepared, userDefinedUnits,
+                    Helper.chkEquipVal, Global.iBankPath, Global.tBankPath, Helper.columnsOperator);
             }
             catch (Exception ex)
             {
@@ -194,7 +196,7 @@ namespace WinFormReport
             Thread wbaThread = new Thread(this.DoRealWordReportWork);
             wbaThread.SetApartmentState(ApartmentState.STA);
 
-            wbaThread.Start(new WorkerParameters { Sender = sender, Args = e });
+            wbaThread.Start(new workerParameters { Sender = sender, Args = e });
             wbaThread.Join();
         }
 
@@ -432,7 +434,7 @@ namespace WinFormReport
         private void CleanupTempCorFiles()
         {
             string tempFolder = "";
-            foreach(var analyticCorFile in Helper.analyticsCorFiles)
+            foreach(CorFile analyticCorFile in Helper.analyticsCorFiles)
             {
                 if (String.IsNullOrEmpty(tempFolder))
                 {
@@ -969,7 +971,7 @@ namespace WinFormReport
         private void DoRealWordReportWork(object data)
         {
 
-            DoWorkEventArgs e = (data as WorkerParameters).Args;
+            DoWorkEventArgs e = (data as workerParameters).Args;
             
             calnoVio.WordReportGenerator.WordReportGenerator generator = new calnoVio.WordReportGenerator.WordReportGenerator();
             string templateFile = Path.Combine(calnoVio.Base.Path.GetFolder(), "template.docx");
@@ -983,7 +985,7 @@ namespace WinFormReport
         {
             try
             {
-                WorkerParameters wpData = data as WorkerParameters;
+                workerParameters wpData = data as workerParameters;
                 var worker = wpData.Sender as BackgroundWorker;
                 DoWorkEventArgs e = wpData.Args;
 
@@ -1033,12 +1035,12 @@ namespace WinFormReport
                    
                 // KeyBased wins when several flags are set. If none of the listed flags is
                 // present, no report runs.
-                if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.KeyBased))
+                if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScKeyBased))
                 {
                     RunScKeyBased(worker, e, uiSettings, reportArgs);
                 }
-                else if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ObjectBased) ||
-                    uiSettings.ReportMethod.HasFlag(ReportMethodEnum.Relief) || uiSettings.ReportMethod.HasFlag(ReportMethodEnum.PSA))
+                else if (uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ScenarioBased) ||
+                    uiSettings.ReportMethod.HasFlag(ReportMethodEnum.EquipmentBased) || uiSettings.ReportMethod.HasFlag(ReportMethodEnum.ModelBased))
                 {
                     RunObjectBased(worker, e, uiSettings, reportArgs);
                 }

@@ -1,0 +1,80 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using WinFormReport;
+using Xunit;
+using static calnoVio.ReportCommon.ReportArgs;
+using Global = WinFormReport.Helpers.Global;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MainForm.Tests
+{
+    public class MainFormTests
+    {
+        /// <summary>
+        /// A work folder holding the two banks, named by the installation variables as the
+        /// program reads them at start.
+        /// </summary>
+        private static string WorkFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mainform-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Global.tBankPath = Path.Combine(dir, "SC6.TPP");
+            Global.iBankPath = Path.Combine(dir, "SC6.ID");
+            File.WriteAllBytes(Global.tBankPath, new byte[800 * 4]);
+            File.WriteAllBytes(Global.iBankPath, new byte[464 * 4]);
+            Environment.SetEnvironmentVariable("CALNOVIO_PSO_BANKS_120", dir);
+            Environment.SetEnvironmentVariable("CALNOVIO_PSO_BANKS_TPP_120", Global.tBankPath);
+            Environment.SetEnvironmentVariable("CALNOVIO_PSO_BANKS_ID_120", Global.iBankPath);
+            return dir;
+        }
+
+        private static void PumpWhile(Func<bool> busy)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (busy() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void DiscussionListOfAProjectIsWrittenFromTheOpenScreen()
+        {
+            string dir = WorkFolder();
+            string cor = Path.Combine(dir, "Sample.COR");
+            DBObj.Tests.SampleProject.Create(cor);
+            Helper.selectedDLColumns = new ArrayList
+            {
+                new DiscussionListColumn { Title = "FILENAME", TitleWithUnit = "File", ShortName = "File", UnderlyingField = "@FileName", ColumnWidth = 30, Format = "" },
+            };
+            string output = Path.Combine(dir, "Discussion List.xlsx");
+
+            using (var form = new WinFormReport.MainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                form.ProcessDiscussionList(output, new List<string> { cor }, new StringBuilder(), false, false);
+                var worker = (BackgroundWorker)typeof(WinFormReport.MainForm)
+                    .GetField("backgroundWorker2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                PumpWhile(() => worker.IsBusy);
+            }
+
+            using (var doc = SpreadsheetDocument.Open(output, false))
+            {
+                var cells = doc.WorkbookPart.WorksheetParts.SelectMany(p => p.Worksheet.Descendants<Cell>()).ToList();
+                Assert.NotEmpty(cells);
+            }
+        }
+    }
+}
