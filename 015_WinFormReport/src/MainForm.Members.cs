@@ -144,15 +144,19 @@ namespace WinFormReport
 
         #region Settings
 
-        /// <summary>0 small, 1 medium (the default), 2 large.</summary>
+        /// <summary>0 small, 1 medium (the default), 2 large, 3 extra large, from the size buttons the combo keeps in step.</summary>
         private int GetFontSizeType()
         {
-            return cmbCoverFontSize.SelectedIndex < 0 ? 1 : cmbCoverFontSize.SelectedIndex;
+            if (rbtnSmall.Checked) return 0;
+            if (rbtnLarge.Checked) return 2;
+            if (rbtnExtra.Checked) return 3;
+            return 1;
         }
 
+        /// <summary>Selects the cover font size in the combo, which sets the size buttons; unknown values give medium.</summary>
         private void SetFontSizeType(int n)
         {
-            cmbCoverFontSize.SelectedIndex = n >= 0 && n < cmbCoverFontSize.Items.Count ? n : 1;
+            cmbCoverFontSize.SelectedIndex = n >= 0 && n <= 3 ? n : 1;
         }
 
         public UnitSystem GetCurrentSelectedUnits()
@@ -183,8 +187,11 @@ namespace WinFormReport
 
         private void btnViewChangeUnit_Click(object sender, EventArgs e) => linkUnit_LinkClicked(sender, null);
 
+        /// <summary>The Excel spec sheets come only with the spec sheet report.</summary>
         private void chkSpecSheet_CheckedChanged(object sender, EventArgs e)
         {
+            chkSpecSheetExcel.Enabled = chkSpecSheet.Checked;
+            if (!chkSpecSheet.Checked) chkSpecSheetExcel.Checked = false;
         }
 
         private void rbtnReportMethod_ShowSelection(object sender, EventArgs e)

@@ -59,6 +59,7 @@ namespace MainForm.Tests
                 new DiscussionListColumn { Title = "FILENAME", TitleWithUnit = "File", ShortName = "File", UnderlyingField = "@FileName", ColumnWidth = 30, Format = "" },
             };
             string output = Path.Combine(dir, "Discussion List.xlsx");
+            Global.layout = new ioLayout.ClsUI();
 
             using (var form = new WinFormReport.MainForm())
             {
