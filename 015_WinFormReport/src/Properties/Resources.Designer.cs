@@ -22,6 +22,8 @@ namespace WinFormReport.Properties
             set => resourceCulture = value;
         }
 
+        internal static byte[] Report_template => (byte[])ResourceManager.GetObject("Report_template", resourceCulture);
+
         internal static Icon ioReport => (Icon)ResourceManager.GetObject("ioReport", resourceCulture);
 
         internal static Bitmap About_Icon => (Bitmap)ResourceManager.GetObject("About_Icon", resourceCulture);
