@@ -30,8 +30,8 @@ namespace calnoVio.Report.Common
         public const double INCH_TO_96_DPI = 96;
         public static readonly System.Windows.Size A4_Size = new System.Windows.Size(816.0, 1056.0);
         public static readonly System.Windows.Size A4_Horz_Size = new System.Windows.Size(1056, 816);
-        public static readonly System.Windows.Thickness Margin_1 = new System.Windows.Thickness(96);
-        public static readonly System.Windows.Thickness Margin_Half = new System.Windows.Thickness(48);
+        public static System.Windows.Thickness Margin_1 => new System.Windows.Thickness(96);
+        public static System.Windows.Thickness Margin_Half => new System.Windows.Thickness(48);
         /// <summary>
         /// Content area is the page minus a one-inch margin on every side: 816 - 2*96 = 624 wide
         /// and 1056 - 2*96 = 864 high.

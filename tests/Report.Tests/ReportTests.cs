@@ -1,0 +1,150 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using calnoVio.DBObj;
+using calnoVio.ioUnit;
+using calnoVio.Report;
+using calnoVio.Report.Model;
+using calnoVio.ReportCommon;
+using calnoVio.ScObj;
+using ScObj.Tests;
+using Xunit;
+
+namespace Report.Tests
+{
+    /// <summary>
+    /// What runs without WPF: the model read from a project made through DBManager, stream
+    /// generation through the engine stand-in, the worker's checks and the spec-sheet workbook.
+    /// Mono has no WPF, so the model is built as the discussion list builds it (no calculation
+    /// objects, whose pages are WPF).
+    /// </summary>
+    public class ReportTests
+    {
+        /// <summary>
+        /// Vessel V1 protected through piping PID1 by PRV1 (set at 10 bar); scenario SC1 has the
+        /// pipe results of one gas segment, as the stream builder reads them.
+        /// </summary>
+        private static string MakeProject()
+        {
+            DBManager db = DBManager.CreateNew(Installation.NewProjectPath());
+            db.SetVarEntry("V1.V", 0, "V1");
+            db.SetVarEntryDesc("V1.vessel.i.pidlink.0", "PID1");
+            db.SetVarEntry("PID1.PID", 0, "PID1");
+            db.SetVarEntry("PID1.pid.uop0", 0, "SEG1");
+            db.SetVarEntry("PID1.pid.uop0.Type", 1, "Segment");
+            db.SetVarEntry("PID1.pid.uop1", 0, "PRV1");
+            db.SetVarEntry("PID1.pid.uop1.Type", 0, "PRV");
+            db.SetVarEntry("PRV1.PRV", 0, "PRV1");
+            db.SetVarEntry("PRV1.prv.i.Pset", 1e6, "Pset");
+            db.SetVarEntry("MIX1.CHM", 0, "MIX1");
+            db.SetArray("MIX1.chem.o.mw", new List<double> { 28, 32 }, "mw");
+            db.SetVarEntryDesc("SC1.scenario.i.Mixture", "MIX1");
+            db.SetVarEntryDesc("SC1.scenario.pipeg.i.Piping", "PID1");
+            db.SetVarEntry("PID1.pid.i.Nseg", 1, "Nseg");
+            db.SetPair("SC1.scenario.eos_ldm", new DBPair(1, "ldm"));
+            db.SetPair("SC1.scenario.eos_ideal", new DBPair(0, "ideal"));
+            db.SetPair("SC1.scenario.vle_search", new DBPair(0, "vle"));
+            db.SetLongData("SC1.scenario.pipeg.o.in.0", new List<IEntryData>
+            {
+                new VarData { Val = 400 }, new VarData { Val = 500000 }, new ArrayData { Data = new double[] { 1, 3 } },
+            });
+            db.SetLongData("SC1.scenario.pipeg.o.out.0", new List<IEntryData>
+            {
+                new VarData { Val = 390 }, new VarData { Val = 200000 }, new VarData { Val = 40 },
+                new ArrayData { Data = new double[] { 1, 3 } }, new VarData { Val = 0.01 },
+            });
+            db.SaveFile();
+            return db.FileName;
+        }
+
+        private static ReportArgs Args(string project)
+        {
+            return new ReportArgs
+            {
+                InputFull = project,
+                FileName = Path.GetFileName(project),
+                FileNameDir = Path.GetDirectoryName(project),
+                FixedOptions = new FixedReportOptions { SelectedSystem = UnitSystem.English },
+            };
+        }
+
+        private static BackgroundWorker Background()
+        {
+            return new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+        }
+
+        [Fact]
+        public void ProjectReadsItsObjectsInTheChosenUnitSystem()
+        {
+            SuperHelper.SetDb(MakeProject());
+            SuperHelper.SetUnitSystem(UnitSystem.English);
+            ProjectHelper.Project = new Project(false);
+
+            PRV prv = ProjectHelper.Project.PRVList.Single();
+            Assert.Equal("PRV1", prv.Name);
+            Assert.Equal(1e6, prv.SetPressure.SiVal);
+            Assert.Equal(145.04, prv.SetP.Val, 2);
+            Vessel vessel = ProjectHelper.Project.VesselList.Single();
+            Assert.Same(prv, vessel.PidLinks.Single().PRV);
+            Assert.Same(vessel, prv.ProtectedEquip.Single());
+        }
+
+        [Fact]
+        public void StreamGenerationWritesTheCapacityStreamThroughTheEngine()
+        {
+            string project = MakeProject();
+            SuperHelper.SetDb(project);
+            SuperHelper.SetIBank(Installation.Id);
+            SuperHelper.SetTBank(Installation.Tpp);
+            ProjectHelper.Project = new Project(false);
+            var capSc = new CapacityScenario("SC1", "pipeg", true);
+            ProjectHelper.Project.PRVList.Single().ScenarioPairList.Add(new ScenarioPair(null, capSc));
+
+            string result = new Worker(Args(project), Background(), new DoWorkEventArgs(null)).GenerateStreams(true);
+
+            Assert.Equal("", result);
+            Assert.Equal("SC1-G-IN", capSc.CapStream.Name);
+            Assert.Equal(400, SuperHelper.Db.GetVal("SC1-G-IN.strm.i.temp"));
+            Assert.Equal("MIX1", SuperHelper.Db.GetDesc("SC1-G-IN.strm.i.Chem"));
+        }
+
+        [Fact]
+        public void ReportStopsWhenTheIndexBankIsMissing()
+        {
+            ReportArgs args = Args(MakeProject());
+            args.isService = true;
+            args.IBankFullPath = Path.Combine(Installation.Root, "NONE.ID");
+            args.TBankFullPath = Installation.Tpp;
+
+            string result = new Worker().DoWork(args, Background(), new DoWorkEventArgs(null));
+
+            Assert.Equal($"Cannot find index bank <{args.IBankFullPath}> for the file <{args.FileName}>!", result);
+        }
+
+        [Fact]
+        public void SpecSheetsSavedAsXamlBecomeOneWorksheetEach()
+        {
+            string xaml = Path.Combine(Installation.Root, "PRV1.xaml");
+            File.WriteAllText(xaml, "<Section xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"><Table><TableRowGroup>" +
+                "<TableRow><TableCell ColumnSpan=\"2\"><Paragraph><Run>PRV DATA</Run></Paragraph></TableCell></TableRow>" +
+                "<TableRow><TableCell><Paragraph><Run>Set pressure</Run></Paragraph></TableCell><TableCell><Paragraph><Run Text=\"145\" /></Paragraph></TableCell></TableRow>" +
+                "</TableRowGroup></Table></Section>");
+            string xlsx = Path.Combine(Installation.Root, "Sheets.xlsx");
+            var generator = new SpecSheetExcelGenerator.SpecSheetGenerator();
+
+            Assert.Equal("No spec sheet was found.", generator.GenerateSpecSheets(new ArrayList { xaml + ".missing" }, xlsx, Background()));
+            Assert.Equal("done", generator.GenerateSpecSheets(new ArrayList { xaml }, xlsx, Background()));
+
+            using (var book = new ClosedXML.Excel.XLWorkbook(xlsx))
+            {
+                var sheet = book.Worksheet("PRV1");
+                Assert.Equal("PRV DATA", sheet.Cell(1, 1).GetString());
+                Assert.True(sheet.Cell(1, 2).IsMerged());
+                Assert.Equal("Set pressure", sheet.Cell(2, 1).GetString());
+                Assert.Equal(145, sheet.Cell(2, 2).GetDouble());
+            }
+        }
+    }
+}
