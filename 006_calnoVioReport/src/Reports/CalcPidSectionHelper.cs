@@ -4,6 +4,7 @@ using calnoVio.ioUnit;
 using calnoVio.Report.Model;
 using calnoVio.Report.Model.Methods;
 using calnoVio.Report.Model.PidElements;
+using Orifice = calnoVio.Report.Model.PidElements.Orifice;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using System.Windows.Documents;

@@ -234,7 +234,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     // BuildAxis returns the range it actually laid out, which may differ from the
                     // data range, and drawing must use that returned range.
-                    rangeX = AxisHelper.BuildAxis(paneXTicks, rangeX, new TickInterval(2, 2, 1), reverse: true);
+                    rangeX = AxisHelper.BuildAxis(paneXTicks, rangeX, new TickInterval(2, 2, 1), isX: true);
                 }
 
 
@@ -244,7 +244,7 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 else
                 {
-                    rangeY = AxisHelper.BuildAxis(paneYTicks, rangeY, new TickInterval(10, 1, 10));
+                    rangeY = AxisHelper.BuildAxis(paneYTicks, rangeY, new TickInterval(10, 1, 10), false);
                 }
 
                 // Series are converted and drawn only after both axes are final, so all of them

@@ -231,11 +231,11 @@ namespace calnoVio.Report.Reports.Charts
             }
 
             if (IsXLog)
-                xRange = AxisHelper.BuildLogAxis(paneXTicks, xRange, isXAxis: true, longLegend: true, MinXLog, MaxXLog);
+                xRange = AxisHelper.BuildLogAxis(paneXTicks, xRange, isX: true, drawTickLine: true, MinXLog, MaxXLog);
             else
                 xRange = AxisHelper.BuildAxis(paneXTicks, xRange, new TickInterval(2, 2, 1), true, false, "0.#####", 36, 72);
             if (IsYLog)
-                yRange = AxisHelper.BuildLogAxis(paneYTicks, yRange, isXAxis: false, longLegend: true, MinYLog, MaxYLog);
+                yRange = AxisHelper.BuildLogAxis(paneYTicks, yRange, isX: false, drawTickLine: true, MinYLog, MaxYLog);
             else
                 yRange = AxisHelper.BuildAxis(paneYTicks, yRange, new TickInterval(10, 1, 10), false, false, "0.#####", 36, 72);
 

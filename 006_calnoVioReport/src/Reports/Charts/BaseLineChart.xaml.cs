@@ -67,8 +67,8 @@ namespace calnoVio.Report.Reports.Charts
                 throw new System.ApplicationException("From BaseLineChart: Invalid chart input data.");
             }
 
-            rangeX = AxisHelper.BuildAxis(paneXTicks, rangeX, new TickInterval(2, 2, 1), reverse: true);
-            rangeY = AxisHelper.BuildAxis(paneYTicks, rangeY, new TickInterval(10, 1, 10));
+            rangeX = AxisHelper.BuildAxis(paneXTicks, rangeX, new TickInterval(2, 2, 1), isX: true);
+            rangeY = AxisHelper.BuildAxis(paneYTicks, rangeY, new TickInterval(10, 1, 10), false);
 
             for (var i = 0; i < yLists.Count; i++)
             {

@@ -213,8 +213,8 @@ namespace calnoVio.Report.Reports.Charts
                     "Invalid level chart input data. Someone probably updated the piping layout, but didn’t run the model.");
             }
 
-            xRange = AxisHelper.BuildAxis(paneXTicks, xRange, new TickInterval(2, 2, 1), true, false, "0.#####", fontHeight: 36, fontWidth: 72);
-            yRange = AxisHelper.BuildAxis(paneYTicks, yRange, new TickInterval(10, 1, 10), false, false, "0.#####", fontHeight: 36, fontWidth: 72);
+            xRange = AxisHelper.BuildAxis(paneXTicks, xRange, new TickInterval(2, 2, 1), true, false, "0.#####", minTickLength: 36, maxTickLength: 72);
+            yRange = AxisHelper.BuildAxis(paneYTicks, yRange, new TickInterval(10, 1, 10), false, false, "0.#####", minTickLength: 36, maxTickLength: 72);
 
 
             // Must follow BuildAxis, because the scale factors depend on the adjusted ranges.

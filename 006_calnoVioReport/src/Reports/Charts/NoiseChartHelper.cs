@@ -77,7 +77,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, scModel, chartTitle, ex);
+        Helpers.Global.LogError(scName, scModel, chartTitle, ex);
         ret_val = null;
       }
 
@@ -221,7 +221,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (System.Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, scModel, chartTitle, ex);
+        Helpers.Global.LogError(scName, scModel, chartTitle, ex);
         ret_val = null;
       }
 
@@ -353,7 +353,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (System.Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, scModel, chartTitle, ex);
+        Helpers.Global.LogError(scName, scModel, chartTitle, ex);
         ret_val = null;
       }
 
@@ -405,7 +405,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (System.Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, model, chartTitle, ex);
+        Helpers.Global.LogError(scName, model, chartTitle, ex);
         ret_val = null;
       }
 
@@ -484,7 +484,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (System.Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, scModel, chartTitle, ex);
+        Helpers.Global.LogError(scName, scModel, chartTitle, ex);
         ret_val = null;
       }
 
@@ -535,7 +535,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (System.Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, scModel, chartTitle, ex);
+        Helpers.Global.LogError(scName, scModel, chartTitle, ex);
         ret_val = null;
       }
 
@@ -592,7 +592,7 @@ namespace calnoVio.Report.Reports.Charts
       }
       catch (System.Exception ex)
       {
-        Report.Helpers.Global.LogError(scName, model, chartTitle, ex);
+        Helpers.Global.LogError(scName, model, chartTitle, ex);
         ret_val = null;
       }
 

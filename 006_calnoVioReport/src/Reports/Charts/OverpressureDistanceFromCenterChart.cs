@@ -235,8 +235,8 @@ namespace calnoVio.Report.Reports.Charts
 
             // Scaling below uses the range BuildAxis returns, so ticks and curve share one
             // mapping.
-            xRange = AxisHelper.BuildAxis(this.paneXTicks, this.xRange, new TickInterval(2.0, 2, 1.0), isXaxis: true, doRound: false, numberFormat: "0.#####", paneWidth: 36, paneHeight: 72);
-            yRange = AxisHelper.BuildAxis(this.paneYTicks, this.yRange, new TickInterval(10, 1, 10.0), isXaxis: false, doRound: false, numberFormat: "0.#####", paneWidth: 36, paneHeight: 72);
+            xRange = AxisHelper.BuildAxis(this.paneXTicks, this.xRange, new TickInterval(2.0, 2, 1.0), isX: true, isLog: false, format: "0.#####", minTickLength: 36, maxTickLength: 72);
+            yRange = AxisHelper.BuildAxis(this.paneYTicks, this.yRange, new TickInterval(10, 1, 10.0), isX: false, isLog: false, format: "0.#####", minTickLength: 36, maxTickLength: 72);
 
             this.ConvertToGraphData();
 

@@ -48,7 +48,7 @@ namespace calnoVio.Report.Reports.Charts
             }
             catch (Exception ex)
             {
-                Report.Helpers.Global.writeLog("Error in LiftvsBackpressure", false, ex);
+                Helpers.Global.writeLog("Error in LiftvsBackpressure", false, ex);
             }
 
             return ret_val;
@@ -85,7 +85,7 @@ namespace calnoVio.Report.Reports.Charts
             }
             catch (Exception ex)
             {
-                Report.Helpers.Global.writeLog("Error in LiftvsOverpressure", false, ex);
+                Helpers.Global.writeLog("Error in LiftvsOverpressure", false, ex);
             }
 
             return ret_val;
@@ -133,7 +133,7 @@ namespace calnoVio.Report.Reports.Charts
             }
             catch (Exception ex)
             {
-                Report.Helpers.Global.writeLog("Error in LiftGraph", false, ex);
+                Helpers.Global.writeLog("Error in LiftGraph", false, ex);
             }
 
             return ret_val;

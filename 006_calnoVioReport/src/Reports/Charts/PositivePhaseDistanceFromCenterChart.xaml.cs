@@ -240,8 +240,8 @@ namespace calnoVio.Report.Reports.Charts
 
             // BuildAxis returns the range actually drawn on the tick pane; points are scaled
             // against that range, so labels and curve stay aligned.
-            xRange = AxisHelper.BuildAxis(this.paneXTicks, this.xRange, new TickInterval(2.0, 2, 1.0), isXaxis: true, doRound: false, numberFormat: "0.#####", paneWidth: 36, paneHeight: 72);
-            yRange = AxisHelper.BuildAxis(this.paneYTicks, this.yRange, new TickInterval(10, 1, 10.0), isXaxis: false, doRound: false, numberFormat: "0.#####", paneWidth: 36, paneHeight: 72);
+            xRange = AxisHelper.BuildAxis(this.paneXTicks, this.xRange, new TickInterval(2.0, 2, 1.0), isX: true, isLog: false, format: "0.#####", minTickLength: 36, maxTickLength: 72);
+            yRange = AxisHelper.BuildAxis(this.paneYTicks, this.yRange, new TickInterval(10, 1, 10.0), isX: false, isLog: false, format: "0.#####", minTickLength: 36, maxTickLength: 72);
 
             this.ConvertToGraphData();
 

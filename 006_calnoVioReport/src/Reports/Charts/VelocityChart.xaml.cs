@@ -555,7 +555,7 @@ namespace calnoVio.Report.Reports.Charts
             xRange = AxisHelper.BuildAxis(this.paneXTicks, xRange, new TickInterval(2, 2, 1), true);
             // The y ticks are built on the tick pane canvas, which sits beside the chart in the
             // same grid row, so tick positions match the chart height.
-            yRange = AxisHelper.BuildAxis(this.paneYTicks, yRange, new TickInterval(10, 1, 10));
+            yRange = AxisHelper.BuildAxis(this.paneYTicks, yRange, new TickInterval(10, 1, 10), false);
             ConvertToGraphData();
 
             // Returns when no curve list was built, so there is nothing to draw.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Documents;
 using calnoVio.ioUnit;
+using calnoVio.Report.Common;
 using calnoVio.Report.Model;
 using calnoVio.Report.Model.Methods;
 using calnoVio.Report.Tools;

@@ -1,5 +1,6 @@
 using calnoVio.DBObj;
 using calnoVio.ioUnit;
+using calnoVio.Report.Common;
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
@@ -447,9 +448,9 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 SectionHelpers.SetSectionTitle(sec1, "RUPTURE DISK DATA (PSV OUTLET)");
             }
             Dictionary<string, string> replace = new Dictionary<string, string>();
-            // NPS is forced to "NA" unless the disk is in the Type edit state. In that state, the
+            // NPS is forced to "NA" unless the disk is sized by NPS. In that edit state, the
             // template binding supplies it.
-            if (rd.Edit != RD.EditState.Type)
+            if (rd.Edit != Constants.Edit_Nps)
                 replace.Add("@Nps", "NA");
             // Burst pressure and flow area are converted from SI into the report units before they
             // are formatted.

@@ -105,7 +105,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
             // first, so the write never leaves stale trailing bytes from a longer earlier file.
             // The path is recorded in the shared list.
             string filePath = Path.Combine(calnoVio.Base.Path.GetFolder(), prv.Name + ".xaml");
-            Report.Helpers.Global.xamlFiles.Add(filePath);
+            Helpers.Global.xamlFiles.Add(filePath);
             if (File.Exists(filePath))
             {
                 File.Delete(filePath);

@@ -8,7 +8,7 @@ using Scenario = calnoVio.Report.Model.Scenario;
 using calnoVio.Report.Model.Methods;
 using calnoVio.Report.Tools;
 using calnoVio.ReportCommon;
-using calnoVio.ReportCommon.ReportArgs;
+using static calnoVio.ReportCommon.ReportArgs;
 using calnoVio.ScObj;
 using calnoVio.StreamBuilder;
 using calnoVio.StreamBuilder.Models;

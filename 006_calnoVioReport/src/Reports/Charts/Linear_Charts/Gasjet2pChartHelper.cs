@@ -55,7 +55,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 double maxY = 0.00;
                 string path = string.Format("{0}.scenario.2pjet.", scName);
                 List<LegendData> legends = new List<LegendData>();
-                string unit = UnitTool.GetCurrentUnitDisplay(Length_Type.ID);
+                string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xAxisText = string.Format("Downwind Distance. {0}", unit);
                 string yAxisText = string.Format("Crosswind Distance. {0}", unit);
                 string title = "Footprint";

@@ -38,7 +38,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                 string xAxisName = $"Downwind Distance. {xUnits}";
                 string yAxisName = $"Maximum Crosswind Distance. {yUnits}";
 
-                double cc = db.GetVal($"{scenarioName}o.mr", dflt: double.NaN);
+                double cc = db.GetVal($"{scenarioName}o.mr", defaultVal: double.NaN);
 
                 string chartTitle = $"FOOTPRINT. WATER TO CHEMICAL MASS RATIO OF {cc:0.00}";
 
@@ -155,7 +155,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                 string yAxisName = $"Concentration. PPM";
                 
 
-                double cc = db.GetVal($"{scenarioName}o.mr", dflt: double.NaN);
+                double cc = db.GetVal($"{scenarioName}o.mr", defaultVal: double.NaN);
 
                 string chartTitle = $"CONCENTRATION PROFILE; WATER TO CHEMICAL MASS RATIO OF {cc:0.00}";
 
@@ -238,7 +238,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                 string xAxisName = $"Downwind Distance. {xUnits}";
                 string yAxisName = $"Footprint. {yUnits}";
 
-                double cc = db.GetVal($"{scenarioName}o.mr", dflt: double.NaN);
+                double cc = db.GetVal($"{scenarioName}o.mr", defaultVal: double.NaN);
 
                 string chartTitle = $"FOOTPRINT PROFILE. WATER TO CHEMICAL MASS RATIO OF {cc:0.00}";
 
@@ -627,7 +627,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                         // Line colours start at the second legend entry because the first one
                         // belongs to the filled polygon. With three legend entries, chartData can
                         // hold at most two series, which is why numberOfRadius stays at 1.
-                        chart.AddLineData(chartData[i], chartDataHeights[i], stroke: legendData[i + 1].Brush);
+                        chart.AddLineData(chartData[i], chartDataHeights[i], brush: legendData[i + 1].Brush);
                     }
 
                 }
