@@ -179,7 +179,11 @@ namespace ioAuditorReportGenerator
 
         private void AddCoverPage(Document document, string title, ioAuditorCoverPageOptions cover)
         {
-            var chapter = new Chapter(new Paragraph("\n\n\n" + title, FontFactory.GetFont(FontFactory.HELVETICA, 28, Font.BOLD)) { Alignment = Element.ALIGN_CENTER }, ++_chapter) { NumberDepth = 0 };
+            var chapter = new Chapter(new Paragraph("\n\n\n" + title, FontFactory.GetFont(FontFactory.HELVETICA, 28, Font.BOLD)) { Alignment = Element.ALIGN_CENTER }, ++_chapter)
+            {
+                NumberDepth = 0,
+                BookmarkTitle = title
+            };
             string logo = cover?.CustomLogo;
             Image image;
             if (!string.IsNullOrEmpty(logo) && File.Exists(logo))

@@ -242,7 +242,15 @@ namespace WinFormReport.lanneTec
                 IncludeUserDefinedFile = chkIncludeFile.Checked,
                 dtUserFiles = UserFiles(grdUserFiles, "UserFile", "Title", "SubTitle", "FitImage")
             };
-            string report = new PhaReportGenerator().GenerateReport(lstPHAGlobal.Items[0].ToString(), options, worker);
+            string report = null;
+            try
+            {
+                report = new PhaReportGenerator().GenerateReport(lstPHAGlobal.Items[0].ToString(), options, worker);
+            }
+            catch (Exception ex)
+            {
+                worker.ReportProgress(0, ex.Message);
+            }
             if (worker.CancellationPending)
                 param.Args.Cancel = true;
             else if (report == null)
@@ -334,8 +342,15 @@ namespace WinFormReport.lanneTec
                 Directory.CreateDirectory(dir);
                 var info = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VisioConverter.exe"),
                     string.Format("\"{0}\" \"{1}\" iologic", file, dir)) { UseShellExecute = false, CreateNoWindow = true };
-                using (var process = Process.Start(info))
-                    process.WaitForExit();
+                try
+                {
+                    using (var process = Process.Start(info))
+                        process.WaitForExit();
+                }
+                catch (Exception ex)
+                {
+                    worker.ReportProgress(0, ex.Message);
+                }
                 var pictures = Directory.GetFiles(dir, "*.png").OrderBy(f => int.Parse(Path.GetFileName(f).Split('_')[0])).ToList();
                 if (pictures.Count == 0)
                 {
