@@ -33,7 +33,7 @@ namespace WinFormReport
             Model_Name_Selection.Clear();
             foreach (RadioButton rbtn in ControlsOf<RadioButton>(tabModels))
             {
-                if (rbtn.Tag is int idx && Constants.Model_Name_Index_Dict.TryGetValue(idx, out string model))
+                if (rbtn.Tag is int idx && calnoVio.Report.Common.Constants.Model_Name_Index_Dict.TryGetValue(idx, out string model))
                     Model_Name_Selection[model] = rbtn;
             }
         }
@@ -45,7 +45,7 @@ namespace WinFormReport
             Model_TabName_Selection.Clear();
             foreach (TabPage tab in ControlsOf<TabPage>(tabModels))
             {
-                if (tab.Tag is int idx && Constants.Model_Name_Index_Dict.TryGetValue(idx, out string model))
+                if (tab.Tag is int idx && calnoVio.Report.Common.Constants.Model_Name_Index_Dict.TryGetValue(idx, out string model))
                     Model_TabName_Selection[model] = tab;
             }
         }
@@ -448,29 +448,70 @@ namespace WinFormReport
             DoWork();
         }
 
+        /// <summary>The separate files of a scenario-key run, named as GetOutputFileNames names them.</summary>
+        private static readonly KeyValuePair<ReportTypeEnum, string>[] ScReportKinds =
+        {
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.FullReport, "Full"),
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.OverpressureReport, "Overpressure"),
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.SpecSheet, "SpecSheet"),
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.VisioPIDReport, "VisioPID"),
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.PSFlowDiagram, "PSFlowDiagram"),
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.PFDDiagramReport, "PFDFlowDiagram")
+        };
+
+        /// <summary>
+        /// One engine run per project and chosen kind; the other chosen types go with the full
+        /// report. In an audit each project is only checked, and its verdict goes to
+        /// Global.auditList.
+        /// </summary>
         private void RunScKeyBased(BackgroundWorker worker, DoWorkEventArgs e, UISettings settings, ReportArgs reportArgs)
         {
-            RunReports(worker, e, settings, reportArgs, (w, args) => w.DoWork(args, worker, e));
+            ReportTypeEnum kinds = ScReportKinds.Aggregate(ReportTypeEnum.None, (all, kind) => all | kind.Key);
+            reportArgs.SpecInFull = settings.ReportTypes.HasFlag(ReportTypeEnum.FullWithSpecSheets);
+            RunReports(worker, e, settings, reportArgs, input =>
+            {
+                if (reportArgs.isAudit)
+                {
+                    reportArgs.ReportTypes = settings.ReportTypes;
+                    string verdict = RunWorker(() => new Worker(reportArgs, worker, e).DoWork(reportArgs, worker, e));
+                    bool ok = string.IsNullOrEmpty(verdict) || verdict == "ok";
+                    Global.auditList.Add(new Global.auditResult { filename = input, result = verdict, isOK = ok });
+                    if (!ok) e.Result = "prepare";
+                    return true;
+                }
+                foreach (var kind in ScReportKinds.Where(k => settings.ReportTypes.HasFlag(k.Key)))
+                {
+                    reportArgs.ReportTypes = kind.Key == ReportTypeEnum.FullReport ? settings.ReportTypes & ~kinds | kind.Key : kind.Key;
+                    reportArgs.OutputFull = Path.Combine(settings.OutDir, Path.GetFileNameWithoutExtension(input) + " - " + kind.Value + ".xps");
+                    string msg = RunWorker(() => new Worker(reportArgs, worker, e).DoWork(reportArgs, worker, e));
+                    if (!FinishReport(worker, e, settings, reportArgs.OutputFull, msg)) return false;
+                }
+                return true;
+            });
         }
 
+        /// <summary>The scenario-, equipment- or model-based report of each project, from the chosen objects.</summary>
         private void RunObjectBased(BackgroundWorker worker, DoWorkEventArgs e, UISettings settings, ReportArgs reportArgs)
         {
-            RunReports(worker, e, settings, reportArgs, (w, args) => w.DoObjectBasedWork(args, worker, e));
+            reportArgs.ReportTypes = settings.ReportTypes;
+            RunReports(worker, e, settings, reportArgs, input =>
+            {
+                reportArgs.OutputFull = GetOutputFileNames(input, "xps").First();
+                string msg = RunWorker(() => new Worker(reportArgs, worker, e).DoObjectBasedWork(reportArgs, worker, e));
+                return FinishReport(worker, e, settings, reportArgs.OutputFull, msg);
+            });
         }
 
         /// <summary>
-        /// Runs 006's Worker once per input file and output name (GetOutputFileNames), writing the
-        /// XPS there. In an audit the verdict of each file goes to Global.auditList. e.Result is
-        /// "prepare" when a file's streams are not prepared, "error" on any other failure.
+        /// Runs the report of each input project. A project another running copy is reporting on
+        /// is skipped; the list is cleared when this is the only copy, so entries left by a copy
+        /// that ended early do not block. Stops when the report of a project returns false.
         /// </summary>
-        private void RunReports(BackgroundWorker worker, DoWorkEventArgs e, UISettings settings, ReportArgs reportArgs,
-            Func<Worker, ReportArgs, string> run)
+        private void RunReports(BackgroundWorker worker, DoWorkEventArgs e, UISettings settings, ReportArgs reportArgs, Func<string, bool> report)
         {
-            reportArgs.ReportTypes = settings.ReportTypes;
             reportArgs.continueForUnprepared = Global.continueforUnPrepared;
             reportArgs.NeedCreateStreams = true;
-            // A project another running copy is reporting on is skipped; the list is cleared when
-            // this is the only copy, so entries left by a copy that ended early do not block.
+            reportArgs.ShowReportCover = reportArgs.HasSection(0, reportArgs.ReportMethod.HasFlag(ReportMethodEnum.ScKeyBased));
             var tracker = new FileTracker();
             if (tracker.GetNumInstances() <= 1) tracker.RemoveAllFiles();
             foreach (string input in settings.InputFiles)
@@ -487,7 +528,10 @@ namespace WinFormReport
                 }
                 try
                 {
-                    if (!RunReports(worker, e, reportArgs, input, settings.OutDir, run)) return;
+                    reportArgs.InputFull = input;
+                    reportArgs.FileName = Path.GetFileName(input);
+                    reportArgs.FileNameDir = Path.GetDirectoryName(input);
+                    if (!report(input)) return;
                 }
                 finally
                 {
@@ -496,28 +540,60 @@ namespace WinFormReport
             }
         }
 
-        private bool RunReports(BackgroundWorker worker, DoWorkEventArgs e, ReportArgs reportArgs, string input, string outDir,
-            Func<Worker, ReportArgs, string> run)
+        /// <summary>A failure of the engine itself comes back as its message, like the engine's own errors.</summary>
+        private static string RunWorker(Func<string> run)
         {
-            reportArgs.InputFull = input;
-            reportArgs.FileName = Path.GetFileName(input);
-            reportArgs.FileNameDir = Path.GetDirectoryName(input);
-            var outputs = GetOutputFileNames(input, "xps");
-            foreach (string output in outputs.Count > 0 ? outputs : new List<string> { Path.Combine(outDir, Path.GetFileNameWithoutExtension(input) + ".xps") })
+            try
             {
-                reportArgs.OutputFull = output;
-                string msg = run(new Worker(reportArgs, worker, e), reportArgs);
-                if (reportArgs.isAudit)
+                return run();
+            }
+            catch (Exception ex)
+            {
+                global::Helpers.Global.writeLog("Error in report run", true, ex);
+                return ex.Message;
+            }
+        }
+
+        /// <summary>
+        /// After one engine run: an error message stops the run with "prepare" (streams not
+        /// prepared) or "error"; otherwise the XPS and its outline ("xps.xml") become the PDF with
+        /// bookmarks and the user sections, and the XPS stays only when XPS output was chosen.
+        /// </summary>
+        private bool FinishReport(BackgroundWorker worker, DoWorkEventArgs e, UISettings settings, string xps, string msg)
+        {
+            if (e.Cancel || worker.CancellationPending)
+            {
+                e.Cancel = true;
+                return false;
+            }
+            if (string.IsNullOrEmpty(msg) && settings.FixedOptions.Has(OptionEnum.Pdf))
+            {
+                worker.ReportProgress(0, "Creating PDF file...");
+                string converted = Path.Combine(TempDir, Guid.NewGuid() + ".pdf");
+                try
                 {
-                    Global.auditList.Add(new Global.auditResult { filename = input, result = msg, isOK = msg == "ok" });
-                    break;
+                    PdfSharp.Xps.XpsConverter.Convert(xps, converted, 0);
+                    if (File.Exists(xps + ".xml"))
+                        msg = PdfHelper.CreateFinalReport(converted, Path.ChangeExtension(xps, ".pdf"), xps + ".xml", settings.FixedOptions.SectionList != null);
+                    else
+                        File.Copy(converted, Path.ChangeExtension(xps, ".pdf"), true);
                 }
-                if (!string.IsNullOrEmpty(msg))
+                catch (Exception ex)
                 {
-                    worker.ReportProgress(0, msg);
-                    e.Result = msg.Contains("prepare") ? "prepare" : "error";
-                    return false;
+                    msg = ex.Message;
                 }
+                Global.SafeDelete(converted);
+            }
+            if (!string.IsNullOrEmpty(msg))
+            {
+                worker.ReportProgress(0, msg);
+                e.Result = msg.Contains("prepare") ? "prepare" : "error";
+                return false;
+            }
+            if (!settings.FixedOptions.Has(OptionEnum.Xps))
+            {
+                Global.SafeDelete(xps);
+                Global.SafeDelete(xps + ".xml");
             }
             return true;
         }
