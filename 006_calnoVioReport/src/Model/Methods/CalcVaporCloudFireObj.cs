@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Documents;
 using System.Windows.Markup;
+using calnoVio.ioUnit;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
@@ -40,14 +41,19 @@ namespace calnoVio.Report.Model.Methods
         /// </summary>
         public override void WireSection(Section sec)
         {
+            UnitManager.Instance.UnitSystem = modelUnitSystem;
             UnitTool.UnitSystem = modelUnitSystem;
-            base.WireSection(sec);
             TableRowGroup trgObjects = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_Objects");
             if (trgObjects != null)
                 WireObjects(trgObjects, true, true, true, false, false);
             TableRowGroup trg = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_source");
-            if (trg == null || trg.Rows.Count == 0)
-                return;
+            if (trg != null && trg.Rows.Count > 0)
+                WireRows(trg);
+            base.WireSection(sec);
+        }
+
+        void WireRows(TableRowGroup trg)
+        {
             string rowTemplate = XamlWriter.Save(trg.Rows[0]);
             trg.Rows.Clear();
             int count = Time == null || Rate == null ? 0 : System.Math.Min(Time.Count, Rate.Count);

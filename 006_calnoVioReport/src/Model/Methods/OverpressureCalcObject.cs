@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Documents;
 using System.Windows.Markup;
+using calnoVio.ioUnit;
 using calnoVio.Report.Tools;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
@@ -34,18 +35,23 @@ namespace calnoVio.Report.Model.Methods
 
         /// <summary>
         /// Fills "@Objects", one row of "trg_overpressure" per requested overpressure, then the
-        /// attributed properties.
+        /// attributed properties, last as in the sibling models.
         /// </summary>
         public override void WireSection(Section sec)
         {
+            UnitManager.Instance.UnitSystem = modelUnitSystem;
             UnitTool.UnitSystem = modelUnitSystem;
-            base.WireSection(sec);
             TableRowGroup trgObjects = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_Objects");
             if (trgObjects != null)
                 WireObjects(trgObjects, true, false, false, false, true);
             TableRowGroup trg = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_overpressure");
-            if (trg == null || trg.Rows.Count == 0)
-                return;
+            if (trg != null && trg.Rows.Count > 0)
+                WireRows(trg);
+            base.WireSection(sec);
+        }
+
+        void WireRows(TableRowGroup trg)
+        {
             string rowTemplate = XamlWriter.Save(trg.Rows[0]);
             trg.Rows.Clear();
             int count = Op == null || Xd == null ? 0 : System.Math.Min(Op.Count, Xd.Count);
