@@ -41,6 +41,8 @@ namespace Report.Tests
             db.SetVarEntry("MIX1.CHM", 0, "MIX1");
             db.SetArray("MIX1.chem.o.mw", new List<double> { 28, 32 }, "mw");
             db.SetVarEntryDesc("SC1.scenario.i.Mixture", "MIX1");
+            db.SetVarEntryDesc("SC1.scenario.i.Vessel", "V1");
+            db.SetVarEntryDesc("SC1.scenario.i.Piping", "PID1");
             db.SetVarEntryDesc("SC1.scenario.pipeg.i.Piping", "PID1");
             db.SetVarEntry("PID1.pid.i.Nseg", 1, "Nseg");
             db.SetPair("SC1.scenario.eos_ldm", new DBPair(1, "ldm"));
@@ -89,6 +91,21 @@ namespace Report.Tests
             Vessel vessel = ProjectHelper.Project.VesselList.Single();
             Assert.Same(prv, vessel.PidLinks.Single().PRV);
             Assert.Same(vessel, prv.ProtectedEquip.Single());
+        }
+
+        [Fact]
+        public void ScenarioBasedProjectGathersTheEquipmentOfTheSelectedScenarios()
+        {
+            SuperHelper.SetDb(MakeProject());
+            ProjectHelper.Project = new ObjectBasedProject(new List<object> { "SC1" }, ReportMethodEnum.ScenarioBased);
+
+            IProject project = ProjectHelper.Project;
+            Assert.Equal("SC1", project.ScenarioList.Single().Name);
+            Assert.Equal("V1", project.VesselList.Single().Name);
+            Assert.Equal("PRV1", project.PRVList.Single().Name);
+
+            var error = Assert.Throws<System.ApplicationException>(() => new ObjectBasedProject(new List<object> { "SC1" }, ReportMethodEnum.ScKeyBased).Init());
+            Assert.Equal("From ObjectBasedProject: Unknown report method!", error.Message);
         }
 
         [Fact]
