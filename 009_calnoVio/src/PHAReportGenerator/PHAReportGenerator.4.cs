@@ -148,6 +148,10 @@ namespace PHAReportGenerator
                         {
                             logoBig = (Bitmap)(data.GetData(DataFormats.Bitmap, true));
                         }
+                        else // where the Clipboard cannot serve it, the shape's own picture
+                        {
+                            logoBig = _currentSheet.Shapes.Item(i).Picture;
+                        }
                         break;
                     }
                     theGrid.Tag = indexRecomendations.ToString();

@@ -40,7 +40,7 @@ namespace PHAReportGenerator
       try
       {
         // Create a new Excel Application
-        dynamic excel = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+        dynamic excel = Activator.CreateInstance(typeof(Microsoft.Office.Interop.Excel.Application)); // Excel's CLSID {00024500-0000-0000-C000-000000000046}: the stand-in
         excel.Visible = false;
         excel.DisplayAlerts = false;
         dynamic xlapp = excel;

@@ -51,6 +51,7 @@ namespace PHAReportGenerator
 				overContent.RestoreState();
 			}
 			pdfStamper.Close();
+			outputStream.Close(); // iTextSharp.LGPLv2.Core leaves the output stream open
 			pdfReader.Close();
 			System.IO.File.Copy(text, pdf, true);
 		}

@@ -171,18 +171,34 @@ namespace Microsoft.Office.Interop.Excel
             set { Cell.Value = value; }
         }
 
-        public string Text
+        /// <summary>The value as text (ClosedXML's number-format rendering needs another ExcelNumberFormat than the one served).</summary>
+        public string Text => CellText(Cell);
+
+        private static string CellText(IXLCell cell)
         {
-            get
-            {
-                try { return Cell.GetFormattedString(); }
-                catch (Exception) { return Convert.ToString(Cell.CachedValue); }
-            }
+            object v;
+            try { v = cell.Value; } catch (Exception) { v = cell.CachedValue; }
+            return Convert.ToString(v);
         }
 
         public Interior Interior => new CellInterior(Cell);
 
         public void AutoFit() { }
+
+        /// <summary>The width of the first column, in characters.</summary>
+        public double ColumnWidth => ws.Sheet.Column(Column).Width;
+
+        /// <summary>The merged area holding the first cell, or that cell.</summary>
+        public Range MergeArea
+        {
+            get
+            {
+                var merged = Cell.MergedRange();
+                if (merged == null) return new Range(ws, Row, Column, Row, Column);
+                var a = merged.RangeAddress;
+                return new Range(ws, a.FirstAddress.RowNumber, a.FirstAddress.ColumnNumber, a.LastAddress.RowNumber, a.LastAddress.ColumnNumber);
+            }
+        }
 
         public Range Find(object What, object After = null, object LookIn = null, object LookAt = null, object SearchOrder = null,
             object SearchDirection = null, object MatchCase = null, object MatchByte = null, object SearchFormat = null)
@@ -198,8 +214,7 @@ namespace Microsoft.Office.Interop.Excel
             var list = SearchDirection is XlSearchDirection d && d == XlSearchDirection.xlPrevious ? ordered.Reverse() : ordered;
             foreach (var c in list)
             {
-                string text;
-                try { text = c.GetFormattedString(); } catch (Exception) { text = Convert.ToString(c.CachedValue); }
+                string text = CellText(c);
                 if (string.IsNullOrEmpty(text)) continue;
                 bool match = what == "*" || (whole ? string.Equals(text, what, comparison) : text.IndexOf(what, comparison) >= 0);
                 if (match) return new Range(ws, c.Address.RowNumber, c.Address.ColumnNumber, c.Address.RowNumber, c.Address.ColumnNumber);

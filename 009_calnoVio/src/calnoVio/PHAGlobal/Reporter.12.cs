@@ -366,6 +366,7 @@ namespace calnoVio.PHAGlobal
             int totalAds = ads.Count();
             List<int> pages = GenerateAdLocations(totalPages, totalAds);
             stamper.Close();
+            fileStream.Close(); // iTextSharp.LGPLv2.Core leaves the output stream open
             oldPDFFile.Close();
             #endregion
 
@@ -412,6 +413,7 @@ namespace calnoVio.PHAGlobal
                         doc.Close();
                         docMain.Close();
                         docAd.Close();
+                        fs.Close(); // iTextSharp.LGPLv2.Core leaves the output stream open
                         File.Copy(outAdFile, fileName, true);
                     }
                 }
@@ -505,6 +507,7 @@ namespace calnoVio.PHAGlobal
             }
             // Closing iTextSharp.text.pdf.PdfStamper object
             stamper.Close();
+            fs.Close(); // iTextSharp.LGPLv2.Core leaves the output stream open
             reader1.Close();
 
             // The stamper and reader must be closed before this copy, because the reader keeps

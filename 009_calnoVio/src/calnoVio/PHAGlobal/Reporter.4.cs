@@ -193,9 +193,9 @@ namespace calnoVio.PHAGlobal
                         mapChildren["Title"] = Section.Section;
                         mapChildren["Action"] = "GoTo";
 
-                        // The cover page is always page 1. Other sections are shifted by their
-                        // StartPage. With a cover page, a section at StartPage 3 bookmarks page 4;
-                        // without one, it bookmarks page 5.
+                        // The cover page is always page 1. Other sections are shifted past the
+                        // contents page: a section at StartPage 3 bookmarks page 4 (StartPage
+                        // already counts a cover page and disclaimer).
                         if (Section.SectionType == Enumerations.ReportSectionType.CoverPage)
                         {
                             mapChildren["Page"] = string.Format("{0}", 1);
@@ -203,7 +203,7 @@ namespace calnoVio.PHAGlobal
                         else
                         {
                             mapChildren["Page"] = string.Format("{0}",
-                                (Section.StartPage) + (options.CoverPage ? 1 : 2));
+                                (Section.StartPage) + 1);
                         }
                     }
 

@@ -195,7 +195,15 @@ namespace DevExpress.Spreadsheet
             return Worksheet.Sheet.MergedRanges.Where(m => m.Intersects(r)).Select(m => new CellRange(Worksheet, m)).ToList();
         }
 
-        public Borders Borders => new Borders(XLRange);
+        /// <summary>The borders of the range, down to the last used row of the sheet.</summary>
+        public Borders Borders
+        {
+            get
+            {
+                int lastUsed = Worksheet.Sheet.LastRowUsed()?.RowNumber() ?? 1;
+                return new Borders(Worksheet.Sheet.Range(TopRowIndex + 1, LeftColumnIndex + 1, Math.Max(TopRowIndex + 1, Math.Min(BottomRowIndex + 1, lastUsed)), RightColumnIndex + 1));
+            }
+        }
         public bool IsMerged => XLRange.IsMerged();
         internal IXLCell XLCell => Worksheet.Sheet.Cell(TopRowIndex + 1, LeftColumnIndex + 1);
 
@@ -244,15 +252,8 @@ namespace DevExpress.Spreadsheet
     public class Cell : CellRange
     {
         internal Cell(Worksheet ws, int row, int column) : base(ws, row, column, row, column) { }
-        public string DisplayText
-        {
-            get
-            {
-                var c = XLCell;
-                try { return c.GetFormattedString(); }
-                catch (Exception) { return Convert.ToString(c.CachedValue); }
-            }
-        }
+        /// <summary>The value as text (ClosedXML's number-format rendering needs another ExcelNumberFormat than the one served).</summary>
+        public string DisplayText => Value.ToString();
 
         public string Formula
         {
