@@ -27,7 +27,8 @@ namespace WinFormReport.lanneTec
             lblLoading = new Label();
             tmrClose = new Timer();
             SuspendLayout();
-            lblProduct.Dock = DockStyle.Fill;
+            lblProduct.Location = new Point(0, 60);
+            lblProduct.Size = new Size(480, 80);
             lblProduct.Font = new Font("Microsoft Sans Serif", 24F, FontStyle.Bold);
             lblProduct.ForeColor = Color.White;
             lblProduct.Text = Global.ProductName;
@@ -48,7 +49,7 @@ namespace WinFormReport.lanneTec
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterScreen;
             TopMost = true;
-            Shown += (s, e) => tmrClose.Start();
+            tmrClose.Start();
             ResumeLayout(false);
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress.XtraEditors controls (not served): thin subclasses of the plain
 // WinForms controls with the members the screens call. Type names are kept, since ioLayout themes
 // controls by their full type name.
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -31,7 +32,11 @@ namespace DevExpress.XtraEditors
         public ImageOptions ImageOptions { get; }
     }
 
-    public class GroupControl : GroupBox { }
+    public class GroupControl : GroupBox, ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
 
     public class LabelControl : Label { }
 

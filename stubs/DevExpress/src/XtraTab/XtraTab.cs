@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraTab (not served): the tab control and page as thin subclasses of
 // TabControl and TabPage, with the selected-page members and event the screens use.
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
 
@@ -20,7 +21,7 @@ namespace DevExpress.XtraTab
 
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
 
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, ISupportInitialize
     {
         private XtraTabPage shownPage;
 
@@ -41,6 +42,9 @@ namespace DevExpress.XtraTab
             get => SelectedIndex;
             set => SelectedIndex = value;
         }
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public event TabPageChangedEventHandler SelectedPageChanged;
 
