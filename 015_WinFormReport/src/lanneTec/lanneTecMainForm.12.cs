@@ -568,7 +568,7 @@ namespace WinFormReport.lanneTec
             }
 
             calnoVio.Report.Model.ProjectHelper.Project = null;
-            System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.SystemIdle);
+            System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.SystemIdle, new Action(System.Windows.Threading.Dispatcher.ExitAllFrames));
             System.Windows.Threading.Dispatcher.Run();
         }
 

@@ -1025,10 +1025,10 @@ namespace WinFormReport.lanneTec
             var rpt = new PhaReportGenerator();
             // Reads only the first entry in the list. An empty list throws here.
             rpt.GetNodesList(lstPHAGlobal.Items[0].ToString(), bwPHAReportGetNodesList);
-            // Queues a shutdown at idle priority and then runs the dispatcher. Any work queued on
+            // Queues an exit of the loop at idle priority and then runs the dispatcher. Any work queued on
             // this thread's dispatcher is pumped first, and then Run returns so the thread can
             // end.
-            Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.SystemIdle);
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, new Action(Dispatcher.ExitAllFrames));
             Dispatcher.Run();
         }
         
@@ -1036,7 +1036,7 @@ namespace WinFormReport.lanneTec
         {
             var rpt = new ioAuditorReportGenerator.ioAuditorReportGenerator();
             rpt.GetNodesList(lstioAuditor.Items[0].ToString(), bwioAuditorReportGetNodesList);
-            Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.SystemIdle);
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, new Action(Dispatcher.ExitAllFrames));
             Dispatcher.Run();
         }
 

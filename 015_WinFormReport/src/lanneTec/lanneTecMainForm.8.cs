@@ -146,12 +146,12 @@ namespace WinFormReport.lanneTec
                 btnGenerateSCReport.Text = "Generate Report";
                 txtOutput.Clear();
 
-                // The dispatcher started here belongs to this UI thread; queuing a shutdown at
-                // SystemIdle priority first means Run processes the work already queued on it and
-                // then returns once the thread goes idle, instead of blocking the click handler
-                // indefinitely.
-                System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(
-                    System.Windows.Threading.DispatcherPriority.SystemIdle);
+                // The dispatcher started here belongs to this UI thread; queuing an exit of its
+                // loop at SystemIdle priority first means Run processes the work already queued on
+                // it and then returns once the thread goes idle, instead of blocking the click
+                // handler indefinitely.
+                System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(
+                    System.Windows.Threading.DispatcherPriority.SystemIdle, new Action(System.Windows.Threading.Dispatcher.ExitAllFrames));
                 System.Windows.Threading.Dispatcher.Run();
             }
         }
