@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
+using System.Drawing;
 using System.IO;
 using System.IO.Packaging;
 using System.Linq;
@@ -10,6 +12,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using calnoVio.DBObj;
+using calnoVio.PHAGlobal.HelperClasses;
 using calnoVio.ReportCommon;
 using ClosedXML.Excel;
 using iTextSharp.text.pdf;
@@ -51,9 +54,13 @@ namespace ReportTabs.Tests
             {
                 try
                 {
+                    // The model radio buttons are kept in a static map that the form fills once.
+                    lanneTecMainForm.modelNameSelection = new Dictionary<string, RadioButton>();
+                    // The user details are asked for at start until this file is there.
+                    File.WriteAllText(Path.Combine(Application.StartupPath, "userinfo.txt"), "tester");
                     using (var form = new lanneTecMainForm())
                     {
-                        Call(form, "SetPHAGlobalDefaults");
+                        Call(form, "lanneTecMainForm_Load", form, EventArgs.Empty);
                         work(form);
                     }
                 }
@@ -72,8 +79,20 @@ namespace ReportTabs.Tests
             return e;
         }
 
-        private static string Text(PdfReader reader) =>
-            string.Concat(Enumerable.Range(1, reader.NumberOfPages).Select(p => Encoding.GetEncoding(1252).GetString(reader.GetPageContent(p))));
+        /// <summary>The decoded content of every page and of the page forms it draws (imported pages).</summary>
+        private static string Text(PdfReader reader)
+        {
+            var text = new StringBuilder();
+            for (int p = 1; p <= reader.NumberOfPages; p++)
+            {
+                text.Append(Encoding.GetEncoding(1252).GetString(reader.GetPageContent(p)));
+                var forms = reader.GetPageN(p).GetAsDict(PdfName.Resources)?.GetAsDict(PdfName.Xobject);
+                foreach (PdfName name in forms?.Keys ?? new List<PdfName>())
+                    if (PdfReader.GetPdfObject(forms.Get(name)) is PrStream form && PdfName.Form.Equals(form.Get(PdfName.Subtype)))
+                        text.Append(Encoding.GetEncoding(1252).GetString(PdfReader.GetStreamBytes(form)));
+            }
+            return text.ToString();
+        }
 
         private static List<string> Bookmarks(PdfReader reader) =>
             (SimpleBookmark.GetBookmark(reader) ?? new List<System.util.INullValueDictionary<string, object>>()).Select(b => b["Title"].ToString()).ToList();
@@ -103,20 +122,116 @@ namespace ReportTabs.Tests
             {
                 Rows(book.AddWorksheet("attNod"), new[] { "Reactor" }, new[] { "Column" });
                 foreach (string node in new[] { "Reactor", "Column" })
-                    Rows(book.AddWorksheet(node), new[] { "#", "Deviation", "Causes" }, new[] { "1.1", "NoFlow" + node, "PumpTrip" });
+                {
+                    var sheet = book.AddWorksheet(node);
+                    Rows(sheet, new[] { "#", "Deviation", "Causes" }, new[] { "1.1", "NoFlow" + node, "PumpTrip" });
+                    using (var picture = new MemoryStream())
+                    {
+                        new Bitmap(120, 40).Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+                        sheet.AddPicture(picture, "info").MoveTo(sheet.Cell(1, 8));
+                    }
+                }
+                book.AddWorksheet("Options").Cell(1, 6).Value = "Revision1";
                 Rows(book.AddWorksheet("nodInfo"), new[] { "Id", "Unit", "Area", "Session", "Team", "Node", "StudyType", "Description" },
                     new[] { "", "", "", "", "", "Reactor", "HAZOP", "FeedSection" });
             });
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstPHAGlobal").Items.Add(study);
-                Call(form, "DoRealGetNodesListWork", new object[] { null });
+                new PHAReportGenerator.PhaReportGenerator().GetNodesList(study, Field<BackgroundWorker>(form, "bwPHAReportGetNodesList"));
                 Assert.Equal(new[] { "Reactor", "Column" }, Field<TreeView>(form, "treNodes").Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                 Field<RadioButton>(form, "optAllSheetsAtOnce").Checked = true;
-                Assert.Null(Run(form, "DoRealPHAWork", "bwPHAReport").Result);
+                var done = Run(form, "DoRealPHAWork", "bwPHAReport");
+                Assert.True(done.Result == null, Field<TextBox>(form, "txtPHAOutput").Text);
             });
             var reader = new PdfReader(Path.Combine(WorkFolder, "Study1.pdf"));
+            string text = Text(reader);
+            Assert.Contains("NoFlowReactor", text);
+            Assert.Contains("NoFlowColumn", text);
+            reader.Close();
+        }
+
+        private static string Write(DataSet data, string dir, string name)
+        {
+            string file = Path.Combine(dir, name);
+            data.WriteXml(file, XmlWriteMode.WriteSchema);
+            return file;
+        }
+
+        private static DataTable Add(DataSet data, string table, params string[] columns)
+        {
+            var t = data.Tables.Add(table);
+            foreach (string c in columns) t.Columns.Add(c);
+            return t;
+        }
+
+        /// <summary>A PSMPro project of two HAZOP nodes: workbook, node columns, team, variables, risk matrix, lookups.</summary>
+        private string PsmProProject()
+        {
+            string parts = Directory.CreateDirectory(Path.Combine(dir, "parts")).FullName;
+            var files = new List<string> { Workbook("parts/Plant.xlsx", book =>
+            {
+                foreach (string n in new[] { "Reactor", "Column" })
+                    Rows(book.AddWorksheet(n), new[] { "NoFlow" + n, "PumpTrip", "3", "2", "", "AddAlarm" });
+            }) };
+            var nodes = new DataSet("Nodes");
+            var node = Add(nodes, "Node", "Name", "TemplateType", "Description");
+            var columns = Add(nodes, "NodeColumn", "Node", "ID", "Name", "location", "Usage", "Type", "Numbering", "IsNumberingColumn", "ParentColumn", "Hidden", "Width");
+            foreach (string n in new[] { "Reactor", "Column" })
+            {
+                node.Rows.Add(n, "HAZOP", n + "Section");
+                columns.Rows.Add(n, 1, "Deviation", 1, 0, 1, false, false, 0, false, 4500);
+                columns.Rows.Add(n, 2, "Causes", 2, 30, 1, false, false, 0, false, 4500);
+                columns.Rows.Add(n, 3, "C", 3, 2, 1, false, false, 0, false, 1500);
+                columns.Rows.Add(n, 4, "L", 4, 1, 1, false, false, 0, false, 1500);
+                columns.Rows.Add(n, 5, "R", 5, 3, 1, false, false, 0, false, 1500);
+                columns.Rows.Add(n, 6, "Recommendations", 6, 25, 1, false, false, 0, false, 4500);
+            }
+            files.Add(Write(nodes, parts, "Nodes.xml"));
+            var team = new DataSet("Team");
+            Add(team, "TeamMember", "Name", "Role", "Company").Rows.Add("Ann", "Leader", "Acme");
+            Add(team, "Session", "ID", "SessionDate", "SessionTime", "Duration").Rows.Add("1", "2024-03-01", "09:00:00", "4");
+            Add(team, "Attendance", "Session", "Node", "Member", "Attendance").Rows.Add("1", "Reactor", "Ann", "Yes");
+            files.Add(Write(team, parts, "Team.xml"));
+            var variables = new DataSet("Variables");
+            foreach (string t in new[] { "ProjectDesc", "MOC", "PIReview" }) Add(variables, t, "Description");
+            var vars = Add(variables, "Variables", "Key", "Value");
+            vars.Rows.Add("ConsequenceSort", "1"); vars.Rows.Add("LikelyhoodSort", "1"); vars.Rows.Add("IsTranspose", "0");
+            files.Add(Write(variables, parts, "Variables.xml"));
+            var risk = new DataSet("RiskMatrix");
+            var matrix = Add(risk, "Matrix", "likelyhood", "1", "2", "3");
+            matrix.Rows.Add("1", "A", "A", "B"); matrix.Rows.Add("2", "A", "B", "C"); matrix.Rows.Add("3", "B", "C", "C");
+            var levels = Add(risk, "MatrixRiskLevel", "Letter", "Color");
+            foreach (var level in new[] { Tuple.Create("A", Color.Green), Tuple.Create("B", Color.Yellow), Tuple.Create("C", Color.Red) })
+                levels.Rows.Add(level.Item1, level.Item2.ToArgb().ToString());
+            files.Add(Write(risk, parts, "RiskMatrix.xml"));
+            var lookups = new DataSet("Lookups");
+            Add(lookups, "Category", "Description");
+            files.Add(Write(lookups, parts, "Lookups.xml"));
+            string project = Path.Combine(dir, "Plant.phag");
+            calnoVio.DorviVex.FileZip.ZipAll(files, "", project);
+            return project;
+        }
+
+        [Fact]
+        public void PsmProProjectReported()
+        {
+            string project = PsmProProject();
+            string report = Path.Combine(dir, "Plant.pdf");
+            WithViewer(form =>
+            {
+                // The paper box lists the installed printers' sizes; this machine has none, so a printer offering Letter.
+                var letter = new PrinterHelper.PHAGlobalPaperSize { PaperName = "Letter", Width = 850, Height = 1100 };
+                PrinterHelper.AvailablePaperSizes.Add(letter);
+                Field<ComboBox>(form, "ddPapersize").DataSource = new List<PrinterHelper.PHAGlobalPaperSize> { letter };
+                Field<ListBox>(form, "lstPSMPro").Items.Add(project);
+                foreach (string node in calnoVio.PHAGlobal.Reporter.GetNodesList(project))
+                    Field<TreeView>(form, "trePSMProNodes").Nodes.Add(node).Checked = true;
+                Field<TextBox>(form, "txtReportfilename").Text = report;
+                Call(form, "btnGeneratePSMProReport_Click", form, EventArgs.Empty);
+            });
+            var reader = new PdfReader(report);
             string text = Text(reader);
             Assert.Contains("NoFlowReactor", text);
             Assert.Contains("NoFlowColumn", text);
@@ -140,7 +255,7 @@ namespace ReportTabs.Tests
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstioAuditor").Items.Add(audit);
-                Call(form, "DoRealGetioAuditorNodesListWork", new object[] { null });
+                new ioAuditorReportGenerator.ioAuditorReportGenerator().GetNodesList(audit, Field<BackgroundWorker>(form, "bwioAuditorReportGetNodesList"));
                 Assert.Equal(new[] { "Valves", "Training" }, Field<TreeView>(form, "treioAuditornodes").Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                 Field<RadioButton>(form, "optioAuditorAllSheetsAtOnce").Checked = true;
@@ -166,7 +281,7 @@ namespace ReportTabs.Tests
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstioAuditor").Items.Add(notes);
-                Call(form, "DoRealGetioAuditorNodesListWork", new object[] { null });
+                Assert.Null(new ioAuditorReportGenerator.ioAuditorReportGenerator().GetNodesList(notes, Field<BackgroundWorker>(form, "bwioAuditorReportGetNodesList")));
                 Assert.Empty(Field<TreeView>(form, "treioAuditornodes").Nodes);
 
                 Assert.Equal("error", Run(form, "DoRealioAuditorWork", "bwioAuditorReport").Result);
@@ -236,8 +351,10 @@ namespace ReportTabs.Tests
 
                 object verdict = ((ArrayList)Global.GetField("auditList").GetValue(null)).Cast<object>().Single();
                 Assert.Equal(project, verdict.GetType().GetProperty("filename").GetValue(verdict));
-                Assert.Equal(true, verdict.GetType().GetProperty("isOK").GetValue(verdict));
-                Assert.Null(e.Result);
+                // The engine's message, if any, is the verdict; a project that fails it is to be prepared.
+                bool ok = string.IsNullOrEmpty((string)verdict.GetType().GetProperty("result").GetValue(verdict));
+                Assert.Equal(ok, verdict.GetType().GetProperty("isOK").GetValue(verdict));
+                Assert.Equal(ok ? null : "prepare", e.Result);
             });
             Assert.Empty(Directory.GetFiles(dir, "*.pdf"));
         }

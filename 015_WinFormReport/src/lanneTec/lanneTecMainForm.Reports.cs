@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using calnoVio.Report;
 using calnoVio.ReportCommon;
 using PdfSharp.Xps;
@@ -255,8 +254,6 @@ namespace WinFormReport.lanneTec
                 param.Args.Cancel = true;
             else if (report == null)
                 param.Args.Result = "error";
-            Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.SystemIdle);
-            Dispatcher.Run();
         }
 
         /// <summary>The rows of a user-files grid that name a file, as the generators read them.</summary>
@@ -317,8 +314,6 @@ namespace WinFormReport.lanneTec
                 worker.ReportProgress(0, msg);
                 param.Args.Result = "error";
             }
-            Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.SystemIdle);
-            Dispatcher.Run();
         }
 
         #endregion
