@@ -63,7 +63,7 @@ namespace calnoVio.Report.Reports
         /// Same as SetSectionTitle, but starts from a row group: only the first run of the first
         /// cell of its first row is changed.
         /// </summary>
-        public static void SetRowGroupText(TableRowGroup trg, string text)
+        public static void SetRowGroupText(this TableRowGroup trg, string text)
         {
             var row = trg.Rows[0];
             var cell = row.Cells[0];
@@ -1048,41 +1048,41 @@ namespace calnoVio.Report.Reports
                     try
                     {
                         // The sound power option adds two entries, a text section and its chart.
-                        if (args.HasGraph(0, (ulong)GraphOption.SoundPowLvl)) 
+                        if (args.HasGraph(0, GraphType.SOUND)) 
                         {
                             list.Add(ChartHelper.GetSoundPowerLevelSection(strNm, strMdKey, pipe));
                             list.Add(ChartHelper.GetSoundPowerLevelChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(0, (ulong)GraphOption.MachVel))
+                        if (args.HasGraph(0, GraphType.MACHPROF))
                         {
                             list.Add(ChartHelper.GetMachNumberProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(0, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(0, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Velocity))
+                        if (args.HasGraph(0, GraphType.VELOPROF))
                         {
                             list.Add(ChartHelper.GetVelocityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(0, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.TmpRate))
+                        if (args.HasGraph(0, GraphType.TEMPRATE))
                         {
                             list.Add(ChartHelper.GetTemperatureRiseRateChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Density))
+                        if (args.HasGraph(0, GraphType.DENPROF))
                         {
                             list.Add(ChartHelper.GetDensityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Impulse))
+                        if (args.HasGraph(0, GraphType.IMPULSE))
                         {
                             list.Add(ChartHelper.GetImpulseChart(strNm, strMdKey, pipe));
                         }
@@ -1097,50 +1097,50 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(2, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(2, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(2, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(2, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Velocity))
+                        if (args.HasGraph(2, GraphType.VELOPROF))
                         {
                             list.Add(ChartHelper.GetVelocityChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(2, (ulong)GraphOption.SoundPowLvl))
+                        if (args.HasGraph(2, GraphType.SOUND))
                         {
                             list.Add(ChartHelper.GetSoundPowerLevelSection(strNm, strMdKey, pipe));
                             list.Add(ChartHelper.GetSoundPowerLevelChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.TmpRate))
+                        if (args.HasGraph(2, GraphType.TEMPRATE))
                         {
                             list.Add(ChartHelper.GetTemperatureRiseRateChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Density))
+                        if (args.HasGraph(2, GraphType.DENPROF))
                         {
                             list.Add(ChartHelper.GetDensityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Fraction))
+                        if (args.HasGraph(2, GraphType.FRACT))
                         {
                             list.Add(ChartHelper.GetFractionChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Quality))
+                        if (args.HasGraph(2, GraphType.QUALITY))
                         {
                             list.Add(ChartHelper.GetQualityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Impulse))
+                        if (args.HasGraph(2, GraphType.IMPULSE))
                         {
                             list.Add(ChartHelper.GetImpulseChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(2, (ulong)GraphOption.MachVel))
+                        if (args.HasGraph(2, GraphType.MACHPROF))
                         {
                             list.Add(ChartHelper.GetMachNumberProfileChart(strNm, strMdKey, pipe));
                         }
@@ -1154,32 +1154,32 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(1, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(1, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(1, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(1, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.Velocity))
+                        if (args.HasGraph(1, GraphType.VELOPROF))
                         {
                             list.Add(ChartHelper.GetVelocityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.SoundPowLvl))
+                        if (args.HasGraph(1, GraphType.PIPEL_SOUND))
                         {
                             list.Add(ChartHelper.GetSoundPowerLevelSection(strNm, strMdKey, pipe));
                             list.Add(ChartHelper.GetSoundPowerLevelChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.Density))
+                        if (args.HasGraph(1, GraphType.PIPEL_DENPROF))
                         {
                             list.Add(ChartHelper.GetDensityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.TmpRate))
+                        if (args.HasGraph(1, GraphType.PIPEL_TEMPRATE))
                         {
                             list.Add(ChartHelper.GetTemperatureRiseRateChart(strNm, strMdKey, pipe));
                         }
@@ -1193,11 +1193,11 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(41, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(41, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(41, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(41, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
@@ -1211,11 +1211,11 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(37, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(37, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(37, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(37, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
@@ -1243,40 +1243,40 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(0, (ulong)GraphOption.SoundPowLvl))
+                        if (args.HasGraph(0, GraphType.SOUND))
                         {
                             list.Add(ChartHelper.GetSoundPowerLevelSection(strNm, strMdKey, pipe));
                             list.Add(ChartHelper.GetSoundPowerLevelChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(0, (ulong)GraphOption.MachVel))
+                        if (args.HasGraph(0, GraphType.MACHPROF))
                         {
                             list.Add(ChartHelper.GetMachNumberProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(0, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(0, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Velocity))
+                        if (args.HasGraph(0, GraphType.VELOPROF))
                         {
                             list.Add(ChartHelper.GetVelocityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(0, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.TmpRate))
+                        if (args.HasGraph(0, GraphType.TEMPRATE))
                         {
                             list.Add(ChartHelper.GetTemperatureRiseRateChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(0, (ulong)GraphOption.Density))
+                        if (args.HasGraph(0, GraphType.DENPROF))
                         {
                             list.Add(ChartHelper.GetDensityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(0, (ulong)GraphOption.Impulse))
+                        if (args.HasGraph(0, GraphType.IMPULSE))
                         {
                             list.Add(ChartHelper.GetImpulseChart(strNm, strMdKey, pipe));
                         }
@@ -1290,46 +1290,46 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(2, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(2, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(2, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(2, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Velocity))
+                        if (args.HasGraph(2, GraphType.VELOPROF))
                         {
                             list.Add(ChartHelper.GetVelocityChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(2, (ulong)GraphOption.SoundPowLvl))
+                        if (args.HasGraph(2, GraphType.SOUND))
                         {
                             list.Add(ChartHelper.GetSoundPowerLevelSection(strNm, strMdKey, pipe));
                             list.Add(ChartHelper.GetSoundPowerLevelChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.TmpRate))
+                        if (args.HasGraph(2, GraphType.TEMPRATE))
                         {
                             list.Add(ChartHelper.GetTemperatureRiseRateChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Density))
+                        if (args.HasGraph(2, GraphType.DENPROF))
                         {
                             list.Add(ChartHelper.GetDensityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Fraction))
+                        if (args.HasGraph(2, GraphType.FRACT))
                         {
                             list.Add(ChartHelper.GetFractionChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Quality))
+                        if (args.HasGraph(2, GraphType.QUALITY))
                         {
                             list.Add(ChartHelper.GetQualityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(2, (ulong)GraphOption.Impulse))
+                        if (args.HasGraph(2, GraphType.IMPULSE))
                         {
                             list.Add(ChartHelper.GetImpulseChart(strNm, strMdKey, pipe));
                         }
@@ -1343,32 +1343,32 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(1, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(1, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(1, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(1, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.Velocity))
+                        if (args.HasGraph(1, GraphType.VELOPROF))
                         {
                             list.Add(ChartHelper.GetVelocityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.SoundPowLvl))
+                        if (args.HasGraph(1, GraphType.PIPEL_SOUND))
                         {
                             list.Add(ChartHelper.GetSoundPowerLevelSection(strNm, strMdKey, pipe));
                             list.Add(ChartHelper.GetSoundPowerLevelChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.Density))
+                        if (args.HasGraph(1, GraphType.PIPEL_DENPROF))
                         {
                             list.Add(ChartHelper.GetDensityChart(strNm, strMdKey, pipe));
                         }
 
-                        if (args.HasGraph(1, (ulong)GraphOption.TmpRate))
+                        if (args.HasGraph(1, GraphType.PIPEL_TEMPRATE))
                         {
                             list.Add(ChartHelper.GetTemperatureRiseRateChart(strNm, strMdKey, pipe));
                         }
@@ -1382,11 +1382,11 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(41, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(41, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(41, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(41, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }
@@ -1400,11 +1400,11 @@ namespace calnoVio.Report.Reports
                 {
                     try
                     {
-                        if (args.HasGraph(37, (ulong)GraphOption.Pressure))
+                        if (args.HasGraph(37, GraphType.PRESPROF))
                         {
                             list.Add(ChartHelper.GetPressureProfileChart(strNm, strMdKey, pipe));
                         }
-                        if (args.HasGraph(37, (ulong)GraphOption.Temperature))
+                        if (args.HasGraph(37, GraphType.TEMPPROF))
                         {
                             list.Add(ChartHelper.GetTemperatureChart(strNm, strMdKey, pipe));
                         }

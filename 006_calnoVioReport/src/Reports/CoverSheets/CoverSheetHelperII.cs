@@ -176,9 +176,9 @@ namespace calnoVio.Report.Reports.CoverSheets
 
             UnitManager.Instance.UnitSystem = modelUnitSystem;
             UnitTool.UnitSystem = modelUnitSystem;
-            // Rounded-up accuracy is forced for this path. GenerateReport leaves the current
+            // Rounding to 0.5 steps is forced for this path. GenerateReport leaves the current
             // accuracy setting unchanged.
-            NumberHelper.Accuracy = AccuracyEnum.Rounded_Up_Results;
+            NumberHelper.Accuracy = AccuracyEnum.Pt5Inc;
 
             try
             {

@@ -123,7 +123,7 @@ namespace calnoVio.WordReportGenerator
                 {
                     // Scenario objects are rebuilt from the current database, so ScenarioList
                     // reflects this case file only.
-                    ProjectHelper.Project = new ObjectBasedProject(scenarios, ReportMethodEnum.ByReliefPointBuilder);
+                    ProjectHelper.Project = new ObjectBasedProject(scenarios, ReportMethodEnum.ScenarioBased);
 
                     var vesselNames = new List<string>();
                     var vesselList = new List<Vessel>();
