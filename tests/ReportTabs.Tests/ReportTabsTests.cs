@@ -138,7 +138,7 @@ namespace ReportTabs.Tests
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstPHAGlobal").Items.Add(study);
-                new PHAReportGenerator.PhaReportGenerator().GetNodesList(study, Field<BackgroundWorker>(form, "bwPHAReportGetNodesList"));
+                Call(form, "DoRealGetNodesListWork", new object[] { null });
                 Assert.Equal(new[] { "Reactor", "Column" }, Field<TreeView>(form, "treNodes").Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                 Field<RadioButton>(form, "optAllSheetsAtOnce").Checked = true;
@@ -255,7 +255,7 @@ namespace ReportTabs.Tests
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstioAuditor").Items.Add(audit);
-                new ioAuditorReportGenerator.ioAuditorReportGenerator().GetNodesList(audit, Field<BackgroundWorker>(form, "bwioAuditorReportGetNodesList"));
+                Call(form, "DoRealGetioAuditorNodesListWork", new object[] { null });
                 Assert.Equal(new[] { "Valves", "Training" }, Field<TreeView>(form, "treioAuditornodes").Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                 Field<RadioButton>(form, "optioAuditorAllSheetsAtOnce").Checked = true;
@@ -281,7 +281,7 @@ namespace ReportTabs.Tests
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstioAuditor").Items.Add(notes);
-                Assert.Null(new ioAuditorReportGenerator.ioAuditorReportGenerator().GetNodesList(notes, Field<BackgroundWorker>(form, "bwioAuditorReportGetNodesList")));
+                Call(form, "DoRealGetioAuditorNodesListWork", new object[] { null });
                 Assert.Empty(Field<TreeView>(form, "treioAuditornodes").Nodes);
 
                 Assert.Equal("error", Run(form, "DoRealioAuditorWork", "bwioAuditorReport").Result);
