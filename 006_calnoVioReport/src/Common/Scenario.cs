@@ -27,6 +27,15 @@ namespace calnoVio.Report.Common
         /// Page geometry in WPF units of 96 per inch, so A4_Size is 8.5 x 11 inch (816 x 1056) and
         /// one inch of margin is 96.
         /// </summary>
+        /// <summary>
+        /// Vessel shape codes (Vessel.VType) the equipment summary tells apart: the rectangular
+        /// vessel, and the vertical cylinder whose heads are top and bottom (Vessel.AfterRead).
+        /// </summary>
+        public static class CompType
+        {
+            public const int Vessel = 0;
+            public const int VesselV = 1;
+        }
         public const double INCH_TO_96_DPI = 96;
         public static readonly System.Windows.Size A4_Size = new System.Windows.Size(816.0, 1056.0);
         public static readonly System.Windows.Size A4_Horz_Size = new System.Windows.Size(1056, 816);
