@@ -885,7 +885,7 @@ namespace WinFormReport.lanneTec
             this.lstioLogic.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(243)))), ((int)(((byte)(247)))), ((int)(((byte)(252)))));
             this.lstioLogic.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lstioLogic.FormattingEnabled = true;
-            this.lstioLogic.ItemHeight = 25;
+            this.lstioLogic.ItemHeight = 16;
             this.lstioLogic.Location = new System.Drawing.Point(10, 113);
             this.lstioLogic.Margin = new System.Windows.Forms.Padding(4);
             this.lstioLogic.Name = "lstioLogic";

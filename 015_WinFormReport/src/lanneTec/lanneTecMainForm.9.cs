@@ -634,7 +634,7 @@ namespace WinFormReport.lanneTec
             this.listFiles.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(243)))), ((int)(((byte)(247)))), ((int)(((byte)(252)))));
             this.listFiles.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.listFiles.FormattingEnabled = true;
-            this.listFiles.ItemHeight = 25;
+            this.listFiles.ItemHeight = 16;
             this.listFiles.Location = new System.Drawing.Point(10, 113);
             this.listFiles.Margin = new System.Windows.Forms.Padding(4);
             this.listFiles.Name = "listFiles";

@@ -387,7 +387,7 @@ namespace WinFormReport.lanneTec
             lstPSMPro.BackColor = System.Drawing.Color.FromArgb(243, 247, 252);
             lstPSMPro.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             lstPSMPro.FormattingEnabled = true;
-            lstPSMPro.ItemHeight = 25;
+            lstPSMPro.ItemHeight = 16;
             lstPSMPro.Location = new System.Drawing.Point(10, 113);
             lstPSMPro.Margin = new System.Windows.Forms.Padding(4);
             lstPSMPro.Name = "lstPSMPro";

@@ -1097,7 +1097,7 @@ namespace WinFormReport.lanneTec
             this.lstioAuditor.BackColor = System.Drawing.Color.FromArgb(243, 247, 252);
             this.lstioAuditor.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lstioAuditor.FormattingEnabled = true;
-            this.lstioAuditor.ItemHeight = 25;
+            this.lstioAuditor.ItemHeight = 16;
             this.lstioAuditor.Location = new System.Drawing.Point(10, 113);
             this.lstioAuditor.Margin = new System.Windows.Forms.Padding(4);
             this.lstioAuditor.Name = "lstioAuditor";
@@ -1218,7 +1218,7 @@ namespace WinFormReport.lanneTec
             this.lstPHAGlobal.BackColor = System.Drawing.Color.FromArgb(243, 247, 252);
             this.lstPHAGlobal.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lstPHAGlobal.FormattingEnabled = true;
-            this.lstPHAGlobal.ItemHeight = 25;
+            this.lstPHAGlobal.ItemHeight = 16;
             this.lstPHAGlobal.Location = new System.Drawing.Point(10, 113);
             this.lstPHAGlobal.Margin = new System.Windows.Forms.Padding(4);
             this.lstPHAGlobal.Name = "lstPHAGlobal";
