@@ -985,6 +985,7 @@ namespace calnoVio.DBObj
 				foreach (var entry in LongDB.Values) entry.WriteEntry(dbWriter);
 				foreach (var entry in DosFileDB.Values) entry.WriteEntry(dbWriter);
 				foreach (var entry in UnknownDB.Values) entry.WriteEntry(dbWriter);
+				foreach (var entry in CompressedDB.Values) entry.WriteEntry(dbWriter);
 			}
 			catch (Exception e)
 			{
@@ -2035,8 +2036,9 @@ namespace calnoVio.DBObj
 		public bool GetVisio(string entryName, string visioFile)
 		{
 			UnknownEntry entry;
-			// This reads only from CompressedDB and expects type 4, the same as SetVisio writes.
-			if (!CompressedDB.TryGetValue(entryName, out entry)) return false;
+			// SetVisio writes into CompressedDB; a reloaded project holds the entry in UnknownDB.
+			// Both expect type 4.
+			if (!CompressedDB.TryGetValue(entryName, out entry) && !UnknownDB.TryGetValue(entryName, out entry)) return false;
 			if (entry.EntryType != 4) return false;
 
 			MemoryStream zipInput = null;

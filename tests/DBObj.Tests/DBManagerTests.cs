@@ -94,14 +94,15 @@ namespace DBObj.Tests
 		}
 
 		[Fact]
-		public void CompressedDrawingComesBackWhole()
+		public void CompressedDrawingIsSavedAndComesBackWhole()
 		{
 			var db = SampleProject.Create(File("sample.cor"));
 			var drawing = Enumerable.Range(0, 5000).Select(i => (byte)(i % 7 * i)).ToArray();
 			System.IO.File.WriteAllBytes(File("drawing.vsd"), drawing);
 
 			Assert.True(db.SetVisio("drawing", File("drawing.vsd")));
-			Assert.True(db.GetVisio("drawing", File("copy.vsd")));
+			db.SaveFile();
+			Assert.True(new DBManager(db.FileName).GetVisio("drawing", File("copy.vsd")));
 			Assert.Equal(drawing, System.IO.File.ReadAllBytes(File("copy.vsd")));
 		}
 	}
