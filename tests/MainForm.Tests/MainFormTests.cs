@@ -38,6 +38,11 @@ namespace MainForm.Tests
             return dir;
         }
 
+        private static object Field(WinFormReport.MainForm form, string name)
+        {
+            return typeof(WinFormReport.MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
         private static void PumpWhile(Func<bool> busy)
         {
             DateTime end = DateTime.Now.AddMinutes(1);
@@ -65,16 +70,22 @@ namespace MainForm.Tests
             {
                 form.Show();
                 Application.DoEvents();
+                // The project is listed and selected, as the user does, which opens it.
+                var files = (ListBox)Field(form, "listFiles");
+                files.Items.Add(cor);
+                files.SelectedIndex = 0;
                 form.ProcessDiscussionList(output, new List<string> { cor }, new StringBuilder(), false, false);
-                var worker = (BackgroundWorker)typeof(WinFormReport.MainForm)
-                    .GetField("backgroundWorker2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var worker = (BackgroundWorker)Field(form, "backgroundWorker2");
                 PumpWhile(() => worker.IsBusy);
+                Assert.True(File.Exists(output), ((TextBox)Field(form, "txtOutput")).Text);
             }
 
             using (var doc = SpreadsheetDocument.Open(output, false))
             {
-                var cells = doc.WorkbookPart.WorksheetParts.SelectMany(p => p.Worksheet.Descendants<Cell>()).ToList();
-                Assert.NotEmpty(cells);
+                // The column titles head the list; the second sheet names the projects read.
+                var texts = doc.WorkbookPart.WorksheetParts.SelectMany(p => p.Worksheet.Descendants<Cell>()).Select(c => c.InnerText).ToList();
+                Assert.Contains("File", texts);
+                Assert.Contains("Sample.COR", texts);
             }
         }
     }
