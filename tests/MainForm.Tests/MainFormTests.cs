@@ -38,6 +38,17 @@ namespace MainForm.Tests
             return dir;
         }
 
+        /// <summary>A sample project that names its banks, as a saved SuperChems project does.</summary>
+        private static string Project(string dir, string name)
+        {
+            string cor = Path.Combine(dir, name);
+            var db = DBObj.Tests.SampleProject.Create(cor);
+            db.SetVarEntry("index_bank_", 0, Global.iBankPath);
+            db.SetVarEntry("tpp_bank_", 0, Global.tBankPath);
+            db.SaveFile();
+            return cor;
+        }
+
         private static object Field(WinFormReport.MainForm form, string name)
         {
             return typeof(WinFormReport.MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
@@ -57,8 +68,7 @@ namespace MainForm.Tests
         public void DiscussionListOfAProjectIsWrittenFromTheOpenScreen()
         {
             string dir = WorkFolder();
-            string cor = Path.Combine(dir, "Sample.COR");
-            DBObj.Tests.SampleProject.Create(cor);
+            string cor = Project(dir, "Sample.COR");
             Helper.selectedDLColumns = new ArrayList
             {
                 new DiscussionListColumn { Title = "FILENAME", TitleWithUnit = "File", ShortName = "File", UnderlyingField = "@FileName", ColumnWidth = 30, Format = "" },
@@ -87,6 +97,30 @@ namespace MainForm.Tests
                 Assert.Contains("File", texts);
                 Assert.Contains("Sample.COR", texts);
             }
+        }
+
+        [Fact]
+        public void ReadinessAuditChecksEachListedProjectThroughTheReportEngine()
+        {
+            string dir = WorkFolder();
+            string cor = Project(dir, "Audit.COR");
+            Global.arrFiles = new ArrayList { cor };
+            Global.layout = new ioLayout.ClsUI();
+
+            using (var form = new WinFormReport.MainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                typeof(WinFormReport.MainForm).GetMethod("CheckioXpressReady", BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null)
+                    .Invoke(form, null);
+                var worker = (BackgroundWorker)Field(form, "backgroundWorker1");
+                PumpWhile(() => worker.IsBusy);
+                Assert.True(Global.auditList.Count == 1, ((TextBox)Field(form, "txtOutput")).Text);
+            }
+
+            // The verdict itself needs the engine's WPF model, which Mono lacks; that the file
+            // got one shows the audit went through the report run.
+            Assert.Equal(cor, ((Global.auditResult)Global.auditList[0]).filename);
         }
     }
 }
