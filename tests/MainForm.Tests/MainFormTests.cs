@@ -122,5 +122,35 @@ namespace MainForm.Tests
             // got one shows the audit went through the report run.
             Assert.Equal(cor, ((Global.auditResult)Global.auditList[0]).filename);
         }
+
+        [Fact]
+        public void UserSectionsLockTheOutputToPdfUntilTheyAreRemoved()
+        {
+            Global.layout = new ioLayout.ClsUI();
+            using (var form = new WinFormReport.MainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                var sections = (WinFormReport.Controls.UserSectionsControl)Field(form, "userSectionsControl1");
+                var xps = (CheckBox)Field(form, "chkXps");
+
+                var pdf = (CheckBox)Field(form, "chkPdf");
+                xps.Checked = true;
+                pdf.Checked = false;
+                Global.isService = true; // the notice is logged instead of shown
+                try
+                {
+                    sections.HasUserSections = true;
+                }
+                finally
+                {
+                    Global.isService = false;
+                }
+                Assert.True(pdf.Checked);
+                Assert.False(xps.Checked || xps.Enabled);
+                sections.HasUserSections = false;
+                Assert.True(xps.Enabled);
+            }
+        }
     }
 }
