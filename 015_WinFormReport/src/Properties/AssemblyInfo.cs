@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("WinForm.Tests")]
+[assembly: InternalsVisibleTo("MainForm.Tests")]
