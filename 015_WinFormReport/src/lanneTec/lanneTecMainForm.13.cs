@@ -20,11 +20,14 @@ namespace WinFormReport.lanneTec
     {
         #region SC tab
 
-        /// <summary>Enables the SC tab's input and run buttons, or disables them while a report runs.</summary>
+        /// <summary>
+        /// Enables the SC tab's input and run buttons, or disables them while a report runs. A
+        /// project handed in by the caller (-C) stays fixed: its add and remove stay off.
+        /// </summary>
         private void ToggleRunButtons(bool enable)
         {
-            btnAddSCProject.Enabled = enable;
-            btnRemoveSCProject.Enabled = enable;
+            btnAddSCProject.Enabled = enable && !_isFromSuperChems;
+            btnRemoveSCProject.Enabled = enable && !_isFromSuperChems;
             btnSCReportOptions.Enabled = enable;
             btnSCBrowseOutput.Enabled = enable;
             btnGenerateSCReport.Enabled = enable;
