@@ -130,6 +130,22 @@ namespace WinForm.Tests
         }
 
         [Fact]
+        public void ShortJobFileIsLoggedAndTheViewerStillStarts()
+        {
+            File.WriteAllText(Path.Combine(Application.StartupPath, "userinfo.txt"), "Tester");
+            WinFormReport.Helpers.Global.title = "";
+            var job = Path.Combine(dir, "short.job");
+            File.WriteAllLines(job, new[] { MakeProject(), dir, "bank.ID" });
+
+            RunViewer(job);
+
+            // The lines read before the missing fourth one are kept; the title line is never reached.
+            Assert.False(File.Exists(job));
+            Assert.Equal("bank.ID", WinFormReport.Helpers.Global.iBankPath);
+            Assert.Equal("", WinFormReport.Helpers.Global.title);
+        }
+
+        [Fact]
         public void IoxJobCopiesBanksAndListsTheProjectsOfItsCorList()
         {
             var project = MakeProject();
