@@ -1050,9 +1050,9 @@ namespace WinFormReport
                 string error = ex2.Message;
             }
 
-            // Queues a shutdown at idle priority and then runs the dispatcher, so work posted to
-            // this thread's dispatcher during the report gets processed before the thread ends.
-            Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.SystemIdle);
+            // Queues an exit of the loop at idle priority and then runs the dispatcher, so work posted
+            // to this thread's dispatcher during the report gets processed before the thread ends.
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, new Action(Dispatcher.ExitAllFrames));
             Dispatcher.Run();
             
         }
