@@ -424,7 +424,7 @@ namespace WinFormReport
                 return;
             }
             Global.ApplicationDone();
-            ShowFile(discussionListFile);
+            WinFormReport.Helpers.Global.ShowFile(this, discussionListFile);
         }
 
         /// <summary>

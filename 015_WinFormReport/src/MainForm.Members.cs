@@ -280,37 +280,20 @@ namespace WinFormReport
             log.Warn("ioXpress check finished without a read log");
         }
 
-        private void ShowFile(string file)
-        {
-            if (!File.Exists(file) && !Directory.Exists(file))
-            {
-                Messenger.Warning(this, string.Format("The file {0} does not exist!", file));
-                return;
-            }
-            try
-            {
-                Process.Start(new ProcessStartInfo(file));
-            }
-            catch (Exception ex)
-            {
-                global::Helpers.Global.writeLog("Cannot open " + file, true, ex);
-            }
-        }
-
         /// <summary>Opens the discussion list just made, or else the reports of the input files.</summary>
         private void btnView_Click(object sender, EventArgs e)
         {
             if (!string.IsNullOrEmpty(discussionListFile))
             {
-                ShowFile(discussionListFile);
+                WinFormReport.Helpers.Global.ShowFile(this, discussionListFile);
                 return;
             }
             foreach (string file in uiSettings.InputFiles ?? new List<string>())
                 foreach (string output in GetOutputFileNames(file).Where(File.Exists))
-                    ShowFile(output);
+                    WinFormReport.Helpers.Global.ShowFile(this, output);
         }
 
-        private void btnOpenFolder_Click(object sender, EventArgs e) => ShowFile(cmbDir.Text.Trim());
+        private void btnOpenFolder_Click(object sender, EventArgs e) => WinFormReport.Helpers.Global.ShowFile(this, cmbDir.Text.Trim());
 
         /// <summary>Saves the results of the last audit as a tab-separated file.</summary>
         private void btnExportAudit_Click(object sender, EventArgs e)
@@ -473,7 +456,7 @@ namespace WinFormReport
                 if (reportArgs.isAudit)
                 {
                     reportArgs.ReportTypes = settings.ReportTypes;
-                    string verdict = RunWorker(() => new Worker(reportArgs, worker, e).DoWork(reportArgs, worker, e));
+                    string verdict = WinFormReport.Helpers.Global.RunWorker(() => new Worker(reportArgs, worker, e).DoWork(reportArgs, worker, e));
                     bool ok = string.IsNullOrEmpty(verdict) || verdict == "ok";
                     Global.auditList.Add(new Global.auditResult { filename = input, result = verdict, isOK = ok });
                     if (!ok) e.Result = "prepare";
@@ -483,7 +466,7 @@ namespace WinFormReport
                 {
                     reportArgs.ReportTypes = kind.Key == ReportTypeEnum.FullReport ? settings.ReportTypes & ~kinds | kind.Key : kind.Key;
                     reportArgs.OutputFull = Path.Combine(settings.OutDir, Path.GetFileNameWithoutExtension(input) + " - " + kind.Value + ".xps");
-                    string msg = RunWorker(() => new Worker(reportArgs, worker, e).DoWork(reportArgs, worker, e));
+                    string msg = WinFormReport.Helpers.Global.RunWorker(() => new Worker(reportArgs, worker, e).DoWork(reportArgs, worker, e));
                     if (!FinishReport(worker, e, settings, reportArgs.OutputFull, msg)) return false;
                 }
                 return true;
@@ -497,7 +480,7 @@ namespace WinFormReport
             RunReports(worker, e, settings, reportArgs, input =>
             {
                 reportArgs.OutputFull = GetOutputFileNames(input, "xps").First();
-                string msg = RunWorker(() => new Worker(reportArgs, worker, e).DoObjectBasedWork(reportArgs, worker, e));
+                string msg = WinFormReport.Helpers.Global.RunWorker(() => new Worker(reportArgs, worker, e).DoObjectBasedWork(reportArgs, worker, e));
                 return FinishReport(worker, e, settings, reportArgs.OutputFull, msg);
             });
         }
@@ -537,20 +520,6 @@ namespace WinFormReport
                 {
                     tracker.RemoveFile(input);
                 }
-            }
-        }
-
-        /// <summary>A failure of the engine itself comes back as its message, like the engine's own errors.</summary>
-        private static string RunWorker(Func<string> run)
-        {
-            try
-            {
-                return run();
-            }
-            catch (Exception ex)
-            {
-                global::Helpers.Global.writeLog("Error in report run", true, ex);
-                return ex.Message;
             }
         }
 

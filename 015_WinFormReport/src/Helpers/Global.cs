@@ -235,6 +235,41 @@ namespace WinFormReport.Helpers
             ProjectHelper.Project = null;
         }
 
+        /// <summary>Opens a report or folder with the program the system has for it.</summary>
+        internal static void ShowFile(System.Windows.Forms.IWin32Window owner, string file)
+        {
+            if (!File.Exists(file) && !Directory.Exists(file))
+            {
+                Messenger.Warning(owner, string.Format("The file {0} does not exist!", file));
+                return;
+            }
+            try
+            {
+                Process.Start(new ProcessStartInfo(file));
+            }
+            catch (Exception ex)
+            {
+                global::Helpers.Global.writeLog("Cannot open " + file, true, ex);
+            }
+        }
+
+        /// <summary>
+        /// Runs the report engine; a failure of the engine itself (the WPF pages cannot be made)
+        /// comes back as its message, like the engine's own errors.
+        /// </summary>
+        internal static string RunWorker(Func<string> run)
+        {
+            try
+            {
+                return run();
+            }
+            catch (Exception ex)
+            {
+                global::Helpers.Global.writeLog("Error in report run", true, ex);
+                return ex.Message;
+            }
+        }
+
         /// <summary>
         /// Tries file removal first, then directory removal. Directory.Delete without recursion
         /// fails on a non-empty folder, and that error is swallowed, so the folder stays.

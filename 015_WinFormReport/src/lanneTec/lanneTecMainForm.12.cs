@@ -395,7 +395,7 @@ namespace WinFormReport.lanneTec
                         List<string> outputFilesList = GetOutputFileNames(file);
                         if (outputFilesList.Count == 1)
                         {
-                            ShowFile(outputFilesList[0]);
+                            WinFormReport.Helpers.Global.ShowFile(this, outputFilesList[0]);
                         }
                     }
                 }                

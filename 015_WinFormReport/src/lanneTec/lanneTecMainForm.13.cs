@@ -56,24 +56,6 @@ namespace WinFormReport.lanneTec
             return true;
         }
 
-        /// <summary>Opens a report or folder with the program the system has for it.</summary>
-        private void ShowFile(string file)
-        {
-            if (!File.Exists(file) && !Directory.Exists(file))
-            {
-                Messenger.Warning(this, string.Format("The file {0} does not exist!", file));
-                return;
-            }
-            try
-            {
-                Process.Start(new ProcessStartInfo(file));
-            }
-            catch (Exception ex)
-            {
-                global::Helpers.Global.writeLog("Cannot open " + file, true, ex);
-            }
-        }
-
         /// <summary>Opens the reports made from the listed projects.</summary>
         private void btnView_Click(object sender, EventArgs e)
         {
@@ -81,12 +63,12 @@ namespace WinFormReport.lanneTec
                 return;
             foreach (string file in _uiSettings.InputFiles)
                 foreach (string output in GetOutputFileNames(file).Where(File.Exists))
-                    ShowFile(output);
+                    WinFormReport.Helpers.Global.ShowFile(this, output);
         }
 
         private void btnOpenFolder_Click(object sender, EventArgs e)
         {
-            ShowFile(cmbDir.Text.Trim());
+            WinFormReport.Helpers.Global.ShowFile(this, cmbDir.Text.Trim());
         }
 
         #endregion
@@ -97,7 +79,7 @@ namespace WinFormReport.lanneTec
         {
             if (lstPHAGlobal.Items.Count == 0)
                 return;
-            ShowFile(Path.Combine(calnoVio.Base.Path.GetFolder(), Path.GetFileNameWithoutExtension(lstPHAGlobal.Items[0].ToString()) + ".pdf"));
+            WinFormReport.Helpers.Global.ShowFile(this, Path.Combine(calnoVio.Base.Path.GetFolder(), Path.GetFileNameWithoutExtension(lstPHAGlobal.Items[0].ToString()) + ".pdf"));
         }
 
         private void btnCancelPHAReport_Click(object sender, EventArgs e)

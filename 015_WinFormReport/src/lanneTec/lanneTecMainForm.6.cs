@@ -474,7 +474,7 @@ namespace WinFormReport.lanneTec
         private void btnViewioLogicReport_Click(object sender, EventArgs e)
         {
             string PdfFile = Path.Combine(calnoVio.Base.Path.GetFolder(), Path.GetFileNameWithoutExtension(lstioLogic.Items[0].ToString()) + ".pdf");
-            ShowFile(PdfFile);
+            WinFormReport.Helpers.Global.ShowFile(this, PdfFile);
         }
 
         #endregion

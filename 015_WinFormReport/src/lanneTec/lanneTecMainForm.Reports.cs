@@ -51,7 +51,7 @@ namespace WinFormReport.lanneTec
                 if (args.isAudit)
                 {
                     args.ReportTypes = uiSettings.ReportTypes;
-                    string verdict = RunWorker(() => new Worker(args, bgWorker, e).DoWork(args, bgWorker, e));
+                    string verdict = WinFormReport.Helpers.Global.RunWorker(() => new Worker(args, bgWorker, e).DoWork(args, bgWorker, e));
                     bool ok = string.IsNullOrEmpty(verdict) || verdict == "ok";
                     Global.auditList.Add(new Global.auditResult { filename = file, result = verdict, isOK = ok });
                     if (!ok)
@@ -62,7 +62,7 @@ namespace WinFormReport.lanneTec
                 {
                     args.ReportTypes = kind.Key == ReportTypeEnum.FullReport ? uiSettings.ReportTypes & ~kinds | kind.Key : kind.Key;
                     args.OutputFull = Path.Combine(uiSettings.OutDir, Path.GetFileNameWithoutExtension(file) + " - " + kind.Value + ".xps");
-                    string msg = RunWorker(() => new Worker(args, bgWorker, e).DoWork(args, bgWorker, e));
+                    string msg = WinFormReport.Helpers.Global.RunWorker(() => new Worker(args, bgWorker, e).DoWork(args, bgWorker, e));
                     if (!FinishScReport(bgWorker, e, uiSettings, args.OutputFull, msg))
                         return;
                 }
@@ -83,7 +83,7 @@ namespace WinFormReport.lanneTec
             {
                 SetScInput(args, file);
                 args.OutputFull = Path.Combine(uiSettings.OutDir, Path.GetFileNameWithoutExtension(file) + " - " + kind + ".xps");
-                string msg = RunWorker(() => new Worker(args, bgWorker, e).DoObjectBasedWork(args, bgWorker, e));
+                string msg = WinFormReport.Helpers.Global.RunWorker(() => new Worker(args, bgWorker, e).DoObjectBasedWork(args, bgWorker, e));
                 if (!FinishScReport(bgWorker, e, uiSettings, args.OutputFull, msg))
                     return;
             }
@@ -107,23 +107,6 @@ namespace WinFormReport.lanneTec
             args.InputFull = file;
             args.FileName = Path.GetFileName(file);
             args.FileNameDir = Path.GetDirectoryName(file);
-        }
-
-        /// <summary>
-        /// Runs the engine; a failure of the engine itself (the WPF pages cannot be made) comes back
-        /// as its message like the engine's own errors.
-        /// </summary>
-        private static string RunWorker(Func<string> run)
-        {
-            try
-            {
-                return run();
-            }
-            catch (Exception ex)
-            {
-                global::Helpers.Global.writeLog("Error in report run", true, ex);
-                return ex.Message;
-            }
         }
 
         /// <summary>
