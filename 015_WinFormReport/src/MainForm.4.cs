@@ -283,7 +283,7 @@ namespace WinFormReport
             }
             uiSettings.FixedOptions.CoverFontSize = GetFontSizeType();
 
-            // Accuracy starts at Integer and only the sig-digit combo below can raise it; the
+            // Accuracy starts at no rounding and only the sig-digit combo below sets it; the
             // radio buttons set from Global.percentTolerance change the UI but not this value.
             uiSettings.FixedOptions.Accuracy = AccuracyEnum.NoRoundingAtAll;
             if (!string.IsNullOrEmpty(Global.percentTolerance))
@@ -327,7 +327,7 @@ namespace WinFormReport
                         rbtnFormat000.Checked = true;
                         uiSettings.FixedOptions.Accuracy = AccuracyEnum.Digit3;
                         break;
-                    // Any other text, or no selection, leaves Accuracy at Integer.
+                    // Any other text, or no selection, leaves Accuracy at no rounding.
                     default:
                         break;
                 }
@@ -467,7 +467,7 @@ namespace WinFormReport
         /// <summary>
         /// Reads the precision from the radio buttons, not the combo, and overwrites
         /// uiSettings.FixedOptions.Accuracy as a side effect; with the tolerance box unchecked it
-        /// always yields Integer.
+        /// always yields NoRoundingAtAll.
         /// </summary>
         public AccuracyEnum GetFixedAccuracyOption()
         {
@@ -536,14 +536,6 @@ namespace WinFormReport
             if (!chkFull.Checked)
             {
                 chkFullwithSpecSheet.Checked = chkFull.Checked;
-            }
-
-            // The full report's cover carries the approval block: its wording is asked for when
-            // the user checks Full.
-            if (chkFull.Checked && !Global.isService && Global.MainFormLoaded && this.bShowPSOCustomInfoDlg)
-            {
-                using (var approval = new CustomTextApproval.CustomApprovalText(this))
-                    approval.ShowDialog(this);
             }
 
             #region PsoFlow diagram

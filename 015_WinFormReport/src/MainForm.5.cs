@@ -772,7 +772,7 @@ namespace WinFormReport
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - VisioPID.{1}", fileName, fileType)));
                 }
-                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.PSFlowDiagram))
+                if (uiSettings.ReportTypes.HasFlag(ReportTypeEnum.PSODiagram))
                 {
                     names.Add(Path.Combine(uiSettings.OutDir, string.Format("{0} - PSFlowDiagram.{1}", fileName, fileType)));
                 }

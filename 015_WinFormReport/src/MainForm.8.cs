@@ -148,7 +148,7 @@ namespace WinFormReport
                 var discussionList = new SYRAVIODiscussionListHelper();
                 var fixedAccuracyOption = GetFixedAccuracyOption();
                 e.Result = discussionList.CreateReport(list, out_dir,unitType, fixedAccuracyOption, bReliefSystemChoice, bDisplayAllFlow,
-                    Helper.selectedDLColumns ?? new ArrayList(), (BackgroundWorker)sender, e, Global.continueforUnPrepared, userDefinedUnits,
+                    Helper.selectedDLColumns ?? SYRAVIODiscussionListHelper.DefaultColumns(), (BackgroundWorker)sender, e, Global.continueforUnPrepared, userDefinedUnits,
                     Helper.chkEquipVal, Global.iBankPath, Global.tBankPath, Helper.columnsOperator);
             }
             catch (Exception ex)
@@ -331,6 +331,7 @@ namespace WinFormReport
 
         private void bwDiscussionList_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            tmrCancelListener.Stop();
             ToggleRunButtons(true);
             btnCancel.Visible = false;
             prgStatus.Value = 0;

@@ -353,7 +353,7 @@ namespace WinFormReport
                 Messenger.Warning(this, "Please select a valid output directory!");
                 return;
             }
-            if (Helper.selectedDLColumns == null) Helper.selectedDLColumns = new ArrayList();
+            if (Helper.selectedDLColumns == null) Helper.selectedDLColumns = calnoVio.Report.Reports.SpreadSheets.SYRAVIODiscussionListHelper.DefaultColumns();
             string output = Path.Combine(cmbDir.Text.Trim(), string.Format("Analytics - {0:yyyy-MM-dd_HHmmss}.xlsx", DateTime.Now));
             ProcessSYRAVIODiscussionList(output, files, new StringBuilder(), true, true, Global.continueforUnPrepared);
         }
@@ -438,7 +438,7 @@ namespace WinFormReport
             new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.OverpressureReport, "Overpressure"),
             new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.SpecSheet, "SpecSheet"),
             new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.VisioPIDReport, "VisioPID"),
-            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.PSFlowDiagram, "PSFlowDiagram"),
+            new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.PSODiagram, "PSFlowDiagram"),
             new KeyValuePair<ReportTypeEnum, string>(ReportTypeEnum.PFDDiagramReport, "PFDFlowDiagram")
         };
 
@@ -530,11 +530,10 @@ namespace WinFormReport
         /// </summary>
         private bool FinishReport(BackgroundWorker worker, DoWorkEventArgs e, UISettings settings, string xps, string msg)
         {
-            if (e.Cancel || worker.CancellationPending)
-            {
-                e.Cancel = true;
+            // The worker also sets Cancel when it fails; only the user's request cancels the run.
+            e.Cancel = worker.CancellationPending;
+            if (e.Cancel)
                 return false;
-            }
             if (string.IsNullOrEmpty(msg) && settings.FixedOptions.Has(OptionEnum.Pdf))
             {
                 worker.ReportProgress(0, "Creating PDF file...");

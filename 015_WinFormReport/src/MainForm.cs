@@ -263,6 +263,8 @@ namespace WinFormReport {
             // interaction, then returns before the drawing checks at the end of this method.
             if (Helpers.Global.GenerateAnalytics) {
                 Helpers.Global.MainFormLoaded = true;
+                // Watches for the caller's cancel file until the run ends.
+                tmrCancelListener.Start();
                 inputFileSet.Clear();
                 foreach (CorFile cf in Helper.analyticsCorFiles) {
                     inputFileSet.Add(cf.FullFilePath);

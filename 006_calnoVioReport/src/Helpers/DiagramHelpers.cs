@@ -39,16 +39,20 @@ namespace calnoVio.Report.Reports.ReliefDevices
             return new DBManager(projectFile);
         }
 
+        /// <summary>
+        /// A drawing is kept where SetVisio put it, or among the unknown entries once the project
+        /// has been read back; DBManager's own lookups cover both, as GetVisio does.
+        /// </summary>
         internal static bool HasDrawing(string projectFile, string entryFormat)
         {
             string suffix = string.Format(entryFormat, "");
             var db = OpenProject(projectFile);
-            return db != null && db.CompressedDB.Keys.Any(k => k.EndsWith(suffix, StringComparison.OrdinalIgnoreCase));
+            return db != null && db.GetAll().Any(e => e.EntryName.EndsWith(suffix, StringComparison.OrdinalIgnoreCase));
         }
 
         internal static bool HasDrawing(string entry)
         {
-            return SuperHelper.Db != null && SuperHelper.Db.CompressedDB.ContainsKey(entry);
+            return SuperHelper.Db != null && SuperHelper.Db.Get(entry) != null;
         }
 
         /// <summary>

@@ -6,9 +6,14 @@ using System.Windows.Media;
 
 namespace calnoVio.ioDraw.Components
 {
-    /// <summary>A line between two connectors, a connector and a point, or two points.</summary>
+    /// <summary>
+    /// A line between two connectors, a connector and a point, or two points, with its DisplayName
+    /// beside the middle of the line.
+    /// </summary>
     public class Connection : Control
     {
+        private string displayName;
+
         public Connection(Guid id, Connector source, Connector sink)
         {
             ID = id;
@@ -37,7 +42,7 @@ namespace calnoVio.ioDraw.Components
         public ArrowSymbol SinkArrowSymbol { get; set; }
         public string PIDName { get; set; }
         public string StreamName { get; set; }
-        public string DisplayName { get; set; }
+        public string DisplayName { get { return displayName; } set { displayName = value; InvalidateVisual(); } }
         public bool HasStream { get; set; }
         public DoubleCollection StrokeDashArray { get; set; }
         public List<ConnectorExt> ConnectorExtList { get; } = new List<ConnectorExt>();
@@ -52,6 +57,8 @@ namespace calnoVio.ioDraw.Components
             dc.DrawLine(pen, start, end);
             if (SourceArrowSymbol == ArrowSymbol.Arrow) DrawArrow(dc, pen, end, start);
             if (SinkArrowSymbol == ArrowSymbol.Arrow) DrawArrow(dc, pen, start, end);
+            if (!string.IsNullOrEmpty(DisplayName))
+                dc.DrawText(DesignerItem.Text(this, DisplayName), start + (end - start) / 2 + new Vector(4, 4));
         }
 
         private static void DrawArrow(DrawingContext dc, Pen pen, Point from, Point tip)

@@ -48,7 +48,6 @@ namespace WinFormReport.lanneTec
             Name = "frmSplash";
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterScreen;
-            TopMost = true;
             tmrClose.Start();
             ResumeLayout(false);
         }
@@ -56,6 +55,8 @@ namespace WinFormReport.lanneTec
         private void tmrClose_Tick(object sender, EventArgs e)
         {
             tmrClose.Stop();
+            // A modal prompt shown meanwhile keeps the splash from closing: it is hidden first.
+            Hide();
             Close();
         }
     }

@@ -324,6 +324,9 @@ namespace WinFormReport.lanneTec
             _rptProjectInfoRoot.Tag = "FIXED";
             _rptNodeRoot = _rptRoot.Nodes.Add("Nodes");
             _rptNodeRoot.Tag = "FIXED";
+            // The section boxes of the tab in their report order (AddOrRemoveNode).
+            _reportOrder = new ArrayList { chkIncludeCoverPage.Name, chkPastIncidentReview.Name, chkMOCReview.Name, chkProjectScope.Name,
+                chkOverAllAttendance.Name, chkIncludeRiskMatrix.Name, chkNodeSummary.Name, chkIncludeFile.Name };
 
             //configure columns
             _nodSummaryColumns = new ArrayList { "Description", "Drawing Numbers", "System", "Equipment/Lines", "Design Intent" };

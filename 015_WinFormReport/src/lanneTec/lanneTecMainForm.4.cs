@@ -743,10 +743,13 @@ namespace WinFormReport.lanneTec
                     if (_reportOrder.Contains(theCheckBox.Name))
                     {
                         newIndex = _reportOrder.IndexOf(theCheckBox.Name);
+                        var before = _reportOrder.GetRange(0, newIndex).Cast<string>().SelectMany(name => Controls.Find(name, true))
+                            .Select(box => box.Text.Replace("&&", "&")).ToList();
+                        newIndex = theParent.Nodes.Cast<TreeNode>().Count(node => before.Contains(node.Text));
                     }
-                    // A checkbox named in _reportOrder goes in at its position in that list. Other
-                    // checkboxes use their TabIndex. Either index has to be no greater than the
-                    // parent's current node count, or Insert throws.
+                    // A checkbox named in _reportOrder goes in after the sections listed that come
+                    // before it in that list. Other checkboxes use their TabIndex, which has to be
+                    // no greater than the parent's current node count, or Insert throws.
                     var newNodeItm = theParent.Nodes.Insert(newIndex, theCheckBox.Text.Replace("&&", "&"));
                     // Cover page and user files are tagged "FIXED". Every other section is tagged
                     // with its own text, and each tag then gets "|" plus the checkbox Tag (empty

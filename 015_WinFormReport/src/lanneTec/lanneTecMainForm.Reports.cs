@@ -116,11 +116,10 @@ namespace WinFormReport.lanneTec
         /// </summary>
         private bool FinishScReport(BackgroundWorker bgWorker, DoWorkEventArgs e, UISettings uiSettings, string xps, string msg)
         {
-            if (e.Cancel || bgWorker.CancellationPending)
-            {
-                e.Cancel = true;
+            // The worker also sets Cancel when it fails; only the user's request cancels the run.
+            e.Cancel = bgWorker.CancellationPending;
+            if (e.Cancel)
                 return false;
-            }
             if (!string.IsNullOrEmpty(msg))
             {
                 bgWorker.ReportProgress(0, msg);

@@ -33,6 +33,28 @@ namespace calnoVio.Report.Reports.SpreadSheets
         public bool chkEquipVal = false;
 
         /// <summary>
+        /// The columns of a list made from the screen, where no column file chose them: a row's
+        /// main fields, under the titles that the sheet styles and flags by.
+        /// </summary>
+        public static ArrayList DefaultColumns()
+        {
+            var columns = new ArrayList();
+            foreach (string[] c in new[]
+            {
+                new[] { "File Name", "@FileName", "String" }, new[] { "Scenario Key", "@ScenarioKey", "String" },
+                new[] { "Scenario Name", "@ScenarioName", "String" }, new[] { "EQUIPMENT TAG", "@EquipmentTag", "String" },
+                new[] { "EQUIPMENT DESCRIPTION", "@EquipmentDescription", "String" }, new[] { "PRD Tag", "@PRDTag", "String" },
+                new[] { "Set Pressure", "@SetPressure", "Numeric" }, new[] { "Required Relief Rate ([FLOWRATE UNIT])", "@Rate", "Numeric" },
+                new[] { "Required Area ([AREA UNIT])", "@RequiredArea", "Numeric" }, new[] { "Actual Area", "@ActualArea", "Numeric" },
+                new[] { "Inlet Line Loss (% of Set P)", "@InletPLoss", "Numeric" }, new[] { "Back Pressure(% of Set P)", "@Backpressure", "Numeric" }
+            })
+            {
+                columns.Add(new DiscussionListColumn { Title = c[0], TitleWithUnit = c[0], ShortName = c[1].Substring(1), UnderlyingField = c[1], Format = c[2], StyleIndex = -1, ColumnWidth = 20 });
+            }
+            return columns;
+        }
+
+        /// <summary>
         /// Create spreadsheet with supplied unit files and generation options
         /// </summary>
         /// <param name="inputFiles">Unit files to extract report data</param>

@@ -16,6 +16,11 @@ namespace calnoVio.PHAGlobal.Classes
     /// </summary>
     public class Study
     {
+        public Study()
+        {
+            tempFolder = calnoVio.Base.Path.GetFolder();
+        }
+
         public Study(string path, IWorkbook book, IWorkbook editorBook)
         {
             this.book = book;
