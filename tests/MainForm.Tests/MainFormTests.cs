@@ -11,7 +11,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using WinFormReport;
 using Xunit;
-using static calnoVio.ReportCommon.ReportArgs;
+using calnoVio.ReportCommon;
 using Global = WinFormReport.Helpers.Global;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -69,10 +69,6 @@ namespace MainForm.Tests
         {
             string dir = WorkFolder();
             string cor = Project(dir, "Sample.COR");
-            Helper.selectedDLColumns = new ArrayList
-            {
-                new DiscussionListColumn { Title = "FILENAME", TitleWithUnit = "File", ShortName = "File", UnderlyingField = "@FileName", ColumnWidth = 30, Format = "" },
-            };
             string output = Path.Combine(dir, "Discussion List.xlsx");
             Global.layout = new ioLayout.ClsUI();
 
@@ -92,10 +88,81 @@ namespace MainForm.Tests
 
             using (var doc = SpreadsheetDocument.Open(output, false))
             {
-                // The column titles head the list; the second sheet names the projects read.
+                // The screen's column titles head the list; the second sheet names the projects read.
                 var texts = doc.WorkbookPart.WorksheetParts.SelectMany(p => p.Worksheet.Descendants<Cell>()).Select(c => c.InnerText).ToList();
-                Assert.Contains("File", texts);
+                Assert.Contains("File Name", texts);
+                Assert.Contains("Required Relief Rate ([FLOWRATE UNIT])", texts);
                 Assert.Contains("Sample.COR", texts);
+            }
+        }
+
+        [Fact]
+        public void CancelFileStopsAnAnalyticsRun()
+        {
+            string dir = WorkFolder();
+            Helper.analyticsCorFiles = new ArrayList(Enumerable.Range(1, 10).Select(i => new calnoVio.ReportCommon.CorFile { FullFilePath = Project(dir, "Unit" + i + ".COR") }).ToList());
+            Global.analyticsOutputFile = Path.Combine(dir, "Analytics.xlsx");
+            Global.analyticsCancelFile = Path.Combine(dir, "Analytics.cancel");
+            File.WriteAllText(Global.analyticsCancelFile, "");
+            // The job file's columns, as Program reads them.
+            Helper.selectedDLColumns = calnoVio.Report.Reports.SpreadSheets.SYRAVIODiscussionListHelper.DefaultColumns();
+            Global.GenerateAnalytics = true;
+            Global.layout = new ioLayout.ClsUI();
+            try
+            {
+                using (var form = new WinFormReport.MainForm())
+                {
+                    var output = (TextBox)Field(form, "txtOutput");
+                    string shown = null;
+                    form.FormClosing += (s, e) => shown = output.Text;
+                    var listener = (Timer)Field(form, "tmrCancelListener");
+                    bool listening = false;
+                    // The screen's Load starts the run; then one tick of the listener, as its interval brings it.
+                    form.Load += (s, e) =>
+                    {
+                        listening = listener.Enabled;
+                        typeof(Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(listener, new object[] { EventArgs.Empty });
+                    };
+                    form.Show();
+                    var worker = (BackgroundWorker)Field(form, "bwDiscussionList");
+                    PumpWhile(() => worker.IsBusy);
+                    Assert.True(listening);
+                    Assert.False(listener.Enabled);
+                    Assert.False(File.Exists(Global.analyticsCancelFile));
+                    Assert.Contains("Analysis cancelled!", shown ?? output.Text);
+                }
+            }
+            finally
+            {
+                Global.GenerateAnalytics = false;
+                Helper.selectedDLColumns = null;
+            }
+        }
+
+        [Fact]
+        public void ScenarioKeyRunPutsTheDiagramInTheFullReportAndWritesTheDiagramOnlyFile()
+        {
+            string dir = WorkFolder();
+            string cor = Project(dir, "Kinds.COR");
+            Global.layout = new ioLayout.ClsUI();
+            using (var form = new WinFormReport.MainForm())
+            {
+                var settings = form.uiSettings;
+                settings.InputFiles = new List<string> { cor };
+                settings.OutDir = dir;
+                settings.ReportMethod = ReportMethodEnum.ScKeyBased;
+                // The "PS flow diagram" box adds the diagram to the full report; "PS flow diagram only" is a run of its own.
+                foreach (var kind in new[] { System.Tuple.Create(ReportTypeEnum.FullReport | ReportTypeEnum.PSFlowDiagram, "Full"), System.Tuple.Create(ReportTypeEnum.PSODiagram, "PSFlowDiagram") })
+                {
+                    settings.ReportTypes = kind.Item1;
+                    var args = new ReportArgs { FixedOptions = settings.FixedOptions, ReportMethod = settings.ReportMethod };
+                    typeof(WinFormReport.MainForm).GetMethod("RunScKeyBased", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null), settings, args });
+                    Assert.Equal(kind.Item1, args.ReportTypes);
+                    Assert.Equal(Path.Combine(dir, "Kinds - " + kind.Item2 + ".xps"), args.OutputFull);
+                    var names = typeof(WinFormReport.MainForm).GetMethod("GetOutputFileNames", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string), typeof(string) }, null);
+                    Assert.Equal(new List<string> { Path.Combine(dir, "Kinds - " + kind.Item2 + ".pdf") }, names.Invoke(form, new object[] { cor, "pdf" }));
+                }
             }
         }
 

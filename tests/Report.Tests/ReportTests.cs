@@ -128,6 +128,20 @@ namespace Report.Tests
         }
 
         [Fact]
+        public void DrawingStoredInTheProjectIsFoundAfterTheProjectIsReadBack()
+        {
+            string project = MakeProject();
+            string drawing = Path.Combine(Path.GetDirectoryName(project), "SC1.vsdx");
+            File.WriteAllBytes(drawing, new byte[] { 80, 75, 3, 4 });
+            var db = new DBManager(project);
+            Assert.True(db.SetVisio("SC1.pfd.visio", drawing));
+            db.SaveFile();
+
+            Assert.True(new calnoVio.Report.Reports.ReliefDevices.PFDFlowDiagramHelper().CheckPFDFlowDrawingExists(project));
+            Assert.False(new calnoVio.Report.Reports.ReliefDevices.FaultTreeGraphHelper().CheckFaultTreeExists(project));
+        }
+
+        [Fact]
         public void ReportStopsWhenTheIndexBankIsMissing()
         {
             ReportArgs args = Args(MakeProject());

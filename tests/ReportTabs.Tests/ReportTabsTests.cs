@@ -195,7 +195,8 @@ namespace ReportTabs.Tests
             Add(team, "Attendance", "Session", "Node", "Member", "Attendance").Rows.Add("1", "Reactor", "Ann", "Yes");
             files.Add(Write(team, parts, "Team.xml"));
             var variables = new DataSet("Variables");
-            foreach (string t in new[] { "ProjectDesc", "MOC", "PIReview" }) Add(variables, t, "Description");
+            foreach (string t in new[] { "MOC", "PIReview" }) Add(variables, t, "Description");
+            Add(variables, "ProjectDesc", "Scope", "Notes").Rows.Add("PlantScope", "PlantNotes");
             var vars = Add(variables, "Variables", "Key", "Value");
             vars.Rows.Add("ConsequenceSort", "1"); vars.Rows.Add("LikelyhoodSort", "1"); vars.Rows.Add("IsTranspose", "0");
             files.Add(Write(variables, parts, "Variables.xml"));
@@ -214,8 +215,8 @@ namespace ReportTabs.Tests
             return project;
         }
 
-        [Fact]
-        public void PsmProProjectReported()
+        /// <summary>The PSMPro tab's report of the sample project's nodes, with the options that choose sets, as its text.</summary>
+        private string PsmProReport(Action<lanneTecMainForm> choose)
         {
             string project = PsmProProject();
             string report = Path.Combine(dir, "Plant.pdf");
@@ -229,13 +230,50 @@ namespace ReportTabs.Tests
                 foreach (string node in calnoVio.PHAGlobal.Reporter.GetNodesList(project))
                     Field<TreeView>(form, "trePSMProNodes").Nodes.Add(node).Checked = true;
                 Field<TextBox>(form, "txtReportfilename").Text = report;
+                choose(form);
                 Call(form, "btnGeneratePSMProReport_Click", form, EventArgs.Empty);
             });
             var reader = new PdfReader(report);
             string text = Text(reader);
+            reader.Close();
+            return text;
+        }
+
+        [Fact]
+        public void PsmProProjectReported()
+        {
+            string text = PsmProReport(form => { });
             Assert.Contains("NoFlowReactor", text);
             Assert.Contains("NoFlowColumn", text);
-            reader.Close();
+        }
+
+        [Fact]
+        public void PsmProCoverPageAndProjectDescriptionAreReported()
+        {
+            string text = PsmProReport(form =>
+            {
+                Field<TextBox>(form, "txtPSMProCoverpage").Text = "PlantCover";
+                Field<CheckBox>(form, "chkCoverpage").Checked = true;
+                Field<CheckBox>(form, "chkProjectDescription").Checked = true;
+            });
+            Assert.Contains("PlantCover", text);
+            Assert.Contains("PlantScope", text);
+            Assert.Contains("NoFlowReactor", text);
+        }
+
+        [Fact]
+        public void PhaGlobalSectionsTickedInAnyOrderStandInReportOrder()
+        {
+            WithViewer(form =>
+            {
+                string[] boxes = { "chkNodeSummary", "chkIncludeCoverPage", "chkIncludeRiskMatrix", "chkMOCReview" };
+                foreach (string box in boxes)
+                    Field<CheckBox>(form, box).Checked = false;
+                foreach (string box in boxes)
+                    Field<CheckBox>(form, box).Checked = true;
+                Assert.Equal(new[] { "Cover Page", "MOC Review", "Risk Matrix", "Node Summary" },
+                    Field<TreeNode>(form, "_rptProjectInfoRoot").Nodes.Cast<TreeNode>().Select(n => n.Text));
+            });
         }
 
         private string Audit() => Workbook("Audit1.xlsx", book =>
@@ -357,6 +395,27 @@ namespace ReportTabs.Tests
                 Assert.Equal(ok ? null : "prepare", e.Result);
             });
             Assert.Empty(Directory.GetFiles(dir, "*.pdf"));
+        }
+
+        [Fact]
+        public void FailedScReportEndsWithItsMessageAndIsNotTakenForACancel()
+        {
+            WithViewer(form =>
+            {
+                var settings = Field<UISettings>(form, "_uiSettings");
+                settings.InputFiles = new List<string> { Path.Combine(dir, "Missing.cor") };
+                settings.OutDir = dir;
+                settings.ReportMethod = ReportMethodEnum.ScenarioBased;
+                // The engine's own error handling is reached from the second run of a process on.
+                for (int run = 0; run < 2; run++)
+                {
+                    var args = new ReportArgs { FixedOptions = settings.FixedOptions, ReportMethod = settings.ReportMethod, lanneTec = true };
+                    var e = new DoWorkEventArgs(null);
+                    Call(form, "RunObjectBased", Field<BackgroundWorker>(form, "backgroundWorker1"), e, settings, args);
+                    Assert.False(e.Cancel);
+                    Assert.Equal("error", e.Result);
+                }
+            });
         }
     }
 }

@@ -254,6 +254,50 @@ namespace WinForm.Tests
         }
 
         [Fact]
+        public void IoAuditorReportIsGivenItsAdAndEncryptedBeforeAnyStudyIsOpened()
+        {
+            string audit = Path.Combine(dir, "Audit2.xlsx");
+            using (var book = new ClosedXML.Excel.XLWorkbook())
+            {
+                book.AddWorksheet("attNod").Cell(1, 1).Value = "Valves";
+                var sheet = book.AddWorksheet("Valves");
+                sheet.Cell(1, 1).Value = "Finding";
+                sheet.Cell(1, 2).Value = "Category";
+                sheet.Cell(2, 1).Value = "ValveTestOverdue";
+                sheet.Cell(2, 2).Value = "Regulatory";
+                book.SaveAs(audit);
+            }
+            // The ads are looked up beside the program, here the test host.
+            string images = Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Images")).FullName;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Images", "ad_blank.pdf"), Path.Combine(images, "ad_blank.pdf"), true);
+            // The work folder is the one beside the program that asks for it.
+            string pdf = Path.Combine(Path.GetDirectoryName(typeof(lanneTecMainForm).Assembly.Location), "Files", "Audit2.pdf");
+            int pages;
+            ForgetEarlierViewer();
+            using (var viewer = new lanneTecMainForm())
+            {
+                Field<ListBox>(viewer, "lstioAuditor").Items.Add(audit);
+                Call(viewer, "DoRealGetioAuditorNodesListWork", new object());
+                Field<RadioButton>(viewer, "optioAuditorAllSheetsAtOnce").Checked = true;
+                Field<CheckBox>(viewer, "chkioAuditorFindingsDetails").Checked = true;
+                Field<CheckBox>(viewer, "chkioAuditorCategoryRegulatory").Checked = true;
+                Call(viewer, "DoRealioAuditorWork", new workerParameters
+                {
+                    Sender = Field<System.ComponentModel.BackgroundWorker>(viewer, "bwioAuditorReport"),
+                    Args = new System.ComponentModel.DoWorkEventArgs(null)
+                });
+                var report = new iTextSharp.text.pdf.PdfReader(pdf);
+                pages = report.NumberOfPages;
+                report.Close();
+                calnoVio.PHAGlobal.Reporter.EncryptPDF(pdf, viewer.GetResourceTextFile("report_ads.xml"));
+            }
+            var reader = new iTextSharp.text.pdf.PdfReader(pdf);
+            Assert.True(reader.IsEncrypted());
+            Assert.Equal(pages + 1, reader.NumberOfPages);
+            reader.Close();
+        }
+
+        [Fact]
         public void GraphSettingsShowOneBoxPerChartOfTheModelAndReturnTheCheckedOnes()
         {
             const int liquidPool = 20;
