@@ -140,6 +140,7 @@ namespace WinFormReport.lanneTec
         {
             wait?.Close();
             wait = null;
+            btnGeneratePHAGlobalReport.Text = "Generate Report";
             chkIncludeTeamExperience.Enabled = chkIncludeAttendance.Checked && _hasTeamExperience;
             if (e.Error != null)
                 Messenger.Error(this, e.Error.Message);
