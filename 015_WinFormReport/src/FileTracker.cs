@@ -90,8 +90,9 @@ namespace WinFormReport
             foreach (Process p in processes)
             {
                 // A substring match, so any process whose name contains "WinFormReport", this one
-                // included, is counted.
-                if (p.ProcessName.Contains("WinFormReport")) numInstances++;
+                // included, is counted; one that ended during the scan has no name to read and is no running copy.
+                try { if (p.ProcessName.Contains("WinFormReport")) numInstances++; }
+                catch (InvalidOperationException) { }
             }
             return numInstances;
         }

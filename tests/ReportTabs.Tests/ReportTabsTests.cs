@@ -115,10 +115,12 @@ namespace ReportTabs.Tests
                     sheet.Cell(r + 1, c + 1).Value = rows[r][c];
         }
 
-        [Fact]
-        public void PhaGlobalStudyNodesListedAndReported()
+        /// <summary>A PHAGlobal study of two nodes, with the sheets that <paramref name="more"/> adds, and no report of it yet.</summary>
+        private string Study(Action<XLWorkbook> more = null)
         {
-            string study = Workbook("Study1.xlsx", book =>
+            // The report is copied to the work folder under the study's name only where no file has that name.
+            File.Delete(Path.Combine(WorkFolder, "Study1.pdf"));
+            return Workbook("Study1.xlsx", book =>
             {
                 Rows(book.AddWorksheet("attNod"), new[] { "Reactor" }, new[] { "Column" });
                 foreach (string node in new[] { "Reactor", "Column" })
@@ -134,7 +136,14 @@ namespace ReportTabs.Tests
                 book.AddWorksheet("Options").Cell(1, 6).Value = "Revision1";
                 Rows(book.AddWorksheet("nodInfo"), new[] { "Id", "Unit", "Area", "Session", "Team", "Node", "StudyType", "Description" },
                     new[] { "", "", "", "", "", "Reactor", "HAZOP", "FeedSection" });
+                more?.Invoke(book);
             });
+        }
+
+        [Fact]
+        public void PhaGlobalStudyNodesListedAndReported()
+        {
+            string study = Study();
             WithViewer(form =>
             {
                 Field<ListBox>(form, "lstPHAGlobal").Items.Add(study);
@@ -195,7 +204,8 @@ namespace ReportTabs.Tests
             Add(team, "Attendance", "Session", "Node", "Member", "Attendance").Rows.Add("1", "Reactor", "Ann", "Yes");
             files.Add(Write(team, parts, "Team.xml"));
             var variables = new DataSet("Variables");
-            foreach (string t in new[] { "MOC", "PIReview" }) Add(variables, t, "Description");
+            Add(variables, "PIReview", "Description");
+            Add(variables, "MOC", "MOC#", "Date", "Unit", "Description").Rows.Add("MOC-1", "2023-06-15", "UnitA", "PlantChange");
             Add(variables, "ProjectDesc", "Scope", "Notes").Rows.Add("PlantScope", "PlantNotes");
             var vars = Add(variables, "Variables", "Key", "Value");
             vars.Rows.Add("ConsequenceSort", "1"); vars.Rows.Add("LikelyhoodSort", "1"); vars.Rows.Add("IsTranspose", "0");
@@ -259,6 +269,79 @@ namespace ReportTabs.Tests
             Assert.Contains("PlantCover", text);
             Assert.Contains("PlantScope", text);
             Assert.Contains("NoFlowReactor", text);
+        }
+
+        [Fact]
+        public void PsmProSectionsTickedInAnyOrderStandInReportOrder()
+        {
+            string text = PsmProReport(form =>
+            {
+                Field<CheckBox>(form, "chkMOC").Checked = true;
+                Field<CheckBox>(form, "chkProjectDescription").Checked = true;
+            });
+            Assert.True(text.IndexOf("PlantScope") < text.IndexOf("PlantChange"), "the description comes before the MOC review");
+        }
+
+        [Fact]
+        public void SecondPsmProGenerateReportsTheCurrentCoverText()
+        {
+            string text = PsmProReport(form =>
+            {
+                Field<CheckBox>(form, "chkCoverpage").Checked = true;
+                Field<TextBox>(form, "txtPSMProCoverpage").Text = "FirstCover";
+                Call(form, "btnGeneratePSMProReport_Click", form, EventArgs.Empty);
+                Field<TextBox>(form, "txtPSMProCoverpage").Text = "SecondCover";
+            });
+            Assert.Contains("SecondCover", text);
+            Assert.DoesNotContain("FirstCover", text);
+        }
+
+        [Fact]
+        public void PhaGlobalTeamExperienceIsReported()
+        {
+            string study = Study(book =>
+            {
+                Rows(book.AddWorksheet("attendees"), new[] { "Session", "Name", "Role", "Company", "Attended", "Date", "Time", "Duration", "Node" },
+                    new[] { "1", "Ann", "Leader", "Acme", "Full", "2024-03-01", "09:00", "240", "Reactor" });
+                Rows(book.AddWorksheet("teamexperience"), new[] { "Name", "Overall", "Years", "Unit", "Years" },
+                    new[] { "Ann", "TwentyYearsOperations", "20", "ReactorUnit", "8" });
+            });
+            WithViewer(form =>
+            {
+                Field<ListBox>(form, "lstPHAGlobal").Items.Add(study);
+                Call(form, "DoRealGetNodesListWork", new object[] { null });
+                Field<CheckBox>(form, "chkIncludeAttendance").Checked = true;
+                Field<CheckBox>(form, "chkIncludeTeamExperience").Checked = true;
+                Assert.Null(Run(form, "DoRealPHAWork", "bwPHAReport").Result);
+            });
+            var reader = new PdfReader(Path.Combine(WorkFolder, "Study1.pdf"));
+            Assert.Contains("TwentyYearsOperations", Text(reader));
+            reader.Close();
+        }
+
+        [Fact]
+        public void UserFilePathTypedIntoTheNewRowBecomesARowWithItsOrder()
+        {
+            WithViewer(form =>
+            {
+                form.Show();
+                Field<CheckBox>(form, "chkIncludeFile").Checked = true;
+                // PHAGlobal, Report Options, User-defined file, as a user opens them.
+                Field<DevExpress.XtraTab.XtraTabControl>(form, "pglanneTec").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgphag");
+                Field<DevExpress.XtraTab.XtraTabControl>(form, "pgPHAGlobal").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "xtraTabPage11");
+                Field<DevExpress.XtraTab.XtraTabControl>(form, "pgPHAGlobalOptions").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgUserDefinedFile");
+                Application.DoEvents();
+                var grid = Field<DataGridView>(form, "grdUserFiles");
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["UserFile"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "/tmp/appendix.pdf";
+                grid.EndEdit();
+                Application.DoEvents();
+                var row = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow);
+                Assert.Equal("/tmp/appendix.pdf", row.Cells["UserFile"].Value);
+                Assert.Equal("001", row.Cells["Order"].Value);
+                Assert.True(form.Visible);
+            });
         }
 
         [Fact]

@@ -64,6 +64,7 @@ namespace WinFormReport.lanneTec
             this.chkIncludeTeamExperience.TabIndex = 5;
             this.chkIncludeTeamExperience.Text = "Team Experience";
             this.chkIncludeTeamExperience.UseVisualStyleBackColor = true;
+            this.chkIncludeTeamExperience.CheckedChanged += new System.EventHandler(this.CheckBoxCheckChanged);
             // 
             // lstColumns
             // 

@@ -326,7 +326,7 @@ namespace WinFormReport.lanneTec
             _rptNodeRoot.Tag = "FIXED";
             // The section boxes of the tab in their report order (AddOrRemoveNode).
             _reportOrder = new ArrayList { chkIncludeCoverPage.Name, chkPastIncidentReview.Name, chkMOCReview.Name, chkProjectScope.Name,
-                chkOverAllAttendance.Name, chkIncludeRiskMatrix.Name, chkNodeSummary.Name, chkIncludeFile.Name };
+                chkIncludeTeamExperience.Name, chkOverAllAttendance.Name, chkIncludeRiskMatrix.Name, chkNodeSummary.Name, chkIncludeFile.Name };
 
             //configure columns
             _nodSummaryColumns = new ArrayList { "Description", "Drawing Numbers", "System", "Equipment/Lines", "Design Intent" };

@@ -339,6 +339,13 @@ namespace WinFormReport.lanneTec
                 };
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
+                    // The grid's new row keeps no values until the grid commits it, so the file goes
+                    // into a row added for it, given the new row's defaults.
+                    if (grdUserFiles.Rows[e.RowIndex].IsNewRow)
+                    {
+                        e = new DataGridViewCellEventArgs(e.ColumnIndex, grdUserFiles.Rows.Add());
+                        grdUserFiles_DefaultValuesNeeded(grdUserFiles, new DataGridViewRowEventArgs(grdUserFiles.Rows[e.RowIndex]));
+                    }
                     grdUserFiles.Rows[e.RowIndex].Cells["UserFile"].Value = dlg.FileName;
                     // A new file with no order gets the row count as its order. The count can
                     // include the grid's new-row placeholder.
@@ -359,14 +366,6 @@ namespace WinFormReport.lanneTec
                         {
                             Global.writeLog("Error in grdUserFiles_CellClick", true, exError);
                         }
-
-                    // Toggling the dirty flag on the last row commits it, so the placeholder row
-                    // becomes a real row and a fresh blank row appears below it.
-                    if (e.RowIndex == grdUserFiles.Rows.Count - 1)
-                    {
-                        grdUserFiles.NotifyCurrentCellDirty(true);
-                        grdUserFiles.NotifyCurrentCellDirty(false);
-                    }
                 }
             }
         }
@@ -380,6 +379,13 @@ namespace WinFormReport.lanneTec
         {
             if (_ignoreChange) return;
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            // A typed value can reach the grid's new row before the grid commits it (Mono), and that
+            // row reads back empty: the row is handled once it is a real row.
+            if (grdUserFiles.Rows[e.RowIndex].IsNewRow)
+            {
+                BeginInvoke((Action)(() => { if (e.RowIndex < grdUserFiles.Rows.Count && !grdUserFiles.Rows[e.RowIndex].IsNewRow) grdUserFiles_CellValueChanged(sender, e); }));
+                return;
+            }
 
             if (GetValueIfNull(grdUserFiles.Rows[e.RowIndex].Cells["Order"].Value, "").ToString() == "")
                 grdUserFiles.Rows[e.RowIndex].Cells["Order"].Value = Fillz((e.RowIndex + 1).ToString(), 3);

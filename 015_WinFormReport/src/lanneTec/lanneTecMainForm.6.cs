@@ -159,6 +159,10 @@ namespace WinFormReport.lanneTec
                 theDialog.Multiselect = false;
                 if (theDialog.ShowDialog() == DialogResult.OK)
                 {
+                    // The grid's new row keeps no values until the grid commits it, so the file goes
+                    // into a row added for it.
+                    if (grdioAuditorUserFiles.Rows[e.RowIndex].IsNewRow)
+                        e = new DataGridViewCellEventArgs(e.ColumnIndex, grdioAuditorUserFiles.Rows.Add());
                     grdioAuditorUserFiles.Rows[e.RowIndex].Cells["ioAuditorUserFile"].Value = theDialog.FileName;
                     // An order value is filled in only when the cell is empty, so an order the
                     // user typed is kept. The new value comes from the current row count.
@@ -166,8 +170,8 @@ namespace WinFormReport.lanneTec
                     {
                         grdioAuditorUserFiles.Rows[e.RowIndex].Cells["ioAuditorOrder"].Value = Fillz(grdioAuditorUserFiles.Rows.Count.ToString(), 3);
                     }
-                    // For a PDF, the title becomes the appendix prefix plus the ioAuditorTitle
-                    // entry of the document info. If that entry is missing, the null-conditional
+                    // For a PDF, the title becomes the appendix prefix plus the Title entry of the
+                    // document info. If that entry is missing, the null-conditional
                     // leaves the text after ": " empty.
                     if (theDialog.FileName != null && System.IO.Path.GetExtension(theDialog.FileName).ToLower() == ".pdf")
                     {
@@ -175,22 +179,13 @@ namespace WinFormReport.lanneTec
                         {
                             string defTitle = "Appendix";
                             iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(theDialog.FileName);
-                            grdioAuditorUserFiles.Rows[e.RowIndex].Cells["ioAuditorTitle"].Value = defTitle + " " + Letter(e.RowIndex + 1) + ": " + reader.Info["ioAuditorTitle"]?.ToString();
+                            grdioAuditorUserFiles.Rows[e.RowIndex].Cells["ioAuditorTitle"].Value = defTitle + " " + Letter(e.RowIndex + 1) + ": " + reader.Info["Title"]?.ToString();
                         }
                         catch (Exception ex)
                         {
                             global::Helpers.Global.writeLog("Error in grdioAuditorUserFiles_CellClick", true, ex);
                         }
                     }
-                    // The last row is the grid's new-row placeholder. Marking the current cell
-                    // dirty and then clean makes the grid treat that row as edited, so a row is
-                    // committed for the chosen file.
-                    if (e.RowIndex == grdioAuditorUserFiles.Rows.Count - 1)
-                    {
-                        grdioAuditorUserFiles.NotifyCurrentCellDirty(true);
-                        grdioAuditorUserFiles.NotifyCurrentCellDirty(false);
-                    }
-
                 }
             }
         }

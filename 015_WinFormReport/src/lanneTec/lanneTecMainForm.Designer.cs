@@ -655,6 +655,7 @@ namespace WinFormReport.lanneTec
             chkAuditTeamByMember.TabIndex = 13;
             chkAuditTeamByMember.Text = "Audit Team by Member";
             chkAuditTeamByMember.UseVisualStyleBackColor = true;
+            chkAuditTeamByMember.CheckedChanged += new System.EventHandler(chkAuditTeamByMember_CheckedChanged);
             // 
             // chkDetailedFinding
             // 
@@ -666,6 +667,7 @@ namespace WinFormReport.lanneTec
             chkDetailedFinding.TabIndex = 16;
             chkDetailedFinding.Text = "Detailed Findings";
             chkDetailedFinding.UseVisualStyleBackColor = true;
+            chkDetailedFinding.CheckedChanged += new System.EventHandler(chkDetailedFinding_CheckedChanged);
             // 
             // chkAuditTeamByProtocol
             // 
@@ -677,6 +679,7 @@ namespace WinFormReport.lanneTec
             chkAuditTeamByProtocol.TabIndex = 14;
             chkAuditTeamByProtocol.Text = "Audit Team by Protocol";
             chkAuditTeamByProtocol.UseVisualStyleBackColor = true;
+            chkAuditTeamByProtocol.CheckedChanged += new System.EventHandler(chkAuditTeamByProtocol_CheckedChanged);
             // 
             // chkFindingSummary
             // 
@@ -688,6 +691,7 @@ namespace WinFormReport.lanneTec
             chkFindingSummary.TabIndex = 15;
             chkFindingSummary.Text = "Finding Summary";
             chkFindingSummary.UseVisualStyleBackColor = true;
+            chkFindingSummary.CheckedChanged += new System.EventHandler(chkFindingSummary_CheckedChanged);
             // 
             // chkCoverpage
             // 
@@ -751,6 +755,7 @@ namespace WinFormReport.lanneTec
             chkPI.TabIndex = 2;
             chkPI.Text = "Past Incident review";
             chkPI.UseVisualStyleBackColor = true;
+            chkPI.CheckedChanged += new System.EventHandler(chkPI_CheckedChanged);
             // 
             // chkMOC
             // 
@@ -762,6 +767,7 @@ namespace WinFormReport.lanneTec
             chkMOC.TabIndex = 3;
             chkMOC.Text = "MOC review";
             chkMOC.UseVisualStyleBackColor = true;
+            chkMOC.CheckedChanged += new System.EventHandler(chkMOC_CheckedChanged);
             // 
             // chkRM
             // 
@@ -797,6 +803,7 @@ namespace WinFormReport.lanneTec
             chkPSMProNodeSummary.TabIndex = 9;
             chkPSMProNodeSummary.Text = "Node Summary";
             chkPSMProNodeSummary.UseVisualStyleBackColor = true;
+            chkPSMProNodeSummary.CheckedChanged += new System.EventHandler(chkPSMProNodeSummary_CheckedChanged);
             // 
             // chkRecommendationsSummary
             // 
@@ -833,6 +840,7 @@ namespace WinFormReport.lanneTec
             chkProjectDescription.TabIndex = 1;
             chkProjectDescription.Text = "Project description";
             chkProjectDescription.UseVisualStyleBackColor = true;
+            chkProjectDescription.CheckedChanged += new System.EventHandler(chkProjectDescription_CheckedChanged);
             // 
             // chkPageNumberTOC
             // 

@@ -33,9 +33,7 @@ namespace calnoVio.PHAGlobal
             try
             {
                 string PDFFilename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "SummaryofRecommendations.pdf");
-                // Append mode adds to any file left at this path by an earlier run instead of
-                // replacing it.
-                using (var fs = new FileStream(PDFFilename, FileMode.Append))
+                using (var fs = new FileStream(PDFFilename, FileMode.Create))
                 {
                     // The table is built only when the risk matrix defines at least one risk
                     // level. Otherwise a file is still returned for this section.

@@ -24,11 +24,9 @@ namespace calnoVio.PHAGlobal
         {
             try
             {
-                // FileMode.Append opens or creates the file and writes from its current end, so
-                // output lands after any bytes already there.
                 var tmpFile = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "DetailedSummary.pdf");
 
-                using (var fs = new FileStream(tmpFile, FileMode.Append))
+                using (var fs = new FileStream(tmpFile, FileMode.Create))
                 {
                     // The page size and margins are set before CreatePdfDoc here, so they apply to
                     // the first page; the other sections set them afterwards and call NewPage.
@@ -221,7 +219,7 @@ namespace calnoVio.PHAGlobal
             {
                 var tmpFile = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "FindingSummary.pdf");
 
-                using (var fs = new FileStream(tmpFile, FileMode.Append))
+                using (var fs = new FileStream(tmpFile, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     var width = _pdfDoc.PageSize.Width;
@@ -408,7 +406,7 @@ namespace calnoVio.PHAGlobal
             try
             {
                 var tmpFile = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "AuditByProtocol.pdf");
-                using (var fs = new FileStream(tmpFile, FileMode.Append))
+                using (var fs = new FileStream(tmpFile, FileMode.Create))
                 {
 
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);

@@ -29,10 +29,7 @@ namespace calnoVio.PHAGlobal
 			{
 				string filename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, $"AuditByMember.pdf");
 
-				// FileMode.Append creates the file if it is absent and otherwise writes after any
-				// existing content, so a leftover file from an earlier run in the temp folder is
-				// extended rather than replaced.
-				using (FileStream fs = new FileStream(filename, FileMode.Append))
+				using (FileStream fs = new FileStream(filename, FileMode.Create))
 				{
 					//Set the PDF page size to 8.5×11 at 100 DPI, resulting in a final image size of 850×1100. 
 					CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
@@ -193,7 +190,7 @@ namespace calnoVio.PHAGlobal
 				_contentSelectorNormal = CreateSelector(FontFactory.GetFont(ApplicationFont, 10, Font.NORMAL, iTextSharp.text.BaseColor.Black));
 				string filename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, $"SummaryofRecommendations.pdf");
 
-				using (FileStream fs = new FileStream(filename, FileMode.Append))
+				using (FileStream fs = new FileStream(filename, FileMode.Create))
 				{
 					// The whole section is built only when the risk matrix defines at least one
 					// risk level. Otherwise the stream is closed with nothing written, and the

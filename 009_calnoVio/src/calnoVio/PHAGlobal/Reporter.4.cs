@@ -422,8 +422,7 @@ namespace calnoVio.PHAGlobal
             try
             {
                 string output = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "NodeSummary.pdf");
-                // FileMode.Append keeps any bytes already in the file and writes after them.
-                using (FileStream fs = new FileStream(output, FileMode.Append))
+                using (FileStream fs = new FileStream(output, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
 

@@ -31,10 +31,7 @@ namespace calnoVio.PHAGlobal
             {
                 string reportFilename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "Risk Matrix.pdf");
 
-                // FileMode.Append creates the file when it is missing. When a file by this name is
-                // already in the temp folder, the new PDF bytes are written after the old ones
-                // instead of replacing them.
-                using (FileStream fs = new FileStream(reportFilename, FileMode.Append))
+                using (FileStream fs = new FileStream(reportFilename, FileMode.Create))
                 {
                     // The page size is set again further down, before NewPage. That second call is
                     // what decides the 850 by 1100 point page the content lands on.

@@ -37,7 +37,7 @@ namespace calnoVio.PHAGlobal
             {
                 string filename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "Project Scope.pdf");
 
-                using (var fs = new FileStream(filename, FileMode.Append))
+                using (var fs = new FileStream(filename, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     float PageWidth = _pdfDoc.PageSize.Width;
@@ -152,7 +152,7 @@ namespace calnoVio.PHAGlobal
             {
                 string filename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "Past Incident.pdf");
 
-                using (var fs = new FileStream(filename, FileMode.Append))
+                using (var fs = new FileStream(filename, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     float PageWidth = _pdfDoc.PageSize.Width;

@@ -32,9 +32,7 @@ namespace calnoVio.PHAGlobal
                 var sectionA = sectionName + " Cover";
                 string strSectionName = section == true ? sectionA : Translation.GetString("chkCoverpage");
                 var fileName = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, strSectionName + ".pdf");
-                // FileMode.Append opens an existing file or creates a new one, and positions the
-                // stream at its end.
-                using (var fs = new FileStream(fileName, FileMode.Append))
+                using (var fs = new FileStream(fileName, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     _pdfDoc.SetPageSize(new Rectangle(850, 1100));
@@ -250,7 +248,7 @@ namespace calnoVio.PHAGlobal
             {
 
                 var fileName = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "ExecutiveSummary.pdf");
-                using (var fs = new FileStream(fileName, FileMode.Append))
+                using (var fs = new FileStream(fileName, FileMode.Create))
                 {
 
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
@@ -311,7 +309,7 @@ namespace calnoVio.PHAGlobal
             try
             {
                 var fileName = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "MOC.pdf");
-                using (var fs = new FileStream(fileName, FileMode.Append))
+                using (var fs = new FileStream(fileName, FileMode.Create))
                 {
 
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);

@@ -320,7 +320,7 @@ namespace calnoVio.PHAGlobal
             try
             {
                 string outputFile = Path.Combine(calnoVio.PHAGlobal.Abstraction.GlobalClasses.CurrentStudy.tempFolder, "FTAppendix.pdf");
-                using (FileStream fs = new FileStream(outputFile, FileMode.Append))
+                using (FileStream fs = new FileStream(outputFile, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     float width = _pdfDoc.PageSize.Width;
@@ -445,7 +445,7 @@ namespace calnoVio.PHAGlobal
             try
             {
                 string outputFile = Path.Combine(calnoVio.PHAGlobal.Abstraction.GlobalClasses.CurrentStudy.tempFolder, "Disclaimer.pdf");
-                using (FileStream fs = new FileStream(outputFile, FileMode.Append))
+                using (FileStream fs = new FileStream(outputFile, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     float width = _pdfDoc.PageSize.Width;
