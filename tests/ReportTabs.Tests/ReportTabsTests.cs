@@ -46,14 +46,39 @@ namespace ReportTabs.Tests
         private static void Call(object owner, string name, params object[] args) =>
             typeof(lanneTecMainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
 
-        /// <summary>Runs the viewer's work on an STA thread, as its workers do, and rethrows a failure.</summary>
-        private static void WithViewer(Action<lanneTecMainForm> work)
+        private static readonly object FinalizerGate = new object();
+        private static readonly ManualResetEvent FinalizerHeld = new ManualResetEvent(false);
+
+        /// <summary>Once collected, keeps the finalizer thread waiting until <see cref="FinalizerGate"/> is free.</summary>
+        private class FinalizerHold
+        {
+            ~FinalizerHold()
+            {
+                FinalizerHeld.Set();
+                lock (FinalizerGate) { }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void HoldFinalizer() => new FinalizerHold();
+
+        /// <summary>
+        /// Runs the viewer's work on an STA thread, as its workers do, and rethrows a failure.
+        /// With <paramref name="holdFinalizer"/> the finalizer thread waits meanwhile, as in a viewer
+        /// that waits for its user: a file that the work leaves open is not closed by a collection.
+        /// (Mono ends child processes on that thread, so work that waits for one can't hold it.)
+        /// </summary>
+        private static void WithViewer(Action<lanneTecMainForm> work, bool holdFinalizer = false)
         {
             Exception failure = null;
             var thread = new Thread(() =>
             {
+                lock (FinalizerGate)
                 try
                 {
+                    FinalizerHeld.Reset();
+                    if (holdFinalizer) HoldFinalizer();
+                    while (holdFinalizer && !FinalizerHeld.WaitOne(100)) GC.Collect();
                     // The model radio buttons are kept in a static map that the form fills once.
                     lanneTecMainForm.modelNameSelection = new Dictionary<string, RadioButton>();
                     // The user details are asked for at start until this file is there.
@@ -92,6 +117,27 @@ namespace ReportTabs.Tests
                         text.Append(Encoding.GetEncoding(1252).GetString(PdfReader.GetStreamBytes(form)));
             }
             return text.ToString();
+        }
+
+        /// <summary>The size of every image that the pages draw, also through the forms they draw.</summary>
+        private static List<Size> Images(PdfReader reader)
+        {
+            var sizes = new List<Size>();
+            void Collect(PdfDictionary resources)
+            {
+                var objects = resources?.GetAsDict(PdfName.Xobject);
+                foreach (PdfName name in objects?.Keys ?? new List<PdfName>())
+                    if (PdfReader.GetPdfObject(objects.Get(name)) is PrStream stream)
+                    {
+                        if (PdfName.Image.Equals(stream.Get(PdfName.Subtype)))
+                            sizes.Add(new Size(stream.GetAsNumber(PdfName.Width).IntValue, stream.GetAsNumber(PdfName.Height).IntValue));
+                        else
+                            Collect(stream.GetAsDict(PdfName.Resources));
+                    }
+            }
+            for (int p = 1; p <= reader.NumberOfPages; p++)
+                Collect(reader.GetPageN(p).GetAsDict(PdfName.Resources));
+            return sizes;
         }
 
         private static List<string> Bookmarks(PdfReader reader) =>
@@ -226,7 +272,7 @@ namespace ReportTabs.Tests
         }
 
         /// <summary>The PSMPro tab's report of the sample project's nodes, with the options that choose sets, as its text.</summary>
-        private string PsmProReport(Action<lanneTecMainForm> choose)
+        private string PsmProReport(Action<lanneTecMainForm> choose, bool holdFinalizer = false)
         {
             string project = PsmProProject();
             string report = Path.Combine(dir, "Plant.pdf");
@@ -242,7 +288,7 @@ namespace ReportTabs.Tests
                 Field<TextBox>(form, "txtReportfilename").Text = report;
                 choose(form);
                 Call(form, "btnGeneratePSMProReport_Click", form, EventArgs.Empty);
-            });
+            }, holdFinalizer);
             var reader = new PdfReader(report);
             string text = Text(reader);
             reader.Close();
@@ -288,10 +334,11 @@ namespace ReportTabs.Tests
             string text = PsmProReport(form =>
             {
                 Field<CheckBox>(form, "chkCoverpage").Checked = true;
+                Field<CheckBox>(form, "chkProjectDescription").Checked = true;
                 Field<TextBox>(form, "txtPSMProCoverpage").Text = "FirstCover";
                 Call(form, "btnGeneratePSMProReport_Click", form, EventArgs.Empty);
                 Field<TextBox>(form, "txtPSMProCoverpage").Text = "SecondCover";
-            });
+            }, holdFinalizer: true);
             Assert.Contains("SecondCover", text);
             Assert.DoesNotContain("FirstCover", text);
         }
@@ -320,18 +367,50 @@ namespace ReportTabs.Tests
         }
 
         [Fact]
+        public void PhaGlobalUserImagesAreAllReportedOnEachGenerate()
+        {
+            string study = Study();
+            var images = new[] { new Size(300, 120), new Size(240, 90) };
+            WithViewer(form =>
+            {
+                Field<ListBox>(form, "lstPHAGlobal").Items.Add(study);
+                Call(form, "DoRealGetNodesListWork", new object[] { null });
+                var grid = UserFiles(form);
+                foreach (var size in images)
+                {
+                    string image = Path.Combine(dir, size.Width + ".png");
+                    new Bitmap(size.Width, size.Height).Save(image, System.Drawing.Imaging.ImageFormat.Png);
+                    grid.Rows[grid.Rows.Add()].Cells["UserFile"].Value = image;
+                }
+                for (int run = 0; run < 2; run++)
+                {
+                    File.Delete(Path.Combine(WorkFolder, "Study1.pdf"));
+                    Assert.Null(Run(form, "DoRealPHAWork", "bwPHAReport").Result);
+                    var reader = new PdfReader(Path.Combine(WorkFolder, "Study1.pdf"));
+                    Assert.Equal(images, Images(reader).Where(images.Contains).Distinct());
+                    reader.Close();
+                }
+            }, holdFinalizer: true);
+        }
+
+        /// <summary>Shows the viewer at PHAGlobal, Report Options, User-defined file, as a user opens them, with its box ticked.</summary>
+        private static DataGridView UserFiles(lanneTecMainForm form)
+        {
+            form.Show();
+            Field<CheckBox>(form, "chkIncludeFile").Checked = true;
+            Field<DevExpress.XtraTab.XtraTabControl>(form, "pglanneTec").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgphag");
+            Field<DevExpress.XtraTab.XtraTabControl>(form, "pgPHAGlobal").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "xtraTabPage11");
+            Field<DevExpress.XtraTab.XtraTabControl>(form, "pgPHAGlobalOptions").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgUserDefinedFile");
+            Application.DoEvents();
+            return Field<DataGridView>(form, "grdUserFiles");
+        }
+
+        [Fact]
         public void UserFilePathTypedIntoTheNewRowBecomesARowWithItsOrder()
         {
             WithViewer(form =>
             {
-                form.Show();
-                Field<CheckBox>(form, "chkIncludeFile").Checked = true;
-                // PHAGlobal, Report Options, User-defined file, as a user opens them.
-                Field<DevExpress.XtraTab.XtraTabControl>(form, "pglanneTec").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgphag");
-                Field<DevExpress.XtraTab.XtraTabControl>(form, "pgPHAGlobal").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "xtraTabPage11");
-                Field<DevExpress.XtraTab.XtraTabControl>(form, "pgPHAGlobalOptions").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgUserDefinedFile");
-                Application.DoEvents();
-                var grid = Field<DataGridView>(form, "grdUserFiles");
+                var grid = UserFiles(form);
                 grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["UserFile"];
                 grid.BeginEdit(true);
                 grid.EditingControl.Text = "/tmp/appendix.pdf";

@@ -624,7 +624,8 @@ namespace PHAReportGenerator
             var _document = new Document(iTextSharp.text.PageSize.Letter);
             _document.SetMargins(20, 20, 20, 20);
             var cPdfPath = Path.Combine(Path.Combine(calnoVio.Base.Path.GetFolder(), "Output.pdf"));
-            PdfWriter.GetInstance(_document, new FileStream(cPdfPath, FileMode.Create, FileAccess.Write, FileShare.Read));
+            var cPdfStream = new FileStream(cPdfPath, FileMode.Create, FileAccess.Write, FileShare.Read);
+            PdfWriter.GetInstance(_document, cPdfStream);
             _document.Open();
             _document.NewPage();
             System.Drawing.Image autoImage = System.Drawing.Image.FromFile(sourceImage);
@@ -656,6 +657,7 @@ namespace PHAReportGenerator
             }
 
             _document.Close();
+            cPdfStream.Close(); // iTextSharp.LGPLv2.Core leaves the output stream open
             return cPdfPath;
         }
     }

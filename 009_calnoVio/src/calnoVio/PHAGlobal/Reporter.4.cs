@@ -234,7 +234,8 @@ namespace calnoVio.PHAGlobal
             string reportTmpName = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "TOC.pdf");
             try
             {
-                PdfWriter writer = PdfWriter.GetInstance(pdfDoc, new FileStream(reportTmpName, FileMode.Create));
+                var tocStream = new FileStream(reportTmpName, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(pdfDoc, tocStream);
 
                 string inputFilePath = options.outputFilename;
                 byte[] inputFile = File.ReadAllBytes(inputFilePath); // Read from an existing PDF
@@ -394,6 +395,7 @@ namespace calnoVio.PHAGlobal
 
                     pdfStamper.Close();
                     pdfDoc.Close();
+                    tocStream.Close(); // iTextSharp.LGPLv2.Core leaves the output stream open
                 }
             }
             catch (Exception ex)
