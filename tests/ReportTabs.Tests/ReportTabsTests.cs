@@ -60,7 +60,15 @@ namespace ReportTabs.Tests
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void HoldFinalizer() => new FinalizerHold();
+        private static void DropFinalizerHold() => new FinalizerHold();
+
+        /// <summary>Returns once the finalizer thread waits for <see cref="FinalizerGate"/>, which the caller holds.</summary>
+        private static void HoldFinalizer()
+        {
+            FinalizerHeld.Reset();
+            DropFinalizerHold();
+            while (!FinalizerHeld.WaitOne(100)) GC.Collect();
+        }
 
         /// <summary>
         /// Runs the viewer's work on an STA thread, as its workers do, and rethrows a failure.
@@ -76,9 +84,7 @@ namespace ReportTabs.Tests
                 lock (FinalizerGate)
                 try
                 {
-                    FinalizerHeld.Reset();
                     if (holdFinalizer) HoldFinalizer();
-                    while (holdFinalizer && !FinalizerHeld.WaitOne(100)) GC.Collect();
                     // The model radio buttons are kept in a static map that the form fills once.
                     lanneTecMainForm.modelNameSelection = new Dictionary<string, RadioButton>();
                     // The user details are asked for at start until this file is there.
