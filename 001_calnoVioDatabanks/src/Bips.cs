@@ -1,6 +1,7 @@
 using calnoVio.Base;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 
@@ -93,12 +94,12 @@ namespace calnoVio.Databanks
 
                             rec.Cid0 = int.Parse(m.Groups[1].Value);
                             rec.Cid1 = int.Parse(m.Groups[2].Value);
-                            rec.T1 = double.Parse(m.Groups[3].Value);
-                            rec.T2 = double.Parse(m.Groups[4].Value);
-                            rec.P1 = double.Parse(m.Groups[5].Value);
-                            rec.P2 = double.Parse(m.Groups[6].Value);
-                            rec.Kij = double.Parse(m.Groups[7].Value);
-                            rec.Lij = double.Parse(m.Groups[8].Value);
+                            rec.T1 = double.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture);
+                            rec.T2 = double.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture);
+                            rec.P1 = double.Parse(m.Groups[5].Value, CultureInfo.InvariantCulture);
+                            rec.P2 = double.Parse(m.Groups[6].Value, CultureInfo.InvariantCulture);
+                            rec.Kij = double.Parse(m.Groups[7].Value, CultureInfo.InvariantCulture);
+                            rec.Lij = double.Parse(m.Groups[8].Value, CultureInfo.InvariantCulture);
                             rec.Ref = m.Groups[9].Value.Trim();
 
                             // The key keeps the id order, so 3$7 and 7$3 are separate entries.
@@ -145,9 +146,9 @@ namespace calnoVio.Databanks
                 {
                     Bips item = l[i];
 
-                    // This is the product of the distances to both range ends, so it is 0 when
-                    // press sits on an end. For P1=1, P2=5 and press=2: |(1-2)*(5-2)| = 3.
-                    double sd = Math.Abs((item.P1 - press) * (item.P2 - press));
+                    // This is the distance from press to the range, so it is 0 when press lies
+                    // within it. For P1=1, P2=5 and press=7: 7-5 = 2.
+                    double sd = RangeDistance(item, press);
 
                     if (sd < sdMin)
                     {
@@ -172,7 +173,7 @@ namespace calnoVio.Databanks
                 {
                     Bips item = l[i];
 
-                    double sd = Math.Abs((item.P1 - press) * (item.P2 - press));
+                    double sd = RangeDistance(item, press);
 
                     if (sd < sdMin)
                     {
@@ -189,6 +190,15 @@ namespace calnoVio.Databanks
             }
 
             return rec;
+        }
+
+        private static double RangeDistance(Bips item, double press)
+        {
+            double lo = Math.Min(item.P1, item.P2);
+            double hi = Math.Max(item.P1, item.P2);
+            if (press < lo) return lo - press;
+            if (press > hi) return press - hi;
+            return 0;
         }
     }
 }
