@@ -70,7 +70,7 @@ namespace calnoVio.Base
                             // From key number 110 upward, BIPS.DAT is taken from the banks folder
                             // when it exists there. Otherwise it comes from the WSUPER working
                             // directory.
-                            if ((num >= 110) && (File.Exists(System.IO.Path.Combine(temp.BanksPath, "BIPS.DAT"))))
+                            if ((num >= 110) && !string.IsNullOrEmpty(temp.BanksPath) && (File.Exists(System.IO.Path.Combine(temp.BanksPath, "BIPS.DAT"))))
                             {
                                 temp.BipsPath = System.IO.Path.Combine(temp.BanksPath, "BIPS.DAT");
                             }
@@ -81,11 +81,11 @@ namespace calnoVio.Base
                             temp.ErunFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "ERUN.EXE");
                             temp.DefaultFile = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "INC", "DEFAULTS.COR");
 
-                            // Tracks the highest key number seen. A new maximum clears IsLatest on
+                            // Tracks the highest key number kept. A new maximum clears IsLatest on
                             // every entry already added, so exactly one entry stays latest. An
                             // entry with a lower number that was added first keeps IsLatest only
                             // until a higher one arrives.
-                            if (num > maxVersion)
+                            if ((num > maxVersion) && !VersionExists(temp))
                             {
                                 maxVersion = num;
                                 temp.IsLatest = true;
@@ -112,9 +112,9 @@ namespace calnoVio.Base
                             }
 
                             // Entries are de-duplicated on the version string parsed from the
-                            // install path, so the first key seen for a version wins. If the
-                            // maximum was just raised by a duplicate that is then skipped, the
-                            // list can be left with no entry marked latest.
+                            // install path, so the first key seen for a version wins. A
+                            // duplicate never raises the maximum, so it cannot clear the latest
+                            // flag.
                             if (!VersionExists(temp))
                             {
                                 PsoInstallations.Add(temp);
@@ -490,8 +490,11 @@ namespace calnoVio.Base
                         };
                         // WaitForExit is required because the caller reads user variables right
                         // after this method returns, so each write must finish first.
-                        proc.Start(); 
-                        proc.WaitForExit();
+                        if (File.Exists(proc.StartInfo.FileName))
+                        {
+                            proc.Start(); 
+                            proc.WaitForExit();
+                        }
 
                     }
                 }
@@ -525,8 +528,11 @@ namespace calnoVio.Base
 
                     }
                 };
-                proc.Start();
-                proc.WaitForExit();
+                if (File.Exists(proc.StartInfo.FileName))
+                {
+                    proc.Start();
+                    proc.WaitForExit();
+                }
             }
 
 
