@@ -532,6 +532,10 @@ namespace ioLayout{
 
             foreach (Control theControl in thePage.Controls)
             {
+                // exceptions is an Arraylist object containing controls to keep their original function untouched.
+                if (exceptions != null && exceptions.Contains(theControl.Name))
+                    continue;
+
                 switch (theControl.GetType().ToString())
                 {
                     case "System.Windows.Forms.SplitContainer":
@@ -620,6 +624,10 @@ namespace ioLayout{
 
             foreach (Control theControl in theContainer.Controls)
             {
+                // exceptions is an Arraylist object containing controls to keep their original function untouched.
+                if (exceptions != null && exceptions.Contains(theControl.Name))
+                    continue;
+
                 switch (theControl.GetType().ToString())
                 {
                     // A SplitContainer's direct children are its two SplitterPanels, so this case
