@@ -249,7 +249,7 @@ namespace calnoVio.Report
             wrapper.SetPage();
             wrapper.Paginator.ComputePageCount();
             OutlineNode authordocinfo = new OutlineNode() { Title = "", PageCount = wrapper.Paginator.PageCount };
-            rootNode.Children.Insert(0, authordocinfo);
+            rootNode.Children.Insert(1, authordocinfo);
             rootNode.Title = "Author Project Info";
             rootNode.UpdatePageCount();
         }
