@@ -150,6 +150,9 @@ namespace Helpers
             if (bWarning)
                 text = "** Warning ** " + text;
 
+            if (ex != null)
+                text = text + Environment.NewLine + ex.ToString();
+
             try
             {
                 // The file is opened in append mode and closed after each message, so a crash
