@@ -307,7 +307,7 @@ namespace calnoVio.Report.Model
                                     prevUop_i = uop_i;
                                     // The piping object is formatted into the key, so its string
                                     // form must be the layout name.
-                                    string uopType = db.GetDesc(string.Format("{0}.pid.uop{1}.Type", piping, uop_i), "");
+                                    string uopType = db.GetDesc(string.Format("{0}.pid.uop{1}.Type", Piping, uop_i), "");
                                     if (uopType == "RD")
                                     {
                                         // The first and last point that fall in a rupture disk are
