@@ -116,8 +116,8 @@ namespace calnoVio.Report.Model.Methods
             // D and A are written without conversion, and WMF is always "1.00".
             dict.Add("@D", D.ToString("#,0.00"));
             dict.Add("@Md", UnitTool.ToMass(Md).ToAreaString());
-            // U is converted with ToMass, while Ux and Uy go through ToVelocity.
-            dict.Add("@U", UnitTool.ToMass(U).ToString("#,0.00"));
+            // U, Ux and Uy go through ToVelocity.
+            dict.Add("@U", UnitTool.ToVelocity(U).ToString("#,0.00"));
             dict.Add("@Ux", UnitTool.ToVelocity(Ux).ToString("#,0.00"));
             dict.Add("@Uy", UnitTool.ToVelocity(Uy).ToString("#,0.00"));
             dict.Add("@X", UnitTool.ToLen(X).ToString("#,0.00"));
