@@ -115,8 +115,8 @@ namespace calnoVio.Report.Model.Methods
                     rowContents.Add("@duration", (UnitTool.ToTime(duration.Val)).ToString("0,0.000"));
                     rowContents.Add("@radius", (UnitTool.ToLen(radius.Val)).ToString("0,0.000"));
                     rowContents.Add("@height", (UnitTool.ToLen(height.Val)).ToString("0,0.000"));
-                    rowContents.Add("@N_air0", (UnitTool.ToMass(N_air0.Val)).ToString("0,0.000") + "mol");
-                    rowContents.Add("@N_water0", (UnitTool.ToMass(N_water0.Val)).ToString("0,0.000") + "mol");
+                    rowContents.Add("@N_air0", (UnitTool.ToMass(N_air0.Val)).ToString("0,0.000"));
+                    rowContents.Add("@N_water0", (UnitTool.ToMass(N_water0.Val)).ToString("0,0.000"));
 
                     rowContents.Add("@lim_time", (UnitTool.ToTime(lim_time.Val)).ToString("0,0.000"));
                     rowContents.Add("@mass_in_cloud", (UnitTool.ToMass(mass_in_cloud.Val)).ToString("0,0.000"));
