@@ -761,9 +761,7 @@ namespace calnoVio.Report.Model.Methods
                 AllzeroDisStru = (structural_damage_PR.Count == 0 && structural_damage_CCPSA_Xc.Count == 0 && structural_damage_CCPSB_Xc.Count == 0 && structural_damage_CCPSC_Xc.Count == 0 && structural_damage_CCPSD_Xc.Count == 0 && structural_damage_CCPSE_Xc.Count == 0 && structural_damage_CCPSF_Xc.Count == 0 && structural_damage_tnoa_X.Count == 0)
                     || (structural_damage_PR.Count == 1 && structural_damage_CCPSA_Xc[0].SiVal == 0 && structural_damage_CCPSB_Xc[0].SiVal == 0 && structural_damage_CCPSC_Xc[0].SiVal == 0 && structural_damage_CCPSD_Xc[0].SiVal == 0 && structural_damage_CCPSE_Xc[0].SiVal == 0 && structural_damage_CCPSF_Xc[0].SiVal == 0 && structural_damage_tnoa_X[0].SiVal == 0);
             }
-            if (AllzeroDisStru) // Remove
-                TabConclusion.RowGroups.Remove(trgparentDisStru);
-            else // Add
+            if (!AllzeroDisStru) // Add; the parent is removed below when both halves are empty
             {
                 // structural_damage_PR sets the row count for both halves of this group.
                 for (int i = 0; i < structural_damage_PR.Count; i++)
@@ -796,7 +794,7 @@ namespace calnoVio.Report.Model.Methods
             }
 
             // The second half is judged on its own lists. It shares the same parent group, so
-            // either half being empty leads to a removal call on that parent.
+            // that parent is removed here only when the first half is empty as well.
             bool AllzeroDisStru2 = true;
 
             if (structural_damage_PR != null && structural_damage_CIA1_Xc != null && structural_damage_CIA2_Xc != null && structural_damage_CIA3_Xc != null && structural_damage_CIA4_Xc != null)
@@ -806,7 +804,10 @@ namespace calnoVio.Report.Model.Methods
             }
 
             if (AllzeroDisStru2) // Remove
-                TabConclusion.RowGroups.Remove(trgparentDisStru);
+            {
+                if (AllzeroDisStru)
+                    TabConclusion.RowGroups.Remove(trgparentDisStru);
+            }
             else // Add
             {
                 // The rows go into the second template's group and use the same PR values as the
@@ -865,9 +866,7 @@ namespace calnoVio.Report.Model.Methods
                 AllzeroOverStru = (structural_damage_PR.Count == 0 && structural_damage_CCPSA_Opc.Count == 0 && structural_damage_CCPSB_Opc.Count == 0 && structural_damage_CCPSC_Opc.Count == 0 && structural_damage_CCPSD_Opc.Count == 0 && structural_damage_CCPSE_Opc.Count == 0 && structural_damage_CCPSF_Opc.Count == 0 && structural_damage_tnoa_Opc.Count == 0)
                     || (structural_damage_PR.Count == 1 && structural_damage_CCPSA_Opc[0].SiVal == 0 && structural_damage_CCPSB_Opc[0].SiVal == 0 && structural_damage_CCPSC_Opc[0].SiVal == 0 && structural_damage_CCPSD_Opc[0].SiVal == 0 && structural_damage_CCPSE_Opc[0].SiVal == 0 && structural_damage_CCPSF_Opc[0].SiVal == 0 && structural_damage_tnoa_Opc[0].SiVal == 0);
             }
-            if (AllzeroOverStru) // Remove
-                TabConclusion.RowGroups.Remove(trgparentoverpreStru);
-            else // Add
+            if (!AllzeroOverStru) // Add; the parent is removed below when both halves are empty
             {
                 for (int i = 0; i < structural_damage_PR.Count; i++)
                 {
@@ -959,7 +958,10 @@ namespace calnoVio.Report.Model.Methods
             }
 
             if (AllzeroOverStru2) // Remove
-                TabConclusion.RowGroups.Remove(trgparentoverpreStru);
+            {
+                if (AllzeroOverStru)
+                    TabConclusion.RowGroups.Remove(trgparentoverpreStru);
+            }
             else // Add
             {
                 for (int i = 0; i < structural_damage_PR.Count; i++)
