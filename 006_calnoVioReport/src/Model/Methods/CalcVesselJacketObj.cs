@@ -162,9 +162,9 @@ namespace calnoVio.Report.Model.Methods
         {
             //Return the Database Value of the [Vessel].i.IsJacket (boolean)
             string keyVesselJacketed = String.Format("{0}.vessel.i.IsJacket", strStreamName);
-            // A missing key returns NaN, and Convert.ToBoolean treats any non-zero double, NaN
-            // included, as true. So a vessel with no stored IsJacket value reads as jacketed.
-            return Convert.ToBoolean(db.GetVal(keyVesselJacketed, Double.NaN));
+            // A missing key returns 0, and Convert.ToBoolean treats any non-zero double, NaN
+            // included, as true. So a vessel with no stored IsJacket value reads as not jacketed.
+            return Convert.ToBoolean(db.GetVal(keyVesselJacketed, 0.0));
         }
 
         public Section GenerateReport()
