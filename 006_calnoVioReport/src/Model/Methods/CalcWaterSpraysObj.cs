@@ -61,30 +61,30 @@ namespace calnoVio.Report.Model.Methods
                 AutoddStr = "True";
             dict.Add("@Autodd", AutoddStr);
             // Curtain
-            dict.Add("@z1", UnitTool.ToLen(z1.SiVal).ToString("0,000"));
-            dict.Add("@z2", UnitTool.ToLen(z2.SiVal).ToString("0,000"));
-            dict.Add("@Ao", UnitTool.ToArea(Ao.SiVal).ToString("0,000"));
-            dict.Add("@Qnoz", UnitTool.ToVolPerTime(Qnoz.SiVal).ToString("0,000"));
-            dict.Add("@Td", UnitTool.ToTemp(Td.SiVal).ToString("0,000"));
-            dict.Add("@Anoz", UnitTool.ToArea(Anoz.SiVal).ToString("0,000"));
-            dict.Add("@Vnoz", UnitTool.ToVol(Vnoz.SiVal).ToString("0,000"));
-            dict.Add("@Rnoz", UnitTool.ToLen(Rnoz.SiVal).ToString("0,000"));
-            dict.Add("@zcurt", UnitTool.ToLen(zcurt.SiVal).ToString("0,000"));
-            dict.Add("@Va", UnitTool.ToVolPerTime(Va.SiVal).ToString("0,000"));
-            dict.Add("@Kg", UnitTool.ToMassPerAreaPerTime(Kg.SiVal).ToString("0,000"));
+            dict.Add("@z1", UnitTool.ToLen(z1.SiVal).ToString("0.000"));
+            dict.Add("@z2", UnitTool.ToLen(z2.SiVal).ToString("0.000"));
+            dict.Add("@Ao", UnitTool.ToArea(Ao.SiVal).ToString("0.000"));
+            dict.Add("@Qnoz", UnitTool.ToVolPerTime(Qnoz.SiVal).ToString("0.000"));
+            dict.Add("@Td", UnitTool.ToTemp(Td.SiVal).ToString("0.000"));
+            dict.Add("@Anoz", UnitTool.ToArea(Anoz.SiVal).ToString("0.000"));
+            dict.Add("@Vnoz", UnitTool.ToVol(Vnoz.SiVal).ToString("0.000"));
+            dict.Add("@Rnoz", UnitTool.ToLen(Rnoz.SiVal).ToString("0.000"));
+            dict.Add("@zcurt", UnitTool.ToLen(zcurt.SiVal).ToString("0.000"));
+            dict.Add("@Va", UnitTool.ToVolPerTime(Va.SiVal).ToString("0.000"));
+            dict.Add("@Kg", UnitTool.ToMassPerAreaPerTime(Kg.SiVal).ToString("0.000"));
             // Dispersed Phase:
             dict.Add("@df", df.ToAreaString());
-            dict.Add("@ud", UnitTool.ToLenPerTime(ud.SiVal).ToString("0,000"));
-            dict.Add("@td", UnitTool.ToTime(td.SiVal).ToString("0,000"));
+            dict.Add("@ud", UnitTool.ToLenPerTime(ud.SiVal).ToString("0.000"));
+            dict.Add("@td", UnitTool.ToTime(td.SiVal).ToString("0.000"));
             // Convert.ToInt32 on a double rounds to the nearest integer, with ties going to the
             // even value (2.5 gives 2, 3.5 gives 4). It throws OverflowException outside the int
             // range.
             int nnoz = Convert.ToInt32(this.Nnoz);
             dict.Add("Nnoz", nnoz.ToString()); 
-            dict.Add("@Xd", UnitTool.ToLen(Xd.SiVal).ToString("0,000"));
-            dict.Add("@Xd0", UnitTool.ToLen(Xd0.SiVal).ToString("0,000"));
-            dict.Add("@Ad", UnitTool.ToArea(Ad.SiVal).ToString("0,000"));
-            dict.Add("@Ad0", UnitTool.ToArea(Ad0.SiVal).ToString("0,000"));
+            dict.Add("@Xd", UnitTool.ToLen(Xd.SiVal).ToString("0.000"));
+            dict.Add("@Xd0", UnitTool.ToLen(Xd0.SiVal).ToString("0.000"));
+            dict.Add("@Ad", UnitTool.ToArea(Ad.SiVal).ToString("0.000"));
+            dict.Add("@Ad0", UnitTool.ToArea(Ad0.SiVal).ToString("0.000"));
 
             //Unit
             string MassmolAreaTime = this.GetMassmolAreaTime();
