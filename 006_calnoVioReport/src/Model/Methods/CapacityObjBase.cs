@@ -182,10 +182,10 @@ namespace calnoVio.Report.Model.Methods
 			// is used as is with no conversion.
 			if (!initExitBackP)
 				ExitBackP = BackP.Val;
-			// No point reached the device, so MinT keeps its earlier value.
+			// No point reached the device, so MinT is left empty.
 			if (minT == double.MaxValue)
 			{
-                minT = double.NaN;
+                MinT = double.NaN;
                 return;
 			}
             if (!double.IsNaN(minT))
@@ -719,12 +719,11 @@ namespace calnoVio.Report.Model.Methods
 						Trig[4] = true;
 					}
 
-					// This branch compares deltaP, not the wave length, against 1.2 times T1, so
-					// it can match together with the flutter or high frequency branches. The later
-					// branch wins.
+					// This branch requires the wave length to lie between 0.8 and 1.2 times T1,
+					// matching the chatter row above.
 					if (allResults[(int)StabilityDataIdx.AvgWavLength] >= 0.8 * allResults[(int)StabilityDataIdx.T1]
 						&& allResults[(int)StabilityDataIdx.deltaP] <= 0.02 * Math.Abs(allResults[(int)StabilityDataIdx.Pressure])
-						&& allResults[(int)StabilityDataIdx.deltaP] <= 1.2 * allResults[(int)StabilityDataIdx.T1])
+						&& allResults[(int)StabilityDataIdx.AvgWavLength] <= 1.2 * allResults[(int)StabilityDataIdx.T1])
 					{
 						o_msg = "Chatter Likely";
 						Trig[4] = true;
@@ -761,7 +760,7 @@ namespace calnoVio.Report.Model.Methods
 						0.8 * allResults2[(int)StabilityDataIdx.T1]
 						&& allResults2[(int)StabilityDataIdx.deltaP] <=
 						0.02 * Math.Abs(allResults2[(int)StabilityDataIdx.Pressure])
-						&& allResults2[(int)StabilityDataIdx.deltaP] <= 1.2 * allResults2[(int)StabilityDataIdx.T1])
+						&& allResults2[(int)StabilityDataIdx.AvgWavLength] <= 1.2 * allResults2[(int)StabilityDataIdx.T1])
 					{
 						c_msg = "Chatter Likely";
 						Trig[5] = true;
