@@ -135,15 +135,14 @@ namespace calnoVio.Report.Model.Methods
                 string.Format("{0:#,0.####}", Kb));
 
             // The derated design area is used only when the piping asks for it and the device is a
-            // PRV; otherwise the device flow area is used, which requires ReliefDevice to be
-            // non-null.
+            // PRV; otherwise the device flow area is used when a relief device is present.
             if (capSc.Piping != null && capSc.Piping.UseDeratedArea &&
                 capSc.ReliefDevice is PRV)
             {
                 StringHelper.ToAreaString(
                     (capSc.ReliefDevice as PRV).DesignArea.SiVal.ToArea());
             }
-            else
+            else if (capSc.ReliefDevice != null)
             {
                 StringHelper.ToAreaString(
                     capSc.ReliefDevice.FlowArea.SiVal.ToArea());
