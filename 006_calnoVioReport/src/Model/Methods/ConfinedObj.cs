@@ -266,6 +266,10 @@ namespace calnoVio.Report.Model.Methods
 			string strRow1XamlOut = XamlWriter.Save(trgVaporOut.Rows[0]);
 			trgVaporOut.Rows.Clear();
 
+			double dblTotalMolesOut = 0;
+			for (int j = 0; j < resultsCount; j++)
+				dblTotalMolesOut += lstNumMolesOut[j];
+
 			for (int i = 0; i < resultsCount; i++)
 			{
 				Dictionary<string, string> dictRow1;
@@ -276,9 +280,9 @@ namespace calnoVio.Report.Model.Methods
 				CI.id = ReactionHelper.BankData.GetDataBankID(CI.strCompoundName);
 				MixtureCompoundHelper.GetDataBankEntry(CI.id, ref CI.dblCompoundMW, ref CI.dblCompoundNBP, ref CI.dblCompoundUFL, ref CI.dblCompoundLFL);
 				dictRow1.Add("@MWOut", CI.dblCompoundMW.ToString("#,0.0000"));
-				// Both tables use the scenario's input mole fractions. Only the mole counts
-				// differ, using "fmoles" here and "imoles" above.
-				dictRow1.Add("@MoleFracOut", lstMoleFrac[i].ToString("#,0.0000"));
+				// Output mole fractions are derived from the final mole counts, using "fmoles"
+				// here and "imoles" above.
+				dictRow1.Add("@MoleFracOut", (lstNumMolesOut[i] / dblTotalMolesOut).ToString("#,0.0000"));
 				dictRow1.Add("@NumMolesOut", UnitTool.ToMass(lstNumMolesOut[i]).ToString("#,0.0000"));
 				//Create a New ROW
 				TableRow tr1 = XamlReader.Parse(strRow1XamlOut) as TableRow;
