@@ -1115,7 +1115,7 @@ namespace calnoVio.Report.Model.Methods
 
 			// The sum uses values already converted to display units, so it is shown in the same
 			// unit as its parts.
-			dict.Add("@FirstReliefRate", (firstLiqFlowRate + firstVapFlowRate + firstBotFlowRate).ToString("#,0.00"));
+			dict.Add("@FirstReliefRate", (firstLiqFlowRate + firstVapFlowRate + (pipe == 3 ? 0.0 : firstBotFlowRate)).ToString("#,0.00"));
 
 			// The max rates always come from the first flowing pipe at maxIndex, whatever pipe is
 			// passed in.
