@@ -165,10 +165,10 @@ namespace calnoVio.Report.Model.Methods
                 string objname = db.GetDesc(fullname);
                 string vtname = objname + ".vessel.i.Vt";
                 double vt = db.GetVal(vtname);
-                // This is a plain ratio that is not scaled by 100. For example, Vliq[0]=3 and
-                // Vt=12 gives "0.25". A zero Vt yields infinity or NaN in double division rather
+                // The ratio is scaled by 100. For example, Vliq[0]=3 and
+                // Vt=12 gives "25.00". A zero Vt yields infinity or NaN in double division rather
                 // than throwing.
-                double pf = Vliq[0] / vt;
+                double pf = Vliq[0] / vt * 100.0;
                 percentFull = pf.ToString("#,0.00");
                 return percentFull;
             }
