@@ -492,13 +492,6 @@ namespace calnoVio.Report.Model.Methods
         Quantity aing;
         List<Quantity> pressList;
 
-        /// <summary>
-        /// Unit labels are captured when the object is constructed, so they reflect the unit system
-        /// active at that moment rather than the one set in WireSection.
-        /// </summary>
-        string strCurrentUnitMass = UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS);
-        string strCurrentUnitTime = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
-
         private const string modelUnitSystem = "flow";
 
         #endregion
@@ -735,8 +728,8 @@ namespace calnoVio.Report.Model.Methods
                     {
                         dictMassTime.Clear();
                         dictMassTime.Add("@Name", mix.Names[i]);
-                        dictMassTime.Add("@CurMassUnit", this.strCurrentUnitMass);
-                        dictMassTime.Add("@CurTime", this.strCurrentUnitTime);
+                        dictMassTime.Add("@CurMassUnit", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
+                        dictMassTime.Add("@CurTime", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                         dictMassTime.Add("@MassTime", UnitTool.ToMassPerTime(lstMassSpeed[i]).ToString("#,0.000"));
                         dictMassTime.Add("@Mw", mix.MwList[i].ToString("#,0.000"));
                         // The total is summed in internal units and converted once afterwards.
