@@ -199,9 +199,9 @@ namespace calnoVio.Report.Model.Methods
             var trg_ProBal = Tools.XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_ProBal");
             string strProBal = System.Windows.Markup.XamlWriter.Save(trg_ProBal.Rows[0]);
             trg_ProBal.Rows.Clear();
-            // The fireball heading and its rows are removed when the list is null or its first
+            // The fireball heading and its rows are removed when the list is null, empty or its first
             // value is zero. The first value alone decides this, whatever the later entries hold.
-            if (FatList == null || FatList[0] == 0)
+            if (FatList == null || FatList.Count == 0 || FatList[0] == 0)
             {
                 t.RowGroups.Remove(ProBalDownwindDistance);
                 t.RowGroups.Remove(trg_ProBal);
