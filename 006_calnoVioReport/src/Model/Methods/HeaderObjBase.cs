@@ -126,7 +126,7 @@ namespace calnoVio.Report.Model.Methods {
 
                 NodeInfo nf = seg.NodeInfo;
                 int NodeN = db.GetInt(string.Format("{0}.scenario.{1}.o.p.flownode", Name, ModelKey), 0);
-                // A node has four source slots. Empty slots add no row, and slot 0 uses the r0
+                // A node has four source slots. Empty slots add no row, and the first filled slot uses the r0
                 // template with the node name.
                 for (int j = 0; j < 4; j++) {
                     if (!nf.HasNodeScRefList[j])
@@ -141,7 +141,7 @@ namespace calnoVio.Report.Model.Methods {
                     GetActualNodeFlow(dict, _NodeScRef, _NodeFlowType, NodeInlt, (i >= NodeN), ref totMaxFlow, ref totActFlow, pidElm: i);
 
                     TableRow tr;
-                    if (j == 0) {
+                    if (trs.Count == 0) {
                         dict.Add("@Node", ((ScBaseObject)seg).Name);
                         tr = XamlReader.Parse(r0_xaml) as TableRow;
                     }
