@@ -112,9 +112,9 @@ namespace calnoVio.Report.Model.Methods
             string streamRowTemp = XamlWriter.Save(trgInStream.Rows[0]);
             trgInStream.Rows.Clear();
 
-            // The outlet group keeps its template rows and reuses the inlet row template, so its
-            // own first row is never cleared.
+            // The outlet group reuses the inlet row template, and its own sample rows are cleared.
             TableRowGroup trgOutStream = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_ubhl_out_stream");
+            trgOutStream.Rows.Clear();
 
             TableRowGroup trgQDot = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_ubhl_qdot");
             string qdotRowTemp = XamlWriter.Save(trgQDot.Rows[0]);
