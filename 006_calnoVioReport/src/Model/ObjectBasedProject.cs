@@ -200,7 +200,7 @@ namespace calnoVio.Report.Model
                             {
                                 if (!PipingList.Contains(piping))
                                 {
-                                    PipingList.Add(s.Piping);
+                                    PipingList.Add(piping);
                                 }
                             }
                         // Vessels are gathered from the scenarios and kept once each, in order of
@@ -260,7 +260,7 @@ namespace calnoVio.Report.Model
 
                                 if (!PipingList.Contains(p))
                                 {
-                                    PipingList.Add(s.Piping);
+                                    PipingList.Add(p);
                                 }
                             }
                         }
@@ -301,7 +301,7 @@ namespace calnoVio.Report.Model
 
                             if (!PipingList.Contains(p))
                             {
-                                PipingList.Add(s.Piping);
+                                PipingList.Add(p);
                             }
                         }
                         var vessel = s.Vessel;
