@@ -154,7 +154,7 @@ namespace calnoVio.Report.Model
 
         #region Collection properties
         // collection properties
-        public List<double> NumberOfFittings { get; }
+        public List<double> NumberOfFittings { get; } = new List<double>();
         #endregion
 
         #region Complex properties
