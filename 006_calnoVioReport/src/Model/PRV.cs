@@ -88,7 +88,7 @@ namespace calnoVio.Report.Model
                 // Any vent type other than these three, compared after trimming and lowering case,
                 // leaves IsLowPressureVent false. IsLowP set on the record overrides the type
                 // check entirely.
-                string trimmedType = Type.Trim().ToLower();
+                string trimmedType = (Type ?? string.Empty).Trim().ToLower();
                 IsLowPressureVent = trimmedType == "vacuum vent" || trimmedType == "t and p vent" ||
                                     trimmedType == "pressure vent";
             }
@@ -242,7 +242,7 @@ namespace calnoVio.Report.Model
 
             foreach (var pair in ScenarioPairList)
             {
-                var capObj = pair.CapSc.CapObj;
+                var capObj = pair.CapSc?.CapObj;
                 if (!hasVapPresent && capObj != null && capObj.HasVap)
                     hasVapPresent = true;
                 if (!hasLiquidPresent && capObj != null && capObj.HasLiq)
@@ -818,7 +818,7 @@ namespace calnoVio.Report.Model
         {
             get
             {
-                gasSdofKb = db.GetList(@"sdofprvliq.o.Kb".F());
+                gasSdofKb = db.GetList(@"sdofprvgas.o.Kb".F());
                 return gasSdofKb;
             }
         }
