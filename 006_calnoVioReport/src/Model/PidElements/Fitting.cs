@@ -51,7 +51,7 @@ namespace calnoVio.Report.Model.PidElements
         new Fitting("Elbow: Long-radius (R/D=1.5), all types",800,0.2,0.2),
 
         //https://www.tlv.com/global/AI/technical-column/steam-pressure-drop-and-fittings.html#:~:text=Angle%20of%20the%20Bends&text=The%2090%C2%B0%20elbow%20above%20creates,of%20elbows%20should%20be%20reduced.
-        new Fitting("Elbow: 90 deg. 1 Weld. 90 deg angle",1000,0.15,0.15),
+        new Fitting("Elbow: 90 deg. 1 Weld. 90 deg angle",1000,1.15,1.15),
         new Fitting("Elbow: 90 deg. Mitered. 2 Weld. 45 deg angle",800,0.35,0.35),
         new Fitting("Elbow: 90 deg. Mitered. 3 Weld. 30 deg angle",800,0.3,0.3),
         new Fitting("Elbow: 90 deg. Mitered. 4 Weld. 22.5 deg angle",800,0.27,0.27),
@@ -71,7 +71,7 @@ namespace calnoVio.Report.Model.PidElements
         new Fitting("Tee: Used as elbow. Standard, flanged/welded",800,0.8,0.8),
         new Fitting("Tee: Used as elbow. Stub-in-type branch",1000,1.0,1.0),
         new Fitting("Tee: Run through tee. Screwed",200,0.10,0.10),
-        new Fitting("Tee: Run through tee. Flanged/welded",150,0.50,0.50),
+        new Fitting("Tee: Run through tee. Flanged/welded",150,0.05,0.05),
         new Fitting("Tee: Run through tee. Stub-in-type branch",100,0,0),
             null,
         new Fitting("Valve: Gate, ball, or plug, full line size, beta = 1",300,0.10,0.10),
