@@ -37,7 +37,7 @@ namespace calnoVio.Report.Model
         public string PilotTestGauge { set; get; }
         [ScAttribute("accother")]
         public string Other { set; get; }
-        [ScAttribute("spec.cap")]
+        [ScAttribute("cap")]
         public string Cap { set; get; }
         public override string Key { get { return "prv.i.spec"; } }
 
