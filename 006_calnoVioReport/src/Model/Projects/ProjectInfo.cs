@@ -227,7 +227,16 @@ namespace calnoVio.Report.Model.Projects
                     // The unselected default group inside the default system is not written. Its
                     // scenarios keep pid, which points to an id that has no grp element.
                     if (grp.Name == Default_Group_Name && sys.Name == Default_System_Name)
+                    {
+                        foreach (var sc in grp.Scenarios)
+                        {
+                            foreach (var model in sc.Models)
+                            {
+                                model.Save(db);
+                            }
+                        }
                         continue;
+                    }
                     
                     grp.Id = id++;
                     groupList.Add(grp);
