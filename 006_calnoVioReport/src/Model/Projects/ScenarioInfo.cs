@@ -131,7 +131,8 @@ namespace calnoVio.Report.Model.Projects
 
             // A scenario with more than one Required-only model is invalid, even when every model
             // is individually valid.
-            return isValid && RequiredCount <= 1;
+            isValid = isValid && RequiredCount <= 1;
+            return isValid;
         }
     }
 }
