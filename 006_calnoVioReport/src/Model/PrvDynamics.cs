@@ -53,7 +53,7 @@ namespace calnoVio.Report.Model
         [ScValAttribute("dyn.topen")]
         public double TOpen { get; set; }
 
-        [ScValAttribute("dyn.topen")]
+        [ScValAttribute("dyn.tclose")]
         public double TClose { get; set; }
 
         /// <summary>
