@@ -484,8 +484,7 @@ namespace calnoVio.Report.Model
 		private double totalAreaSi = -1;
 		/// <summary>
 		/// The value is computed once and cached, so scenarios added to CapList afterwards are not
-		/// counted. The first block always sets it to at least zero, so the spare-list block below
-		/// only runs if the capacity sum turns out negative.
+		/// counted. When CapList is empty, the spare-list block below supplies the total.
 		/// </summary>
 		public double TotalAreaSi
 		{
@@ -501,7 +500,7 @@ namespace calnoVio.Report.Model
 						totalAreaSi += capSc.ActualArea.SiVal;
 					}
 				}
-				if (totalAreaSi < 0)
+				if (totalAreaSi == 0 && CapList.Count == 0)
 				{
 					totalAreaSi = 0;
 					foreach (var capSc in SpareCapList)
