@@ -56,7 +56,7 @@ namespace calnoVio.Report.Model {
                     GeoUnit1 = "";
                 }
                 else {
-                    GeoData1 = ID.Val.ToString("0.00");
+                    GeoData1 = UnitTool.ToLen(ID.SiVal).ToString("0.00");
                 }
                 GeoData2 = "";
                 GeoUnit2 = "";
