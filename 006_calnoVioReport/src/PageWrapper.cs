@@ -18,13 +18,14 @@ namespace calnoVio.Report
         }
 
         /// <summary>
-        /// Size and Margin are not set here, so they stay at their default zero values and
-        /// ContentWidth and ContentHeight come out as zero or negative.
+        /// Size and Margin are set to the A4 size and the standard margin.
         /// </summary>
         public PageWrapper(DocumentPaginator paginator, string title)
         {
             Paginator = paginator;
             Title = title;
+            this.Size = Common.Constants.A4_Size;
+            this.Margin = Common.Constants.Margin_1;
         }
 
         public PageWrapper(DocumentPaginator paginator, string title, int secNum, int sysNum = -1) :
