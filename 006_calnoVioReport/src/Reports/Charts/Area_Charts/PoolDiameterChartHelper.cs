@@ -24,7 +24,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
             try
             {
                 // The tilt is read as an integer, so the rounding below leaves it unchanged, e.g.
-                // 12 becomes (120+5)/10 = 12.5, which rounds to 12 under banker's rounding.
+                // 12 stays 12 and 13 stays 13.
                 double tilt = db.GetInt(entryBase + "o.Th", 0);
                 List<double> imageDistanceX = new List<double>();
 
@@ -35,15 +35,15 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 }
 
                 bool isSquarePool = db.GetBool($"{entryBase}o.Rect", false);
-                double squarePoolWidth = db.GetVal($"{entryBase}o.RectW", double.NaN);
-                double squarePoolLength = db.GetVal($"{entryBase}o.RectL", double.NaN);
-                double roundPoolDia = db.GetVal($"{entryBase}o.Dmax", double.NaN);
+                double squarePoolWidth = UnitTool.ToLen(db.GetVal($"{entryBase}o.RectW", double.NaN));
+                double squarePoolLength = UnitTool.ToLen(db.GetVal($"{entryBase}o.RectL", double.NaN));
+                double roundPoolDia = UnitTool.ToLen(db.GetVal($"{entryBase}o.Dmax", double.NaN));
                 var lengthUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = String.Format("Downwind Distance. {0}", lengthUnits);
                 string yTitle = String.Format("Crosswind Distance. {0}", lengthUnits);
                 string chartTitle = String.Format("{0} - Footprint Flux Flame",
                     calnoVio.Report.Common.Constants.Model_Name_Dict["hcfp"]);
-                string subTitle = String.Format("Footprint Flux Flame Tilt = {0} Degrees From Vertical (Immediate)", Math.Round((tilt*10+5)/10));
+                string subTitle = String.Format("Footprint Flux Flame Tilt = {0} Degrees From Vertical (Immediate)", Math.Round(tilt));
                 // Without piping, the tilt subtitle is replaced by the chart title.
                 if(piping == null)
                 {
@@ -115,15 +115,15 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 }
 
                 bool isSquarePool = db.GetBool($"{entryBase}o.Rect", false);
-                double squarePoolWidth = db.GetVal($"{entryBase}o.RectW", double.NaN);
-                double squarePoolLength = db.GetVal($"{entryBase}o.RectL", double.NaN);
-                double roundPoolDia = db.GetVal($"{entryBase}o.Dmax", double.NaN);
+                double squarePoolWidth = UnitTool.ToLen(db.GetVal($"{entryBase}o.RectW", double.NaN));
+                double squarePoolLength = UnitTool.ToLen(db.GetVal($"{entryBase}o.RectL", double.NaN));
+                double roundPoolDia = UnitTool.ToLen(db.GetVal($"{entryBase}o.Dmax", double.NaN));
                 var lengthUnits = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle = String.Format("Downwind Distance. {0}", lengthUnits);
                 string yTitle = String.Format("Crosswind Distance. {0}", lengthUnits);
                 string chartTitle = String.Format("{0} - Footprint Flux Flame (Delayed)",
                     calnoVio.Report.Common.Constants.Model_Name_Dict["hcfp"]);
-                string subTitle = String.Format("Footprint Flux Flame Tilt = {0} Degrees From Vertical (Delayed)", Math.Round((tilt * 10 + 5) / 10));
+                string subTitle = String.Format("Footprint Flux Flame Tilt = {0} Degrees From Vertical (Delayed)", Math.Round(tilt));
                 if (piping == null)
                 {
                     subTitle = chartTitle;
@@ -189,14 +189,14 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 }
 
                 bool isSquarePool         = db.GetBool($"{entryBase}o.Rect", false);
-                double squarePoolWidth    = db.GetVal($"{entryBase}o.RectW", double.NaN);
-                double squarePoolLength   = db.GetVal($"{entryBase}o.RectL", double.NaN);
-                double roundPoolDia       = db.GetVal($"{entryBase}o.Dmax", double.NaN);
+                double squarePoolWidth    = UnitTool.ToLen(db.GetVal($"{entryBase}o.RectW", double.NaN));
+                double squarePoolLength   = UnitTool.ToLen(db.GetVal($"{entryBase}o.RectL", double.NaN));
+                double roundPoolDia       = UnitTool.ToLen(db.GetVal($"{entryBase}o.Dmax", double.NaN));
                 var lengthUnits           = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xTitle      = $"Downwind Distance. {lengthUnits}";
                 string yTitle      = $"Crosswind Distance. {lengthUnits}";
                 string chartTitle         = calnoVio.Report.Common.Constants.Model_Name_Dict["hcfp"];
-                string subTitle           = $"Footprint % Fatality [Unprotected] Flame Tilt = {Math.Round((tilt * 10 + 5) / 10)} Degrees From Vertical";
+                string subTitle           = $"Footprint % Fatality [Unprotected] Flame Tilt = {Math.Round(tilt)} Degrees From Vertical";
                 List<LegendData> legendData = new List<LegendData>();
                 BaseChartLongLegend chart = new BaseChartLongLegend(subTitle, chartTitle, xTitle, yTitle, legendData);
                 string entry                  = $"{name}.scenario.hcfp.o.Fatality";
