@@ -48,8 +48,8 @@ namespace calnoVio.Report.Reports.Charts
             else
             {
                 // Layout uses ActualWidth/ActualHeight, so the canvas must already have been
-                // measured and arranged; a zero size yields zero tick spacing and keeps increasing
-                // the interval.
+                // measured and arranged; a zero size yields zero tick spacing, and the interval is
+                // widened only until the fewest ticks are left.
                 double totalLength = isX ? canvas.ActualWidth : canvas.ActualHeight;
 
                 double tickValue = tickInterval.Val;
@@ -63,9 +63,11 @@ namespace calnoVio.Report.Reports.Charts
                 double tickCount = (lastTickValue - firstTickValue) / tickValue;
                 double everyTickLength = totalLength / tickCount;
 
-                // Ticks too dense: widen the interval and retry. The tick interval object is
-                // mutated, so the caller's instance ends up holding the chosen interval.
-                if (everyTickLength < minTickLength)
+                // Ticks too dense: widen the interval and retry, while a wider interval can still
+                // cut the tick count (one slice, or two when the range spans zero). The tick
+                // interval object is mutated, so the caller's instance ends up holding the chosen
+                // interval.
+                if (everyTickLength < minTickLength && tickCount > (range.Min < 0 && range.Max > 0 ? 2 : 1))
                 {
                     tickInterval.Increase();
                     double newTickValue = tickInterval.Val;
