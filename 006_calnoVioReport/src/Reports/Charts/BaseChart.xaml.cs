@@ -207,9 +207,9 @@ namespace calnoVio.Report.Reports.Charts
             // Build x-axis from input data
             Range rangeX = new Range();
             Range rangeY = new Range();
-            // Only the first series decides whether anything is drawn; if it has no points, the
-            // method returns null instead of a section.
-            if (chartDataList[0].ListHasPoints())
+            // Something is drawn only if at least one series has points; otherwise the method
+            // returns null instead of a section.
+            if (chartDataList.Exists(c => c.ListHasPoints()))
             {
                 foreach (AbstractChartData c in chartDataList)
                 {
