@@ -190,9 +190,10 @@ namespace calnoVio.Report.Reports.Charts
             {
                 yRange = new Range(bubList);
             }
+            if (yRange == null) return;
 
             // Empty or all-invalid data makes a range unusable and stops the build; for a key
-            // other than "hcfp" yRange is never assigned and is null here.
+            // other than "hcfp" yRange is never assigned and nothing is drawn.
             if (xRange.NotValid || yRange.NotValid)
                 throw new ApplicationException("Invalid level chart input data. Someone probably updated the piping layout, but didn’t run the model.");
 
