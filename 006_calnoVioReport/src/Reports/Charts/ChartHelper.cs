@@ -3834,7 +3834,6 @@ namespace calnoVio.Report.Reports.Charts
                 for (int i = 0; i < nCount; i++)
                 {
                     tempPlot[i] = UnitTool.ToTemp(tempPlot[i]);
-                    presPlot[i] = UnitTool.ToP(presPlot[i]);
                     presPlot[i] *= dblInitPres;
                 }
             }
@@ -3887,7 +3886,7 @@ namespace calnoVio.Report.Reports.Charts
                 // length.
                 for (int i = 0; i < count; i++)
                 {
-                    kr[i] = UnitTool.ToP(zoaccu2[i]);
+                    kr[i] = zoaccu2[i];
                     mflux0[i] = UnitTool.ToMassPerAreaPerTime(mflux0[i]);
                 }
                 chart.XList = kr;
@@ -3968,8 +3967,7 @@ namespace calnoVio.Report.Reports.Charts
                 // have the same length.
                 for (int i = 0, count = kr.Count; i < count; i++)
                 {
-                    kr[i] = UnitTool.ToP(zoaccu2[i]);
-                    xflash0[i] = UnitTool.ToMassPerAreaPerTime(xflash0[i]);
+                    kr[i] = zoaccu2[i];
                 }
                 chart.XList = kr;
                 chart.YList = xflash0;
@@ -4052,8 +4050,8 @@ namespace calnoVio.Report.Reports.Charts
                 // least as long.
                 for (int i = 0, count = kr.Count; i < count; i++)
                 {
-                    kr[i] = UnitTool.ToP(kr[i]);
-                    kr0[i] = UnitTool.ToMassPerArea(zoaccu2[i]);
+                    kr[i] = UnitTool.ToMass(kr[i]) / UnitTool.ToVol(1);
+                    kr0[i] = zoaccu2[i];
                 }
                 chart.XList = kr;
                 chart.YList = kr0;
@@ -4130,8 +4128,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 for (int i = 0, count = kr.Count; i < count; i++)
                 {
-                    kr[i] = UnitTool.ToP(zoaccu2[i]);
-                    kr0[i] = UnitTool.ToMassPerAreaPerTime(kr0[i]);
+                    kr[i] = zoaccu2[i];
+                    kr0[i] = UnitTool.ToTemp(kr0[i]);
                 }
                 chart.XList = kr;
                 chart.YList = kr0;
@@ -4211,8 +4209,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 for (int i = 0; i < count; i++)
                 {
-                    kr[i] = UnitTool.ToP(zoaccu2[i]);
-                    kr0[i] = UnitTool.ToMassPerAreaPerTime(kr0[i]);
+                    kr[i] = zoaccu2[i];
+                    kr0[i] = UnitTool.ToLenPerTime(kr0[i]);
                 }
                 chart.XList = kr;
                 chart.YList = kr0;
@@ -4279,8 +4277,8 @@ namespace calnoVio.Report.Reports.Charts
 
                 for (int i = 0, count = kr.Count; i < count; i++)
                 {
-                    kr[i] = UnitTool.ToP(kr[i]);
-                    kr0[i] = UnitTool.ToMassPerAreaPerTime(kr0[i]);
+                    kr[i] = UnitTool.ToDensityMass(kr[i]);
+                    kr0[i] = UnitTool.ToLenPerTime(kr0[i]);
                 }
                 chart.XList = kr;
                 chart.YList = kr0;
