@@ -233,14 +233,13 @@ namespace calnoVio.Report.Reports.Charts
 				flameSpeedList = flameSpeedList1;
 			}
 
-			// This overwrites the field for the life of the object. Later calls on the same
-			// instance skip the division above and label the unit per second.
-			this.timeUnitString = "s";
+			// The chart labels the unit per second; the field keeps the captured unit for later calls.
+			var displayTimeUnit = "s";
 
 			var strTitle = "Flame Speed";
 			var xAxisTitle = string.Format("Time. ms");
 
-			var xyUnitString = this.strLenUnitString + "/" + this.timeUnitString;
+			var xyUnitString = this.strLenUnitString + "/" + displayTimeUnit;
 			var yAxisTitle = string.Format("Flame Speed {0}", xyUnitString);
 
 			var legendList = new List<LegendData>();
