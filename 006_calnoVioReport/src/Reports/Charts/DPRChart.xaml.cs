@@ -206,6 +206,7 @@ namespace calnoVio.Report.Reports.Charts
 
         private void WireData()
         {
+            if (canvasChart.ActualWidth <= 0 || canvasChart.ActualHeight <= 0) return;
             if (hasDataWired == false)
             {
                 // The flag is set before drawing, so an exception thrown inside WireData2 does not
