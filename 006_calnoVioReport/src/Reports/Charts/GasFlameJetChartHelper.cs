@@ -601,10 +601,10 @@ namespace calnoVio.Report.Reports.Charts
 
 
                 db.TryGetArray(String.Format("{0}.scenario.gfjet.o.sound.user.poly.vertical.y", scName), out dataYEntity);
-                dataYEntity.ToArray2();
+                yvalues = dataYEntity.ToArray2();
 
                 db.TryGetArray(String.Format("{0}.scenario.gfjet.o.sound.user.poly.vertical.x", scName), out dataXEntity);
-                dataXEntity.ToArray2();
+                xvalues = dataXEntity.ToArray2();
 
                 int _s1 = dataXEntity.Sizes[0];
                 int _s2 = dataXEntity.Sizes[1];
@@ -702,10 +702,10 @@ namespace calnoVio.Report.Reports.Charts
 
 
                 db.TryGetArray(String.Format("{0}.scenario.gfjet.o.sound.user.poly.y", scName), out dataYEntity);
-                dataYEntity.ToArray2();
+                yvalues = dataYEntity.ToArray2();
 
                 db.TryGetArray(String.Format("{0}.scenario.gfjet.o.sound.user.poly.x", scName), out dataXEntity);
-                dataXEntity.ToArray2();
+                xvalues = dataXEntity.ToArray2();
 
                 int _s1 = dataXEntity.Sizes[0];
                 int _s2 = dataXEntity.Sizes[1];
