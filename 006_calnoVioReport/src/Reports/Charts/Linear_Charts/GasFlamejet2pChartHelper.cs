@@ -238,10 +238,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     // paired by index.
                     if (ss[j] == 0)
                     {
-                        ss.Remove(ss[j]);
-                        uas.Remove(uas[j]);
+                        ss.RemoveAt(j);
+                        uas.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     // Values are stored as log10 after unit conversion, which is what the chart
                     // expects once IsXLog and IsYLog are set. A distance of 100 is stored as 2.
@@ -331,10 +333,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     // out before plotting.
                     if ((ss[j] == 0)||((tjs[j] < chart.paneYTicks.MinHeight && ss[j] < chart.paneXTicks.MinWidth)||(tjs[j] > chart.paneYTicks.MaxHeight && ss[j] > chart.paneXTicks.MaxWidth)))
                     {
-                        ss.Remove(ss[j]);
-                        tjs.Remove(tjs[j]);
+                        ss.RemoveAt(j);
+                        tjs.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     // Only the distance axis is logarithmic here. Temperature is plotted linearly
                     // in the current unit.
@@ -418,10 +422,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if ((ss[j] == 0) || ((rhos[j] < chart.paneYTicks.MinHeight && ss[j] < chart.paneXTicks.MinWidth) || (rhos[j] > chart.paneYTicks.MaxHeight && ss[j] > chart.paneXTicks.MaxWidth)))
                     {
-                        ss.Remove(ss[j]);
-                        rhos.Remove(rhos[j]);
+                        ss.RemoveAt(j);
+                        rhos.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     ss[j] = Math.Log10(UnitTool.ToLen(ss[j]));
 
@@ -500,10 +506,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (xs[j] == 0)
                     {
-                        xs.Remove(xs[j]);
-                        xcms.Remove(xcms[j]);
+                        xs.RemoveAt(j);
+                        xcms.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     xs[j] = Math.Log10(UnitTool.ToLen(xs[j]));
                     
@@ -579,10 +587,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if ((xs[j] == 0) || ((xws[j] < chart.paneYTicks.MinHeight && xs[j] < chart.paneXTicks.MinWidth) || (xws[j] > chart.paneYTicks.MaxHeight && xs[j] > chart.paneXTicks.MaxWidth)))
                     {
-                        xs.Remove(xs[j]);
-                        xws.Remove(xws[j]);
+                        xs.RemoveAt(j);
+                        xws.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     xs[j] = Math.Log10(UnitTool.ToLen(xs[j]));
 
@@ -654,10 +664,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if ((ss[j] == 0) || ((xs[j] < chart.paneYTicks.MinHeight && ss[j] < chart.paneXTicks.MinWidth) || (xs[j] > chart.paneYTicks.MaxHeight && ss[j] > chart.paneXTicks.MaxWidth)))
                     {
-                        ss.Remove(ss[j]);
-                        xs.Remove(xs[j]);
+                        ss.RemoveAt(j);
+                        xs.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     ss[j] = Math.Log10(UnitTool.ToLen(ss[j]));
 
@@ -665,8 +677,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 }
                 chart.AddLineData(ss, xs);
                 chart.IsXLog = true;
-                chart.GetChart();
-                return null;
+                return chart.GetChart();
             }
             catch (Exception e)
             {
@@ -728,17 +739,18 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (ss[j] == 0)
                     {
-                        ss.Remove(ss[j]);
-                        tjs.Remove(tjs[j]);
+                        ss.RemoveAt(j);
+                        tjs.RemoveAt(j);
                         rows--;
                         rows1--;
+                        j--;
+                        continue;
                     }
                     ss[j] = UnitTool.ToLen(ss[j]);
                     tjs[j] = UnitTool.ToTime(tjs[j]);
                 }
                 chart.AddLineData(ss, tjs);
-                chart.GetChart();
-                return null;
+                return chart.GetChart();
             }
             catch (Exception e)
             {
@@ -851,7 +863,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 // Doubling it covers both sides, and (1 - flag) forces the area to zero when the
                 // jet never reaches Z.
                 double area = MathHelper.traprule(zr1s, xyr1s, zval, zr1s[nrows - 1]);
-                area = Math.Abs(2 * area) * (1 - flag);
+                area = Math.Abs(2 * UnitTool.ToLen(UnitTool.ToLen(area))) * (1 - flag);
                 string value = UnitTool.GetCurrentUnitDisplay(5);
                 string title = $"Footprint; {Cl:0.0} ppm; {area:0.0}{value}2";
 
