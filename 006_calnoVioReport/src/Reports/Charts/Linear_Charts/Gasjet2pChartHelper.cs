@@ -240,10 +240,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 if (lenVals[i] == 0.00)
                 {
-                    lenVals.Remove(lenVals[i]);
-                    vals.Remove(vals[i]);
+                    lenVals.RemoveAt(i);
+                    vals.RemoveAt(i);
                     pnt--;
                     pnt2--;
+                    i--;
+                    continue;
                 }
 
                 // Length and velocity are converted to the user's display units in the same pass.
@@ -314,10 +316,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     // only after this check.
                     if (lenVals[i] == 0||vals[i]< chart.paneYTicks.MinHeight && lenVals[i]< chart.paneXTicks.MinWidth || vals[i]> chart.paneYTicks.MaxHeight && lenVals[i]>chart.paneXTicks.MaxWidth)
                     {
-                        lenVals.Remove(lenVals[i]);
-                        vals.Remove(vals[i]);
+                        lenVals.RemoveAt(i);
+                        vals.RemoveAt(i);
                         pnt--;
                         pnt2--;
+                        i--;
+                        continue;
                     }
 
                     lenVals[i] = UnitTool.ToLen(lenVals[i]);
@@ -387,10 +391,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (lenVals[i] == 0 || vals[i] < chart.paneYTicks.MinHeight && lenVals[i] < chart.paneXTicks.MinWidth || vals[i] > chart.paneYTicks.MaxHeight && lenVals[i] > chart.paneXTicks.MaxWidth)
                     {
-                        lenVals.Remove(lenVals[i]);
-                        vals.Remove(vals[i]);
+                        lenVals.RemoveAt(i);
+                        vals.RemoveAt(i);
                         pnt--;
                         pnt2--;
+                        i--;
+                        continue;
                     }
 
                     lenVals[i] = UnitTool.ToLen(lenVals[i]);
@@ -449,10 +455,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (lenVals[i] == 0.00)
                     {
-                        lenVals.Remove(lenVals[i]);
-                        vals.Remove(vals[i]);
+                        lenVals.RemoveAt(i);
+                        vals.RemoveAt(i);
                         pnt--;
                         pnt2--;
+                        i--;
+                        continue;
                     }
 
                     lenVals[i] = UnitTool.ToLen(lenVals[i]);
@@ -514,10 +522,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (lenVals[i] == 0 || vals[i] < chart.paneYTicks.MinHeight && lenVals[i] < chart.paneXTicks.MinWidth || vals[i] > chart.paneYTicks.MaxHeight && lenVals[i] > chart.paneXTicks.MaxWidth)
                     {
-                        lenVals.Remove(lenVals[i]);
-                        vals.Remove(vals[i]);
+                        lenVals.RemoveAt(i);
+                        vals.RemoveAt(i);
                         pnt--;
                         pnt2--;
+                        i--;
+                        continue;
                     }
 
                     lenVals[i] = UnitTool.ToLen(lenVals[i]);
@@ -526,7 +536,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 chart.AddLineData(lenVals, vals);
 
-                chart.GetChart();
+                retVal = chart.GetChart();
             }
             catch (Exception er)
             {
@@ -576,10 +586,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (lenVals[i] == 0 || vals[i] < chart.paneYTicks.MinHeight && lenVals[i] < chart.paneXTicks.MinWidth || vals[i] > chart.paneYTicks.MaxHeight && lenVals[i] > chart.paneXTicks.MaxWidth)
                     {
-                        lenVals.Remove(lenVals[i]);
-                        vals.Remove(vals[i]);
+                        lenVals.RemoveAt(i);
+                        vals.RemoveAt(i);
                         pnt--;
                         pnt2--;
+                        i--;
+                        continue;
                     }
 
                     lenVals[i] = UnitTool.ToLen(lenVals[i]);
@@ -588,7 +600,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
 
                 chart.AddLineData(lenVals, vals);
 
-                chart.GetChart();
+                retVal = chart.GetChart();
             }
             catch (Exception er)
             {
@@ -648,10 +660,12 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     if (lenVals[i] == 0)
                     {
-                        lenVals.Remove(lenVals[i]);
-                        vals.Remove(vals[i]);
+                        lenVals.RemoveAt(i);
+                        vals.RemoveAt(i);
                         pnt--;
                         pnt2--;
+                        i--;
+                        continue;
                     }
 
                     lenVals[i] = UnitTool.ToLen(lenVals[i]);
@@ -1090,6 +1104,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         }
 
                         drawPolygon = true;
+                        fillPolygon = true;
                         int count = l_x.Count;
                         for (int j = 0; j < count; j++)
                         {
@@ -1309,6 +1324,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         }
 
                         drawPolygon = true;
+                        fillPolygon = true;
                         int count = l_x.Count;
                         for (int j = 0; j < count; j++)
                         {
