@@ -80,6 +80,14 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     cwup.Add(cwup[i - 1] * -1);
 
                 }
+                for (int i = 0; i < dwdn.Count; i++)
+                {
+                    dwdn[i] = UnitTool.ToLen(dwdn[i]);
+                }
+                for (int i = 0; i < cwup.Count; i++)
+                {
+                    cwup[i] = UnitTool.ToLen(cwup[i]);
+                }
 
                 // Integrates half-width over downwind distance from the first to the last point,
                 // then doubles it for both sides of the centreline. Abs keeps the area positive if
