@@ -167,7 +167,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         chartLegendDatas.Add(new LegendData() { Title = text, Brush = Common.ChartConstants.Series_Colors[i] });
 
                         // Uses t[j] for each entry of d, so t must be at least as long as d. Time
-                        // values are plotted unconverted here.
+                        // values are converted to the user's time unit before plotting.
                         for (int j = 0, count = d.Count; j < count; j++)
                         {
                             // Negative model concentrations are clamped to zero before plotting.
@@ -177,7 +177,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                                 d[j] = 0;
                             }
                             data.Add(d[j]);
-                            dataT.Add(t[j]);
+                            dataT.Add(ScObj.UnitTool.ToTime(t[j]));
                         }
                         chart.AddLineData(dataT, data);
                     }
@@ -248,7 +248,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                                 d[j] = 0;
                             }
                             data.Add(d[j]);
-                            dataT.Add(t[j]);
+                            dataT.Add(ScObj.UnitTool.ToTime(t[j]));
                         }
                         chart.AddLineData(dataT, data);
                     }
@@ -613,11 +613,10 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                                 polygonY[i][j + len] = -gainedW[len - j - 1];
                             }
 
-                            // The area is taken only up to gained[10], which assumes at least 11
-                            // points; a shorter list throws and the catch returns null. The
-                            // trapezoid integral covers one half-width, so doubling it gives the
-                            // full footprint area.
-                            var area = MathHelper.traprule(gained, gainedW, gained[0], gained[10]);
+                            // The area is taken from the first to the last point of the contour.
+                            // The trapezoid integral covers one half-width, so doubling it gives
+                            // the full footprint area.
+                            var area = MathHelper.traprule(gained, gainedW, gained[0], gained[len - 1]);
                             // Doubled because only one side of the centreline was integrated.
                             area = area * 2;
                             if (!isNotVisible)
