@@ -108,6 +108,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
                 }
                 chart.AddLineData(dws, temps);
+                section = chart.GetChart();
 
             } catch (System.Exception ex) {
                 Helpers.Global.LogError(scName, model, chartName, ex);
@@ -148,6 +149,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
                 }
                 chart.AddLineData(dws, dens);
+                section = chart.GetChart();
             } catch (System.Exception ex) {
                 Helpers.Global.LogError(scName, model, chartName, ex);
                 section = null;
@@ -186,6 +188,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                     }
                 }
                 chart.AddLineData(dws, dims);
+                section = chart.GetChart();
 
             } catch (System.Exception ex) {
                 Helpers.Global.LogError(scName, model, chartName, ex);
