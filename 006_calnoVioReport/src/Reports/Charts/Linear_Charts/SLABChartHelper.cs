@@ -168,15 +168,17 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 });
                 BaseChart chart = new BaseChart(heading, subHeading, xLabel, yLabel, legInfo);
 
-                // Only listCloudHeight is null-checked, but all four lists are indexed by
-                // listCloudHeightX.Count, so the max-concentration lists must be at least as long
-                // as the cloud lists.
+                // Only listCloudHeight is null-checked; the max-concentration lists are indexed by
+                // listX.Count and the cloud lists by listCloudHeightX.Count.
                 if (listCloudHeight != null)
                 {
-                    for (int i = 0; i < listCloudHeightX.Count; i++)
+                    for (int i = 0; i < listX.Count; i++)
                     {
                         listZ[i] = UnitTool.ToLen(listZ[i]);
                         listX[i] = UnitTool.ToLen(listX[i]);
+                    }
+                    for (int i = 0; i < listCloudHeightX.Count; i++)
+                    {
                         listCloudHeight[i] = UnitTool.ToLen(listCloudHeight[i]);
                         listCloudHeightX[i] = UnitTool.ToLen(listCloudHeightX[i]);
                     }
@@ -266,7 +268,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 string downWindUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xLabel = string.Format("Downwind Distance. {0}", downWindUnit);
                 string yLabel = string.Format("Crosswind Distance. {0}", horzUnit);
-                string lc_obj1 = _db.GetDesc("scenario.i.Toxic", "");
+                string lc_obj1 = _db.GetDesc(scName + ".scenario.i.Toxic", "");
                 // nc is the number of concentration limits, read from the toxic object that the
                 // scenario points to; with nc = 0 the chart has no polygons.
                 int nc = _db.GetInt(lc_obj1 + ".toxic.i.nc", 0);
