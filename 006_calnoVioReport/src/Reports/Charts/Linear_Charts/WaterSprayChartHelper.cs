@@ -575,10 +575,10 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                     sprayRadiusWithWS[n] = new double[combLength];
                     sprayHeightWithWS[n] = new double[combLength];
 
-                    // When pointing up, both halves take heights from the reversed list. When
-                    // pointing down, they take them from zVals in stored order. The radius pattern
+                    // When pointing down, both halves take heights from the reversed list. When
+                    // pointing up, they take them from zVals in stored order. The radius pattern
                     // is the same either way.
-                    if (up) {
+                    if (!up) {
                         for (int i1 = 0; i1 < len; i1++) {
                             sprayHeightWithWS[n][i1] = zValsDown[i1];
                             sprayRadiusWithWS[n][i1] = radiusValsDown[i1];
