@@ -77,12 +77,12 @@ namespace calnoVio.Report.Reports.Charts
                 outNmix = GetNumMixtures(scName, "lpool");
                 for (int i = 0; i < outNmix; i++)
                 {
-                    catNms.Add(string.Format("{0}. {1}", mix.Names[i], unit_dsp));
                     List<double> dotms = db.GetList($@"{scName}.scenario.lpool.o.Mdot.{i}");
-                    // A missing component series is skipped, but its legend name is already added.
-                    // Later names then shift against the series in y.
+                    // A missing component series is skipped together with its legend name, so
+                    // later names stay matched to the series in y.
                     if (dotms != null)
                     {
+                        catNms.Add(string.Format("{0}. {1}", mix.Names[i], unit_dsp));
                         for (int ii = 0; ii < dotms.Count; ii++)
                         {
                             dotms[ii] = UnitTool.ToMassPerTime(dotms[ii]);
@@ -149,10 +149,10 @@ namespace calnoVio.Report.Reports.Charts
                 outNmix = GetNumMixtures(scName, "lpool");
                 for (int i = 0; i < outNmix; i++)
                 {
-                    catNms.Add(string.Format("{0}. {1}", mix.Names[i], unit_dsp));
                     List<double> dotms = db.GetList($@"{scName}.scenario.lpool.o.Mdot.{i}");
                     if (dotms != null)
                     {
+                        catNms.Add(string.Format("{0}. {1}", mix.Names[i], unit_dsp));
                         for (int ii = 0; ii < dotms.Count; ii++)
                         {
                             dotms[ii] = UnitTool.ToMassPerTime(dotms[ii]);
@@ -449,17 +449,12 @@ namespace calnoVio.Report.Reports.Charts
                 }
                 else
                 {
-                    // This is an ordinal string comparison, not a numeric one. For example, "9"
-                    // compares greater than "10".
-                    if (string.Compare(nmix.ToString(), Helpers.Global.strSelNumCompounds) < 0)
+                    // The selected count is compared as a number. If parsing fails, retValue is
+                    // set to 0, so no component series are drawn.
+                    int.TryParse(strSelNumCompound, out retValue);
+                    if (retValue > nmix)
                     {
                         retValue = nmix;
-                    }
-                    else
-                    {
-                        // If parsing fails, retValue is set to 0, so no component series are
-                        // drawn.
-                        int.TryParse(strSelNumCompound, out retValue);
                     }
                 }
             }
