@@ -181,7 +181,7 @@ namespace calnoVio.Report.Reports.Charts
         /// </summary>
         private void WireData()
         {
-            if (!this.hasDataWired)
+            if (!this.hasDataWired && canvasChart.ActualWidth > 0 && canvasChart.ActualHeight > 0)
             {
                 // The flag is set first, so the layout passes caused by adding shapes to the
                 // canvas do not draw a second time. A throw below leaves the chart undrawn for
