@@ -84,9 +84,8 @@ namespace calnoVio.Report.Reports.Charts
             set
             {
                 compounds = value;
-                // Assigning the list always normalizes on a mass basis, whatever UseMassBasis is
-                // set to.
-                NormalizeCompoundFractions(true);
+                // Assigning the list normalizes on the basis that UseMassBasis selects.
+                NormalizeCompoundFractions(useMassBasis);
             }
         }
 
@@ -603,7 +602,7 @@ namespace calnoVio.Report.Reports.Charts
         [ScAttribute("Tcnoz", true, true)]
         public List<double> Tcnoz_list { get; set; }
 
-        [ScAttribute("2.Pcnoz", true, true)]
+        [ScAttribute("2.Tcnoz", true, true)]
         public List<double> Tcnoz_list_sec { get; set; }
 
         [ScAttribute("3.Tcnoz", true, true)]
@@ -733,7 +732,7 @@ namespace calnoVio.Report.Reports.Charts
             {
                 iNumMixtures = iNumComp;
             }
-            else if (string.Compare(iNumComp.ToString(), Global.strSelNumCompoundsMugf) < 0)
+            else if (int.TryParse(strSelNumComp, out iNumMixtures) && iNumComp < iNumMixtures)
             {
                 iNumMixtures = iNumComp;
             }
@@ -1484,41 +1483,46 @@ namespace calnoVio.Report.Reports.Charts
                     lsFlow_list_bot[i] = UnitTool.ToMassPerTime(lsFlow_list_bot[i]);
                 }
 
-                gSeries.Add(lsFlow_list);
-                gSeries.Add(lsFlow_list_sec);
-                gSeries.Add(lsFlow_list_tier);
-                gSeries.Add(lsFlow_list_bot);
                 List<string> strListFlow = new List<string>();
-                // "Total" is always the first legend entry, and a pipe's legend entry is added
-                // only when its peak flow is positive. Max throws on an empty list, and the catch
-                // turns that into a logged error.
-                strListFlow.Add("Total");
+                // A pipe's series and legend entry are added only when its peak flow is positive,
+                // and "Total" is the last legend entry, matching the summed series added last.
+                // Max throws on an empty list, and the catch turns that into a logged error.
                 if (lsFlow_list.Max() > 0)
+                {
+                    gSeries.Add(lsFlow_list);
                     strListFlow.Add(string.Format("{0}", list1[0]));
+                }
                 if (lsFlow_list_sec.Max() > 0)
+                {
+                    gSeries.Add(lsFlow_list_sec);
                     strListFlow.Add(string.Format("{0}", list1[1]));
+                }
                 if (lsFlow_list_tier.Max() > 0)
+                {
+                    gSeries.Add(lsFlow_list_tier);
                     strListFlow.Add(string.Format("{0}", list1[2]));
+                }
                 if (lsFlow_list_bot.Max() > 0)
+                {
+                    gSeries.Add(lsFlow_list_bot);
                     strListFlow.Add(string.Format("{0}", list1[3]));
+                }
 
 
 
                 List<double> totalValue = new List<double>();
                 double tmpValue = 0;
-                // Sums the first iNumCompounds series at each point. The length comes from the
-                // first series.
-                for (int iIndex = 0; iIndex < gSeries[0].Count; iIndex++)
+                // Sums the four pipe flows at each point. The length comes from the primary
+                // list.
+                for (int iIndex = 0; iIndex < lsFlow_list.Count; iIndex++)
                 {
-                    for (int seriesIndex = 0; seriesIndex < iNumCompounds; seriesIndex++)
-                    {
-                        tmpValue += gSeries[seriesIndex][iIndex];
-                    }
+                    tmpValue = lsFlow_list[iIndex] + lsFlow_list_sec[iIndex] + lsFlow_list_tier[iIndex] + lsFlow_list_bot[iIndex];
                     totalValue.Add(tmpValue);
                     tmpValue = 0;
                 }
 
                 gSeries.Add(totalValue);
+                strListFlow.Add("Total");
                 string xAxisTitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
 
                 string yAxisTitle = string.Format("{0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
@@ -2127,10 +2131,8 @@ namespace calnoVio.Report.Reports.Charts
                     legendList.Add(new LegendData() { Title = "Pressure at Vessel Top " + pressureUnitString });
                     foreach (var value in PressList)
                     {
-                        // The stored value is multiplied by 10^6 before unit conversion. For
-                        // example, 0.5 becomes 500000 before ToP.
-                        double d = value * Math.Pow(10, 6);
-                        d = UnitTool.ToP(d);
+                        // AfterRead has already converted PressList to the current unit.
+                        double d = value;
                         tempChartList.Add(d);
                     }
                     chart.AddLineData(TimeList, tempChartList);
@@ -2279,8 +2281,8 @@ namespace calnoVio.Report.Reports.Charts
                     legendList.Add(new LegendData() { Title = "Pressure at Vessel Top " + pressureUnitString });
                     foreach (var value in PressList)
                     {
-                        double d = (value * Math.Pow(10, 6));
-                        d = UnitTool.ToPsia(d);
+                        // AfterRead has already converted PressList to the current unit.
+                        double d = value;
                         tempChartList.Add(d);
                     }
                     // This plots against Temp_list, which AfterRead has already converted, so each
@@ -3538,7 +3540,7 @@ namespace calnoVio.Report.Reports.Charts
                     List<double> tempChartList = new List<double>();
                     foreach (var value in dp1rd_list)
                     {
-                        double d = UnitTool.ToPsia(value);
+                        double d = value;
                         tempChartList.Add(d);
                     }
                     chart.AddLineData(TimeList, tempChartList);
