@@ -248,11 +248,13 @@ namespace calnoVio.Report.Reports.Charts
             if (ModelKey == "lpool" || ModelKey == "hcfp")
             {
                 xRange = new Range(AxialDistanceList);
-                // The y range takes the pool mass plus at most one loss series. When both loss
-                // lists are set, the spill series is not part of the range, and with ClipToBounds
-                // its points outside the range are clipped.
+                // The y range takes the pool mass plus every loss series that is set.
                 if (massLostToAirList != null)
+                {
                     yRange = new Range(massInPoolList).Merge(massLostToAirList);
+                    if (massLostToSpillList != null)
+                        yRange = yRange.Merge(massLostToSpillList);
+                }
                 else if (massLostToSpillList != null)
                     yRange = new Range(massInPoolList).Merge(massLostToSpillList);
                 else
