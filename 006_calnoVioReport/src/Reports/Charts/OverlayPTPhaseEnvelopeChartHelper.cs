@@ -260,8 +260,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
 
                 // Input Dew Point Temperature || Initial phase envelope conditions
-                List<double> dblTdewInitList = db.GetList(key + "o.Tdew");
-                List<double> dblPdewInitList = db.GetList(key + "o.Pdew");
+                List<double> dblTdewInitList = db.GetList(key + "o.tppstab.Tdew");
+                List<double> dblPdewInitList = db.GetList(key + "o.tppstab.Pdew");
                 if (dblTdewInitList != null && dblPdewInitList != null)
                 {
                     chart = ProcessChart(dblTdewInitList, dblPdewInitList, chart);
@@ -276,8 +276,8 @@ namespace calnoVio.Report.Reports.Charts
                 }
 
                 // Input Bubble Point Temperature || Initial phase envelope conditions
-                List<double> dblTbubInitList = db.GetList(key + "o.Tbub");
-                List<double> dblPbubInitList = db.GetList(key + "o.Pbub");
+                List<double> dblTbubInitList = db.GetList(key + "o.tppstab.Tbub");
+                List<double> dblPbubInitList = db.GetList(key + "o.tppstab.Pbub");
                 if (dblTbubInitList != null && dblPbubInitList != null)
                 {
                     chart = ProcessChart(dblTbubInitList, dblPbubInitList, chart);
