@@ -40,7 +40,7 @@ namespace calnoVio.Report.Reports.Charts
             graphDataList = new List<ChartCurve>();
 
             // The size check only runs when oppList has data. With a null or empty oppList the
-            // loop below still runs over AxialDistanceList and throws on the first valid distance.
+            // loop below adds no overpressure points.
             if (oppList != null && oppList.Count > 0
                 && oppList.Count != AxialDistanceList.Count)
                 throw new ApplicationException("Invalid Overpressure Distance chart input data. Lists are not the same size!");
@@ -52,7 +52,7 @@ namespace calnoVio.Report.Reports.Charts
             // per unit, so a distance of 150 above xRange.Min lands at X = 300.
             var xFactor = canvasChart.ActualWidth / xRange.Span;
             var yFactor = canvasChart.ActualHeight / yRange.Span;
-            for (int i = 0; i < AxialDistanceList.Count; i++)
+            for (int i = 0; oppList != null && i < oppList.Count && i < AxialDistanceList.Count; i++)
             {
                 var x = AxialDistanceList[i];
                 // A zero distance is skipped here but not in the opc loop. The x axis is
@@ -73,12 +73,11 @@ namespace calnoVio.Report.Reports.Charts
                 }
             }
 
-            // The opc loop is bounded by opcList, not AxialDistanceList, so opcList must be no
-            // longer than AxialDistanceList or the indexer throws.
+            // The opc points are placed at their own distances, xDistanceList, index for index.
             if (opcList != null)
                 for (int i = 0; i < opcList.Count; i++)
                 {
-                    var x = AxialDistanceList[i];
+                    var x = xDistanceList[i];
                     if (DataNotValid(x))
                         continue;
 
@@ -210,8 +209,7 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (xDistanceList != null)
             {
-                // The range covers xDistanceList too, so the axis spans both lists even though
-                // only AxialDistanceList is plotted.
+                // The range covers xDistanceList too, so the axis spans the opc points as well.
                 xRange = new Range(AxialDistanceList).Merge(xDistanceList);
             }
             else
