@@ -193,9 +193,12 @@ namespace calnoVio.Report.Reports.Charts
             this.xRange = new Range(this.AxialDistanceList);
             if (ModelKey == "lpool")
             {
-                // For other model keys yRange stays unset and the validity check below fails on
-                // it.
+                // For other model keys there is no series to plot, so the chart is left empty.
                 this.yRange = new Range(this.PMLRList);
+            }
+            else
+            {
+                return;
             }
             
             if (this.xRange.NotValid || this.yRange.NotValid)
