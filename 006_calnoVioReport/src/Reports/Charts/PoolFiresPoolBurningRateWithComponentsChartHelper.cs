@@ -131,9 +131,9 @@ namespace calnoVio.Report.Reports.Charts
 
                 for (int i = 0; i < mix.Count; i++)
                 {
-                    // Component series are always read from hcfp, whatever model is passed. The
-                    // overall series and time axis do use the given model.
-                    List<double> dotms = db.GetList(string.Format("{0}.scenario.hcfp.o.soil.Mdot.{1}", scName, i));
+                    // Component series, the overall series and the time axis all use the given
+                    // model.
+                    List<double> dotms = db.GetList(string.Format("{0}.scenario.{1}.o.soil.Mdot.{2}", scName, model, i));
                     for (int i2 = 0; i2 < dotms.Count; i2++)
                     {
                         dotms[i2] = UnitTool.ToMassPerTime(dotms[i2]);
@@ -179,8 +179,8 @@ namespace calnoVio.Report.Reports.Charts
                 string xtitle = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
                 string ytitle = "Pool Burning Rate";
                 List<string> catNms = new List<string>();
-                // Only one legend name is given, but one series is added per component, so the
-                // names and series counts differ whenever there is more than one component.
+                // This first legend name is replaced by the first component name below, and one
+                // name is added per further component, so names and series counts match.
                 catNms.Add("Overall Burning Rate ");
                 string subTitle = Constants.Model_Name_Dict[model];
 
@@ -202,14 +202,22 @@ namespace calnoVio.Report.Reports.Charts
 
                 for (int i = 0; i < mix.Count; i++)
                 {
-                    // Component burning rates are read from hcfp regardless of the model argument.
-                    // There is no overall series in this chart.
-                    List<double> dotms = db.GetList(string.Format("{0}.scenario.hcfp.o.Mdot.{1}", scName, i));
+                    // Component burning rates use the given model, like the time axis. There is no
+                    // overall series in this chart.
+                    List<double> dotms = db.GetList(string.Format("{0}.scenario.{1}.o.Mdot.{2}", scName, model, i));
                     for (int i2 = 0; i2 < dotms.Count; i2++)
                     {
                         dotms[i2] = UnitTool.ToMassPerTime(dotms[i2]);
                     }
                     y.Add(dotms);
+                    if (i == 0)
+                    {
+                        catNms[0] = mix.Names[i];
+                    }
+                    else
+                    {
+                        catNms.Add(mix.Names[i]);
+                    }
                 }
 
                 var chart = new BaseLineChart("Pool Burning Rate as a Function of Time", subTitle, xtitle, ytitle, catNms, x, y);
