@@ -226,11 +226,18 @@ namespace calnoVio.Report.Reports.Charts
         {
             xRange = new Range(AxialDistanceList);
             // The Y axis spans both pressure series so that both curves fit on one scale.
-            // StaticPresList must still hold at least one finite value, or the Range constructor
-            // throws.
+            // The list the range starts from must still hold at least one finite value, or the
+            // Range constructor throws.
             if((this.StagPresList != null) && (this.StagPresList.Count > 0))
             {
-                yRange = new Range(StaticPresList).Merge(StagPresList);
+                if ((this.StaticPresList != null) && (this.StaticPresList.Count > 0))
+                {
+                    yRange = new Range(StaticPresList).Merge(StagPresList);
+                }
+                else
+                {
+                    yRange = new Range(StagPresList);
+                }
             }else
             {
                 yRange = new Range(StaticPresList);
