@@ -98,7 +98,7 @@ namespace calnoVio.Report.Reports.Charts
                 for (int i = 0; i < data.Count; i++)
                 {
                     var d = data[i];
-                    if (!DataValid(d))
+                    if (DataValid(d))
                     {
                         if (d < Min)
                         {
