@@ -192,9 +192,12 @@ namespace calnoVio.Report.Reports.Charts
             this.xRange = new Range(this.AxialDistanceList);
             if (ModelKey == "lpool" || ModelKey == "hcfp")
             {
-                // For other model keys yRange stays unset and the validity check below fails on
-                // it.
+                // For other model keys there is no series to plot, so the chart is left empty.
                 this.yRange = new Range(this.regRateList);
+            }
+            else
+            {
+                return;
             }
                       
             // A range that Range reports as not valid is taken as results missing for the current
