@@ -178,12 +178,16 @@ namespace calnoVio.Report.Reports.Charts
 
         private void WireData2()
         {
-            // yRange is only assigned for "iflow"; for other keys it stays null and the validity
-            // check below fails on it.
+            // yRange is only assigned for "iflow"; for other keys nothing is drawn and the canvas
+            // stays empty.
             xRange = new Range(XList);
             if (ModelKey == "iflow")
             {
                 yRange = new Range(YList);
+            }
+            else
+            {
+                return;
             }
 
             //If any of the range have NaN or infinity, refuse to draw the figure
