@@ -66,7 +66,7 @@ namespace calnoVio.Report.Reports.Charts
             // The first branch labels the x axis as distance and the later branches label it as
             // time. Every label appends the unit currently selected in the unit tool.
             if (ModelKey == "pipeg" || ModelKey == "pipel" || ModelKey == "pipe2p" || ModelKey == "header2p" || ModelKey == "headerl"
-                || ModelKey == "m2p" || ModelKey == "headerg"|| ModelKey == "mugf")
+                || ModelKey == "headerg")
             {
                 txtXAxis.Text = string.Format("Axis Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 txtYAxis.Text = string.Format("Temperature. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
@@ -279,21 +279,21 @@ namespace calnoVio.Report.Reports.Charts
                     if (StagList != null || InnWallList != null || BubPointList != null)
                     {
 
-                        double stag = StagList[i];
+                        double stag = StagList != null ? StagList[i] : double.NaN;
                         if (!DataNotValid(stag))
                         {
                             pointStag.Y = canvasChart.ActualHeight - ySpacing * (stag - yRange.Min);
                             InsertPoint(stagLink, pointStag);
                         }
 
-                        double innWall = InnWallList[i];
+                        double innWall = InnWallList != null ? InnWallList[i] : double.NaN;
                         if (!DataNotValid(innWall))
                         {
                             pointInnWall.Y = canvasChart.ActualHeight - ySpacing * (innWall - yRange.Min);
                             InsertPoint(innWallLink, pointInnWall);
                         }
 
-                        double bubPoint = BubPointList[i];
+                        double bubPoint = BubPointList != null ? BubPointList[i] : double.NaN;
                         if (!DataNotValid(bubPoint))
                         {
                             pointBubPoint.Y = canvasChart.ActualHeight - ySpacing * (bubPoint - yRange.Min);
@@ -365,14 +365,14 @@ namespace calnoVio.Report.Reports.Charts
                     if (StagList != null || InnWallList != null)
                     {
 
-                        double stag = StagList[i];
+                        double stag = StagList != null ? StagList[i] : double.NaN;
                         if (!DataNotValid(stag))
                         {
                             pointStag.Y = canvasChart.ActualHeight - ySpacing * (stag - yRange.Min);
                             InsertPoint(stagLink, pointStag);
                         }
 
-                        double innWall = InnWallList[i];
+                        double innWall = InnWallList != null ? InnWallList[i] : double.NaN;
                         if (!DataNotValid(innWall))
                         {
                             pointInnWall.Y = canvasChart.ActualHeight - ySpacing * (innWall - yRange.Min);
