@@ -201,13 +201,6 @@ public partial class TemperatureRiseRateProfileChart
         // range so points line up with the ticks.
         this.xRange = AxisHelper.BuildAxis(this.paneXTicks, this.xRange, new TickInterval(2, 2, 1), true, false, "0.#####", 36, 72);
 
-        // When every rate is negative, the chart stops here with only the X axis drawn and no Y
-        // ticks or curve. Ranges that touch or cross zero still plot.
-        if (this.yRange.Min < 0 && this.yRange.Max < 0)
-        { 
-            return; 
-        }
-
         this.yRange = AxisHelper.BuildAxis(this.paneYTicks, this.yRange, new TickInterval(10, 1, 10), false, false, "0.#####", 36, 72);
 
         this.ConvertToGraphData();
