@@ -200,6 +200,12 @@ namespace calnoVio.Report.Reports.Charts
 				yRange = new Range(YList);
 			}
 
+			// Only the "iflow" key has Y data; other keys have nothing to draw.
+			if (yRange == null)
+			{
+				return;
+			}
+
 			// If either range is invalid, the method throws and nothing is drawn.
 			if (xRange.NotValid || yRange.NotValid)
 			{
