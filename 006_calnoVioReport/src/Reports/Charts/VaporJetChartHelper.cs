@@ -147,11 +147,13 @@ namespace calnoVio.Report.Reports.Charts
 				dblCrossList = db.GetList(scName + ".scenario.jetd.o.plt.Jr1");
 				strPath = scName + ".scenario.jetd.o.plt.path";
 				// iCount is recounted here from the Jr1 list. It is capped by the lower radial
-				// count so both lists can be indexed together. It never grows past the array size
-				// set above only if Jr1 is no longer than the earlier count.
+				// count so both lists can be indexed together. It is also capped so it never grows
+				// past the array size set above.
 				iCount = dblCrossList.Count;
 				if (dblListLeRadial.Count != dblCrossList.Count && dblListLeRadial.Count < iCount)
 					iCount = dblListLeRadial.Count;
+				if (iCount > arrX.Length / 2)
+					iCount = arrX.Length / 2;
 				for (int i = 0; i < iCount; i++)
 				{
 					arrX[i] = dblCrossList[i];
@@ -1003,7 +1005,7 @@ namespace calnoVio.Report.Reports.Charts
 
 				if (IsHaveData)
 				{
-					if (IsMaxWidthZero && maxwidth >= 0.5)
+					if (!IsMaxWidthZero && maxwidth >= 0.5)
 					{
 						aRet = chart.GetChart();
 					}
@@ -1137,7 +1139,7 @@ namespace calnoVio.Report.Reports.Charts
 
 				if (IsHaveData)
 				{
-					if (IsMaxWidthZero && maxwidth >= 0.5)
+					if (!IsMaxWidthZero && maxwidth >= 0.5)
 					{
 						aRet = chart.GetChart();
 					}
