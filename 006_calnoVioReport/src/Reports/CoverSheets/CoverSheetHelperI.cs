@@ -126,9 +126,8 @@ namespace calnoVio.Report.Reports.CoverSheets
                     // The row that triggered the break is taken off the finished page and carried
                     // to the next one, so no row is lost or printed twice.
                     trg.Rows.Remove(tableRow);
-                    // The finished page keeps only the device section: equipment, summary and
+                    // The finished page keeps its equipment and device rows: summary and
                     // verdict are cleared here because they are printed again on the last page.
-                    this.RemoveEquipTable(true, true, true);
                     RemoveSumTable(true, true, true);
                     RemoveMsg();
 
@@ -140,9 +139,10 @@ namespace calnoVio.Report.Reports.CoverSheets
                     // overflowing row is added alone, so row striping keeps its parity across
                     // pages.
                     trg.Rows.RemoveRange(0, 3);
-                    // Continuation pages drop the page header and the device head, keeping the
-                    // device rows and their line.
+                    // Continuation pages drop the page header, the equipment section and the
+                    // device head, keeping the device rows and their line.
                     RemoveHeader();
+                    this.RemoveEquipTable(true, true, true);
                     this.RemoveDeviceTable(true, false, true);
                     trg.Rows.Add(tableRow);
 
@@ -265,10 +265,11 @@ namespace calnoVio.Report.Reports.CoverSheets
                 if (this.chkPageBrk.PgBrkCheck(this.flowDoc, this.strTitle, this.iSecNum, -1))
                 {
                     DocumentPaginator paginator = ((IDocumentPaginatorSource)flowDoc).DocumentPaginator;
-                    // The equipment row that overflowed moves to a new page; summary and verdict
-                    // are cleared from the finished page because they come later in the flow.
+                    // The equipment row that overflowed moves to a new page; devices, summary and
+                    // verdict are cleared from the finished page because they come later in the flow.
                     trg.Rows.Remove(tableRow);
                     this.RemoveSumTable(true, true, true);
+                    this.RemoveDeviceTable(true, true, true);
                     RemoveMsg();
 
                     pageWrapperList.Add(new PageWrapper(paginator, this.strTitle, this.iSecNum, systemNum));
@@ -278,10 +279,8 @@ namespace calnoVio.Report.Reports.CoverSheets
 
                     trg.Rows.RemoveRange(0, 3);
                     RemoveHeader();
-                    // On the continuation page, the device section is removed completely because
-                    // it is filled after the equipment table, and only equipment rows and the
-                    // closing line stay.
-                    this.RemoveDeviceTable(true, true, true);
+                    // On the continuation page, the device section stays because it is filled
+                    // after the equipment table.
                     this.RemoveEquipTable(true, false, true);
                     trg.Rows.Add(tableRow);
 
@@ -322,6 +321,10 @@ namespace calnoVio.Report.Reports.CoverSheets
         public void RemoveMsg()
         {
             Section sec = XamlHelper.GetElementByName<Section>(flowDoc, "sec_msg");
+            if (sec == null)
+            {
+                return;
+            }
             // RemoveMsg blanks the text rather than removing the section, so the layout of the
             // page stays the same.
             Run run = (sec.Blocks.FirstBlock as Paragraph).Inlines.FirstInline as Run;
@@ -337,8 +340,8 @@ namespace calnoVio.Report.Reports.CoverSheets
 
             if (bHideAdeqMsg)
             {
-                // When the message is hidden, the whole section is taken out, so RemoveMsg must
-                // not run later on the same document.
+                // When the message is hidden, the whole section is taken out, and RemoveMsg
+                // later leaves the document as it is.
                 this.flowDoc.Blocks.Remove(sec);
             }
             else
