@@ -419,6 +419,9 @@ namespace calnoVio.Report.Reports.CoverSheets
             UnitTool.UnitSystem = modelUnitSystem;
 
             int capCount = group3.CapList.Count;
+            int appCapCount = 0;
+            foreach (CapacityScenario c in group3.CapList)
+                if (!c.IsNotApp) appCapCount++;
             int spareCapCount = group3.SpareCapList.Count;
 
             List<TurnRedData> redList = new List<TurnRedData>();
@@ -549,6 +552,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                                     dtData.Rows[dtData.Rows.Count - 1]["Rate"] = "N/A";
                             }
 
+                            rate = 0.0;
                             capRate = capSc.CapObj.DeviceCapacity;
 
                             if (capRate == null || capRate.NotValid)
@@ -759,7 +763,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                         // than a relative 1e-5. For example, 1000 required against 999.995
                         // available differs by 0.005, which is under 0.01, so it is not flagged.
                         // This keeps rounding noise from turning cells red.
-                        if (reqRate != null && reqRate.SiVal >= 0 && capRate.SiVal >= 0 && reqRate.SiVal > capRate.SiVal && reqRate.SiVal - capRate.SiVal > 1e-5 * reqRate.SiVal)
+                        if (reqRate != null && capRate != null && reqRate.SiVal >= 0 && capRate.SiVal >= 0 && reqRate.SiVal > capRate.SiVal && reqRate.SiVal - capRate.SiVal > 1e-5 * reqRate.SiVal)
                         {
                             redDict["@Rate"] = true;
 
@@ -772,7 +776,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                             // An area shortfall is flagged only when capacity does not also exceed
                             // the required rate. If the device still passes on flow, the area cell
                             // stays black.
-                            if (capRate.SiVal <= reqRate.SiVal)
+                            if (capRate == null || capRate.SiVal <= reqRate.SiVal)
                             {
                                 redDict["@RequiredArea"] = true;
 
@@ -801,11 +805,11 @@ namespace calnoVio.Report.Reports.CoverSheets
 
                             ObjectHelper.WireDict(row, dict);
 
-                            if (capCount > 1)
+                            if (appCapCount > 1)
                             {
-                                // The span is capCount + 1 so the name cell also covers the total
+                                // The span is appCapCount + 1 so the name cell also covers the total
                                 // row, which is appended only when more than one row is written.
-                                row.Cells[0].RowSpan = capCount + 1;
+                                row.Cells[0].RowSpan = appCapCount + 1;
                                 row.Cells[0].Background = row.Background;
                             }
 
@@ -880,7 +884,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                         }
 
 
-                        if (actualAreaSum > reqAreaSum || capacityRateSum > reqAreaSum)
+                        if (actualAreaSum > reqAreaSum || capacityRateSum > reqRateSum)
                         {
                             foreach (TurnRedData t in redList)
                                 t.RedList[1] = false;
@@ -1084,7 +1088,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                         red[2] = false;
 
                         // Spare rows are coloured after all rows exist, in the loop at the end of
-                        // the method. Rows after the first use the one-cell offset.
+                        // the method. Every spare row carries the name cell, so no offset applies.
                         if (counter++ == 0)
                         {
                             TableRow row = XamlReader.Parse(strTemplate) as TableRow;
@@ -1106,7 +1110,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                             {
                                 Row = row,
                                 RedList = red,
-                                ShouldMinorsOne = true
+                                ShouldMinorsOne = false
                             };
                             redList.Add(data);
                             AddText(ref trgData, ref row, CALCULATIONS);
@@ -1420,7 +1424,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                 capacityPipeObj = dCapObj.PipingArray[pipe];
                 if (capacityPipeObj == null)
                 {
-                    dict.Add("@Capacity", "");
+                    dict["@Capacity"] = "";
                 }
                 else
                 {
@@ -1451,13 +1455,13 @@ namespace calnoVio.Report.Reports.CoverSheets
 
                 double pLoss = dCapObj.GetInletPLoss(pipe, dCapObj.MaxFlowIndex2);
                 bool isRed;
-                dict.Add("@InletPLoss", NumberHelper.GetInletPStr(pLoss, dCapObj, capacityPipeObj.ReliefDevice , out isRed));
+                dict.Add("@InletPLoss", NumberHelper.GetInletPStr(pLoss, dCapObj, capacityPipeObj?.ReliefDevice , out isRed));
                 result.IsRedArray[2] = isRed;
 
                 double bP = dCapObj.GetBackP(pipe, dCapObj.MaxFlowIndex2);
                 // The backpressure check is told which model produced the value: "m2p" for
                 // two-phase dynamic objects, "mugf" otherwise.
-                dict.Add("@Backpressure", NumberHelper.GetBackPStr(bP, (dCapObj is Dynamic2pObj) ? "m2p" : "mugf", capacityPipeObj.ReliefDevice, out isRed));
+                dict.Add("@Backpressure", NumberHelper.GetBackPStr(bP, (dCapObj is Dynamic2pObj) ? "m2p" : "mugf", capacityPipeObj?.ReliefDevice, out isRed));
                 result.IsRedArray[3] = isRed;
             }
 
@@ -1559,7 +1563,7 @@ namespace calnoVio.Report.Reports.CoverSheets
 
                     ObjectHelper.WireDict(row, dict);
 
-                    if (pipe == 0)
+                    if (pipeCount == 0)
                     {
                         firstRow = row;
                     }
@@ -2001,12 +2005,12 @@ namespace calnoVio.Report.Reports.CoverSheets
 
                 bool[] redArray = new bool[4];
 
-                if (TotalCapacity > TotalRequiredRate)
+                if (TotalCapacity < TotalRequiredRate)
                 {
                     redArray[0] = true;
                 }
 
-                if (TotalActArea > TotalReqArea)
+                if (TotalActArea < TotalReqArea)
                 {
                     redArray[1] = true;
                 }
