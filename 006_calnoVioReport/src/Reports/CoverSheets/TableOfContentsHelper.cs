@@ -330,6 +330,10 @@ namespace calnoVio.Report.Reports.CoverSheets
                                 // last open nodes are totalled after the loop.
                                 if(marketingPlanNode != null)
                                 {
+                                    if (subNode != null)
+                                    {
+                                        subNode.UpdatePageCount();
+                                    }
                                     marketingPlanNode.UpdatePageCount();
                                     subNode = null;
                                 }
