@@ -458,11 +458,9 @@ namespace calnoVio.Report.Reports.Others {
                         dict.Add("@RequiredArea", "");
                     }
                     else {
-                        // The required area is scaled by the same area share as the rate, then
-                        // converted to the display area unit with UnitTool.ToArea before it is
-                        // shown and summed.
+                        // The required area is scaled by the same area share as the rate before it
+                        // is shown and summed.
                         requiredAreaAnu = group3.MainSc.RequiredArea * requiredRateProportion;
-                        requiredAreaAnu.Val = UnitTool.ToArea(requiredAreaAnu.Val);
                         dict.Add("@RequiredArea", StringHelper.ToAreaString(requiredAreaAnu.Val));
                         totalReqArea += requiredAreaAnu.Val;
                     }
@@ -502,7 +500,7 @@ namespace calnoVio.Report.Reports.Others {
                 }
 
                 // 判断是否需要标红
-                if (!ReferenceEquals(requiredRateAnu, null) && requiredRateAnu.SiVal >= 0 && capacityAnu.SiVal >= 0 && requiredRateAnu.SiVal > capacityAnu.SiVal && requiredRateAnu.SiVal - capacityAnu.SiVal > 0.00001 * requiredRateAnu.SiVal) {
+                if (!ReferenceEquals(requiredRateAnu, null) && !ReferenceEquals(capacityAnu, null) && requiredRateAnu.SiVal >= 0 && capacityAnu.SiVal >= 0 && requiredRateAnu.SiVal > capacityAnu.SiVal && requiredRateAnu.SiVal - capacityAnu.SiVal > 0.00001 * requiredRateAnu.SiVal) {
                     bRed[0] = true;
                 }
                 // The same 0.001% relative tolerance applies to required area against actual area.
@@ -990,10 +988,10 @@ namespace calnoVio.Report.Reports.Others {
                 rowDict.Add("@TotalActArea", double.IsNaN(this.TotalActArea) || this.TotalActArea == 0 ? "" : StringHelper.ToAreaString(this.TotalActArea));
 
                 bool[] totalIsRed = new bool[4];
-                if (this.TotalCapacity > this.TotalRequiredRate) {
+                if (this.TotalCapacity < this.TotalRequiredRate) {
                     totalIsRed[0] = true;
                 }
-                if (this.TotalActArea > this.TotalReqArea) {
+                if (this.TotalActArea < this.TotalReqArea) {
                     totalIsRed[1] = true;
                 }
 
@@ -1043,7 +1041,10 @@ namespace calnoVio.Report.Reports.Others {
                 capPipe = dCapObj.PipingArray[pipe];
 
                 if (ReferenceEquals(capPipe, null)) {
-                    dict.Add("@Capacity", "");
+                    dict["@Capacity"] = "";
+                    dict.Add("@ActualArea", "");
+                    dict.Add("@InletPLoss", "NA");
+                    dict.Add("@Backpressure", "NA");
                 }
                 else {
                     // Pipes that use the derated area report the PRV design area. All others
@@ -1054,26 +1055,19 @@ namespace calnoVio.Report.Reports.Others {
                     else {
                         result.ActualArea = capPipe.ReliefDevice.FlowArea.Val;
                     }
-                }
+                    dict.Add("@ActualArea", StringHelper.ToAreaString(result.ActualArea));
 
-                if (capPipe.UseDeratedArea && capPipe.ReliefDevice is PRV) {
-                    result.ActualArea = (capPipe.ReliefDevice as PRV).DesignArea.Val;
-                }
-                else {
-                    result.ActualArea = capPipe.ReliefDevice.FlowArea.Val;
-                }
-                dict.Add("@ActualArea", StringHelper.ToAreaString(result.ActualArea));
+                    double loss = dCapObj.GetInletPLoss(pipe, dCapObj.MaxFlowIndex2);
+                    bool isRed;
+                    dict.Add("@InletPLoss", NumberHelper.GetInletPStr(loss, dCapObj, capPipe.ReliefDevice, out isRed));
+                    result.IsRedArray[2] = isRed;
 
-                double loss = dCapObj.GetInletPLoss(pipe, dCapObj.MaxFlowIndex2);
-                bool isRed;
-                dict.Add("@InletPLoss", NumberHelper.GetInletPStr(loss, dCapObj, capPipe.ReliefDevice, out isRed));
-                result.IsRedArray[2] = isRed;
-
-                double backP = dCapObj.GetBackP(pipe, dCapObj.MaxFlowIndex2);
-                // Back pressure is formatted with a "m2p" tag for two-phase dynamic objects and
-                // "mugf" for the others.
-                dict.Add("@Backpressure", NumberHelper.GetBackPStr(backP, dCapObj is Dynamic2pObj ? "m2p" : "mugf", capPipe.ReliefDevice, out isRed));
-                result.IsRedArray[3] = isRed;
+                    double backP = dCapObj.GetBackP(pipe, dCapObj.MaxFlowIndex2);
+                    // Back pressure is formatted with a "m2p" tag for two-phase dynamic objects and
+                    // "mugf" for the others.
+                    dict.Add("@Backpressure", NumberHelper.GetBackPStr(backP, dCapObj is Dynamic2pObj ? "m2p" : "mugf", capPipe.ReliefDevice, out isRed));
+                    result.IsRedArray[3] = isRed;
+                }
             }
 
             /* required rate */
@@ -1151,7 +1145,7 @@ namespace calnoVio.Report.Reports.Others {
 
                     ObjectHelper.WireDict(row, dict);
 
-                    if (i == 0) {
+                    if (groupRowIndex == 0) {
                         firstRow = row;
                     }
 
