@@ -410,7 +410,7 @@ namespace calnoVio.Report.Reports.Others
                         dict.Add("@ElevFence", UnitTool.ToLen(noiseSummarySection.ElevFence[i]).ToString("#,0.####"));
 
                           dict.Add("@SndPresLvlFence", noiseSummarySection.SndPresLvlFence[i].ToString("#,0.####"));
-                        if (noiseSummarySection.MaxAllowExpTimeUser != null)
+                        if (noiseSummarySection.MaxAllowExpTimeFence != null)
                         {
                             dict.Add("@MaxAllowExpTimeFence", noiseSummarySection.MaxAllowExpTimeFence[i].ToString("#,0.####"));
                             if (releaseDuration >= noiseSummarySection.MaxAllowExpTimeFence[i])
@@ -420,7 +420,7 @@ namespace calnoVio.Report.Reports.Others
                         }
                         else
                         {
-                            dict.Add("@DurationUser", "Undefined");
+                            dict.Add("@DurFence", "Undefined");
                         }
                         rowData.WireDict(dict);
                         trgNoiseSumFence.Rows.Add(rowData);
