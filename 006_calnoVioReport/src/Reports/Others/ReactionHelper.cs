@@ -536,9 +536,9 @@ namespace calnoVio.Report.Reports.Others
 					case 3: //Styrene Form 2
 						strS1 = string.Format("{0} = {0}1 sqrt (({0}2 + {0}3) / exp (-19) / T)", strForRev);
 						strS2 = string.Format("{0}1 = exp {{({1} + {2} T) [{3}] + ({4} + {5} T) [{6}] ^ 2 + ({7} + {8} T) [{9}] ^ 3}}", strForRev,
-							ReactionMult[iReactCount, 3], ReactionMult[iReactCount, 4], GetMultiplierType((int)ReactionMult[iReactCount, 0]),
-							ReactionMult[iReactCount, 3], ReactionMult[iReactCount, 6], GetMultiplierType((int)ReactionMult[iReactCount, 0]),
-							ReactionMult[iReactCount, 3], ReactionMult[iReactCount, 8], GetMultiplierType((int)ReactionMult[iReactCount, 0]));
+							ReactionMult[iReactCount, 3], ReactionMult[iReactCount, 4], lstChemNames[iChemID],
+							ReactionMult[iReactCount, 5], ReactionMult[iReactCount, 6], lstChemNames[iChemID],
+							ReactionMult[iReactCount, 7], ReactionMult[iReactCount, 8], lstChemNames[iChemID]);
 						strS3 = string.Format("{0}2 = 9 exp (-10/T)([{1}]) ^ 13", strForRev, GetMultiplierType((int)ReactionMult[iReactCount, 0]));
 						strS4 = string.Format("{0}3 = 14 exp (-15/T)([{1}]) ^ 18", strForRev, GetMultiplierType((int)ReactionMult[iReactCount, 0]));
 						strReturn = strS1 + "\n" + strS2 + "\n" + strS3 + "\n" + strS4;
@@ -565,10 +565,10 @@ namespace calnoVio.Report.Reports.Others
 							iChemID = (int)ReactionMult[iReactCount, ind8];
 							try
 							{
-								// The format "+#;-#;+0" rounds the coefficient to a whole number
-								// with an explicit sign. For example, 2.6 prints as "+3" and 0
+								// The format "+0.######;-0.######;+0" prints the coefficient
+								// with an explicit sign. For example, 2.6 prints as "+2.6" and 0
 								// prints as "+0".
-								strReturn = strReturn + string.Format("{0:+#;-#;+0} [{1}] ^{2} ", ReactionMult[iReactCount, ind2], lstChemNames[iChemID], ReactionMult[iReactCount, ind9]);
+								strReturn = strReturn + string.Format("{0:+0.######;-0.######;+0} [{1}] ^{2} ", ReactionMult[iReactCount, ind2], lstChemNames[iChemID], ReactionMult[iReactCount, ind9]);
 							}
 							catch (Exception ex)
 							{
