@@ -47,9 +47,9 @@ namespace calnoVio.Report.Reports.Others
 			double flux = UnitTool.ToPowerPerArea(data.SolarFlux);
             dict.Add("@SolarFlux", flux.ToString("0.####"));
 
-            // With format "###" a probit limit of 0 gives an empty string, and fractions are
-            // rounded to a whole number.
-            dict.Add("@ProbitLimit", data.ProbitLimit.ToString("###"));
+            // With format "0.####" a probit limit of 0 prints as "0", and fractions are kept
+            // to four decimal places.
+            dict.Add("@ProbitLimit", data.ProbitLimit.ToString("0.####"));
 
             ObjectHelper.WireDict(block, dict);
             block = block.NextBlock;
