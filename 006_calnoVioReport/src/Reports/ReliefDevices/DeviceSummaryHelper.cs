@@ -541,13 +541,14 @@ namespace calnoVio.Report.Reports.ReliefDevices
         {
             Table hdr_tb = flowDoc.Blocks.FirstBlock as Table;
 
-            // The outlet disk is not in this order, so a piping with only an outlet disk leaves
-            // the device null.
+            // The outlet disk follows the inlet disk in this order.
             IReliefDevice device = null;
             if (prv != null)
                 device = prv;
             else if (inletRd != null)
                 device = inletRd;
+            else if (outletRd != null)
+                device = outletRd;
             else if (cvl != null)
                 device = cvl;
             else if (orifice != null)
@@ -590,6 +591,8 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 brd = prv;
             else if (inletRd != null)
                 brd = inletRd;
+            else if (outletRd != null)
+                brd = outletRd;
             else if (cvl != null)
                 brd = cvl;
             else if (orifice != null)
