@@ -87,9 +87,10 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 }
             }
 
-            // This uses the scenario of the last pair iterated, not the top-ranked one held in
-            // scList[0]. It needs at least one pair with a non-null scenario and vessel.
-            iprv = new IOGPPRV(prv.Name, pcvScenario.Vessel.Name);
+            // This uses the highest-ranked scenario in scList that has a vessel. It needs at
+            // least one pair with a non-null scenario and vessel.
+            Scenario governingSc = scList.Find(s => s != null && s.Vessel != null);
+            iprv = new IOGPPRV(prv.Name, governingSc.Vessel.Name);
         }
 
         public DocumentPaginator GenerateReport()
@@ -357,10 +358,10 @@ namespace calnoVio.Report.Reports.ReliefDevices
             {
                 dict.Add("@Fluid", capSc.Mixture);
                 dict.Add("@FluidState", capSc.CapStream.State);
-                // This dereferences sc without a null check, so a capacity scenario paired with a
-                // null scenario throws here. The rated flow is scaled by the valve's share: 1000 ×
+                // A capacity scenario paired with a null scenario leaves the capacity blank. The
+                // rated flow is scaled by the valve's share: 1000 ×
                 // 0.5 gives 500.
-                string cCapacity = (sc.RequiredFlowRate * capSc.Ratio).ToString(@"#,0.00");
+                string cCapacity = sc == null ? "" : (sc.RequiredFlowRate * capSc.Ratio).ToString(@"#,0.00");
                 dict.Add("@CapacityPerValve", cCapacity);
                 dict.Add("@CalcCapacity", StringHelper.ToStrWithUnit(capSc.CapObj.DeviceCapacity, @"#,0.00"));
                 dict.Add("@MwOrSp", capSc.CapStream.MwOrGravity);
