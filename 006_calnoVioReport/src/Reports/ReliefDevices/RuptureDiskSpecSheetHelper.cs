@@ -160,8 +160,10 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 dict.Add("@Comp", StringHelper.ToStr(maxCapSc.CapStream.CompressFactor, "Z,v = {0:0.000}"));
                 dict.Add("@Ratio", StringHelper.ToStr(maxCapSc.CapStream.HeatRatioVal, "#,0.##"));
                 dict.Add("@BackP", StringHelper.ToStrWithUnit(reliefP, "#,0.00"));
-                dict.Add("@MaxOpP", StringHelper.ToStrWithUnit(maxCapSc.Vessel.MaxP, "#,0.00"));
-                dict.Add("@MaxOpT", StringHelper.ToStrWithUnit(maxCapSc.Vessel.MaxT, "#,0.00"));
+                dict.Add("@Builtup", "");
+                dict.Add("@TotalBackP", "");
+                dict.Add("@MaxOpP", maxCapSc.Vessel == null ? "" : StringHelper.ToStrWithUnit(maxCapSc.Vessel.MaxP, "#,0.00"));
+                dict.Add("@MaxOpT", maxCapSc.Vessel == null ? "" : StringHelper.ToStrWithUnit(maxCapSc.Vessel.MaxT, "#,0.00"));
             }
             else
             {
@@ -173,7 +175,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 dict.Add("@Comp", "");
                 dict.Add("@Ratio", "");
                 dict.Add("@BackP", "");
-                // Builtup and TotalBackP are filled only on this blank path.
+                // Builtup and TotalBackP are not computed here, so they are blank on both paths.
                 dict.Add("@Builtup", "");
                 dict.Add("@TotalBackP", "");
                 dict.Add("@MaxOpP", "");
