@@ -162,9 +162,13 @@ namespace calnoVio.Report.Reports.ReliefDevices
         {
             if(sc!=null && capSc != null)
             {
-                Quantity reqArea = sc.RequiredArea * capSc.Ratio;
-                reqArea.UnitIndex = AreaInchesUnit;
-                dict.Add("@CalcArea", reqArea.ToAreaWithUnit());
+                if (sc.RequiredArea != null)
+                {
+                    Quantity reqArea = sc.RequiredArea * capSc.Ratio;
+                    reqArea.UnitIndex = AreaInchesUnit;
+                    dict.Add("@CalcArea", reqArea.ToAreaWithUnit());
+                }
+                else { dict.Add("@CalcArea", ""); }
                 
                 Quantity selArea = new Quantity(capSc.ActualArea);
                 selArea.UnitIndex = AreaInchesUnit;
@@ -331,11 +335,14 @@ namespace calnoVio.Report.Reports.ReliefDevices
 
                 dict.Add("@Fluid", strP);
                 dict.Add("@CapacityPerValve", capacityPerValve);
-                dict.Add("@CalcCapacity", capSc.CapObj.DeviceCapacity.ToStrWithUnit("#,0.00"));
+                dict.Add("@CalcCapacity", capSc.CapObj == null ? "" : capSc.CapObj.DeviceCapacity.ToStrWithUnit("#,0.00"));
                 dict.Add("@MwOrSp", capSc.CapStream.MwOrGravity);
                 dict.Add("@Viscosity", capSc.CapStream.Viscosity);
-                dict.Add("@ReliefT", capSc.CapObj.ReliefT.ToString("#,0.00"));
+                dict.Add("@ReliefT", capSc.CapObj == null ? "" : capSc.CapObj.ReliefT.ToString("#,0.00"));
 
+                if (capSc.CapObj == null) { dict.Add("@Allowable", ""); }
+                else
+                {
                 double setP = prv.SetP.To(PsigUnit);
                 double pPalsopsig = capSc.CapObj.ReliefP.To(PsigUnit);
                 // Allowable overpressure is the relieving pressure's excess over set pressure as a
@@ -343,6 +350,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
                 // %. A set pressure of 0 psig divides by zero.
                 double allowable = (pPalsopsig - setP) * 100 / setP;
                 dict.Add("@Allowable", $"{allowable:#,0.00} %");
+                }
 
                 dict.Add("@Comp", capSc.CapStream.CompressFactor.ToStr("Z,v = {0:0.000}"));
                 double ratio = capSc.CapStream.HeatRatioVal;
