@@ -562,7 +562,7 @@ namespace calnoVio.Report.Reports
 
                     // getting the mass flow rate at maximum pressure
                     massList = GetMaxPresMassFlowRate(strScenario, mix, nTimeIndex);
-                    if (nTimeIndex > -1)
+                    if (nTimeIndex > -1 && massList.Count == mix.Count)
                     {
 
                         // Dividing each mass flow by its molecular weight gives a molar flow. For
