@@ -128,6 +128,22 @@ namespace Report.Tests
         }
 
         [Fact]
+        public void DiscussionListStreamsGoOnPastACapacityModelThatHasNoStream()
+        {
+            SuperHelper.SetDb(MakeProject());
+            SuperHelper.SetIBank(Installation.Id);
+            SuperHelper.SetTBank(Installation.Tpp);
+            ProjectHelper.Project = new Project(false);
+            var pairs = ProjectHelper.Project.PRVList.Single().ScenarioPairList;
+            // A user-specified flow has no inlet stream; the pipe case after it still gets one.
+            pairs.Add(new ScenarioPair(null, new CapacityScenario("SC1", "userflow", true)));
+            pairs.Add(new ScenarioPair(null, new CapacityScenario("SC1", "pipeg", true)));
+
+            Assert.Equal("", calnoVio.Report.Reports.SpreadSheets.SYRAVIODiscussionListHelper.GenerateStreams(true));
+            Assert.Equal(400, SuperHelper.Db.GetVal("SC1-G-IN.strm.i.temp"));
+        }
+
+        [Fact]
         public void DrawingStoredInTheProjectIsFoundAfterTheProjectIsReadBack()
         {
             string project = MakeProject();

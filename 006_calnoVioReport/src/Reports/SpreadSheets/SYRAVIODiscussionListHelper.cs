@@ -117,9 +117,10 @@ namespace calnoVio.Report.Reports.SpreadSheets
             // The text file is written before the workbook, reading the unit strings that were set
             // while the data was gathered.
             CreateTextOutput(outputFull, selectedColumns, unitList);
+            SpreadsheetDocument document = null;
             try
             {
-                SpreadsheetDocument document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Create(outputFull, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook);
+                document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Create(outputFull, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook);
 
                 DocumentFormat.OpenXml.Packaging.WorkbookPart workbookPart = document.AddWorkbookPart();
                 DocumentFormat.OpenXml.Spreadsheet.Workbook workbook = new DocumentFormat.OpenXml.Spreadsheet.Workbook();
@@ -152,8 +153,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
                 ArrayList percentages = new ArrayList();
                 foreach (List<string> rowData in list)
                 {
-                    // If the user cancels, the method returns before the document is saved or
-                    // closed.
+                    // If the user cancels, the method returns before the workbook is saved.
                     if (bkWorker.CancellationPending && bkWorker.CancellationPending)
                     {
                         bkEventArgs.Cancel = true;
@@ -223,7 +223,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
 
                 document.WorkbookPart.Workbook.Save();
                 // Close writes the package to disk. If an exception is thrown earlier, the
-                // document is never closed and only the message is returned.
+                // document is disposed below and only the message is returned.
                 document.Close();
 
 
@@ -236,6 +236,11 @@ namespace calnoVio.Report.Reports.SpreadSheets
             {
                 // Any failure is returned as text instead of being thrown. null means success.
                 return exc.Message;
+            }
+            finally
+            {
+                if (document != null)
+                    document.Dispose();
             }
         }
 
@@ -975,11 +980,11 @@ namespace calnoVio.Report.Reports.SpreadSheets
 
                 dict.TryGetValue("@RedList3", out temp);
                 tRow.Add(temp);
-                // NOT inverts the final result. A cleared row is the signal to the caller, which
+                // AND inverts the final result. A cleared row is the signal to the caller, which
                 // only adds rows with Count > 0.
                 if (filterApplied)
                 {
-                    if (colOperator == DLColumnOpertator.NOT)
+                    if (colOperator != DLColumnOpertator.OR && colOperator != DLColumnOpertator.NOT)
                     {
                         cToRless = (cToRless == true) ? false : true;
                     }
@@ -1097,7 +1102,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
 
                 if (filterApplied)
                 {
-                    if (colOperator == DLColumnOpertator.NOT)
+                    if (colOperator != DLColumnOpertator.OR && colOperator != DLColumnOpertator.NOT)
                     {
                         cToRless = (cToRless == true) ? false : true;
                     }
@@ -1220,7 +1225,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
 
                 if (filterApplied)
                 {
-                    if (colOperator == DLColumnOpertator.NOT)
+                    if (colOperator != DLColumnOpertator.OR && colOperator != DLColumnOpertator.NOT)
                     {
                         cToRless = (cToRless == true) ? false : true;
                     }
@@ -1318,7 +1323,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
 
                 if (filterApplied)
                 {
-                    if (colOperator == DLColumnOpertator.NOT)
+                    if (colOperator != DLColumnOpertator.OR && colOperator != DLColumnOpertator.NOT)
                     {
                         cToRless = (cToRless == true) ? false : true;
                     }
@@ -1742,7 +1747,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
             // The rate is flagged only when both values are non-negative and the shortfall is more
             // than 0.001 % of the required rate. For example, required 1000 with capacity 999.995
             // is not flagged (short by 0.005, limit 0.01), but capacity 999.9 is flagged.
-            if (requiredRate != null && requiredRate.SiVal >= 0 && capacity.SiVal >= 0)
+            if (requiredRate != null && requiredRate.SiVal >= 0 && capacity != null && capacity.SiVal >= 0)
             {
                 if (requiredRate.SiVal > capacity.SiVal)
                 {
@@ -2223,9 +2228,8 @@ namespace calnoVio.Report.Reports.SpreadSheets
             }
 
 
-            // The rank lookup uses the vessel name here, where the capacity path uses the scenario
-            // name.
-            dict = AddSYRAVIORank(dict, v.Name, system);
+            // The rank lookup uses the scenario name, as the capacity path does.
+            dict = AddSYRAVIORank(dict, scenario.Name, system);
             _listForTextFile.Add(dict);
             return dict;
         }
@@ -2696,6 +2700,8 @@ namespace calnoVio.Report.Reports.SpreadSheets
             string strMawp = string.Empty;
             string strVesselName = string.Empty;
             Vessel v = scenarioGroup.MainVessel;
+            if (v == null)
+                return "NA";
             double vesselVol = 0.0;
 
             if (!string.IsNullOrEmpty(result))
@@ -2726,6 +2732,8 @@ namespace calnoVio.Report.Reports.SpreadSheets
             string strMawp = string.Empty;
             string strFlName = string.Empty;
             double normFill;
+            if (scenarioGroup.MainVessel == null)
+                return "NA";
             strFlName = scenarioGroup.MainVessel.ToString() + ".vessel.i.NormFill";
             normFill = db.GetVal(strFlName);
             // "#,0.00" always shows two decimals and a thousands separator, so 0 becomes "0.00".
@@ -2778,6 +2786,8 @@ namespace calnoVio.Report.Reports.SpreadSheets
             string result = string.Empty;
             string strMawp = string.Empty;
             string strVesselName = string.Empty;
+            if (scenarioGroup.MainVessel == null)
+                return "NA";
             strVesselName = scenarioGroup.MainVessel.ToString() + ".vessel.i.DesignP";
             double mawp = db.GetVal(strVesselName);
             // MAWP is the vessel's design pressure, converted from SI to the current pressure
@@ -2956,7 +2966,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
                         continue;
                     }
                     else
-                        return "";
+                        continue;
                     workers.Add(p);
                 }
             }
