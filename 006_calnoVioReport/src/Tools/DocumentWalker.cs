@@ -87,6 +87,16 @@ namespace calnoVio.Report.Tools
                     if (this.TraverseTableRowGroup(trg)) return true;
                 }
             }
+            else if (b as System.Windows.Documents.List != null)
+            {
+                System.Windows.Documents.List p = b as System.Windows.Documents.List;
+                foreach (System.Windows.Documents.ListItem li in p.ListItems)
+                {
+                    // Each list item is reported before the blocks inside it.
+                    if (this.ElementVisited(this, li)) return true;
+                    if (this.TraverseBlockCollection(li.Blocks)) return true;
+                }
+            }
             else
             {
                 // Any block type not listed above aborts the walk. Unknown inlines, by contrast,
