@@ -290,10 +290,11 @@ namespace calnoVio.Report.Tools
                     img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                     img.Dispose();
                     img = null;
+                    ms.Position = 0;
                     mainLogo = new BitmapImage();
                     mainLogo.BeginInit();
                     // The memory stream is left open because the BitmapImage reads from it; it is
-                    // positioned at the end after Save.
+                    // rewound to the start after Save.
                     mainLogo.StreamSource = ms;
                     mainLogo.EndInit();
                     mainLogo.Freeze();
@@ -439,9 +440,8 @@ namespace calnoVio.Report.Tools
         {
 
             // Wider images are scaled down to the page width, e.g. 1050x600 becomes 525x300. Any
-            // other image is scaled to the page height, e.g. 300x500 becomes 450x750. That second
-            // branch also enlarges small images, and the result can exceed the page width for
-            // wide, short images.
+            // other image taller than the page is scaled down to the page height, e.g. 300x1000
+            // becomes 225x750. Smaller images keep their size.
             Image img = new Image();
             if (dblActualImgWidth > MAX_FLOW_DIAG_PAGE_WIDTH)
             {
@@ -451,9 +451,8 @@ namespace calnoVio.Report.Tools
             }
             else
             {
-                // A zero height gives an infinite ratio here, and assigning that to Width/Height
-                // throws.
-                double dblHeightRatio = Convert.ToDouble(MAX_FLOW_DIAG_PAGE_HEIGHT) / Convert.ToDouble(dblActualImgHeight);
+                // The ratio is capped at 1, so a zero height keeps the image at its own size.
+                double dblHeightRatio = Math.Min(1.0, Convert.ToDouble(MAX_FLOW_DIAG_PAGE_HEIGHT) / Convert.ToDouble(dblActualImgHeight));
                 img.Height = dblActualImgHeight * dblHeightRatio;
                 img.Width = dblActualImgWidth * dblHeightRatio;
             }
