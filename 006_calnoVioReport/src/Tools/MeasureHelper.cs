@@ -80,19 +80,21 @@ namespace calnoVio.Report.Tools
                 // we have a table block
                 Table table = b as Table;
 
-                // Every cell of every row is added. For a table with several rows, the result is
-                // the sum over all rows, not the width of one row.
+                // The cells of each row are added, and the widest row gives the table width.
+                double tableWidth = 0;
                 foreach (TableRowGroup tableRowGroup in table.RowGroups)
                 {
                     foreach (TableRow tableRow in tableRowGroup.Rows)
                     {
+                        double rowWidth = 0;
                         foreach (TableCell tableCell in tableRow.Cells)
                         {
-                            pixelWidth += MeasureCell(tableCell);
+                            rowWidth += MeasureCell(tableCell);
                         }
-
+                        tableWidth = Math.Max(tableWidth, rowWidth);
                     }
                 }
+                pixelWidth += tableWidth;
             }
             else
             {
