@@ -170,6 +170,17 @@ namespace Report.Tests
             Assert.Equal($"Cannot find index bank <{args.IBankFullPath}> for the file <{args.FileName}>!", result);
         }
 
+        /// <summary>
+        /// The percent inlet loss is rounded down to a 0.2 step before it is shown and compared
+        /// with the 3 % limit; a value on a step keeps its value.
+        /// </summary>
+        [Fact]
+        public void InletLossOnAStepKeepsItsValue()
+        {
+            Assert.Equal(0.6, calnoVio.Report.Tools.NumberHelper.RoundInletP(0.6));
+            Assert.Equal(0.6, calnoVio.Report.Tools.NumberHelper.RoundInletP(0.7));
+        }
+
         [Fact]
         public void SpecSheetsSavedAsXamlBecomeOneWorksheetEach()
         {

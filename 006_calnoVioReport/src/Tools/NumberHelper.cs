@@ -25,7 +25,7 @@ namespace calnoVio.Report.Tools
             if (val % 0.2 == 0)
                 retVal = val;
             else
-                retVal = (int)(val / 0.2) * 0.2;
+                retVal = (double)((int)((decimal)val / 0.2m) * 0.2m);
 
             return retVal;
         }
@@ -352,8 +352,8 @@ namespace calnoVio.Report.Tools
         }
 
         /// <summary>
-        /// Under showValue the percent is turned into a pressure before the NaN check. Rounding and
-        /// the limit check then apply to that pressure, not to the percent.
+        /// Under showValue the percent is turned into a pressure before the NaN check. Rounding
+        /// then applies to that pressure, while the limit check uses the percent.
         /// </summary>
         public static string GetBackPStr(CapacityScenario capSc, IReliefDevice reliefDevice,
             out bool isRed, out double val, bool showValue = false)
@@ -398,7 +398,7 @@ namespace calnoVio.Report.Tools
                     if (reliefDevice as PRV != null)
                     {
                         PRV prv = reliefDevice as PRV;
-                        isRed = CheckPSVBackP(capSc.PipeModel, prv, val);
+                        isRed = CheckPSVBackP(capSc.PipeModel, prv, showValue ? capSc.CapObj.PercentBackP : val);
                     }
                 }
             }
