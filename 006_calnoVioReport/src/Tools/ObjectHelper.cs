@@ -193,14 +193,14 @@ namespace calnoVio.Report.Tools
                     Messenger.Show($"Cannot find the property {ph} for type {type.Name}", true, true);
                     // A missing property shows a message and leaves a visible error marker in the
                     // text instead of throwing, so the rest of the report still builds.
-                    run.Text = run.Text.Replace(indicator, "*** ERROR VALUE ***");
+                    run.Text = ReplaceToken(run.Text, indicator, "*** ERROR VALUE ***");
                     continue;
                 }
                 object val = prop.GetValue(obj, null);
                 if (val == null)
                 {
                     Messenger.Show($"The property {ph} of type {type.Name} is null", true, true);
-                    run.Text = run.Text.Replace(indicator, "*** ERROR - NULL VALUE ***");
+                    run.Text = ReplaceToken(run.Text, indicator, "*** ERROR - NULL VALUE ***");
                     continue;
                 }
 
@@ -208,7 +208,7 @@ namespace calnoVio.Report.Tools
                 ScAttribute attrib = ScObj.ScBaseObject.GetAttrib(prop);
                 if (attrib != null)
                 {
-                    run.Text = run.Text.Replace(indicator, attrib.ToStr(val));
+                    run.Text = ReplaceToken(run.Text, indicator, attrib.ToStr(val));
                     continue;
                 }
 
@@ -216,15 +216,20 @@ namespace calnoVio.Report.Tools
                 ScFormatAttribute format = AttributeHelper.GetOnlyAttribute<ScFormatAttribute>(prop);
                 if (format != null)
                 {
-                    run.Text = run.Text.Replace(indicator, format.ToStr(val));
+                    run.Text = ReplaceToken(run.Text, indicator, format.ToStr(val));
                 }
                 else
                 {
-                    run.Text = run.Text.Replace(indicator, val.ToString());
+                    run.Text = ReplaceToken(run.Text, indicator, val.ToString());
                 }
             }
 
             return has_Matched;
+        }
+
+        private static string ReplaceToken(string text, string token, string value)
+        {
+            return Regex.Replace(text, Regex.Escape(token) + @"(?!\w)", m => value);
         }
 
         public static bool MatchDict(Dictionary<string, string> dict, Run run)
@@ -239,7 +244,7 @@ namespace calnoVio.Report.Tools
                 // appears twice is handled by its first match.
                 if (dict.TryGetValue(mat.Value, out val))
                 {
-                    text = text.Replace(mat.Value, val);
+                    text = ReplaceToken(text, mat.Value, val);
                     has_Matched = true;
                 }
             }
@@ -266,7 +271,7 @@ namespace calnoVio.Report.Tools
                 has_Matched = true;
                 string ph = mat.Groups[1].Value;
                 //Find unit type and set unit
-                run.Text = run.Text.Replace(mat.Value, UnitHelper.GetCurrentUnitDisplay(ph));
+                run.Text = ReplaceToken(run.Text, mat.Value, UnitHelper.GetCurrentUnitDisplay(ph));
                 mat = mat.NextMatch();
             }
 
@@ -358,19 +363,19 @@ namespace calnoVio.Report.Tools
                     {
                         List<double> list = val as List<double>;
                         if (list.Count > i)
-                            temp_SingleRow = temp_SingleRow.Replace(indicator, list[i].ToString(formatList[index_Format++]));
+                            temp_SingleRow = ReplaceToken(temp_SingleRow, indicator, list[i].ToString(formatList[index_Format++]));
                         else
                             //NOTE: if the list is not long enough, we do not throw an exception.
-                            temp_SingleRow = temp_SingleRow.Replace(indicator, "");
+                            temp_SingleRow = ReplaceToken(temp_SingleRow, indicator, "");
                     }
                     else if (val is List<Quantity>)
                     {
                         List<Quantity> list = val as List<Quantity>;
                         if (list.Count > i)
-                            temp_SingleRow = temp_SingleRow.Replace(indicator, list[i].Val.ToString(formatList[index_Format++]));
+                            temp_SingleRow = ReplaceToken(temp_SingleRow, indicator, list[i].Val.ToString(formatList[index_Format++]));
                         else
                             //NOTE: if the list is not long enough, we do not throw an exception.
-                            temp_SingleRow = temp_SingleRow.Replace(indicator, "");
+                            temp_SingleRow = ReplaceToken(temp_SingleRow, indicator, "");
                     }
                     else
                     {
@@ -417,10 +422,10 @@ namespace calnoVio.Report.Tools
                     }
 
                     if (list.Count > i)
-                        temp_SingleRow = temp_SingleRow.Replace(k, list[i]);
+                        temp_SingleRow = ReplaceToken(temp_SingleRow, k, System.Security.SecurityElement.Escape(list[i]));
                     else
                         //NOTE: if the list is not long enough, we do not throw an exception.
-                        temp_SingleRow = temp_SingleRow.Replace(k, "");
+                        temp_SingleRow = ReplaceToken(temp_SingleRow, k, "");
                 }
 
                 //Re-generate the row from the new string
