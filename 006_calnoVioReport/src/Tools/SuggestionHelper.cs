@@ -58,7 +58,7 @@ namespace calnoVio.Report.Tools
 
             var text = run.Text;
             // Widths are measured at minFontSize, not at the run's current size, and the font size
-            // is set only when text is cut.
+            // is set when text is cut or does not fit at the run's current size.
             var fontSize = minFontSize;
 
             //Preserve space for "..." at end
@@ -75,11 +75,16 @@ namespace calnoVio.Report.Tools
             }
 
             // The run keeps its full text if every character fits. Characters missing from the
-            // font's glyph map throw KeyNotFoundException.
+            // font's glyph map are counted as zero width.
+            var available = totalWidth;
             var sb = new StringBuilder(text.Length);
             for (var i = 0; i < text.Length; i++)
             {
-                idx = glyph.CharacterToGlyphMap[(int)text[i]];
+                if (!glyph.CharacterToGlyphMap.TryGetValue((int)text[i], out idx))
+                {
+                    sb.Append(text[i]);
+                    continue;
+                }
                 width = glyph.AdvanceWidths[idx] * fontSize;
                 totalWidth -= width;
                 if (totalWidth <= 0)
@@ -90,6 +95,8 @@ namespace calnoVio.Report.Tools
                 }
                 sb.Append(text[i]);
             }
+            if ((available - totalWidth) * run.FontSize / fontSize > available)
+                run.FontSize = minFontSize;
         }
     }
 }
