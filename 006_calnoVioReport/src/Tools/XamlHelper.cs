@@ -267,7 +267,7 @@ namespace calnoVio.Report.Tools
         }
         /// <summary>
         /// Finds the first cell holding a Paragraph with a Run whose text equals the tag exactly.
-        /// The loop casts every inline to Run, so a paragraph holding any other inline type throws.
+        /// Only inlines that are Run are compared; any other inline type is skipped.
         /// </summary>
         public static TableCell GetTableCellByTag(TableRow row, string tag)
         {
@@ -278,7 +278,7 @@ namespace calnoVio.Report.Tools
                     if (bl is Paragraph)
                     {
                         Paragraph p = bl as Paragraph;
-                        foreach (Run inl in p.Inlines)
+                        foreach (Run inl in p.Inlines.OfType<Run>())
                         {
                             if (inl.Text == tag)
                             {
