@@ -39,9 +39,9 @@ namespace calnoVio.Report
                 var mix = ObjectCache.Get<Mixture>(db.GetDesc(string.Format("{0}.scenario.i.Mixture", sc.Name)));
                 if (mfracEntryName == null)
                 {
-                    // With no entry name given, the default key is built from the model's own
-                    // name, while the mixture key above is built from the scenario name.
-                    mfracEntryName = string.Format("{0}.scenario.{1}.i.mfrac", scModel.Name, scModel.ModelKey);
+                    // With no entry name given, the default key is built from the scenario
+                    // name, like the mixture key above.
+                    mfracEntryName = string.Format("{0}.scenario.{1}.i.mfrac", sc.Name, scModel.ModelKey);
                 }
                 List<double> mfracList = db.GetList(mfracEntryName);
                 var mixCount = mix.Count;
@@ -439,8 +439,7 @@ namespace calnoVio.Report
                         else if (sc.PipeModel == "iflow")
                         {
                             // An "iflow" scenario must carry an IFlowObj. Any other object aborts
-                            // the whole loop through the outer catch, which leaves streamList
-                            // partly filled.
+                            // the whole loop through the outer catch, which logs and rethrows it.
                             var capObj = sc.CapObj as IFlowObj;
                             if (capObj == null)
                                 throw new ApplicationException(string.Format("Expect iflow object, but get {0}, for {1}",
@@ -474,10 +473,7 @@ namespace calnoVio.Report
                         else
                         {
                             log.InfoFormat("Unknown pipe model <{0}> for <{1}>", sc.PipeModel, sc.Name);
-                            // One unknown pipe model ends generation at once with an empty string.
-                            // No batch runs for the scenarios already queued, and progress is not
-                            // reported.
-                            return "";
+                            continue;
                         }
 
                         streamList.Add(worker);
@@ -486,7 +482,8 @@ namespace calnoVio.Report
             }
             catch (Exception ex)
             {
-                log.Info("Error in GenerateStreams");
+                log.Error("Error in GenerateStreams", ex);
+                throw;
             }
             #endregion open 
 
@@ -622,7 +619,7 @@ namespace calnoVio.Report
                         else
                         {
                             log.InfoFormat("Unknown pipe model <{0}> for <{1}>", sc.PipeModel, sc.Name);
-                            return "";
+                            continue;
                         }
 
                         streamList.Add(worker);
@@ -631,7 +628,8 @@ namespace calnoVio.Report
             }
             catch (Exception ex)
             {
-                log.Info("Error in GenerateStreams");
+                log.Error("Error in GenerateStreams", ex);
+                throw;
             }
             #endregion open 
 
@@ -738,9 +736,8 @@ namespace calnoVio.Report
                         else
                         {
                             log.InfoFormat("Unknown pipe model <{0}> for <{1}>", sc.PipeModel, sc.Name);
-                            // An unknown model stops the pass here. Scenarios already visited keep
-                            // their new CapStream, and later ones keep whatever they had before.
-                            return "";
+                            // A scenario with an unknown model keeps whatever CapStream it had.
+                            continue;
                         }
 
                         sc.CapStream = strm;

@@ -127,17 +127,32 @@ namespace Report.Tests
             Assert.Equal("MIX1", SuperHelper.Db.GetDesc("SC1-G-IN.strm.i.Chem"));
         }
 
-        [Fact]
-        public void DiscussionListStreamsGoOnPastACapacityModelThatHasNoStream()
+        // A user-specified flow has no inlet stream; the pipe case after it still gets one.
+        private static string UserFlowThenPipe()
         {
-            SuperHelper.SetDb(MakeProject());
+            string project = MakeProject();
+            SuperHelper.SetDb(project);
             SuperHelper.SetIBank(Installation.Id);
             SuperHelper.SetTBank(Installation.Tpp);
             ProjectHelper.Project = new Project(false);
-            var pairs = ProjectHelper.Project.PRVList.Single().ScenarioPairList;
-            // A user-specified flow has no inlet stream; the pipe case after it still gets one.
-            pairs.Add(new ScenarioPair(null, new CapacityScenario("SC1", "userflow", true)));
-            pairs.Add(new ScenarioPair(null, new CapacityScenario("SC1", "pipeg", true)));
+            foreach (string model in new[] { "userflow", "pipeg" })
+                ProjectHelper.Project.PRVList.Single().ScenarioPairList.Add(new ScenarioPair(null, new CapacityScenario("SC1", model, true)));
+            return project;
+        }
+
+        [Fact]
+        public void StreamGenerationGoesOnPastACapacityModelThatHasNoStream()
+        {
+            string project = UserFlowThenPipe();
+
+            Assert.Equal("", new Worker(Args(project), Background(), new DoWorkEventArgs(null)).GenerateStreams(true));
+            Assert.Equal(400, SuperHelper.Db.GetVal("SC1-G-IN.strm.i.temp"));
+        }
+
+        [Fact]
+        public void DiscussionListStreamsGoOnPastACapacityModelThatHasNoStream()
+        {
+            UserFlowThenPipe();
 
             Assert.Equal("", calnoVio.Report.Reports.SpreadSheets.SYRAVIODiscussionListHelper.GenerateStreams(true));
             Assert.Equal(400, SuperHelper.Db.GetVal("SC1-G-IN.strm.i.temp"));
