@@ -161,7 +161,7 @@ namespace calnoVio.Report
                     }
 
                     ibank = HasBankFile(tempibank);
-                    if (ibank == null && args.lanneTec)
+                    if (ibank == null)
                     {
                         tempibank = Path.Combine(Path.GetDirectoryName(args.InputFull), Path.GetFileNameWithoutExtension(args.InputFull) + ".ID");
                         ibank = HasBankFile(tempibank);
@@ -188,7 +188,7 @@ namespace calnoVio.Report
                     }
 
                     tppbank = HasBankFile(temptlbank);
-                    if (tppbank == null && args.lanneTec)
+                    if (tppbank == null)
                     {
                         temptlbank = Path.Combine(Path.GetDirectoryName(args.InputFull), Path.GetFileNameWithoutExtension(args.InputFull) + ".TPP");
                         tppbank = HasBankFile(temptlbank);

@@ -182,7 +182,23 @@ namespace Report.Tests
 
             string result = new Worker().DoWork(args, Background(), new DoWorkEventArgs(null));
 
-            Assert.Equal($"Cannot find index bank <{args.IBankFullPath}> for the file <{args.FileName}>!", result);
+            string lastTried = Path.Combine(Path.GetDirectoryName(typeof(Worker).Assembly.Location), "SC6.ID");
+            Assert.Equal($"Cannot find index bank <{lastTried}> for the file <{args.FileName}>!", result);
+        }
+
+        [Fact]
+        public void ReportFindsTheIndexBankBesideTheProject()
+        {
+            ReportArgs args = Args(MakeProject());
+            args.isService = true;
+            args.IBankFullPath = Path.Combine(Installation.Root, "NONE.ID");
+            args.TBankFullPath = Path.Combine(Installation.Root, "NONE.TPP");
+            File.Copy(Installation.Id, Path.ChangeExtension(args.InputFull, ".ID"));
+
+            string result = new Worker().DoWork(args, Background(), new DoWorkEventArgs(null));
+
+            string lastTried = Path.Combine(Path.GetDirectoryName(typeof(Worker).Assembly.Location), "SC6.TPP");
+            Assert.Equal($"Cannot find tpp bank <{lastTried}> for the file <{args.FileName}>!", result);
         }
 
         /// <summary>
