@@ -144,7 +144,7 @@ namespace calnoVio.Report
                     //look under the SC6.ID folder if can't find it
                     if (!File.Exists(fileID))
                     {
-                        if (args.lanneTec)
+                        if (!args.lanneTec)
                         {
                             fileID = Path.Combine(Path.GetDirectoryName(args.InputFull), Path.GetFileNameWithoutExtension(args.InputFull) + ".ID");
                             if (!File.Exists(fileID))
@@ -159,7 +159,7 @@ namespace calnoVio.Report
                     }
                     if (!File.Exists(fileTPP))
                     {
-                        if (args.lanneTec)
+                        if (!args.lanneTec)
                         {
                             fileTPP = Path.Combine(Path.GetDirectoryName(args.InputFull), Path.GetFileNameWithoutExtension(args.InputFull) + ".TPP");
                             if (!File.Exists(fileTPP))
@@ -437,7 +437,7 @@ namespace calnoVio.Report
                                     tempDp = CVLH.GenerateReport();
                                     string strHeader = deviceStr + " - Mechanical Data";
                                     this.pageWrapperList.Add(new PageWrapper(tempDp, strHeader, 4));
-                                    if (hasMass)
+                                    if (hasMass && !hasRD)
                                     {
                                         foreach (PageWrapper pageWrapper in GenerateVisioPidPages(piping))
                                         {
@@ -512,6 +512,7 @@ namespace calnoVio.Report
                         foreach (Site site in ProjectHelper.Project.SiteList)
                         {
                             string strSiteKey = string.Format("{0}.site.i.fx", site);
+                            pidFound = false;
                             if (ScObj.SuperHelper.Db.GetList(strSiteKey).Count > 0)
                             {
                                 pidFound = true;
