@@ -114,6 +114,35 @@ namespace ReportSheets.Tests
             }
         }
 
+        /// <summary>
+        /// A template with no device tags leaves [Discharge_To] without a value, and a vessel note
+        /// of 300 characters takes the long-value path for [Vessel_Notes], which the template lacks.
+        /// </summary>
+        [Fact]
+        public void WordReportKeepsTheBodyWhenALongValueHasNoTag()
+        {
+            string project = MakeProject();
+            var db = new DBManager(project);
+            db.SetVarEntry("V1.vessel.i.MaxNotes", 1, "MaxNotes");
+            db.SetVarEntryDesc("V1.vessel.i.note.0", new string('n', 300));
+            db.SaveFile();
+            string template = Path.Combine(Installation.Root, "Plain.docx");
+            using (var doc = WordprocessingDocument.Create(template, WordprocessingDocumentType.Document))
+            {
+                doc.AddMainDocumentPart().Document = new W.Document(new W.Body(Paragraph("Scenario [Scenario_Connectivity]")));
+            }
+            string outDir = Path.Combine(Installation.Root, "plain");
+            Directory.CreateDirectory(outDir);
+
+            new calnoVio.WordReportGenerator.WordReportGenerator().GenerateWordReport(new List<string> { project }, outDir,
+                new List<object> { "SC1" }, template, Background(), new DoWorkEventArgs(null));
+
+            using (var doc = WordprocessingDocument.Open(Path.Combine(outDir, "SC1.docx"), false))
+            {
+                Assert.Equal("Scenario SC1", doc.MainDocumentPart.Document.Body.InnerText);
+            }
+        }
+
         private static W.Paragraph Paragraph(string text)
         {
             return new W.Paragraph(new W.Run(new W.Text(text) { Space = SpaceProcessingModeValues.Preserve }));

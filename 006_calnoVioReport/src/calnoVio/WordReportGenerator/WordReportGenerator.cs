@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using calnoVio.ScObj;
 using calnoVio.ReportCommon;
@@ -575,7 +576,7 @@ namespace calnoVio.WordReportGenerator
                                 else if (ele.fieldName == "[Author]")
                                     ele.replaceBy = scenarioVesselRd.author;
                                 else if (ele.fieldName == "[Discharge_To]")
-                                    ele.replaceBy = scenarioVesselRd.DischargeTo;
+                                    ele.replaceBy = scenarioVesselRd.DischargeTo ?? "";
                                 else if (ele.fieldName == "[Vessel_Notes]")
                                     ele.replaceBy = scenarioVesselRd.VesselNotes;
                             }
@@ -610,12 +611,14 @@ namespace calnoVio.WordReportGenerator
                             }
                             else
                             {
-                                myRange.Find.Execute(ele.tagName, Type.Missing, Type.Missing, Type.Missing,
+                                if (myRange.Find.Execute(ele.tagName, Type.Missing, Type.Missing, Type.Missing,
                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                                    Type.Missing);
-                                myRange.Delete();
-                                myRange.Text = ele.replaceBy;
+                                    Type.Missing))
+                                {
+                                    myRange.Delete();
+                                    myRange.Text = ele.replaceBy;
+                                }
                             }
 
                             // Body tags are searched in their original "<-...>" form. Header and
@@ -655,7 +658,7 @@ namespace calnoVio.WordReportGenerator
                             }
                         }
 
-                        foreach (Table table in doc.Tables)
+                        foreach (Table table in doc.Tables.Cast<Table>().ToList())
                         {
                             if (bkWorker.CancellationPending)
                             {
