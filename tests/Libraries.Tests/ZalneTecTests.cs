@@ -29,6 +29,29 @@ namespace Libraries.Tests
         }
 
         [Fact]
+        public void RuptureDiskImport_ListsTheDisksOfTheChosenSource()
+        {
+            var vm = new ReliefDeviceImportVM(Library.DeviceType.RD);
+            var disks = vm.Data.Clone();
+            var disk = disks.NewRow();
+            disk["ID"] = 1;
+            disk["Manufacturer"] = 1;
+            disk["ManID"] = 1;
+            disk["Name"] = "Maker";
+            disk["Model"] = "D1";
+            foreach (var column in new[] { "Size", "Area", "Krg", "Krl", "Krgl", "CCF" })
+                disk[column] = 1.0;
+            disk["Phase"] = "g";
+            disk["Source"] = "NB-18";
+            disks.Rows.Add(disk);
+            vm.Data = disks;
+
+            vm.IsNB18 = true;
+
+            Assert.Equal("D1", Assert.Single(vm.RDData).Model);
+        }
+
+        [Fact]
         public void ImportPRVBackP_LoadsModelsAndCurves()
         {
             var vm = new ImportPRVBackPVM();

@@ -32,8 +32,8 @@ namespace zalneTec.App
             set
             {
                 isManufacturer = value;
-                // Rebuilds PRVData and the manufacturer list from Data; this does nothing until
-                // Data has been loaded.
+                // Rebuilds PRVData (RDData for rupture disks) and the manufacturer list from Data;
+                // this does nothing until Data has been loaded.
                 FilterManufacturers();
             }
         }
@@ -174,7 +174,8 @@ namespace zalneTec.App
             Stopwatch sw = new Stopwatch();
             sw.Start();
             DataTable dt = dv.ToTable();
-            // PRVData is always built as PRV rows here, even when Type is RD.
+            // PRVData is built for PRV devices and RDData for rupture disks.
+            if (Type == Library.DeviceType.PRV)
             PRVData = dt.AsEnumerable().Select(rw => new Library.PRV
             {
                 ID = Convert.ToInt64(rw["ID"]),
@@ -194,6 +195,23 @@ namespace zalneTec.App
                 Source = Convert.ToString(rw["Source"]),
                 FlowBasis = Convert.ToString(rw["FlowBasis"])
             }).ToList();
+            else
+            RDData = dt.AsEnumerable().Select(rw => new Library.RD
+            {
+                ID = Convert.ToInt64(rw["ID"]),
+                manuf = Convert.ToString(rw["Name"]),
+                Model = Convert.ToString(rw["Model"]),
+                Area = Convert.ToDouble(rw["Area"]),
+                Size = Convert.ToDouble(rw["Size"]),
+                Krg = Convert.ToDouble(rw["Krg"]),
+                Krl = Convert.ToDouble(rw["Krl"]),
+                Krgl = Convert.ToDouble(rw["Krgl"]),
+                Phase = Convert.ToString(rw["Phase"]),
+                Material = Convert.ToString(rw["Material"]),
+                CCF = Convert.ToDouble(rw["CCF"]),
+                Comment = Convert.ToString(rw["Comment"]),
+                Source = Convert.ToString(rw["Source"])
+            }).ToList();
             // Distinct (ManID, Name) pairs from the source-filtered rows, with a "-1" no-filter
             // row added in front to match SelectedManufacturer.
             Manufacturers = dv.ToTable(true, "ManID", "Name");
@@ -205,13 +223,13 @@ namespace zalneTec.App
             ms = sw.ElapsedMilliseconds;
             // The first device is selected automatically so the certification panel is never left
             // showing a device from the previous list.
-            if (PRVData.Count > 0)
+            if (Type == Library.DeviceType.PRV && PRVData.Count > 0)
             {
                 SelectedItem = PRVData[0];
                 OnPropertiesChanged("SelectedItem");
             }
 
-            OnPropertiesChanged("Stats", "PRVData", "Manufacturers");
+            OnPropertiesChanged("Stats", "PRVData", "RDData", "Manufacturers");
         }
         string selectedModel;
         public string SelectedModel
@@ -421,6 +439,12 @@ namespace zalneTec.App
             DataView dv = new DataView(Data);
             // A true seed lets each filter be appended with AND.
             dv.RowFilter = " 1 = 1 ";
+            string sourceFilter = " 0 = 1 ";
+            if (isManufacturer)
+                sourceFilter += " OR Source ='Manufacturers' ";
+            if (isNB18)
+                sourceFilter += " OR Source ='NB-18' ";
+            dv.RowFilter += " AND (" + sourceFilter + ")";
 
             if (!string.IsNullOrEmpty(man_id) && man_id != "-1")
                 dv.RowFilter += " AND Manufacturer = " + man_id;
