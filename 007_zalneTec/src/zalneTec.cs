@@ -169,6 +169,7 @@ namespace zalneTec
                     offset += count;
                     cs.Write(data, 0, count);
                 } while (count > 0);
+                cs.FlushFinalBlock();
             }
             catch (Exception e)
             {
@@ -179,8 +180,7 @@ namespace zalneTec
             {
                 if (cs != null)
                 {
-                    cs.FlushFinalBlock();
-                    cs.Close();
+                    try { cs.Close(); } catch { }
                 }
                 if (fsDencrypt != null)
                     fsDencrypt.Close();
@@ -327,6 +327,7 @@ namespace zalneTec
         static DataTable dtRuptureDisk;
         static DataTable dtBackpressure;
         static SQLiteConnection dbConnection;
+        static DeviceType dataType;
         DeviceType Type;
 
         public enum DeviceType
@@ -427,6 +428,7 @@ namespace zalneTec
                 da.SelectCommand = comm;
                 dtData = new DataTable();
                 da.Fill(dtData);
+                dataType = type;
 
 
                 comm = new SQLiteCommand();
@@ -609,7 +611,7 @@ namespace zalneTec
 
         public DataTable getData(string manID, string model, int source = -1, DeviceType type = DeviceType.PRV)
         {
-            if (dtData == null || this.Type != type)
+            if (dtData == null || dataType != type)
             {
                 LoadData(true, false, false, -1, source, type);
             }

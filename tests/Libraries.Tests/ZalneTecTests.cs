@@ -16,6 +16,16 @@ namespace Libraries.Tests
             Assert.Contains("Address", manufacturers.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
         }
 
+        [Fact]
+        public void Library_GivesTheDeviceDataOfTheTypeAskedFor()
+        {
+            new Library(true, type: Library.DeviceType.RD);
+
+            var prv = new Library().getData("-1", "", 0, Library.DeviceType.PRV);
+
+            Assert.Contains("Inlet", prv.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+        }
+
         [Theory]
         [InlineData(Library.DeviceType.PRV)]
         [InlineData(Library.DeviceType.RD)]
