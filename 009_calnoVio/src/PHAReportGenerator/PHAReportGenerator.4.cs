@@ -37,8 +37,8 @@ namespace PHAReportGenerator
         {
             // Per-sheet tables are built first, then the optional chapters, then the node PDF,
             // table of contents, footers, copy beside the workbook and watermark, in that order.
-            // Any exception anywhere is swallowed, so a failure leaves whatever files were already
-            // written and ends the report without a message.
+            // Any exception anywhere is passed on to the caller, so a failure leaves whatever files
+            // were already written and ends the report with the error.
             try
             {
                 CreateFontSelectors();
@@ -576,12 +576,12 @@ namespace PHAReportGenerator
                     if (_PHAWorkBook.Path != "")
                     {
                         // The copy goes into the folder returned by GetFolder under the workbook
-                        // name with a .pdf extension. File.Copy fails if that file already exists,
-                        // and the empty catch then leaves addTocPath pointing at the generated
+                        // name with a .pdf extension. An existing file is overwritten; if the copy
+                        // fails, the empty catch leaves addTocPath pointing at the generated
                         // file.
                         string excelPath = System.IO.Path.Combine(calnoVio.Base.Path.GetFolder(), _PHAWorkBook.Name);
                         excelPath = excelPath.Replace(System.IO.Path.GetExtension(excelPath), ".pdf");
-                        File.Copy(addTocPath, excelPath);
+                        File.Copy(addTocPath, excelPath, true);
                         addTocPath = excelPath;
                     }
                 }
@@ -604,6 +604,7 @@ namespace PHAReportGenerator
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
