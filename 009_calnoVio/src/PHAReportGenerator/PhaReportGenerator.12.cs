@@ -31,9 +31,9 @@ namespace PHAReportGenerator
             {
             if (_reportOptions.IncludeMocReview == true)
                 {
-                // FileMode.Append creates the file if it does not exist and otherwise writes after
+                // FileMode.Create creates the file if it does not exist and otherwise discards
                 // any bytes already in it.
-                using (FileStream _fsMOCReview = new FileStream(_reportOptions.mocReviewPdf, FileMode.Append))
+                using (FileStream _fsMOCReview = new FileStream(_reportOptions.mocReviewPdf, FileMode.Create))
                     {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, _fsMOCReview, 850, 1100);
 
