@@ -29,9 +29,9 @@ namespace PHAReportGenerator
         private void GenerateProjectScope()
         {
            
-            // FileMode.Append creates the file if it is missing, so a scope file always exists
-            // after this point until it is deleted below.
-            using (FileStream msReport = new FileStream(_reportOptions.projectScopePdf, FileMode.Append))
+            // FileMode.Create creates the file or empties an existing one, so a scope file always
+            // exists after this point until it is deleted below.
+            using (FileStream msReport = new FileStream(_reportOptions.projectScopePdf, FileMode.Create))
             {
                 CreatePdfDoc(ref _pdfDoc, ref _writer, msReport, 850, 1100);
 
@@ -136,8 +136,8 @@ namespace PHAReportGenerator
                         }
                         else
                         {
-                            // The file was opened in Append mode, so it may already exist; the
-                            // stream is closed before the delete so the file is not held open.
+                            // The stream is closed before the delete so the file is not held
+                            // open.
                             msReport.Close();
                             System.IO.File.Delete(_reportOptions.projectScopePdf);
                         }
@@ -150,9 +150,22 @@ namespace PHAReportGenerator
 
                     #endregion
                 }
-                catch
+                catch (Exception ex)
                 {
-                    //was not able to add (problem with the data)
+                    //was not able to add (problem with the data); the partial file is removed
+                    Trace.WriteLine(ex);
+                    try
+                    {
+                        if (_pdfDoc.IsOpen())
+                            _pdfDoc.Close();
+                    }
+                    catch (Exception closeEx)
+                    {
+                        Trace.WriteLine(closeEx);
+                    }
+                    msReport.Close();
+                    System.IO.File.Delete(_reportOptions.projectScopePdf);
+                    projectScopePages = 0;
                 }
             }
         }
