@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using ClosedXML.Excel;
 using iTextSharp.text.pdf;
 using PHAReportGenerator;
 using Xunit;
@@ -61,6 +62,41 @@ namespace PHA.Tests
             Assert.Contains(@"Assessment Type: HAZOP \(Revision1\)", text);
             Assert.Contains(reader.NumberOfPages + " of " + reader.NumberOfPages, text);
             Assert.True(reader.NumberOfPages >= 3);
+            File.Delete(report);
+        }
+
+        [Fact]
+        public void OverallAttendanceListsAttendeesEnteredWithoutSession()
+        {
+            string dir = Samples.NewFolder();
+            string study = Samples.PhaGlobalStudy(dir);
+            using (var book = new XLWorkbook(study))
+            {
+                var attendees = book.AddWorksheet("attendees");
+                attendees.Cell(1, 2).Value = "Ann";
+                attendees.Cell(2, 2).Value = "Bob";
+                foreach (int row in new[] { 1, 2 })
+                {
+                    attendees.Cell(row, 5).Value = "Full";
+                    attendees.Cell(row, 9).Value = "Reactor";
+                }
+                book.Save();
+            }
+            string overall = Path.Combine(dir, "Overall.pdf");
+            var options = new PHAReportOptions
+            {
+                NodesToPrint = new ArrayList { "Reactor" },
+                CoverPage = new CoverPageOptions { CustomLogo = "" },
+                IncludeOverallAttendance = true,
+                overallAttendancePdf = overall,
+                ReportOrder = new ArrayList { new PageCorrespondance { Title = "Overall Attendance", Tag = "OverallAttendance", FileName = overall } }
+            };
+            string report = null;
+            Samples.RunSta(() => report = new PhaReportGenerator().GenerateReport(study, options, Worker(new List<string>())));
+
+            string text = Samples.PdfText(new PdfReader(report));
+            Assert.Contains("Overall Attendance Sheet Summary", text);
+            Assert.Contains("Bob", text);
             File.Delete(report);
         }
     }

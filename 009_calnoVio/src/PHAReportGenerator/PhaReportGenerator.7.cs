@@ -136,10 +136,9 @@ namespace PHAReportGenerator
             foreach (DataRow dr in sorted.Rows)
             {
 
-                // An empty Session marks that no table exists yet. If the first sorted row has a
-                // blank session, Session stays "" and the next row starts another table under the
-                // same name.
-                if (Session == "")
+                // An empty DataSet marks that no table exists yet. Rows with a blank session sort
+                // first and are gathered into table "1" like any other session.
+                if (ds.Tables.Count == 0)
                 {
                     Session = dr["Session"].ToString();
                     ds.Tables.Add(t.ToString());
