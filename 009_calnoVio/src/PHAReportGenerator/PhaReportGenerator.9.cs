@@ -17,9 +17,9 @@ namespace PHAReportGenerator
         {
             if (_reportOptions.IncludeOverallAttendance)
             {
-                // FileMode.Append opens an existing file or creates a new one, and writing starts
-                // at its end.
-                using (var stream = new FileStream(_reportOptions.overallAttendancePdf, FileMode.Append))
+                // FileMode.Create creates the file if it does not exist and otherwise discards
+                // any bytes already in it.
+                using (var stream = new FileStream(_reportOptions.overallAttendancePdf, FileMode.Create))
                 {
                     bool nodataFound = true;
 
@@ -390,12 +390,12 @@ namespace PHAReportGenerator
                                         PdfReader reader = new PdfReader(file);
                                         int n = reader.NumberOfPages;
                                         // pageOffset starts at 1 and grows with each copied file,
-                                        // and userFilesPages adds its running value each time. For
+                                        // and userFilesPages is set to the pages copied so far. For
                                         // example, 3 existing pages, a 1-page cover and a 2-page
                                         // document give offsets 4, 5 and 7, so userFilesPages
-                                        // grows by 16.
+                                        // ends at 6.
                                         pageOffset = pageOffset + reader.NumberOfPages;
-                                        userFilesPages = userFilesPages + pageOffset;
+                                        userFilesPages = pageOffset - 1;
 
                                         for (int i = 1; i <= n; i++)
                                         {
