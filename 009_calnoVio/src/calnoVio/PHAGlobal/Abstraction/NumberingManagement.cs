@@ -321,7 +321,7 @@ namespace calnoVio.PHAGlobal.Abstraction
             // read moves there.
             if (SheetManagement.IsMerged(book, sheet, row, parentNodeColumn.location - 2))
             {
-                row = ((CellRange)SheetManagement.GetCell(book, row, parentNodeColumn.location - 2)).GetMergedRanges()[0].TopRowIndex;
+                row = ((CellRange)book.Worksheets[sheet][row, parentNodeColumn.location - 2]).GetMergedRanges()[0].TopRowIndex;
             }
 
             string parentNumber = SheetManagement.GetCellTextFromSheet(book, sheet, row, parentNodeColumn.location - 2);
