@@ -77,9 +77,10 @@ namespace calnoVio.PHAGlobal.Abstraction
             else
             {
                 var ws = book.Worksheets[node.Name];
-                // Unlike the all-sheets branch, lastrow is not checked for -1 here, so an empty
-                // sheet yields a range ending at row -1.
+                // As in the all-sheets branch, -1 means the sheet has no existing cells, so there
+                // is nothing to recalculate.
                 int lastrow  = GetLastUsedRowInSheet(book, book.Worksheets.IndexOf(ws));
+                if (lastrow == -1) return;
                 if (!RiskLevelOnly)
                 {
                     foreach (var column in node.Columns.Where(c => c.IsNumberingColumn == false).OrderBy(nc => nc.location).ToList())
