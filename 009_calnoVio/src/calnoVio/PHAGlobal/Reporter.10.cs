@@ -405,18 +405,18 @@ namespace calnoVio.PHAGlobal
 								// The background comes from the sibling column named with a "_BG"
 								// suffix, holding an HTML colour string such as "#FFFFFF". An
 								// error here or in the row-span lookup is caught below and that
-								// cell is skipped.
+								// cell is written without span or colour.
 								BaseColor color = new BaseColor(System.Drawing.ColorTranslator.FromHtml(DatarowHolder.Cells[theGrid.Columns[DataCell.ColumnIndex].Name + "_BG"].Value.ToString()));
 								tableCell.BackgroundColor = color;
 								tableData.AddCell(tableCell);
 							}
 						}
 					}
-					catch (Exception exception) { string err = exception.Message; }
+					catch (Exception exception) { string err = exception.Message; tableData.AddCell(new PdfPCell(_contentSelectorNormal.Process(Convert.ToString(DataCell.Value)))); }
 				}
 			}
 
-			using (var fs = new FileStream("C:\\cor\\nodes\\" + nodename + ".pdf", FileMode.Append))
+			using (var fs = new FileStream("C:\\cor\\nodes\\" + nodename + ".pdf", FileMode.Create))
 			{
 				// The document is bound to the file before the page size is changed and before
 				// NewPage, so the first page drawn uses the 1700 x 1100 size and the 25-point
