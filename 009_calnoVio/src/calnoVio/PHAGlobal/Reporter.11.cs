@@ -583,7 +583,7 @@ namespace calnoVio.PHAGlobal
                                 {
                                     if ((row == dt.Rows.Count - 1) && string.IsNullOrEmpty(ColumnValTest))
                                     {
-                                        dt.Rows[rowCounter][dc.ColumnName + "Rows"] = 1;
+                                        dt.Rows[rowCounter][dc.ColumnName + "Rows"] = count;
                                         dt.Rows[row][dc.ColumnName + "Rows"] = 1;
                                         rowCounter = row;
                                     }
@@ -757,8 +757,10 @@ namespace calnoVio.PHAGlobal
                     hasNumbering = true;
                 }
 
-                // The node is matched by exact name against the Node cell text passed in.
-                StudyNode node = GlobalClasses.CurrentStudy.Nodes.Where(x => x.Name.Equals(NodeName)).FirstOrDefault();
+                // The node is matched against the Node cell text passed in, either by exact name
+                // or by "Name: Description" as written when a description exists.
+                StudyNode node = GlobalClasses.CurrentStudy.Nodes.Where(x => x.Name.Equals(NodeName) ||
+                    (!string.IsNullOrEmpty(x.Info?.Description) && (x.Name + ": " + x.Info.Description).Equals(NodeName))).FirstOrDefault();
                 if (node != null)
                 {
                     NodeColumn nc = node.Columns.Where(x => x.Name.Equals(columnName)).FirstOrDefault();
