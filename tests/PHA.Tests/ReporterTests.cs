@@ -58,6 +58,23 @@ namespace PHA.Tests
             Assert.Contains("AdvertPage", encryptedText);
         }
 
+        [Fact]
+        public void OnePageReportGetsItsAdAndIsEncrypted()
+        {
+            string dir = Samples.NewFolder();
+            string project = Samples.PsmProProject(dir);
+            string report = Samples.AdPdf(Samples.NewFolder());
+            Samples.RunSta(() =>
+            {
+                Reporter.GetNodesList(project);
+                Reporter.EncryptPDF(report, "<?xml version=\"1.0\"?><ads><list><ad><file>" + Samples.AdPdf(dir) + "</file></ad></list></ads>");
+            });
+
+            var encrypted = new PdfReader(report);
+            Assert.True(encrypted.IsEncrypted());
+            Assert.Equal(2, encrypted.NumberOfPages);
+        }
+
         private static string Bookmarks(PdfReader reader)
         {
             var xml = new StringWriter();

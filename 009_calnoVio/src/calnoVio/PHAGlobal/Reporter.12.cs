@@ -393,7 +393,7 @@ namespace calnoVio.PHAGlobal
                         // Pages before the position are copied first, then the whole ad, then the
                         // rest, so the ad begins at page "position". A position above the page
                         // count yields no trailing pages.
-                        for (int k = 1; k < position; k++)
+                        for (int k = 1; k < position && k <= docMain.NumberOfPages; k++)
                         {
                             writer.AddPage(writer.GetImportedPage(docMain, k));
                         }
@@ -424,14 +424,13 @@ namespace calnoVio.PHAGlobal
 
         private static List<int> GenerateAdLocations(int totalPages, int numRandomPages)
         {
-            // Caps the ad count at one per five pages, so 23 pages allow at most 4 ads and a zero
-            // ad count stays zero.
-            numRandomPages = Math.Min(numRandomPages, totalPages / 5);
-            // Under five pages exactly one ad position is produced, even when no ads were parsed.
-            // Then ads[0] in AddAds is out of range and the caller's empty catch stops the
-            // remaining steps.
+            // Caps the ad count at one per five pages (at least one), so 23 pages allow at most 4
+            // ads and a zero ad count stays zero.
+            numRandomPages = Math.Min(numRandomPages, Math.Max(totalPages / 5, 1));
+            // Under five pages at most one ad position is produced, and none when no ads were
+            // parsed.
             if (totalPages < 5)
-                numRandomPages = 1;
+                numRandomPages = Math.Min(numRandomPages, 1);
             Random rnd = new Random();
             List<int> randomNumbers = new List<int>();
             // The random numbers are only counted and sorted; their values never reach the
