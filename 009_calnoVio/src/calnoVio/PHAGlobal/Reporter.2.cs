@@ -37,15 +37,18 @@ namespace calnoVio.PHAGlobal
                     var height = Reporter.options.Paperoptions.PaperHeight;
                     var tmpDataSet = new DataSet();
                     var dt = new DataTable();
-                    // Each pass builds a fresh table, so only the column set of the last selected
-                    // node stays in dt for the category loop below. Protocol and Audit always come
-                    // first, and the per-node columns start at index 2.
+                    // The column sets of all selected nodes are merged into dt for the category
+                    // loop below. Protocol and Audit always come first, and the per-node columns
+                    // start at index 2.
                     foreach (var ele in options.nodes)
                     {
                         var node = GlobalClasses.CurrentStudy.Nodes.First(x => x.Name.Equals(ele));
-                        dt = new DataTable();
-                        dt.Columns.Add(new DataColumn() { ColumnName = "Protocol" });
-                        dt.Columns.Add(new DataColumn() { ColumnName = "Audit" });
+                        if (dt.Columns.Count == 0)
+                        {
+                            dt = new DataTable();
+                            dt.Columns.Add(new DataColumn() { ColumnName = "Protocol" });
+                            dt.Columns.Add(new DataColumn() { ColumnName = "Audit" });
+                        }
                         foreach (var item in node.Columns)
                         {
                             // Duplicate names, the "#" column and the category column are skipped.
@@ -195,11 +198,11 @@ namespace calnoVio.PHAGlobal
             string column = colName;
 
             bool isRisk = false;
-            if (column.Contains("#"))
+            if (column.EndsWith(" #"))
             {
                 isRisk = true;
-                // Only the text before the first space is matched against the column names.
-                column = column.Split(' ')[0];
+                // The trailing " #" is removed before matching against the column names.
+                column = column.Substring(0, column.Length - 2);
             }
 
             var issueColNum = sn.Columns.Where(x => x.Name.Equals(column)).FirstOrDefault();
@@ -231,8 +234,10 @@ namespace calnoVio.PHAGlobal
 
                     DataTable dt = GlobalClasses.CurrentStudy.LookupData.Tables["Category"];
 
-                    // With no category table or no category rows, the file stays open without
-                    // content and the path is still returned.
+                    // With no category table or no category rows, nothing is written and the
+                    // section is reported as failed.
+                    if (dt == null || dt.Rows.Count == 0)
+                        return new ReportSection() { PDFFilename = "", Section = Translation.GetString("chkFindingSummary") };
                     if (dt != null)
                     {
                         int catCount = dt.Rows.Count;
@@ -304,7 +309,7 @@ namespace calnoVio.PHAGlobal
                                 // This reads the category column from row 0 to the last used row.
                                 // ExistingCells skips cells that were never created, so they are
                                 // never counted.
-                                var usedRowsInColumn = GlobalClasses.CurrentStudy.book.Worksheets[node.Name].Range.FromLTRB(nodeAccessCol.location - 1, 0, nodeAccessCol.location - 1, SheetManagement.GetLastUsedRowInSheet(GlobalClasses.CurrentStudy.book, GlobalClasses.CurrentStudy.book.Worksheets.IndexOf(GlobalClasses.CurrentStudy.book.Worksheets[node.Name])))
+                                var usedRowsInColumn = nodeAccessCol == null ? Enumerable.Empty<ExcelApp.Cell>() : GlobalClasses.CurrentStudy.book.Worksheets[node.Name].Range.FromLTRB(nodeAccessCol.location - 1, 0, nodeAccessCol.location - 1, SheetManagement.GetLastUsedRowInSheet(GlobalClasses.CurrentStudy.book, GlobalClasses.CurrentStudy.book.Worksheets.IndexOf(GlobalClasses.CurrentStudy.book.Worksheets[node.Name])))
                                     .ExistingCells;
                                 foreach (DataRow row in dt.Rows)
                                 {
