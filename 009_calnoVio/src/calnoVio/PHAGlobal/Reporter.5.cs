@@ -141,6 +141,8 @@ namespace calnoVio.PHAGlobal
                         colList.AddRange(intList.ConvertAll(Convert.ToString));
                         break;
                 }
+                for (int i = 0; i < colList.Count; i++)
+                    temp.Columns[colList[i]].SetOrdinal(temp.Columns.Count - 1);
                 return temp;
             }
             catch (Exception)
