@@ -616,9 +616,8 @@ namespace calnoVio.PHAGlobal
                             // overwrites the earlier PDF.
                             reportSection.PDFFilename = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, ToValidFileName(nd.Name) + ".pdf");
                             reportSection.Section = nd.Name;
-                            // The section is recorded before the PDF is written, so a node whose
-                            // PDF build fails and is retried can appear twice in the returned
-                            // list.
+                            // The section is recorded before the PDF is written and is taken out
+                            // again if the PDF build fails.
                             tempSections.Add(reportSection);
 
 
@@ -705,23 +704,19 @@ namespace calnoVio.PHAGlobal
                                                 SessionAttendance attendeeAttendence = session.Attendees.Where(attendee => attendee.Member.Name.Equals(teamMember.Name) && attendee.Node.Name.Equals(nd.Name)).FirstOrDefault();
                                                 if (attendeeAttendence != null)
                                                 {
-                                                    // An attendance record whose value is not "X" leaves
-                                                    // txtName as the company phrase from above, so the
-                                                    // company text is repeated in the attendance cell.
-                                                    // The background set here is on the company cell,
-                                                    // which has already been added, and not on the new
-                                                    // cell created below.
-                                                    if (attendeeAttendence.Attendance.Equals("X", StringComparison.OrdinalIgnoreCase))
-                                                    {
-                                                        txtName = _contentSelectorNormal.Process(attendeeAttendence.Attendance);
-                                                        cName.BackgroundColor = _color;
-                                                    }
+                                                    // The recorded attendance value is shown as it is,
+                                                    // and an "X" value highlights the attendance cell.
+                                                    txtName = _contentSelectorNormal.Process(attendeeAttendence.Attendance);
                                                 }
                                                 else
                                                 {
                                                     txtName = _contentSelectorNormal.Process(" ");
                                                 }
                                                 cName = new PdfPCell(txtName) { VerticalAlignment = iTextSharp.text.pdf.PdfPCell.ALIGN_MIDDLE, HorizontalAlignment = iTextSharp.text.pdf.PdfPCell.ALIGN_CENTER, FixedHeight = 30 };
+                                                if (attendeeAttendence != null && attendeeAttendence.Attendance.Equals("X", StringComparison.OrdinalIgnoreCase))
+                                                {
+                                                    cName.BackgroundColor = _color;
+                                                }
                                                 attendeTableHeader.AddCell(cName);
                                             }
 
@@ -1002,9 +997,9 @@ namespace calnoVio.PHAGlobal
                                 catch (Exception)
                                 {
                                     // The first failure on a node retries the whole node once with
-                                    // only the title row repeating. A second failure is swallowed:
-                                    // the loop then breaks, and that node's section stays in the
-                                    // list.
+                                    // only the title row repeating. A second failure ends the loop,
+                                    // and that node's section is left out of the list.
+                                    tempSections.Remove(reportSection);
                                     if (pageNumber == 1)
                                     {
                                         pageNumber = 2;
