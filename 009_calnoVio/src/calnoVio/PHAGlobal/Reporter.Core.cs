@@ -99,7 +99,7 @@ namespace calnoVio.PHAGlobal
                 //output to the original filename the name could have complant special characters !,?,><,...etc
                 File.WriteAllBytes(outFile, MergePDFs(pdfData));
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         #endregion
