@@ -163,8 +163,7 @@ namespace ScReadProjectDiagram
         public async void ReadSourceFileAndProduceDiagramImage_Auto()
         {
             string fileName = "";
-            // A name picked in the dialog goes only into fileName, while the load below checks
-            // CorExportFileName, so nothing is opened in that case.
+            // A name picked in the dialog goes only into fileName, which the load below uses.
             if (String.IsNullOrEmpty(corExportFileName))
                 fileName = SourceFileDialog();
             else
@@ -188,19 +187,26 @@ namespace ScReadProjectDiagram
             }
             MainWin.ExitOnImageSaved = AutomationMode;
 
-            if (CorExportFileName != null)
+            if (fileName != null)
             {
-                if (CorExportFileName.Contains(".diagram.xml"))
+                if (fileName.Contains(".diagram.xml"))
                 {
-                    MainWin.MainVM.OpenXml(CorExportFileName);
+                    MainWin.MainVM.OpenXml(fileName);
 
                 }
                 else
                 {
                     // The .cor read runs on a pool thread so the UI thread stays free; the window
                     // is shown only after it finishes.
-                    var taskReadCor = Task.Factory.StartNew(() => { MainWin.MainVM.OpenCorAuto(CorExportFileName); } );
-                    await taskReadCor;
+                    var taskReadCor = Task.Factory.StartNew(() => { MainWin.MainVM.OpenCorAuto(fileName); } );
+                    try
+                    {
+                        await taskReadCor;
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.ToString(), "Exception", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                 }
             }
             MainWin.Show();
