@@ -14,6 +14,10 @@ namespace ScReadProjectDiagram
             // not the control size. Fractions are truncated, so a 100.7 by 50.2 extent gives a 100
             // by 50 pixel bitmap.
             Rect rect = VisualTreeHelper.GetDescendantBounds(p_canvas);
+            if (rect.IsEmpty)
+            {
+                return 0;
+            }
             double dpi = 96;
             RenderTargetBitmap rtb = new RenderTargetBitmap((int)rect.Width, (int)rect.Height, dpi, dpi, PixelFormats.Default);
             DrawingVisual dv = new DrawingVisual();
