@@ -157,7 +157,7 @@ namespace ScReadProjectDiagram
             else
             {
                 // With no database set, the PNG name is taken from the file chosen in the dialog.
-                outputFileName = MainVM.SourceFileName;
+                outputFileName = MainVM != null ? MainVM.SourceFileName : null;
             }
 
             if (string.IsNullOrEmpty(outputFileName))
