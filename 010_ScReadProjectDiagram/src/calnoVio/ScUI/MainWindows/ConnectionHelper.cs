@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace calnoVio.ScUI.MainWindows
 {
@@ -35,18 +36,18 @@ namespace calnoVio.ScUI.MainWindows
                 string _srcParentName = connectionXML.Attribute("srcName").Value;
                 _srcConnector = canvas.GetConnector(_srcParentItemID, _srcParentName);
             }
-            double _srcPointX = Convert.ToDouble(connectionXML.Attribute("srcPoint").Value.Split(',')[0]);
-            double _srcPointY = Convert.ToDouble(connectionXML.Attribute("srcPoint").Value.Split(',')[1]);
+            double _srcPointX = Convert.ToDouble(connectionXML.Attribute("srcPoint").Value.Split(',')[0], CultureInfo.InvariantCulture);
+            double _srcPointY = Convert.ToDouble(connectionXML.Attribute("srcPoint").Value.Split(',')[1], CultureInfo.InvariantCulture);
             //source point
             _sourcePoint = new ConnectPoint(new System.Windows.Point(_srcPointX + offsetX, _srcPointY + offsetY));
             if (!string.IsNullOrEmpty(connectionXML.Attribute("srcInfoOrien").Value))
             {
                 _sourcePoint.ConnectorInfo = new ConnectorInfo();
                 _sourcePoint.ConnectorInfo.Orientation = (ConnectorOrientation)Enum.Parse(typeof(ConnectorOrientation), connectionXML.Attribute("srcInfoOrien").Value);
-                _sourcePoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(connectionXML.Attribute("srcInfoLeft").Value);
-                _sourcePoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(connectionXML.Attribute("srcInfoTop").Value);
-                _sourcePoint.ConnectorInfo.DesignerItemSize = new Size(Convert.ToDouble(connectionXML.Attribute("srcInfoSize").Value.Split(',')[0]),
-                                                                              Convert.ToDouble(connectionXML.Attribute("srcInfoSize").Value.Split(',')[1]));
+                _sourcePoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(connectionXML.Attribute("srcInfoLeft").Value, CultureInfo.InvariantCulture);
+                _sourcePoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(connectionXML.Attribute("srcInfoTop").Value, CultureInfo.InvariantCulture);
+                _sourcePoint.ConnectorInfo.DesignerItemSize = new Size(Convert.ToDouble(connectionXML.Attribute("srcInfoSize").Value.Split(',')[0], CultureInfo.InvariantCulture),
+                                                                              Convert.ToDouble(connectionXML.Attribute("srcInfoSize").Value.Split(',')[1], CultureInfo.InvariantCulture));
                 
                 _sourcePoint.ConnectorInfo.Position = _sourcePoint.Point;
             }
@@ -69,18 +70,18 @@ namespace calnoVio.ScUI.MainWindows
                 string _sinkParentName = connectionXML.Attribute("sinkName").Value;
                 _sinkConnector = canvas.GetConnector(_sinkParentItemID, _sinkParentName);
             }
-            double _sinkPointX = Convert.ToDouble(connectionXML.Attribute("sinkPoint").Value.Split(',')[0]);
-            double _sinkPointY = Convert.ToDouble(connectionXML.Attribute("sinkPoint").Value.Split(',')[1]);
+            double _sinkPointX = Convert.ToDouble(connectionXML.Attribute("sinkPoint").Value.Split(',')[0], CultureInfo.InvariantCulture);
+            double _sinkPointY = Convert.ToDouble(connectionXML.Attribute("sinkPoint").Value.Split(',')[1], CultureInfo.InvariantCulture);
             //sink point
             _sinkPoint =  new ConnectPoint(new System.Windows.Point(_sinkPointX + offsetX, _sinkPointY + offsetY));
             if (!string.IsNullOrEmpty(connectionXML.Attribute("sinkInfoOrien").Value))
             {
                 _sinkPoint.ConnectorInfo = new ConnectorInfo();
                 _sinkPoint.ConnectorInfo.Orientation = (ConnectorOrientation)Enum.Parse(typeof(ConnectorOrientation), connectionXML.Attribute("sinkInfoOrien").Value);
-                _sinkPoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(connectionXML.Attribute("sinkInfoLeft").Value);
-                _sinkPoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(connectionXML.Attribute("sinkInfoTop").Value);
-                _sinkPoint.ConnectorInfo.DesignerItemSize = new Size(Convert.ToDouble(connectionXML.Attribute("sinkInfoSize").Value.Split(',')[0]),
-                                                                              Convert.ToDouble(connectionXML.Attribute("sinkInfoSize").Value.Split(',')[1]));
+                _sinkPoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(connectionXML.Attribute("sinkInfoLeft").Value, CultureInfo.InvariantCulture);
+                _sinkPoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(connectionXML.Attribute("sinkInfoTop").Value, CultureInfo.InvariantCulture);
+                _sinkPoint.ConnectorInfo.DesignerItemSize = new Size(Convert.ToDouble(connectionXML.Attribute("sinkInfoSize").Value.Split(',')[0], CultureInfo.InvariantCulture),
+                                                                              Convert.ToDouble(connectionXML.Attribute("sinkInfoSize").Value.Split(',')[1], CultureInfo.InvariantCulture));
                 _sinkPoint.ConnectorInfo.Position = _sinkPoint.Point;
             }
 
@@ -126,9 +127,9 @@ namespace calnoVio.ScUI.MainWindows
             IEnumerable<XElement> connectionExtensionsXml = connectionXML.Elements("connExts").Elements("connExt");
             foreach (var connectorExtXml in connectionExtensionsXml)
             {
-                double ratio = Convert.ToDouble(connectorExtXml.Attribute("ratio").Value);
-                double centerX = Convert.ToDouble(connectorExtXml.Attribute("position").Value.Split(',')[0]);
-                double centerY = Convert.ToDouble(connectorExtXml.Attribute("position").Value.Split(',')[1]);
+                double ratio = Convert.ToDouble(connectorExtXml.Attribute("ratio").Value, CultureInfo.InvariantCulture);
+                double centerX = Convert.ToDouble(connectorExtXml.Attribute("position").Value.Split(',')[0], CultureInfo.InvariantCulture);
+                double centerY = Convert.ToDouble(connectorExtXml.Attribute("position").Value.Split(',')[1], CultureInfo.InvariantCulture);
                 Point position = new Point(centerX, centerY);
                 ConnectorOrientation orientation = (ConnectorOrientation)Enum.Parse(typeof(ConnectorOrientation), connectorExtXml.Attribute("orientation").Value);
                 string connectorExtName = connectorExtXml.Attribute("conName").Value;
@@ -150,7 +151,7 @@ namespace calnoVio.ScUI.MainWindows
             {
                 XElement ce = new XElement("connExt",
                     new XAttribute("ratio",c.Ratio),
-                    new XAttribute("position",c.Position),
+                    new XAttribute("position",c.Position.ToString(CultureInfo.InvariantCulture)),
                     new XAttribute("orientation",c.Orientation),
                     new XAttribute("conName",((FrameworkElement)c.Connector).Name));
                 connectorExtXml.Add(ce);
@@ -172,18 +173,18 @@ namespace calnoVio.ScUI.MainWindows
                                                         new XAttribute("hasStream", ((c.HasStream).ToString())),
                                                         new XAttribute("srcItem", ((c.Source.ParentDesignerItem == null) ? "" : c.Source.ParentDesignerItem.ID.ToString())),
                                                         new XAttribute("srcConn", ((c.Source.ParentConnection == null) ? "" : c.Source.ParentConnection.ID.ToString())),
-                                                        new XAttribute("srcPoint", c.SourcePoint.Point.ToString()),
+                                                        new XAttribute("srcPoint", c.SourcePoint.Point.ToString(CultureInfo.InvariantCulture)),
                                                         new XAttribute("srcInfoOrien", c.Source.GetInfo().Orientation.ToString()),
-                                                        new XAttribute("srcInfoLeft", c.Source.GetInfo().DesignerItemLeft.ToString()),
-                                                        new XAttribute("srcInfoTop", c.Source.GetInfo().DesignerItemTop.ToString()),
-                                                        new XAttribute("srcInfoSize", c.Source.GetInfo().DesignerItemSize.ToString()),
+                                                        new XAttribute("srcInfoLeft", c.Source.GetInfo().DesignerItemLeft.ToString(CultureInfo.InvariantCulture)),
+                                                        new XAttribute("srcInfoTop", c.Source.GetInfo().DesignerItemTop.ToString(CultureInfo.InvariantCulture)),
+                                                        new XAttribute("srcInfoSize", c.Source.GetInfo().DesignerItemSize.ToString(CultureInfo.InvariantCulture)),
                                                         new XAttribute("sinkItem", ((c.Sink != null) && (c.Sink.ParentDesignerItem != null) ? c.Sink.ParentDesignerItem.ID.ToString() : "")),
                                                         new XAttribute("sinkConn", ((c.Sink != null) && (c.Sink.ParentConnection != null) ? c.Sink.ParentConnection.ID.ToString() : "")),
-                                                        new XAttribute("sinkPoint", c.SinkPoint.Point.ToString()),
+                                                        new XAttribute("sinkPoint", c.SinkPoint.Point.ToString(CultureInfo.InvariantCulture)),
                                                         new XAttribute("sinkInfoOrien", c.Sink == null ? "" : c.Sink.GetInfo().Orientation.ToString()),
-                                                        new XAttribute("sinkInfoLeft", c.Sink == null ? "" : c.Sink.GetInfo().DesignerItemLeft.ToString()),
-                                                        new XAttribute("sinkInfoTop", c.Sink == null ? "" : c.Sink.GetInfo().DesignerItemTop.ToString()),
-                                                        new XAttribute("sinkInfoSize", c.Sink == null ? "" : c.Sink.GetInfo().DesignerItemSize.ToString()),
+                                                        new XAttribute("sinkInfoLeft", c.Sink == null ? "" : c.Sink.GetInfo().DesignerItemLeft.ToString(CultureInfo.InvariantCulture)),
+                                                        new XAttribute("sinkInfoTop", c.Sink == null ? "" : c.Sink.GetInfo().DesignerItemTop.ToString(CultureInfo.InvariantCulture)),
+                                                        new XAttribute("sinkInfoSize", c.Sink == null ? "" : c.Sink.GetInfo().DesignerItemSize.ToString(CultureInfo.InvariantCulture)),
                                                         new XAttribute("srcName", ((FrameworkElement)c.Source).Name),
                                                         new XAttribute("sinkName", c.Sink == null ? "" : ((FrameworkElement)c.Sink).Name),
                                                         new XAttribute("srcArrow", c.SourceArrowSymbol),
