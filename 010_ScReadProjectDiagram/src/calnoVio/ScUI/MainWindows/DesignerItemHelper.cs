@@ -25,7 +25,7 @@ namespace calnoVio.ScUI.MainWindows
                 XElement designerItemXml = new XElement("shape",
                                              new XAttribute("id", designerItem1.ID), new XAttribute("left", Canvas.GetLeft(designerItem1)), new XAttribute("top", Canvas.GetTop(designerItem1)), new XAttribute("w", designerItem1.Width), new XAttribute("h", designerItem1.Height),
                                              new XAttribute("z", Panel.GetZIndex(designerItem1)), new XAttribute("cat", designerItem1.Category), new XAttribute("display", designerItem1.DisplayName), new XAttribute("note", designerItem1.EditNote), new XAttribute("shownote", designerItem1.ShowNote),
-                                             new XAttribute("grp", designerItem1.IsGroup), new XAttribute("pid", designerItem1.ParentID), new XAttribute("rel", designerItem1.NameTagRelPosition.ToString()));
+                                             new XAttribute("grp", designerItem1.IsGroup), new XAttribute("pid", designerItem1.ParentID), new XAttribute("rel", designerItem1.NameTagRelPosition.ToString(CultureInfo.InvariantCulture)));
                 designerItemXml.Add(new XElement("content", serializedItem));
                 parentDesignerItemsXml.Add(designerItemXml);
             }
@@ -54,7 +54,7 @@ namespace calnoVio.ScUI.MainWindows
                 item.ShowNote = bool.Parse(xA1.Value);
             else
                 item.ShowNote = true;
-            item.NameTagRelPosition = new Point(Convert.ToDouble(itemXML.Attribute("rel").Value.Split(',')[0]), Convert.ToDouble(itemXML.Attribute("rel").Value.Split(',')[1]));
+            item.NameTagRelPosition = new Point(Convert.ToDouble(itemXML.Attribute("rel").Value.Split(',')[0], CultureInfo.InvariantCulture), Convert.ToDouble(itemXML.Attribute("rel").Value.Split(',')[1], CultureInfo.InvariantCulture));
             Canvas.SetLeft(item, double.Parse(itemXML.Attribute("left").Value, CultureInfo.InvariantCulture) + OffsetX);
             Canvas.SetTop(item, double.Parse(itemXML.Attribute("top").Value, CultureInfo.InvariantCulture) + OffsetY);
             Panel.SetZIndex(item, int.Parse(itemXML.Attribute("z").Value));
