@@ -152,11 +152,13 @@ public class DiagramSystem : ObservableObject, ISystem
 
             List<string> retLis = new List<string>();
             var conns = Root.Elements("conns").Elements("conn");
-            // Repeats whole passes until every conn id is in retLis. In "Overview" a conn is
-            // deferred to a later pass while its srcConn or sinkConn names a connection not yet
-            // loaded, so connections hanging off other connections are always built after them.
+            // Repeats whole passes until every conn id is in retLis or a pass loads none. In
+            // "Overview" a conn is deferred to a later pass while its srcConn or sinkConn names a
+            // connection not yet loaded, so connections hanging off other connections are always
+            // built after them.
             while (retLis.Count != conns.Count())
             {
+                int loadedBefore = retLis.Count;
                 foreach (var conn in conns)
                 {
                     string connID = conn.Attribute("id").Value;
@@ -204,8 +206,8 @@ public class DiagramSystem : ObservableObject, ISystem
 
                     // srcPoint is stored as "x,y" without the diagram offset. With "10,20",
                     // OffsetX 5 and OffsetY -3 the point becomes (15,17).
-                    double sourcex = Convert.ToDouble(conn.Attribute("srcPoint").Value.Split(',')[0]);
-                    double sourcey = Convert.ToDouble(conn.Attribute("srcPoint").Value.Split(',')[1]);
+                    double sourcex = Convert.ToDouble(conn.Attribute("srcPoint").Value.Split(',')[0], CultureInfo.InvariantCulture);
+                    double sourcey = Convert.ToDouble(conn.Attribute("srcPoint").Value.Split(',')[1], CultureInfo.InvariantCulture);
                     sourceConnectPoint = new ConnectPoint(new Point(sourcex + offsetX, sourcey + offsetY));
                     // Orientation and item bounds are read only when srcInfoOrien is non-empty.
                     // Otherwise the point has no ConnectorInfo.
@@ -213,11 +215,11 @@ public class DiagramSystem : ObservableObject, ISystem
                     {
                         sourceConnectPoint.ConnectorInfo = new ConnectorInfo();
                         sourceConnectPoint.ConnectorInfo.Orientation = (ConnectorOrientation)Enum.Parse(typeof(ConnectorOrientation), conn.Attribute("srcInfoOrien").Value);
-                        sourceConnectPoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(conn.Attribute("srcInfoLeft").Value);
-                        sourceConnectPoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(conn.Attribute("srcInfoTop").Value);
+                        sourceConnectPoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(conn.Attribute("srcInfoLeft").Value, CultureInfo.InvariantCulture);
+                        sourceConnectPoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(conn.Attribute("srcInfoTop").Value, CultureInfo.InvariantCulture);
                         sourceConnectPoint.ConnectorInfo.DesignerItemSize = new Size(
-                            Convert.ToDouble(conn.Attribute("srcInfoSize").Value.Split(',')[0]),
-                            Convert.ToDouble(conn.Attribute("srcInfoSize").Value.Split(',')[1]));
+                            Convert.ToDouble(conn.Attribute("srcInfoSize").Value.Split(',')[0], CultureInfo.InvariantCulture),
+                            Convert.ToDouble(conn.Attribute("srcInfoSize").Value.Split(',')[1], CultureInfo.InvariantCulture));
                         // Position takes the offset point, not the raw stored one.
                         sourceConnectPoint.ConnectorInfo.Position = sourceConnectPoint.Point;
                     }
@@ -243,18 +245,18 @@ public class DiagramSystem : ObservableObject, ISystem
                         sink = canvas.GetConnector(sourceConnectorGuid, element);
                     }
 
-                    double sinkX = Convert.ToDouble(conn.Attribute("sinkPoint").Value.Split(',')[0]);
-                    double sinkY = Convert.ToDouble(conn.Attribute("sinkPoint").Value.Split(',')[1]);
+                    double sinkX = Convert.ToDouble(conn.Attribute("sinkPoint").Value.Split(',')[0], CultureInfo.InvariantCulture);
+                    double sinkY = Convert.ToDouble(conn.Attribute("sinkPoint").Value.Split(',')[1], CultureInfo.InvariantCulture);
                     sinkConnectPoint = new ConnectPoint(new Point(sinkX + offsetX, sinkY + offsetY));
                     if (!string.IsNullOrEmpty(conn.Attribute("sinkInfoOrien").Value))
                     {
                         sinkConnectPoint.ConnectorInfo = new ConnectorInfo();
                         sinkConnectPoint.ConnectorInfo.Orientation = (ConnectorOrientation)Enum.Parse(typeof(ConnectorOrientation), conn.Attribute("sinkInfoOrien").Value);
-                        sinkConnectPoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(conn.Attribute("sinkInfoLeft").Value);
-                        sinkConnectPoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(conn.Attribute("sinkInfoTop").Value);
+                        sinkConnectPoint.ConnectorInfo.DesignerItemLeft = Convert.ToDouble(conn.Attribute("sinkInfoLeft").Value, CultureInfo.InvariantCulture);
+                        sinkConnectPoint.ConnectorInfo.DesignerItemTop = Convert.ToDouble(conn.Attribute("sinkInfoTop").Value, CultureInfo.InvariantCulture);
                         sinkConnectPoint.ConnectorInfo.DesignerItemSize = new Size(
-                            Convert.ToDouble(conn.Attribute("sinkInfoSize").Value.Split(',')[0]),
-                            Convert.ToDouble(conn.Attribute("sinkInfoSize").Value.Split(',')[1]));
+                            Convert.ToDouble(conn.Attribute("sinkInfoSize").Value.Split(',')[0], CultureInfo.InvariantCulture),
+                            Convert.ToDouble(conn.Attribute("sinkInfoSize").Value.Split(',')[1], CultureInfo.InvariantCulture));
                         sinkConnectPoint.ConnectorInfo.Position = sinkConnectPoint.Point;
                     }
 
@@ -314,11 +316,11 @@ public class DiagramSystem : ObservableObject, ISystem
                     var conExts = conn.Elements("connExts").Elements("connExt");
                     foreach (var conExt in conExts)
                     {
-                        double ratio = Convert.ToDouble(conExt.Attribute("ratio").Value);
+                        double ratio = Convert.ToDouble(conExt.Attribute("ratio").Value, CultureInfo.InvariantCulture);
                         // Extension positions are used as stored. The diagram offset is not added
                         // to them.
-                        double x = Convert.ToDouble(conExt.Attribute("position").Value.Split(',')[0]);
-                        double y = Convert.ToDouble(conExt.Attribute("position").Value.Split(',')[1]);
+                        double x = Convert.ToDouble(conExt.Attribute("position").Value.Split(',')[0], CultureInfo.InvariantCulture);
+                        double y = Convert.ToDouble(conExt.Attribute("position").Value.Split(',')[1], CultureInfo.InvariantCulture);
                         Point position = new Point(x, y);
                         ConnectorOrientation orientation = (ConnectorOrientation)Enum.Parse(typeof(ConnectorOrientation), conExt.Attribute("orientation").Value);
                         string elementName = conExt.Attribute("conName").Value;
@@ -336,6 +338,8 @@ public class DiagramSystem : ObservableObject, ISystem
                     // and lets dependent connections pass the check above.
                     retLis.Add(connection.ID.ToString());
                 }
+                // A pass that loads nothing means the remaining conns can never be resolved.
+                if (retLis.Count == loadedBefore) break;
             }
         }
     }
