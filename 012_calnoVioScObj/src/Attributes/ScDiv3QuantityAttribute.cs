@@ -226,9 +226,16 @@ namespace calnoVio.ScObj.Attributes
             if (info.PropertyType == typeof(Div3Quantity))
             {
                 var quantity = val as Div3Quantity;
-                // The value is always stored in SI, whatever DataSourceIsSI says, so Read with a
-                // non-SI source does not return exactly what was written.
-                SuperHelper.Db.SetVarEntryVal(entryName, quantity.SiVal, DefaultDesc, false);
+                // The value is stored in SI when DataSourceIsSI is true; otherwise it is stored in
+                // the form that Read converts from.
+                double stored = quantity.SiVal;
+                if (!DataSourceIsSI)
+                {
+                    double v2 = type2.Convert(Unit2, type2.SiIndex, 1);
+                    double v3 = type3.Convert(Unit3, type3.SiIndex, 1);
+                    stored = type1.Convert(type1.SiIndex, Unit1, quantity.SiVal * v2 * v3);
+                }
+                SuperHelper.Db.SetVarEntryVal(entryName, stored, DefaultDesc, false);
             }
             else
                 throw new ApplicationException(string.Format("Unknown data type {0}, entry name is {1}.", info.PropertyType, entryName));
