@@ -172,9 +172,11 @@ namespace calnoVio.ScObj.Attributes
             if (info.PropertyType == typeof(Quantity))
             {
                 Quantity q = oVal as Quantity;
-                // Stored in SI, matching Read when DataSourceIsSI is true. When it is false, Read
-                // expects Unit, so a round trip is not symmetric.
-                SuperHelper.Db.SetVarEntryVal(entryName, q.SiVal, DefaultDesc);
+                // Stored in SI when DataSourceIsSI is true; otherwise in Unit, as Read expects.
+                double stored = q.SiVal;
+                if (!this.DataSourceIsSI)
+                    stored = uType.Convert(uType.SiIndex, Unit, stored);
+                SuperHelper.Db.SetVarEntryVal(entryName, stored, DefaultDesc);
                 return;
             }
             else
