@@ -229,8 +229,12 @@ namespace calnoVio.ScObj.Attributes
             if (info.PropertyType == typeof(DivQuantity))
             {
                 DivQuantity dq = oVal as DivQuantity;
-                // Always stored in SI, whatever unit the quantity is displayed in.
-                SuperHelper.Db.SetVarEntryVal(entryName, dq.SiVal, DefaultDesc);
+                // Stored in SI, whatever unit the quantity is displayed in, when DataSourceIsSI is
+                // true; otherwise in Unit1 per Unit2, as Read expects.
+                double stored = dq.SiVal;
+                if (!this.DataSourceIsSI)
+                    stored = type1.Convert(type1.SiIndex, Unit1, stored * type2.Convert(Unit2, type2.SiIndex, 1));
+                SuperHelper.Db.SetVarEntryVal(entryName, stored, DefaultDesc);
                 return;
             }
             else
