@@ -167,11 +167,15 @@ namespace calnoVio.ScObj.Attributes
 
             List<DivQuantity> qList = val as List<DivQuantity>;
             List<double> dVals = new List<double>();
-            // The whole list is replaced by its SI values in the same order; an empty list writes
+            // The whole list is replaced by its SI values in the same order, or by its values in
+            // Unit1 per Unit2 when DataSourceIsSI is false, as Read expects; an empty list writes
             // an empty array.
             foreach (var q in qList)
             {
-                dVals.Add(q.SiVal);
+                if (DataSourceIsSI)
+                    dVals.Add(q.SiVal);
+                else
+                    dVals.Add(type1.Convert(type1.SiIndex, Unit1, q.SiVal * type2.Convert(Unit2, type2.SiIndex, 1)));
             }
             SuperHelper.Db.SetArray(entryName, dVals, DefaultDesc);
         }
