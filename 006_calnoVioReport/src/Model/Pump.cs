@@ -110,9 +110,9 @@ namespace calnoVio.Report.Model
         [ScAttribute("WallThicknesso", false, true)]
         public double WallThicknesso { get; set; }
         /// <summary>
-        /// Has no attribute and nothing here assigns it, so it reads null.
+        /// Has no attribute and nothing here fills it, so it reads empty.
         /// </summary>
-        public List<double> NumberOfFittings { get; }
+        public List<double> NumberOfFittings { get; } = new List<double>();
         [ScAttribute("MinFlowArea", false, true)]
         public double MinFlowArea { get; set; }
 
