@@ -407,7 +407,7 @@ namespace calnoVio.Report.Model
         /// This property has no Sc attribute and no setter, so it is not read or written through an
         /// attribute key.
         /// </summary>
-        public List<double> NumberOfFittings { get; }
+        public List<double> NumberOfFittings { get; } = new List<double>();
 
         [ScAttribute("MinFlowArea", false, true)]
         public double MinFlowArea { get; set; }
