@@ -597,9 +597,9 @@ namespace calnoVio.Report
                     case 18: // sites
                         foreach (Site s in ProjectHelper.Project.SiteList)
                         {
-                            // bShowSite is never reset inside the loop. Once one site has data,
-                            // every site after it is also built with bShowSite true.
+                            // bShowSite is set for each site from that site's own data.
                             string siteProperty = string.Format("{0}.site.i.fx", s);
+                            bShowSite = false;
                             if (SuperHelper.Db.GetList(siteProperty).Count > 0)
                             {
                                 bShowSite = true;
