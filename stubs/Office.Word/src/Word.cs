@@ -211,7 +211,7 @@ namespace Microsoft.Office.Interop.Word
     class TextRange : Range, Find
     {
         readonly Story story;
-        readonly bool whole;
+        bool whole;
         int start, end;
 
         internal TextRange(Story story, int start, int end, bool whole)
@@ -279,6 +279,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     start = i;
                     end = i + find.Length;
+                    whole = false;
                     return true;
                 }
                 story.Replace(i, i + find.Length, with);
