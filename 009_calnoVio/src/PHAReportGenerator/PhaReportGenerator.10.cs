@@ -20,9 +20,9 @@ namespace PHAReportGenerator
         {
             if (_reportOptions.IncludeNodeSummary)
             {
-                // FileMode.Append creates the file if it is missing. If it already exists, new
-                // bytes go after whatever it holds.
-                using (var fs = new FileStream(_reportOptions.nodeSummaryPdf, FileMode.Append))
+                // FileMode.Create creates the file if it is missing. If it already exists, its
+                // old bytes are discarded.
+                using (var fs = new FileStream(_reportOptions.nodeSummaryPdf, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs,850, 1100);
                     float pw = _pdfDoc.PageSize.Width;
@@ -292,9 +292,9 @@ namespace PHAReportGenerator
         {
             if (_reportOptions.IncludeAttendance && _reportOptions.IncludeTeamExperience)
             {
-                // As with the node summary, Append creates the file if it is missing and writes
-                // after any existing content.
-                using (var fs = new FileStream(_reportOptions.attendanceExperiencePdf, FileMode.Append))
+                // As with the node summary, Create creates the file if it is missing and discards
+                // any existing content.
+                using (var fs = new FileStream(_reportOptions.attendanceExperiencePdf, FileMode.Create))
                 {
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs,850, 1100);
                     float pw = _pdfDoc.PageSize.Width;
