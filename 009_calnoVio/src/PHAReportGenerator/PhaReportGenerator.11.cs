@@ -19,9 +19,9 @@ namespace PHAReportGenerator
         {
             if (_reportOptions.IncludeRiskMatrix)
             {
-                // FileMode.Append creates the file if absent and otherwise writes after existing
+                // FileMode.Create creates the file if absent and otherwise discards existing
                 // bytes.
-                using (var oStream = new FileStream(_reportOptions.riskMatrixPdf, FileMode.Append))
+                using (var oStream = new FileStream(_reportOptions.riskMatrixPdf, FileMode.Create))
                 {
                     // Sets up _pdfDoc and _writer over the stream at 850 x 1100 points.
                     CreatePdfDoc(ref _pdfDoc, ref _writer, oStream, 850, 1100);
