@@ -20,9 +20,9 @@ namespace PHAReportGenerator
         {
             if (_reportOptions.IncludePastIncidentReview == true)
             {
-                // FileMode.Append creates the file if missing and writes after any bytes already
+                // FileMode.Create creates the file if missing and discards any bytes already
                 // there.
-                using (FileStream incidentOut = new FileStream(_reportOptions.pastIncidentPdf, FileMode.Append))
+                using (FileStream incidentOut = new FileStream(_reportOptions.pastIncidentPdf, FileMode.Create))
                 {
                     // Page size is 850 by 1100 points, and is set again before NewPage so the
                     // first page uses it.
