@@ -303,7 +303,8 @@ namespace calnoVio.PHAGlobal
             }
             catch (Exception e)
             {
-                //Do nothing
+                // A failed step, such as the merge, ends the report with its message in the status.
+                statusLabel.Text += System.Environment.NewLine + e.Message;
             }
         }
         private static void CreateioLogicImages()
