@@ -2656,8 +2656,8 @@ namespace calnoVio.Report.Reports.SpreadSheets
             dict.Add("@VesselVol", vesselVol);
             liquidLevelPercent = GetLiquidLevelPercent(v, system);
             dict.Add("@LiquidLevelPercent", liquidLevelPercent);
-            // Ranks are looked up by vessel name, so equipment-only rows still get rank columns.
-            dict = AddSYRAVIORank(dict, v.Name, system);
+            // Ranks are looked up by scenario name; equipment-only rows use the vessel name.
+            dict = AddSYRAVIORank(dict, simpleScenario != null ? simpleScenario.Name : v.Name, system);
             _listForTextFile.Add(dict);
             return dict;
         }
