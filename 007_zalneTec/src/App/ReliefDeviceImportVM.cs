@@ -154,23 +154,49 @@ namespace zalneTec.App
             Models.Rows.InsertAt(dtr, 0);
             OnPropertiesChanged("Models");
         }
+        /// <summary>
+        /// A false seed lets each enabled source be appended with OR; with neither enabled no row
+        /// passes. For example, with both enabled the filter is " 0 = 1  OR Source
+        /// ='Manufacturers'  OR Source ='NB-18' ".
+        /// </summary>
+        private string SourceFilter()
+        {
+            string filter = " 0 = 1 ";
+            if (IsManufacturer)
+            {
+                filter += " OR Source ='Manufacturers' ";
+            }
+            if (isNB18)
+            {
+                filter += " OR Source ='NB-18' ";
+            }
+            return filter;
+        }
+        private static List<Library.RD> ToRDList(DataTable dt)
+        {
+            return dt.AsEnumerable().Select(rw => new Library.RD
+            {
+                ID = Convert.ToInt64(rw["ID"]),
+                manuf = Convert.ToString(rw["Name"]),
+                Model = Convert.ToString(rw["Model"]),
+                Area = Convert.ToDouble(rw["Area"]),
+                Size = Convert.ToDouble(rw["Size"]),
+                Krg = Convert.ToDouble(rw["Krg"]),
+                Krl = Convert.ToDouble(rw["Krl"]),
+                Krgl = Convert.ToDouble(rw["Krgl"]),
+                Phase = Convert.ToString(rw["Phase"]),
+                Material = Convert.ToString(rw["Material"]),
+                CCF = Convert.ToDouble(rw["CCF"]),
+                Comment = Convert.ToString(rw["Comment"]),
+                Source = Convert.ToString(rw["Source"])
+            }).ToList();
+        }
         private void FilterManufacturers()
         {
             if (Data == null)
                 return;
             DataView dv = new DataView(Data);
-            // A false seed lets each enabled source be appended with OR; with neither enabled the
-            // view is empty. For example, with both enabled the filter is " 0 = 1  OR Source
-            // ='Manufacturers'  OR Source ='NB-18' ".
-            dv.RowFilter = " 0 = 1 ";
-            if (IsManufacturer)
-            {
-                dv.RowFilter += " OR Source ='Manufacturers' ";
-            }
-            if (isNB18)
-            {
-                dv.RowFilter += " OR Source ='NB-18' ";
-            }
+            dv.RowFilter = SourceFilter();
             Stopwatch sw = new Stopwatch();
             sw.Start();
             DataTable dt = dv.ToTable();
@@ -196,22 +222,7 @@ namespace zalneTec.App
                 FlowBasis = Convert.ToString(rw["FlowBasis"])
             }).ToList();
             else
-            RDData = dt.AsEnumerable().Select(rw => new Library.RD
-            {
-                ID = Convert.ToInt64(rw["ID"]),
-                manuf = Convert.ToString(rw["Name"]),
-                Model = Convert.ToString(rw["Model"]),
-                Area = Convert.ToDouble(rw["Area"]),
-                Size = Convert.ToDouble(rw["Size"]),
-                Krg = Convert.ToDouble(rw["Krg"]),
-                Krl = Convert.ToDouble(rw["Krl"]),
-                Krgl = Convert.ToDouble(rw["Krgl"]),
-                Phase = Convert.ToString(rw["Phase"]),
-                Material = Convert.ToString(rw["Material"]),
-                CCF = Convert.ToDouble(rw["CCF"]),
-                Comment = Convert.ToString(rw["Comment"]),
-                Source = Convert.ToString(rw["Source"])
-            }).ToList();
+            RDData = ToRDList(dt);
             // Distinct (ManID, Name) pairs from the source-filtered rows, with a "-1" no-filter
             // row added in front to match SelectedManufacturer.
             Manufacturers = dv.ToTable(true, "ManID", "Name");
@@ -439,12 +450,7 @@ namespace zalneTec.App
             DataView dv = new DataView(Data);
             // A true seed lets each filter be appended with AND.
             dv.RowFilter = " 1 = 1 ";
-            string sourceFilter = " 0 = 1 ";
-            if (isManufacturer)
-                sourceFilter += " OR Source ='Manufacturers' ";
-            if (isNB18)
-                sourceFilter += " OR Source ='NB-18' ";
-            dv.RowFilter += " AND (" + sourceFilter + ")";
+            dv.RowFilter += " AND (" + SourceFilter() + ")";
 
             if (!string.IsNullOrEmpty(man_id) && man_id != "-1")
                 dv.RowFilter += " AND Manufacturer = " + man_id;
@@ -484,22 +490,7 @@ namespace zalneTec.App
             }
             else
             {
-                RDData = dt.AsEnumerable().Select(rw => new Library.RD
-                {
-                    ID = Convert.ToInt64(rw["ID"]),
-                    manuf = Convert.ToString(rw["Name"]),
-                    Model = Convert.ToString(rw["Model"]),
-                    Area = Convert.ToDouble(rw["Area"]),
-                    Size = Convert.ToDouble(rw["Size"]),
-                    Krg = Convert.ToDouble(rw["Krg"]),
-                    Krl = Convert.ToDouble(rw["Krl"]),
-                    Krgl = Convert.ToDouble(rw["Krgl"]),
-                    Phase = Convert.ToString(rw["Phase"]),
-                    Material = Convert.ToString(rw["Material"]),
-                    CCF = Convert.ToDouble(rw["CCF"]),
-                    Comment = Convert.ToString(rw["Comment"]),
-                    Source = Convert.ToString(rw["Source"])
-                }).ToList();
+                RDData = ToRDList(dt);
             }
             sw.Stop();
             ms = sw.ElapsedMilliseconds;
@@ -528,23 +519,7 @@ namespace zalneTec.App
             }
             else
             {
-                RDData = Data.AsEnumerable().Select(rw => new Library.RD
-                {
-                    ID = Convert.ToInt64(rw["ID"]),
-                    manuf = Convert.ToString(rw["Name"]),
-                    Model = Convert.ToString(rw["Model"]),
-                    Area = Convert.ToDouble(rw["Area"]),
-                    Size = Convert.ToDouble(rw["Size"]),
-                    Krg = Convert.ToDouble(rw["Krg"]),
-                    Krl = Convert.ToDouble(rw["Krl"]),
-                    Krgl = Convert.ToDouble(rw["Krgl"]),
-                    Phase = Convert.ToString(rw["Phase"]),
-                    Material = Convert.ToString(rw["Material"]),
-                    CCF = Convert.ToDouble(rw["CCF"]),
-                    Comment = Convert.ToString(rw["Comment"]),
-                    Source = Convert.ToString(rw["Source"])
-
-                }).ToList();
+                RDData = ToRDList(Data);
             }
             DataView dv = new DataView(Data);
             // Distinct models from all of Data, not narrowed by source; the notification goes out
@@ -554,17 +529,7 @@ namespace zalneTec.App
             DataRow dtr = Models.NewRow();
             dtr["Model"] = "--- No Filter ---";
             Models.Rows.InsertAt(dtr, 0);
-            // This repeats the source filter from FilterManufacturers, so both lists have to be
-            // changed together.
-            dv.RowFilter = " 0 = 1 ";
-            if (IsManufacturer)
-            {
-                dv.RowFilter += " OR Source ='Manufacturers' ";
-            }
-            if (isNB18)
-            {
-                dv.RowFilter += " OR Source ='NB-18' ";
-            }
+            dv.RowFilter = SourceFilter();
             Manufacturers= dv.ToTable(true, "ManID", "Name");
             dtr = Manufacturers.NewRow();
             dtr["Name"] = "--- No Filter ---";
