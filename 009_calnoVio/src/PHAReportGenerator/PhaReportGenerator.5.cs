@@ -414,23 +414,7 @@ namespace PHAReportGenerator
 						PdfImportedPage importedPage2 = instance2.GetImportedPage(pdfReader4, i);
 						int pageRotation = pdfReader4.GetPageRotation(i);
 						PdfContentByte directContent = instance2.DirectContent;
-						Rectangle rotatedSize = pdfReader4.GetPageSizeWithRotation(i);
-						if (pageRotation == 90)
-						{
-							directContent.AddTemplate(importedPage2, 0f, -1f, 1f, 0f, 0f, rotatedSize.Height);
-						}
-						else if (pageRotation == 180)
-						{
-							directContent.AddTemplate(importedPage2, -1f, 0f, 0f, -1f, rotatedSize.Width, rotatedSize.Height);
-						}
-						else if (pageRotation == 270)
-						{
-							directContent.AddTemplate(importedPage2, 0f, 1f, -1f, 0f, rotatedSize.Width, 0f);
-						}
-						else
-						{
-							directContent.AddTemplate(importedPage2, 0f, 0f);
-						}
+						calnoVio.PHAGlobal.Reporter.AddUnrotated(directContent, importedPage2, pdfReader4, i);
 					}
 				}
 				document3.Close();

@@ -366,30 +366,7 @@ namespace calnoVio.PHAGlobal
 
                         PdfImportedPage importedPage = writer.GetImportedPage(pdfReader1, page);
 
-                        PdfContentByte cb = writer.DirectContent;
-
-                        float width = pdfReader1.GetPageSizeWithRotation(page).Width;
-
-                        float height = pdfReader1.GetPageSizeWithRotation(page).Height;
-
-                        // These matrices undo the source rotation when the page is drawn as a
-                        // template. For 90°, (0,-1,1,0,0,height) turns the content back and lifts
-                        // it up by the page height so it lands inside the page box.
-                        switch (pdfReader1.GetPageRotation(page))
-                        {
-                            case 90:
-                                cb.AddTemplate(importedPage, 0, -1.0F, 1.0F, 0, 0, height);
-                                break;
-                            case 180:
-                                cb.AddTemplate(importedPage, -1.0F, 0, 0, -1.0F, width, height);
-                                break;
-                            case 270:
-                                cb.AddTemplate(importedPage, 0, 1.0F, -1.0F, 0, width, 0);
-                                break;
-                            default:
-                                cb.AddTemplate(importedPage, 0, 0);
-                                break;
-                        }
+                        AddUnrotated(writer.DirectContent, importedPage, pdfReader1, page);
                     }
 
 
@@ -403,6 +380,34 @@ namespace calnoVio.PHAGlobal
             }
 
             return reportTmpName;
+        }
+
+        /// <summary>
+        /// Draws an imported page as a template with matrices that undo the source rotation. For
+        /// 90°, (0,-1,1,0,0,height) turns the content back and lifts it up by the page height so
+        /// it lands inside the page box.
+        /// </summary>
+        internal static void AddUnrotated(PdfContentByte cb, PdfImportedPage importedPage, PdfReader reader, int page)
+        {
+            float width = reader.GetPageSizeWithRotation(page).Width;
+
+            float height = reader.GetPageSizeWithRotation(page).Height;
+
+            switch (reader.GetPageRotation(page))
+            {
+                case 90:
+                    cb.AddTemplate(importedPage, 0, -1.0F, 1.0F, 0, 0, height);
+                    break;
+                case 180:
+                    cb.AddTemplate(importedPage, -1.0F, 0, 0, -1.0F, width, height);
+                    break;
+                case 270:
+                    cb.AddTemplate(importedPage, 0, 1.0F, -1.0F, 0, width, 0);
+                    break;
+                default:
+                    cb.AddTemplate(importedPage, 0, 0);
+                    break;
+            }
         }
 
 
