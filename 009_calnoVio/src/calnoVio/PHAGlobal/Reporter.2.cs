@@ -45,7 +45,6 @@ namespace calnoVio.PHAGlobal
                         var node = GlobalClasses.CurrentStudy.Nodes.First(x => x.Name.Equals(ele));
                         if (dt.Columns.Count == 0)
                         {
-                            dt = new DataTable();
                             dt.Columns.Add(new DataColumn() { ColumnName = "Protocol" });
                             dt.Columns.Add(new DataColumn() { ColumnName = "Audit" });
                         }
