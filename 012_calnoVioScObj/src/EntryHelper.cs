@@ -80,7 +80,7 @@ namespace calnoVio.ScObj
 
             var entry = baseName + "i.TimeStamp";
             var dt = DateTime.Now;
-            var days = ToScDate(dt);
+            var days = ToScTimeStamp(dt);
             db.SetVarEntry(entry, days, $"Last Specified: {dt:hh:mm:ss tt, ddd MMM dd yyyy}");
 
             if (haveChanged)
