@@ -388,7 +388,7 @@ namespace calnoVio.ScObj
 
                 // History, listing and recovery files go into the instance folder, e.g.
                 // "<BinFullPathAuto>\INC\ABC\main.his".
-                arguments = string.Format(" -C \"{0}\" -E {1} -H {2}\\main.his -O {2}\\main.lst -R {2}\\RECOVER.COR -I {3} -Q TRUE",
+                arguments = string.Format(" -C \"{0}\" -E \"{1}\" -H \"{2}\\main.his\" -O \"{2}\\main.lst\" -R \"{2}\\RECOVER.COR\" -I {3} -Q TRUE",
                    corFull,  //cor file name
                    ealFileFull,  //eal file name
                    directory, // directory
