@@ -656,12 +656,12 @@ namespace calnoVio.ScObj
         }
 
         /// <summary>
-        /// The numerator goes through ToTemp and so includes any zero-point offset of the scale.
-        /// Only the divisor is a pure difference factor.
+        /// The numerator goes through ToDeltaT and so carries no zero-point offset of the scale.
+        /// The divisor is the time factor.
         /// </summary>
         public static double ToTempPerTime(double val)
         {
-            return ToTemp(val) / ToDeltaT(1);
+            return ToDeltaT(val) / ToTime(1);
         }
 
         public static double ToEnergyPerTemp(double val)
