@@ -284,7 +284,7 @@ namespace calnoVio.StreamBuilder
 			{
 				return Math.Abs(d1) < 1E-10;
 			}
-			if (num / Math.Abs(d2) > 1E-08)
+			if (!(num / Math.Abs(d2) <= 1E-08))
 			{
 				return false;
 			}
