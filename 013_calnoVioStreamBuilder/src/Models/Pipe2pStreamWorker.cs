@@ -143,9 +143,9 @@ namespace calnoVio.StreamBuilder.Models
                 ylist.Add(masscoxx);
                 xlist.Add(lo_list[j] + vo_list[j]);
 
-                // Only the liquid part is added here, so Vof below is the liquid share of the
+                // Only the vapour part is added here, so Vof below is the vapour share of the
                 // total component flow.
-                voftot += lo_list[j];
+                voftot += vo_list[j];
 
                 vlo_total += lo_list[j] + vo_list[j];
             }
