@@ -82,6 +82,10 @@ namespace WinFormReport.Controls
             {
                 this.BlankAttachment.Subtitle = this.txtSubtitle.Text;
             }
+            else
+            {
+                this.BlankAttachment.Subtitle = null;
+            }
             return true;
         }
 
