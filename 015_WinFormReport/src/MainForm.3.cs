@@ -371,7 +371,7 @@ namespace WinFormReport
 						}
 					}
 					else
-						return;
+						WinFormReport.Helpers.Messenger.Show("The userLogo value in the service config is not a boolean; logo settings were skipped.", "Warning", false, true);
 				}
 				#endregion
 
