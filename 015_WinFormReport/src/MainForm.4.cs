@@ -648,12 +648,13 @@ namespace WinFormReport
             {
                 try
                 {
-                    // The old bitmap is disposed before loading the new one; if the load then
-                    // throws, logoBmp still refers to the disposed image.
+                    // The new bitmap is loaded before the old one is disposed; if the load
+                    // throws, logoBmp still refers to the previous image.
+                    String imgPath = openFileDialog2.FileName;//the path of the new logo picture
+                    Bitmap newBmp = new Bitmap(imgPath);//created a new Bitmap by imgPath
                     if (logoBmp != null)
                         logoBmp.Dispose();
-                    String imgPath = openFileDialog2.FileName;//the path of the new logo picture
-                    logoBmp = new Bitmap(imgPath);//created a new Bitmap by imgPath
+                    logoBmp = newBmp;
                     pictureBox1.Image = logoBmp;//and show it on the picturebox
                     currentLogoPath = imgPath;//get the updated logo picture path
                 }
