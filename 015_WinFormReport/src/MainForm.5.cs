@@ -339,7 +339,7 @@ namespace WinFormReport
             rbtnSLAB.Tag = 36;
             rbtnIndoor.Tag = 45;
             rbtnlflow.Tag = 46;
-            rbtnVaporDustDeflag.Tag = Version;
+            rbtnVaporDustDeflag.Tag = 12;
             rbtnDropEvapTraj.Tag = 47;
             rbtnVaporExp.Tag = 49;
         }
