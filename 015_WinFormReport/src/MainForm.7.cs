@@ -111,9 +111,9 @@ namespace WinFormReport
                 foreach (string model in strListCurModels)
                 {
                     //Idx of models shown in tabPageModelGraphics is model specific
-                    if (Constants.Model_Name_String_Dict.TryGetValue(model, out idx))
+                    if (Constants.Model_Name_String_Dict.TryGetValue(model, out idx) && elem.Attribute(model) != null)
                     {
-                        // ulong.Parse throws if a current model has no saved attribute, for
+                        // A current model with no saved attribute keeps its options, for
                         // example when options saved with fewer models are loaded.
                         opt.GraphOptions[idx] =
                             ulong.Parse(elem.Attribute(model).Value);
