@@ -967,7 +967,7 @@ namespace WinFormReport
         }
         /// <summary>
         /// Runs on the STA thread. The template is written out from resources, used, and then
-        /// deleted. If generation throws, the delete is skipped and the exception ends this thread.
+        /// deleted. If generation throws, the result is set to "error" and the template is still deleted.
         /// </summary>
         private void DoRealWordReportWork(object data)
         {
@@ -977,8 +977,18 @@ namespace WinFormReport
             calnoVio.WordReportGenerator.WordReportGenerator generator = new calnoVio.WordReportGenerator.WordReportGenerator();
             string templateFile = Path.Combine(calnoVio.Base.Path.GetFolder(), "template.docx");
             File.WriteAllBytes(templateFile, Resources.Report_template);
-            generator.GenerateWordReport(uiSettings.InputFiles, uiSettings.OutDir, _selectedScenarios, templateFile, bwWordReport, e);
-            Helpers.Global.SafeDelete(templateFile);
+            try
+            {
+                generator.GenerateWordReport(uiSettings.InputFiles, uiSettings.OutDir, _selectedScenarios, templateFile, bwWordReport, e);
+            }
+            catch (Exception)
+            {
+                e.Result = "error";
+            }
+            finally
+            {
+                Helpers.Global.SafeDelete(templateFile);
+            }
         }
 
 
@@ -1049,6 +1059,7 @@ namespace WinFormReport
             catch (Exception ex2)
             {
                 string error = ex2.Message;
+                Messenger.Error("Error: " + error);
             }
 
             // Queues an exit of the loop at idle priority and then runs the dispatcher, so work posted
