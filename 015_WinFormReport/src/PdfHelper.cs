@@ -70,6 +70,8 @@ namespace WinFormReport
                                 embFiles.Add(embSect.GUID);
                                 if (ei is DosFileEntry)
                                 {
+                                    filename += Path.GetExtension(embSect.FilePath);
+                                    embFiles.Add(filename);
                                     File.WriteAllBytes(Path.Combine(MainForm.TempDir, filename), (ei as DosFileEntry).File);
                                 }
                                 else if (ei is UnknownEntry)
@@ -646,8 +648,9 @@ namespace WinFormReport
                     return null;                        //그래서 나중에 첨부파일 목록 생성 시에 오류됨.
                 }
                 // The file is not on disk but is stored in the database. The first pass of
-                // CreateFinalReport has already written it to TempDir under its GUID.
-                sourcePath = Path.Combine(MainForm.TempDir, source.GUID);
+                // CreateFinalReport has already written it to TempDir under its GUID and the
+                // extension of its original file.
+                sourcePath = Path.Combine(MainForm.TempDir, source.GUID + Path.GetExtension(source.FilePath));
             }
 
             if (!File.Exists(sourcePath))
