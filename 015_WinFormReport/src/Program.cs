@@ -186,8 +186,7 @@ namespace WinFormReport
                                         string cancelfile = Helpers.Global.analyticsCancelFile;
                                         // An external process asks for cancellation by creating
                                         // the cancel file. Its cor copies made so far are deleted,
-                                        // but Application.Exit does not stop this loop, so
-                                        // processing goes on.
+                                        // and Main then returns so processing stops.
                                         if (File.Exists(cancelfile))
                                         {
                                             try
@@ -204,6 +203,7 @@ namespace WinFormReport
                                                 Application.Exit();
                                             }
                                             catch { }
+                                            return 0;
                                         }
 
                                         // Each .cors line is source*description, with an optional
