@@ -123,7 +123,7 @@ namespace WinFormReport.lanneTec
             rbtnlflow.Tag = 46;
 
             //New optional models
-            rbtnVaporDustDeflag.Tag = Version;
+            rbtnVaporDustDeflag.Tag = 12;
 
             rbtnDropEvapTraj.Tag = 47;
             rbtnVaporExp.Tag = 49;
@@ -269,7 +269,7 @@ namespace WinFormReport.lanneTec
 
         private void tabModels_SelectedIndexChanged(object sender, EventArgs e)
         {
-            _selectedTabModelPage1 = pgModels.SelectedTabPage;
+            _selectedTabModelPage = pgModels.SelectedTabPage;
             // Without a checked radio button on the new page the method returns before the graphs
             // group box is enabled or disabled.
             var trb = FindSelectedRadioButon(_selectedTabModelPage);
@@ -559,10 +559,10 @@ namespace WinFormReport.lanneTec
                         graphOptions.GraphOptions[37] = ulong.Parse(graphsOpt.Attribute("mugf").Value);
                         graphOptions.GraphOptions[41] = ulong.Parse(graphsOpt.Attribute("m2p").Value);
                         graphOptions.GraphOptions[11] = ulong.Parse(graphsOpt.Attribute("ubhl").Value);
-                        // The "confined" attribute is stored at the index given by Version, the
+                        // The "confined" attribute is stored at index 12, the
                         // same value used as the tag of rbtnVaporDustDeflag, so the loaded setting
                         // and that radio button share one slot.
-                        graphOptions.GraphOptions[Version] = ulong.Parse(graphsOpt.Attribute("confined").Value);
+                        graphOptions.GraphOptions[12] = ulong.Parse(graphsOpt.Attribute("confined").Value);
                         graphOptions.GraphOptions[13] = ulong.Parse(graphsOpt.Attribute("apilrv").Value);
                         graphOptions.GraphOptions[14] = ulong.Parse(graphsOpt.Attribute("apisteam").Value);
                         graphOptions.GraphOptions[15] = ulong.Parse(graphsOpt.Attribute("fgas").Value);
