@@ -67,7 +67,7 @@ namespace WinFormReport.lanneTec
             // stay changed even if a later check returns early.
             Global.isAudit = false;
             Global.lanneTec = true;
-            Global.inputFileFullPath = _uiSettings.InputFiles[0];
+            Global.inputFileFullPath = inputList[0];
             string outDir = cmbDir.Text.Trim();
             if (!Directory.Exists(outDir))
             {
