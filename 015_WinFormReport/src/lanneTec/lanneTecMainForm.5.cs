@@ -53,7 +53,7 @@ namespace WinFormReport.lanneTec
                         treNodes.SelectedNode = crtNode;
                         // PerformClick runs the move handler for treNodes, and that handler moves
                         // the mirrored node in the order tree as well.
-                        btnMoveUp2.PerformClick();
+                        simpleButton1.PerformClick();
                     }
 
                     return;
@@ -129,7 +129,7 @@ namespace WinFormReport.lanneTec
                     if (crtNode != null)
                     {
                         treNodes.SelectedNode = crtNode;
-                        btnMoveDown2.PerformClick();
+                        simpleButton2.PerformClick();
                     }
 
                     return;
@@ -321,6 +321,8 @@ namespace WinFormReport.lanneTec
                         grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value = val;
                     }
                 }
+
+                _ignoreChange = false;
             }
         }
 
