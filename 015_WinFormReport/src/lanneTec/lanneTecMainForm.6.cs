@@ -214,7 +214,7 @@ namespace WinFormReport.lanneTec
                             // This takes everything after ": ". It assumes exactly one space
                             // follows the colon. For "Appendix A: Layout", indexSep is 10 and the
                             // result is "Layout".
-                            title = title.Substring(indexSep + 2, title.Length - indexSep - 2);
+                            title = title.Substring(Math.Min(indexSep + 2, title.Length));
                             grdioAuditorUserFiles.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = title;
                         }
                     }
@@ -529,7 +529,7 @@ namespace WinFormReport.lanneTec
                 string ext = Path.GetExtension(theDialog.FileName).ToLower();
                 pnlPHAGlobal.Visible = (ext == ".phag");
                 pnlioAuditor.Visible = (ext == ".ioa");
-                txtReportfilename.Text = theDialog.FileName.Replace(ext, ".pdf");
+                txtReportfilename.Text = Path.ChangeExtension(theDialog.FileName, ".pdf");
 
                 // Sections that the loaded project does not support are disabled and also
                 // unchecked, so they cannot stay selected.
