@@ -168,6 +168,7 @@ namespace WinFormReport.lanneTec
 			}
 			catch (Exception)
 			{
+				throw;
             }
 		}
 
@@ -350,8 +351,8 @@ namespace WinFormReport.lanneTec
 					//Add cover page for Finding Summary section
 					Reporter.ReportSection oSection = new Reporter.ReportSection();
 					oSection.Section = "Finding Summary Cover";
-					// The cover takes the section's own order and the section itself takes order +
-					// 1, so the cover always prints first.
+					// The cover and the section share the section's own order. OrderBy is stable,
+					// so the cover prints first because it is added first.
 					oSection.Order = sectionOrder;
 					oSection.SectionType = ReportSectionType.CoverPageFindingSummary;
 					PHAGlobal.Reporter.options.Sections.Add(oSection);
@@ -359,7 +360,7 @@ namespace WinFormReport.lanneTec
 					//Add section
 					oSection = new Reporter.ReportSection();
 					oSection.Section = chkFindingSummary.Text;
-					oSection.Order = sectionOrder + 1;
+					oSection.Order = sectionOrder;
 					oSection.SectionType = ReportSectionType.RiskMatrix;
 					PHAGlobal.Reporter.options.Sections.Add(oSection);
 				}
@@ -472,21 +473,21 @@ namespace WinFormReport.lanneTec
 
 				// Client name and prepared-by are required only when both the cover page and the
 				// disclaimer are checked.
-				if (chkCoverpage.Checked && chkIncludeDisclaimer.Checked)
+				if (chkCoverpage.Checked && chkPSMProIncludeDisclaimer.Checked)
 				{
 					//Make sure client name and prepared by are filled
-					if (string.IsNullOrEmpty(txtClientName.Text))
+					if (string.IsNullOrEmpty(txtPSMProClientname.Text))
 					{
 						calnoVio.Report.Tools.Messenger.Show("Field missing", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, false, true);
 						pgPSMProReportOptions.SelectedTabPage = pgPSMProCoverpage;
-						txtClientName.Focus();
+						txtPSMProClientname.Focus();
 						return false;
 					}
-					if (string.IsNullOrEmpty(txtPreparedBy.Text))
+					if (string.IsNullOrEmpty(txtPSMProPreparedBy.Text))
 					{
 						calnoVio.Report.Tools.Messenger.Show("Field missing", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, false, true);
 						pgPSMProReportOptions.SelectedTabPage = pgPSMProCoverpage;
-						txtPreparedBy.Focus();
+						txtPSMProPreparedBy.Focus();
 						return false;
 					}
 				}
@@ -564,8 +565,11 @@ namespace WinFormReport.lanneTec
 				txtPSMProOutput.SelectionStart = txtPSMProOutput.TextLength;
 				txtPSMProOutput.ScrollToCaret();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				//Enable generate report button
+				btnGeneratePSMProReport.Enabled = true;
+				calnoVio.Report.Tools.Messenger.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error, false, true);
 			}
 		}
 
