@@ -283,7 +283,7 @@ namespace WinFormReport.lanneTec
                         {
                             // Skips the colon and the single space after it, which matches the
                             // "Appendix X: title" form built elsewhere in this form.
-                            val = val.Substring(idx + 2, val.Length - idx - 2);
+                            val = val.Substring(Math.Min(idx + 2, val.Length));
                             grdUserFiles.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = val;
                         }
                     }
@@ -463,7 +463,7 @@ namespace WinFormReport.lanneTec
                         {
                             // Assumes one space follows the colon; removing two characters after
                             // the colon drops that space.
-                            oldVal = oldVal.Substring(idx + 2, oldVal.Length - idx - 2);
+                            oldVal = oldVal.Substring(Math.Min(idx + 2, oldVal.Length));
                             oldVal = sTroc + " " + Letter(i + 1) + ": " + oldVal;
                             grdUserFiles.Rows[i].Cells["Title"].Value = oldVal;
                         }
