@@ -213,6 +213,25 @@ namespace ReportTabs.Tests
             reader.Close();
         }
 
+        [Fact]
+        public void StudyNodeMovedUpInTheReportOrderMovesInBothTrees()
+        {
+            string study = Study();
+            WithViewer(form =>
+            {
+                form.Show();
+                Field<DevExpress.XtraTab.XtraTabControl>(form, "pglanneTec").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "pgphag");
+                Field<ListBox>(form, "lstPHAGlobal").Items.Add(study);
+                Call(form, "DoRealGetNodesListWork", new object[] { null });
+                Field<CheckBox>(form, "chkSelectAll").Checked = true;
+                var order = Field<TreeNode>(form, "_rptNodeRoot").Nodes;
+                Field<TreeView>(form, "treReportOrder").SelectedNode = order[1];
+                Field<Button>(form, "btnMoveUp2").PerformClick();
+                Assert.Equal(new[] { "Column", "Reactor" }, Field<TreeView>(form, "treNodes").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Column", "Reactor" }, order.Cast<TreeNode>().Select(n => n.Text));
+            });
+        }
+
         private static string Write(DataSet data, string dir, string name)
         {
             string file = Path.Combine(dir, name);
