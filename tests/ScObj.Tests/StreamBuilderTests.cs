@@ -67,6 +67,25 @@ namespace ScObj.Tests
         }
 
         [Fact]
+        public void TwoPhasePipeStreamGetsTheVapourShareOfTheFlow()
+        {
+            DBManager db = Project();
+            db.SetVarEntryDesc("SC1.scenario.pipe2p.i.Piping", "PID1");
+            db.SetLongData("SC1.scenario.pipe2p.o.in.0", new List<IEntryData>
+            {
+                new VarData { Val = 400 }, new VarData { Val = 500000 }, new ArrayData { Data = new double[] { 3, 0 } }, new ArrayData { Data = new double[] { 0, 1 } },
+            });
+            db.SetLongData("SC1.scenario.pipe2p.o.out.0", new List<IEntryData>
+            {
+                new VarData { Val = 390 }, new VarData { Val = 200000 }, new ArrayData { Data = new double[] { 3, 0 } }, new ArrayData { Data = new double[] { 0, 1 } },
+                new VarData { Val = 0.01 }, new VarData { Val = 40 },
+            });
+            string instance;
+            Assert.Null(DoStreamHelper.BatchGenerateStream(new List<BaseStreamWorker> { new Pipe2pStreamWorker("SC1", "s2", true) }, true, out instance));
+            Assert.Equal(0.25, db.GetVal("S2.strm.i.vof"), 6);
+        }
+
+        [Fact]
         public void EngineErrorIsReportedToTheCaller()
         {
             Project(withMixture: false);
