@@ -172,6 +172,28 @@ namespace zalneTec.App
             }
             return filter;
         }
+        private static List<Library.PRV> ToPRVList(DataTable dt)
+        {
+            return dt.AsEnumerable().Select(rw => new Library.PRV
+            {
+                ID = Convert.ToInt64(rw["ID"]),
+                manuf = Convert.ToString(rw["Name"]),
+                Model = Convert.ToString(rw["Model"]),
+                Inlet = Convert.ToString(rw["Inlet"]),
+                Outlet = Convert.ToString(rw["Outlet"]),
+                Area = Convert.ToString(rw["Area"]),
+                Orifice = Convert.ToString(rw["Orifice"]),
+                DesignType = Convert.ToString(rw["Type"]),
+                certG = Convert.ToBoolean(rw["CertG"]),
+                certL = Convert.ToBoolean(rw["CertL"]),
+                certS = Convert.ToBoolean(rw["CertS"]),
+                certS1 = Convert.ToBoolean(rw["Cert1"]),
+                certS4 = Convert.ToBoolean(rw["Cert4"]),
+                certS8 = Convert.ToBoolean(rw["Cert8"]),
+                Source = Convert.ToString(rw["Source"]),
+                FlowBasis = Convert.ToString(rw["FlowBasis"])
+            }).ToList();
+        }
         private static List<Library.RD> ToRDList(DataTable dt)
         {
             return dt.AsEnumerable().Select(rw => new Library.RD
@@ -202,25 +224,7 @@ namespace zalneTec.App
             DataTable dt = dv.ToTable();
             // PRVData is built for PRV devices and RDData for rupture disks.
             if (Type == Library.DeviceType.PRV)
-            PRVData = dt.AsEnumerable().Select(rw => new Library.PRV
-            {
-                ID = Convert.ToInt64(rw["ID"]),
-                manuf = Convert.ToString(rw["Name"]),
-                Model = Convert.ToString(rw["Model"]),
-                Inlet = Convert.ToString(rw["Inlet"]),
-                Outlet = Convert.ToString(rw["Outlet"]),
-                Area = Convert.ToString(rw["Area"]),
-                Orifice = Convert.ToString(rw["Orifice"]),
-                DesignType = Convert.ToString(rw["Type"]),
-                certG = Convert.ToBoolean(rw["CertG"]),
-                certL = Convert.ToBoolean(rw["CertL"]),
-                certS = Convert.ToBoolean(rw["CertS"]),
-                certS1 = Convert.ToBoolean(rw["Cert1"]),
-                certS4 = Convert.ToBoolean(rw["Cert4"]),
-                certS8 = Convert.ToBoolean(rw["Cert8"]),
-                Source = Convert.ToString(rw["Source"]),
-                FlowBasis = Convert.ToString(rw["FlowBasis"])
-            }).ToList();
+            PRVData = ToPRVList(dt);
             else
             RDData = ToRDList(dt);
             // Distinct (ManID, Name) pairs from the source-filtered rows, with a "-1" no-filter
@@ -463,25 +467,7 @@ namespace zalneTec.App
             DataTable dt = dv.ToTable();
             if (Type == Library.DeviceType.PRV)
             {
-                PRVData = dt.AsEnumerable().Select(rw => new Library.PRV
-                {
-                    ID = Convert.ToInt64(rw["ID"]),
-                    manuf = Convert.ToString(rw["Name"]),
-                    Model = Convert.ToString(rw["Model"]),
-                    Inlet = Convert.ToString(rw["Inlet"]),
-                    Outlet = Convert.ToString(rw["Outlet"]),
-                    Area = Convert.ToString(rw["Area"]),
-                    Orifice = Convert.ToString(rw["Orifice"]),
-                    DesignType = Convert.ToString(rw["Type"]),
-                    certG = Convert.ToBoolean(rw["CertG"]),
-                    certL = Convert.ToBoolean(rw["CertL"]),
-                    certS = Convert.ToBoolean(rw["CertS"]),
-                    certS1 = Convert.ToBoolean(rw["Cert1"]),
-                    certS4 = Convert.ToBoolean(rw["Cert4"]),
-                    certS8 = Convert.ToBoolean(rw["Cert8"]),
-                    Source = Convert.ToString(rw["Source"]),
-                    FlowBasis = Convert.ToString(rw["FlowBasis"])
-                }).ToList();
+                PRVData = ToPRVList(dt);
                 if (PRVData.Count > 0)
                 {
                     SelectedItem = PRVData[0];
