@@ -50,7 +50,7 @@ namespace calnoVio.VisioConverter
                 }
 
                 //always needs to know which version of visio is installed
-                var visioVersion = (int)-4;
+                var visioVersion = -4;
 
                 // A "VisioVersion" setting in the config overrides the registry check entirely.
                 if (ConfigurationManager.AppSettings.AllKeys.Contains("VisioVersion"))
@@ -60,12 +60,12 @@ namespace calnoVio.VisioConverter
                     {
                         if (!Int32.TryParse(ConfigurationManager.AppSettings["VisioVersion"], out visioVersion))
                         {
-                            visioVersion = (int)-5;
+                            visioVersion = -5;
                         }
                     }
                     catch
                     {
-                        visioVersion = (int)-6;
+                        visioVersion = -6;
                     }
                 }
                 else
@@ -77,7 +77,7 @@ namespace calnoVio.VisioConverter
                     }
                     catch
                     {
-                        visioVersion = (int)-7;
+                        visioVersion = -7;
                     }
                 }
 
