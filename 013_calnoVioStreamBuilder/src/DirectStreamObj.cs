@@ -61,33 +61,33 @@ namespace calnoVio.StreamBuilder
 			{
 				throw new ApplicationException(string.Format("The mole fraction array for mixture {0} is null!", mixture));
 			}
-			int num = db.GetInt(string.Format("{0}.chem.i.n", mixture), 0);
-			List<double> list = db.GetList(string.Format("{0}.chem.i.cid", mixture));
-			List<double> list2 = new List<double>();
-			List<double> list3 = new List<double>();
+			int count = db.GetInt(string.Format("{0}.chem.i.n", mixture), 0);
+			List<double> cids = db.GetList(string.Format("{0}.chem.i.cid", mixture));
+			List<double> weights = new List<double>();
+			List<double> massFractions = new List<double>();
 			// The weights follow the mixture's cid order, so molefrac must be in that same order
 			// and no longer than the component count, or the indexing below throws.
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < count; i++)
 			{
-				int index = (int)list[i];
+				int index = (int)cids[i];
 				Compound compound = tbank.CompoundAt(index);
-				list2.Add(compound.Pcp[0].Val);
+				weights.Add(compound.Pcp[0].Val);
 			}
 			// If the fractions sum to zero the division yields NaN for every entry.
-			double num2 = molefrac.Sum();
+			double moleSum = molefrac.Sum();
 			for (int j = 0; j < molefrac.Count; j++)
 			{
 				// Normalises the caller's list in place, so the caller sees the rescaled values
 				// afterwards.
-				molefrac[j] = molefrac[j] / num2;
-				list3.Add(molefrac[j] * list2[j]);
+				molefrac[j] = molefrac[j] / moleSum;
+				massFractions.Add(molefrac[j] * weights[j]);
 			}
-			double num3 = list3.Sum();
-			for (int k = 0; k < list3.Count; k++)
+			double massSum = massFractions.Sum();
+			for (int k = 0; k < massFractions.Count; k++)
 			{
-				list3[k] = list3[k] / num3;
+				massFractions[k] = massFractions[k] / massSum;
 			}
-			massfrac = list3;
+			massfrac = massFractions;
 		}
 
 		/// <summary>

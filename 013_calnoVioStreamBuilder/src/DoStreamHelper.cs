@@ -26,15 +26,15 @@ namespace calnoVio.StreamBuilder
 		{
 			lock (lockObj)
 			{
-				int num = 1;
-				string text = "DOSTREAM";
-				string path = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC", text);
+				int suffix = 1;
+				string name = "DOSTREAM";
+				string path = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC", name);
 				while (Directory.Exists(path))
 				{
-					text = $"DOSTREAM_{num++}";
-					path = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC", text);
+					name = $"DOSTREAM_{suffix++}";
+					path = Path.Combine(Base.Path.LatestVersion().BinFullPathAuto, "INC", name);
 				}
-				return text;
+				return name;
 			}
 		}
 
@@ -116,27 +116,27 @@ namespace calnoVio.StreamBuilder
 
 		/// <summary>
 		/// Returns null on success or when nothing needed generating; otherwise returns a message
-		/// for the user. Only streams that fail StreamExists get indices, which run 0 to num-1.
+		/// for the user. Only streams that fail StreamExists get indices, which run 0 to count-1.
 		/// </summary>
 		public static string BatchGenerateStream(List<BaseStreamWorker> list, bool continueWithUnprepared, out string instanceName)
 		{
 			instanceName = null;
 			DBManager db = SuperHelper.Db;
 			DeleteEntries(db, "streambuilder.");
-			int num = 0;
+			int count = 0;
 			for (int i = 0; i < list.Count; i++)
 			{
 				BaseStreamWorker baseStreamWorker = list[i];
 				DoStreamInObj inputObj = baseStreamWorker.GetInputObj();
 				if (inputObj == null)
 				{
-					string text = string.Format("Error with generating stream: {0}. DB is {1}.", baseStreamWorker.StreamName, db.FileName);
-					log.Error(text);
-					return text;
+					string message = string.Format("Error with generating stream: {0}. DB is {1}.", baseStreamWorker.StreamName, db.FileName);
+					log.Error(message);
+					return message;
 				}
 				if (!inputObj.StreamExists())
 				{
-					inputObj.Index = num++;
+					inputObj.Index = count++;
 					inputObj.SetDefaults();
 					inputObj.Write();
 					// Drops the stale stream so that outdated results cannot be mistaken for the
@@ -148,7 +148,7 @@ namespace calnoVio.StreamBuilder
 					}
 				}
 			}
-			if (num == 0)
+			if (count == 0)
 			{
 				return null;
 			}
@@ -162,32 +162,32 @@ namespace calnoVio.StreamBuilder
 			log.InfoFormat("Before create Streams! Instance is {0}, DB is {1}", instanceName, SuperHelper.Db.FileName);
 			WriteDefaultData(db);
 			// Tells the engine how many indexed streams to read.
-			db.SetVarEntryVal("streambuilder.count", num);
+			db.SetVarEntryVal("streambuilder.count", count);
 			try
 			{
 				log.InfoFormat("Before save file {0}", db.FileName);
 				if (!TrySaveDb(db))
 				{
-					string text2 = string.Format("Error with saving the DBManager, file is {0}!", db.FileName);
-					log.Error(text2);
-					return text2;
+					string message = string.Format("Error with saving the DBManager, file is {0}!", db.FileName);
+					log.Error(message);
+					return message;
 				}
 				log.InfoFormat("Before call streambuilder.EAL. DB is " + SuperHelper.Db.FileName);
 				SuperHelper.CallSuperChems(db.FileName, Path.Combine(Base.Path.SuperChemsDirectory, "WSUPER", "STREAMBUILDER.EAL"), instanceName);
 				log.InfoFormat("After call streambuilder.EAL. DB is " + SuperHelper.Db.FileName);
 				if (!TryReloadDb(db))
 				{
-					string text3 = string.Format("Error with reloading the DBManager, file is {0}!", db.FileName);
-					log.Error(text3);
-					return text3;
+					string message = string.Format("Error with reloading the DBManager, file is {0}!", db.FileName);
+					log.Error(message);
+					return message;
 				}
 				log.InfoFormat("After reload file {0}.", db.FileName);
 			}
 			catch (Exception ex)
 			{
-				string text4 = string.Format("Error with generating stream: {0}. DB is {1}.", ex.Message, db.FileName);
-				log.Error(text4);
-				return text4;
+				string message = string.Format("Error with generating stream: {0}. DB is {1}.", ex.Message, db.FileName);
+				log.Error(message);
+				return message;
 			}
 			// Only a negative value counts as failure, and a missing entry is logged but still
 			// treated as success.
@@ -197,9 +197,9 @@ namespace calnoVio.StreamBuilder
 				log.Info("db.GetVarEntry(\"streambuilder.Error\") not null");
 				if (varEntry.Val < 0.0)
 				{
-					string text5 = $"Batch stream generation failed. Error = {varEntry.Desc}";
-					log.Error(text5);
-					return text5;
+					string message = $"Batch stream generation failed. Error = {varEntry.Desc}";
+					log.Error(message);
+					return message;
 				}
 				log.InfoFormat("Batch stream generation succeeded! DB is {0}.", db.FileName);
 			}

@@ -161,35 +161,35 @@ namespace calnoVio.StreamBuilder
 			{
 				return false;
 			}
-			string text = string.Format("{0}.strm.i.", StreamName);
-			string text2 = string.Format("{0}.strm.o.", StreamName);
-			if (db.GetDesc(text + "Chem", "") != Mixture)
+			string inputPrefix = string.Format("{0}.strm.i.", StreamName);
+			string outputPrefix = string.Format("{0}.strm.o.", StreamName);
+			if (db.GetDesc(inputPrefix + "Chem", "") != Mixture)
 			{
 				return false;
 			}
 			// Temperature is ignored for two-phase pipe streams and when SkipTemp is set. Desc
 			// must not be null here.
-			if (!SkipTemp && !Desc.StartsWith("Two Phase Pipe") && !SameVal(db.GetVal(text + "temp", double.NaN), Temp))
+			if (!SkipTemp && !Desc.StartsWith("Two Phase Pipe") && !SameVal(db.GetVal(inputPrefix + "temp", double.NaN), Temp))
 			{
 				return false;
 			}
 			// Pressure counts as a mismatch only when it differs by more than the relative
 			// tolerance and also by more than 10 units.
-			if (!SkipPressure && !SameVal(db.GetVal(text + "pres", double.NaN), Pres) && Math.Abs(db.GetVal(text + "pres", double.NaN) - Pres) > 10.0)
+			if (!SkipPressure && !SameVal(db.GetVal(inputPrefix + "pres", double.NaN), Pres) && Math.Abs(db.GetVal(inputPrefix + "pres", double.NaN) - Pres) > 10.0)
 			{
 				return false;
 			}
-			if (!SameVal(db.GetVal(text + "area", double.NaN), Area))
+			if (!SameVal(db.GetVal(inputPrefix + "area", double.NaN), Area))
 			{
 				return false;
 			}
-			if (!SameVal(db.GetVal(text + "mdot", double.NaN), Mdot))
+			if (!SameVal(db.GetVal(inputPrefix + "mdot", double.NaN), Mdot))
 			{
 				return false;
 			}
 			// Mass fractions are compared against the stored output list, element by element and
 			// in order.
-			List<double> list = db.GetList(text2 + "mass");
+			List<double> list = db.GetList(outputPrefix + "mass");
 			if (list == null || list.Count != MassFrac.Count)
 			{
 				return false;
@@ -203,66 +203,66 @@ namespace calnoVio.StreamBuilder
 			}
 			// These fields use exact equality, so a missing entry (NaN) never matches, even when
 			// the local value is NaN.
-			if (db.GetVal(text + "BP", double.NaN) != BubP)
+			if (db.GetVal(inputPrefix + "BP", double.NaN) != BubP)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "BT", double.NaN) != BubT)
+			if (db.GetVal(inputPrefix + "BT", double.NaN) != BubT)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "DP", double.NaN) != DewP)
+			if (db.GetVal(inputPrefix + "DP", double.NaN) != DewP)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "DT", double.NaN) != DewT)
+			if (db.GetVal(inputPrefix + "DT", double.NaN) != DewT)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "Liq", double.NaN) != Liq)
+			if (db.GetVal(inputPrefix + "Liq", double.NaN) != Liq)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "Vap", double.NaN) != Vap)
+			if (db.GetVal(inputPrefix + "Vap", double.NaN) != Vap)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "TP", double.NaN) != TP)
+			if (db.GetVal(inputPrefix + "TP", double.NaN) != TP)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "VF", double.NaN) != VF)
+			if (db.GetVal(inputPrefix + "VF", double.NaN) != VF)
 			{
 				return false;
 			}
 			// Both the code and the text of each equation-of-state pair must match.
-			DBPair pair = db.GetPair(text2 + "eos_ideal");
+			DBPair pair = db.GetPair(outputPrefix + "eos_ideal");
 			if (pair.Val != Ideal.Val || pair.Desc != Ideal.Desc)
 			{
 				return false;
 			}
-			pair = db.GetPair(text2 + "eos_ldm");
+			pair = db.GetPair(outputPrefix + "eos_ldm");
 			if (pair.Val != Ldm.Val || pair.Desc != Ldm.Desc)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "eta", double.NaN) != Eta)
+			if (db.GetVal(inputPrefix + "eta", double.NaN) != Eta)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "zeta", double.NaN) != Zeta)
+			if (db.GetVal(inputPrefix + "zeta", double.NaN) != Zeta)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "isPc", double.NaN) != IsPc)
+			if (db.GetVal(inputPrefix + "isPc", double.NaN) != IsPc)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "t", double.NaN) != T)
+			if (db.GetVal(inputPrefix + "t", double.NaN) != T)
 			{
 				return false;
 			}
-			if (db.GetVal(text + "dt", double.NaN) != Dt)
+			if (db.GetVal(inputPrefix + "dt", double.NaN) != Dt)
 			{
 				return false;
 			}
@@ -275,8 +275,8 @@ namespace calnoVio.StreamBuilder
 		/// </summary>
 		private static bool SameVal(double d1, double d2)
 		{
-			double num = Math.Abs(d1 - d2);
-			if (num < 1E-10)
+			double difference = Math.Abs(d1 - d2);
+			if (difference < 1E-10)
 			{
 				return true;
 			}
@@ -284,7 +284,7 @@ namespace calnoVio.StreamBuilder
 			{
 				return Math.Abs(d1) < 1E-10;
 			}
-			if (!(num / Math.Abs(d2) <= 1E-08))
+			if (!(difference / Math.Abs(d2) <= 1E-08))
 			{
 				return false;
 			}

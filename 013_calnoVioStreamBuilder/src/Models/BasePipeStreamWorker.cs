@@ -30,20 +30,20 @@ namespace calnoVio.StreamBuilder.Models
 
 		internal override DoStreamInObj GetInputObj()
 		{
-			int num;
+			int index;
 			if (indexFromLastSegment)
 			{
-				num = LookupLastSegment();
+				index = LookupLastSegment();
 			}
 			else
 			{
-				num = LookupSegment();
+				index = LookupSegment();
 			}
-			if (num < 0)
+			if (index < 0)
 			{
 				return null;
 			}
-			return GetInputByIndex(num);
+			return GetInputByIndex(index);
 		}
 
 		/// <summary>
@@ -53,23 +53,23 @@ namespace calnoVio.StreamBuilder.Models
 		protected int LookupSegment()
 		{
 			// An empty piping reference throws rather than returning -1.
-			string text = db.GetDesc(string.Format("{0}.scenario.{1}.i.Piping", scName, PipeKey), "");
-			if (text == "")
+			string piping = db.GetDesc(string.Format("{0}.scenario.{1}.i.Piping", scName, PipeKey), "");
+			if (piping == "")
 			{
 				throw new ApplicationException("Cannot find piping layout for scenario " + scName + "!");
 			}
-			int num = db.GetInt(string.Format("{0}.pid.i.Nseg", text), 0);
-			if (num == 0)
+			int segmentCount = db.GetInt(string.Format("{0}.pid.i.Nseg", piping), 0);
+			if (segmentCount == 0)
 			{
 				return -1;
 			}
-			int num2 = -1;
-			int result = -1;
-			for (int i = 0; i < num; i++)
+			int firstType2 = -1;
+			int firstType0 = -1;
+			for (int i = 0; i < segmentCount; i++)
 			{
-				string text2 = string.Format("{0}.pid.uop{1}", text, i);
-				db.GetDesc(text2, "");
-				string key = text2 + ".Type";
+				string segmentEntry = string.Format("{0}.pid.uop{1}", piping, i);
+				db.GetDesc(segmentEntry, "");
+				string key = segmentEntry + ".Type";
 				int segmentType = db.GetInt(key, 0);
 				if (segmentType == 1)
 				{
@@ -77,23 +77,23 @@ namespace calnoVio.StreamBuilder.Models
 				}
 				if (segmentType == 2)
 				{
-					if (num2 < 0)
+					if (firstType2 < 0)
 					{
-						num2 = i;
+						firstType2 = i;
 					}
 				}
-				else if (segmentType == 0 && result < 0)
+				else if (segmentType == 0 && firstType0 < 0)
 				{
-					result = i;
+					firstType0 = i;
 				}
 			}
-			if (num2 >= 0)
+			if (firstType2 >= 0)
 			{
-				return num2;
+				return firstType2;
 			}
-			if (result >= 0)
+			if (firstType0 >= 0)
 			{
-				return result;
+				return firstType0;
 			}
 			return -1;
 		}
@@ -103,15 +103,15 @@ namespace calnoVio.StreamBuilder.Models
 		/// </summary>
 		protected int LookupLastSegment()
 		{
-			string text = db.GetDesc(string.Format("{0}.scenario.{1}.i.Piping", scName, PipeKey), "");
-			if (text == "")
+			string piping = db.GetDesc(string.Format("{0}.scenario.{1}.i.Piping", scName, PipeKey), "");
+			if (piping == "")
 			{
 				throw new ApplicationException("Cannot find piping layout for scenario " + scName + "!");
 			}
-			int num = db.GetInt(string.Format("{0}.pid.i.Nseg", text), 0);
-			if (num != 0)
+			int segmentCount = db.GetInt(string.Format("{0}.pid.i.Nseg", piping), 0);
+			if (segmentCount != 0)
 			{
-				return num - 1;
+				return segmentCount - 1;
 			}
 			return -1;
 		}

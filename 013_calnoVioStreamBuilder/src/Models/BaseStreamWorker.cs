@@ -31,26 +31,26 @@ namespace calnoVio.StreamBuilder.Models
 		/// </summary>
 		protected List<double> GetMaxPresMassFlowRate(int count, List<double> cid, List<double> molefrac)
 		{
-			List<double> list = new List<double>();
-			List<double> list2 = new List<double>();
+			List<double> weights = new List<double>();
+			List<double> massFractions = new List<double>();
 			for (int i = 0; i < count; i++)
 			{
 				ibank.IndexAt(i);
 				Databanks.Compound compound = tbank.CompoundAt(i);
-				list.Add(compound.Pcp[0].Val);
+				weights.Add(compound.Pcp[0].Val);
 			}
-			double num = molefrac.Sum();
+			double moleSum = molefrac.Sum();
 			for (int j = 0; j < molefrac.Count; j++)
 			{
-				molefrac[j] = molefrac[j] / num;
-				list2.Add(molefrac[j] * list[j]);
+				molefrac[j] = molefrac[j] / moleSum;
+				massFractions.Add(molefrac[j] * weights[j]);
 			}
-			double num2 = list2.Sum();
-			for (int k = 0; k < list2.Count; k++)
+			double massSum = massFractions.Sum();
+			for (int k = 0; k < massFractions.Count; k++)
 			{
-				list2[k] = list2[k] / num2;
+				massFractions[k] = massFractions[k] / massSum;
 			}
-			return list2;
+			return massFractions;
 		}
 
 		internal virtual void SetEos(string scName, DoStreamInObj inObj)
@@ -70,28 +70,28 @@ namespace calnoVio.StreamBuilder.Models
 			{
 				throw new ApplicationException($"The mole fraction array for mixture {mixture} is null!");
 			}
-			int num = db.GetInt($"{mixture}.chem.i.n", 0);
-			List<double> list = db.GetList($"{mixture}.chem.i.cid");
-			List<double> list2 = new List<double>();
-			List<double> list3 = new List<double>();
-			for (int i = 0; i < num; i++)
+			int count = db.GetInt($"{mixture}.chem.i.n", 0);
+			List<double> cids = db.GetList($"{mixture}.chem.i.cid");
+			List<double> weights = new List<double>();
+			List<double> massFractions = new List<double>();
+			for (int i = 0; i < count; i++)
 			{
-				int index = (int)list[i];
+				int index = (int)cids[i];
 				Databanks.Compound compound = tbank.CompoundAt(index);
-				list2.Add(compound.Pcp[0].Val);
+				weights.Add(compound.Pcp[0].Val);
 			}
-			double num2 = molefrac.Sum();
+			double moleSum = molefrac.Sum();
 			for (int j = 0; j < molefrac.Count; j++)
 			{
-				molefrac[j] /= num2;
-				list3.Add(molefrac[j] * list2[j]);
+				molefrac[j] /= moleSum;
+				massFractions.Add(molefrac[j] * weights[j]);
 			}
-			double num3 = list3.Sum();
-			for (int k = 0; k < list3.Count; k++)
+			double massSum = massFractions.Sum();
+			for (int k = 0; k < massFractions.Count; k++)
 			{
-				list3[k] /= num3;
+				massFractions[k] /= massSum;
 			}
-			inObj.MassFrac = list3;
+			inObj.MassFrac = massFractions;
 		}
 	}
 }

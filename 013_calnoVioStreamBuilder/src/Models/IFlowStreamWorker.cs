@@ -211,10 +211,10 @@ namespace calnoVio.StreamBuilder.Models
                 ret.desc = "Ideal Nozzle: Exit conditions";
             }
 
-            var rt = DoStreamHelper.GenerateStream(ret, out string tagret);
-            // The instance is cleaned up before returning, whatever rt holds.
-            DoStreamHelper.CleanInstance(tagret);
-            return rt;
+            var generated = DoStreamHelper.GenerateStream(ret, out string instanceName);
+            // The instance is cleaned up before returning, whatever generated holds.
+            DoStreamHelper.CleanInstance(instanceName);
+            return generated;
         }
     }
 }

@@ -137,10 +137,10 @@ namespace calnoVio.StreamBuilder.Models
             for (int j = 0; j < mlist.Count; j++)
             {
                 // Component mass flow is (liquid + vapour) × mw, e.g. (0.2 + 0.3) × 18 = 9.
-                Double masscoxx = (lo_list[j] + vo_list[j]) * mlist[j]; //component mass flow
-                mdot += masscoxx;
+                Double componentMassFlow = (lo_list[j] + vo_list[j]) * mlist[j]; //component mass flow
+                mdot += componentMassFlow;
 
-                ylist.Add(masscoxx);
+                ylist.Add(componentMassFlow);
                 xlist.Add(lo_list[j] + vo_list[j]);
 
                 // Only the vapour part is added here, so Vof below is the vapour share of the

@@ -56,8 +56,7 @@ namespace calnoVio.StreamBuilder.Models
                 throw new ApplicationException(String.Format("The mw list of mixture {0} is null!", mixtureName));
 
             DoStreamInObj ret = new DoStreamInObj();
-            string x = this.isInlet ? "Pipe Inlet Conditions" : "Pipe Exit Conditions";
-            ret.Desc = (IsGas ? "Gas " : "Liquid") + x;
+            ret.Desc = (IsGas ? "Gas " : "Liquid") + (this.isInlet ? "Pipe Inlet Conditions" : "Pipe Exit Conditions");
 
             base.SetEos(scName, ret);
             ret.StreamName = this.stream;
@@ -107,7 +106,7 @@ namespace calnoVio.StreamBuilder.Models
             Double mdot_pipeg = 0;
             List<Double> xf = new List<Double>();
             List<Double> mf = new List<Double>();
-            Double m_temp = 0;
+            Double m_total = 0;
 
             Double[] mgout;
             if (this.isInlet)
@@ -127,19 +126,19 @@ namespace calnoVio.StreamBuilder.Models
             for (int j = 0; j < mlist.Count; j++)
             {
                 // Component mass flow is the flow times mw, e.g. 0.5 × 28 = 14.
-                Double masscoxx = mgout[j] * mlist[j]; //component mass flow, kg/s
+                Double componentMassFlow = mgout[j] * mlist[j]; //component mass flow, kg/s
 
-                mdot_pipeg += masscoxx;
-                mf.Add(masscoxx);
+                mdot_pipeg += componentMassFlow;
+                mf.Add(componentMassFlow);
                 xf.Add(mgout[j]);
 
-                m_temp += mgout[j];
+                m_total += mgout[j];
             }
             for (int j = 0; j < mlist.Count; j++)
             {
                 // A total flow of zero gives NaN fractions (0/0).
                 mf[j] /= mdot_pipeg;
-                xf[j]/= m_temp;
+                xf[j]/= m_total;
             }
 
             ret.Mdot = mdot_pipeg;
