@@ -28,35 +28,35 @@ namespace calnoVio.ScObj
         /// methods, the label lookups and the raw UnitConverter calls use the same numbers: 8 for
         /// pressure, 9 for temperature, 10 for time, and so on.
         /// </summary>
-        public static UnitType Time_Type = UnitManager.Instance.GetUnitType(10);
+        public static UnitType Time_Type = UnitManager.Instance.GetUnitType(UnitConverter.TIME);
 
-        public static UnitType Len_Type = UnitManager.Instance.GetUnitType(5);
+        public static UnitType Len_Type = UnitManager.Instance.GetUnitType(UnitConverter.LENGTH);
 
-        public static UnitType P_Type = UnitManager.Instance.GetUnitType(8);
+        public static UnitType P_Type = UnitManager.Instance.GetUnitType(UnitConverter.PRES);
 
-        public static UnitType Mass_Type = UnitManager.Instance.GetUnitType(6);
+        public static UnitType Mass_Type = UnitManager.Instance.GetUnitType(UnitConverter.MASS);
 
-        public static UnitType Density_Mass_Type = UnitManager.Instance.GetUnitType(1);
+        public static UnitType Density_Mass_Type = UnitManager.Instance.GetUnitType(UnitConverter.DENMASS);
 
-        public static UnitType Density_Mol_Type = UnitManager.Instance.GetUnitType(2);
+        public static UnitType Density_Mol_Type = UnitManager.Instance.GetUnitType(UnitConverter.DENMOL);
 
-        public static UnitType Area_Type = UnitManager.Instance.GetUnitType(0);
+        public static UnitType Area_Type = UnitManager.Instance.GetUnitType(UnitConverter.AREA);
 
-        public static UnitType Temp_Type = UnitManager.Instance.GetUnitType(9);
+        public static UnitType Temp_Type = UnitManager.Instance.GetUnitType(UnitConverter.TEMP);
 
-        public static UnitType Viscosity_Type = UnitManager.Instance.GetUnitType(12);
+        public static UnitType Viscosity_Type = UnitManager.Instance.GetUnitType(UnitConverter.VISCOSITY);
 
-        public static UnitType Vol_Type = UnitManager.Instance.GetUnitType(13);
+        public static UnitType Vol_Type = UnitManager.Instance.GetUnitType(UnitConverter.VOLUME);
 
-        public static UnitType Force_Type = UnitManager.Instance.GetUnitType(4);
+        public static UnitType Force_Type = UnitManager.Instance.GetUnitType(UnitConverter.FORCE);
 
-        public static UnitType Power_Type = UnitManager.Instance.GetUnitType(7);
+        public static UnitType Power_Type = UnitManager.Instance.GetUnitType(UnitConverter.POWER);
 
-        public static UnitType Energy_Type = UnitManager.Instance.GetUnitType(3);
+        public static UnitType Energy_Type = UnitManager.Instance.GetUnitType(UnitConverter.ENERGY);
 
-        public static UnitType Velocity_Type = UnitManager.Instance.GetUnitType(11);
+        public static UnitType Velocity_Type = UnitManager.Instance.GetUnitType(UnitConverter.VELOCITY);
 
-        public static UnitType DeltaT_Type = UnitManager.Instance.GetUnitType(15);
+        public static UnitType DeltaT_Type = UnitManager.Instance.GetUnitType(UnitConverter.DELTA_T);
 
         #endregion Public Fields
 
@@ -86,7 +86,7 @@ namespace calnoVio.ScObj
             // when the class first loads. It follows CurrentUnitIndex only and ignores UnitSystem.
             double divisor = 1;
 
-            UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.CurrentUnitIndex, ref divisor);
+            UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.CurrentUnitIndex, ref divisor);
             Temp_Ratio = divisor;
         }
 
@@ -178,7 +178,7 @@ namespace calnoVio.ScObj
                 if (double.IsNaN(cfeet_cm_Ratio))
                 {
                     double ratio = 1;
-                    UnitConverter.Convert(13, 13, 21, ref ratio);
+                    UnitConverter.Convert(UnitConverter.VOLUME, UnitConverter.CFEET, UnitConverter.CMETERS, ref ratio);
                     cfeet_cm_Ratio = ratio;
                 }
                 return cfeet_cm_Ratio;
@@ -199,7 +199,7 @@ namespace calnoVio.ScObj
                 if (double.IsNaN(gallon_cubicMeter_Ratio))
                 {
                     double ratio = 1;
-                    UnitConverter.Convert(13, 32, 21, ref ratio);
+                    UnitConverter.Convert(UnitConverter.VOLUME, UnitConverter.GALUSL, UnitConverter.CMETERS, ref ratio);
                     gallon_cubicMeter_Ratio = ratio;
                 }
                 return gallon_cubicMeter_Ratio;
@@ -286,15 +286,15 @@ namespace calnoVio.ScObj
         public static double ToLenFromInch(double val)
         {
             if (_unitSystem == "flow")
-                return Len_Type.Convert(10, Len_Type.flow_CurrentUnitIndex, val);
+                return Len_Type.Convert(UnitConverter.INCHES, Len_Type.flow_CurrentUnitIndex, val);
 
             if (_unitSystem == "hazards")
-                return Len_Type.Convert(10, Len_Type.hazards_CurrentUnitIndex, val);
+                return Len_Type.Convert(UnitConverter.INCHES, Len_Type.hazards_CurrentUnitIndex, val);
 
             if (_unitSystem == "props")
-                return Len_Type.Convert(10, Len_Type.props_CurrentUnitIndex, val);
+                return Len_Type.Convert(UnitConverter.INCHES, Len_Type.props_CurrentUnitIndex, val);
 
-            return Len_Type.Convert(10, Len_Type.CurrentUnitIndex, val);
+            return Len_Type.Convert(UnitConverter.INCHES, Len_Type.CurrentUnitIndex, val);
         }
 
         /// <summary>
@@ -379,32 +379,32 @@ namespace calnoVio.ScObj
         /// </summary>
         public static double ToPressureFromBarg(double val)
         {
-            return P_Type.Convert(16, P_Type.CurrentUnitIndex, val);
+            return P_Type.Convert(UnitConverter.BARG, P_Type.CurrentUnitIndex, val);
         }
 
         public static double ToPressureFromMPA(double val)
         {
-            return P_Type.Convert(9, P_Type.CurrentUnitIndex, val);
+            return P_Type.Convert(UnitConverter.MPA, P_Type.CurrentUnitIndex, val);
         }
 
         public static double ToSiFromMPA(double val)
         {
-            return P_Type.Convert(9, P_Type.SiIndex, val);
+            return P_Type.Convert(UnitConverter.MPA, P_Type.SiIndex, val);
         }
 
         public static double ToSiFromBAR(double val)
         {
-            return P_Type.Convert(1, P_Type.SiIndex, val);
+            return P_Type.Convert(UnitConverter.BAR, P_Type.SiIndex, val);
         }
 
         public static double ToSiFromPsig(double val)
         {
-            return P_Type.Convert(13, P_Type.SiIndex, val);
+            return P_Type.Convert(UnitConverter.PSIG, P_Type.SiIndex, val);
         }
 
         public static double ToSiFromKJ(double val)
         {
-            return Energy_Type.Convert(11, Energy_Type.SiIndex, val);
+            return Energy_Type.Convert(UnitConverter.KJ, Energy_Type.SiIndex, val);
         }
 
         /// <summary>
@@ -414,12 +414,12 @@ namespace calnoVio.ScObj
         {
             // Converts the quantity's SI value to pressure unit 13, whatever unit the quantity
             // currently holds.
-            return P_Type.Convert(P_Type.SiIndex, 13, q.SiVal);
+            return P_Type.Convert(P_Type.SiIndex, UnitConverter.PSIG, q.SiVal);
         }
 
         public static double ToPsia(Quantity q)
         {
-            return P_Type.Convert(P_Type.SiIndex, 12, q.SiVal);
+            return P_Type.Convert(P_Type.SiIndex, UnitConverter.PSIA, q.SiVal);
         }
 
         /// <summary>
@@ -592,21 +592,21 @@ namespace calnoVio.ScObj
         public static double ToAreaFromInchSquare(double val)
         {
             if (_unitSystem == "flow")
-                return Area_Type.Convert(10, Area_Type.flow_CurrentUnitIndex, val);
+                return Area_Type.Convert(UnitConverter.INCHES, Area_Type.flow_CurrentUnitIndex, val);
 
             if (_unitSystem == "hazards")
-                return Area_Type.Convert(10, Area_Type.hazards_CurrentUnitIndex, val);
+                return Area_Type.Convert(UnitConverter.INCHES, Area_Type.hazards_CurrentUnitIndex, val);
 
             if (_unitSystem == "props")
-                return Area_Type.Convert(10, Area_Type.props_CurrentUnitIndex, val);
+                return Area_Type.Convert(UnitConverter.INCHES, Area_Type.props_CurrentUnitIndex, val);
 
 
-            return Area_Type.Convert(10, Area_Type.CurrentUnitIndex, val);
+            return Area_Type.Convert(UnitConverter.INCHES, Area_Type.CurrentUnitIndex, val);
         }
 
         public static double ToSiAreaFromInchSquare(this double val)
         {
-            return Area_Type.Convert(10, Area_Type.SiIndex, val);
+            return Area_Type.Convert(UnitConverter.INCHES, Area_Type.SiIndex, val);
         }
 
         /// <summary>
@@ -687,19 +687,19 @@ namespace calnoVio.ScObj
 
             if (_unitSystem == "flow")
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.flow_CurrentUnitIndex, ref divisor);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.flow_CurrentUnitIndex, ref divisor);
             }
             else if (_unitSystem == "hazards")
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.hazards_CurrentUnitIndex, ref divisor);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.hazards_CurrentUnitIndex, ref divisor);
             }
             else if (_unitSystem == "props")
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.props_CurrentUnitIndex, ref divisor);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.props_CurrentUnitIndex, ref divisor);
             }
             else
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.CurrentUnitIndex, ref divisor);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.CurrentUnitIndex, ref divisor);
             }
 
             return val / divisor;
@@ -713,19 +713,19 @@ namespace calnoVio.ScObj
         {
             if (_unitSystem == "flow")
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.flow_CurrentUnitIndex, ref val);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.flow_CurrentUnitIndex, ref val);
             }
             else if (_unitSystem == "hazards")
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.hazards_CurrentUnitIndex, ref val);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.hazards_CurrentUnitIndex, ref val);
             }
             else if (_unitSystem == "props")
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.props_CurrentUnitIndex, ref val);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.props_CurrentUnitIndex, ref val);
             }
             else
             {
-                UnitConverter.Convert(15, Temp_Type.SiIndex, Temp_Type.CurrentUnitIndex, ref val);
+                UnitConverter.Convert(UnitConverter.DELTA_T, Temp_Type.SiIndex, Temp_Type.CurrentUnitIndex, ref val);
             }
 
             return val;
@@ -848,29 +848,29 @@ namespace calnoVio.ScObj
         public static double ToPowerFromKw(double val)
         {
             if (_unitSystem == "flow")
-                return Power_Type.Convert(9, Power_Type.flow_CurrentUnitIndex, val);
+                return Power_Type.Convert(UnitConverter.KWATT, Power_Type.flow_CurrentUnitIndex, val);
 
             if (_unitSystem == "hazards")
-                return Power_Type.Convert(9, Power_Type.hazards_CurrentUnitIndex, val);
+                return Power_Type.Convert(UnitConverter.KWATT, Power_Type.hazards_CurrentUnitIndex, val);
 
             if (_unitSystem == "props")
-                return Power_Type.Convert(9, Power_Type.props_CurrentUnitIndex, val);
+                return Power_Type.Convert(UnitConverter.KWATT, Power_Type.props_CurrentUnitIndex, val);
 
-            return Power_Type.Convert(9, Power_Type.CurrentUnitIndex, val);
+            return Power_Type.Convert(UnitConverter.KWATT, Power_Type.CurrentUnitIndex, val);
         }
 
         public static double ToEnergyFromKj(double val)
         {
             if (_unitSystem == "flow")
-                return Energy_Type.Convert(11, Energy_Type.flow_CurrentUnitIndex, val);
+                return Energy_Type.Convert(UnitConverter.KJ, Energy_Type.flow_CurrentUnitIndex, val);
 
             if (_unitSystem == "hazards")
-                return Energy_Type.Convert(11, Energy_Type.hazards_CurrentUnitIndex, val);
+                return Energy_Type.Convert(UnitConverter.KJ, Energy_Type.hazards_CurrentUnitIndex, val);
 
             if (_unitSystem == "props")
-                return Energy_Type.Convert(11, Energy_Type.props_CurrentUnitIndex, val);
+                return Energy_Type.Convert(UnitConverter.KJ, Energy_Type.props_CurrentUnitIndex, val);
 
-            return Energy_Type.Convert(11, Energy_Type.CurrentUnitIndex, val);
+            return Energy_Type.Convert(UnitConverter.KJ, Energy_Type.CurrentUnitIndex, val);
         }
 
         public static double ToPowerPerArea(double val)
@@ -952,13 +952,13 @@ namespace calnoVio.ScObj
         /// </summary>
         public static double ToPsia(double val)
         {
-            UnitConverter.Convert(8, 11, 12, ref val);
+            UnitConverter.Convert(UnitConverter.PRES, UnitConverter.PA, UnitConverter.PSIA, ref val);
             return val;
         }
 
         public static double PsigToPsia(double val)
         {
-            UnitConverter.Convert(8, 13, 12, ref val);
+            UnitConverter.Convert(UnitConverter.PRES, UnitConverter.PSIG, UnitConverter.PSIA, ref val);
             return val;
         }
 
@@ -968,7 +968,7 @@ namespace calnoVio.ScObj
         /// </summary>
         public static double ToPsiaPerTime(double val)
         {
-            UnitConverter.Convert(8, 11, 12, ref val);
+            UnitConverter.Convert(UnitConverter.PRES, UnitConverter.PA, UnitConverter.PSIA, ref val);
             double factor = Time_Type.Convert(Time_Type.SiIndex, Time_Type.CurrentUnitIndex, 1);
             return val / factor;
         }
@@ -980,7 +980,7 @@ namespace calnoVio.ScObj
 
         public static double ToPsig(double val)
         {
-            UnitConverter.Convert(8, P_Type.CurrentUnitIndex, 13, ref val);
+            UnitConverter.Convert(UnitConverter.PRES, P_Type.CurrentUnitIndex, UnitConverter.PSIG, ref val);
             return val;
         }
 
@@ -992,19 +992,19 @@ namespace calnoVio.ScObj
         {
             if (unitSystem == "flow")
             {
-                UnitConverter.Convert(8, P_Type.flow_CurrentUnit.UnitIndex, 13, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.flow_CurrentUnit.UnitIndex, UnitConverter.PSIG, ref val);
             }
             else if (unitSystem == "hazards")
             {
-                UnitConverter.Convert(8, P_Type.hazards_CurrentUnit.UnitIndex, 13, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.hazards_CurrentUnit.UnitIndex, UnitConverter.PSIG, ref val);
             }
             else if (unitSystem == "props")
             {
-                UnitConverter.Convert(8, P_Type.props_CurrentUnit.UnitIndex, 13, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.props_CurrentUnit.UnitIndex, UnitConverter.PSIG, ref val);
             }
             else
             {
-                UnitConverter.Convert(8, P_Type.CurrentUnitIndex, 13, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.CurrentUnitIndex, UnitConverter.PSIG, ref val);
             }
             return val;
         }
@@ -1013,19 +1013,19 @@ namespace calnoVio.ScObj
         {
             if (unitSystem == "flow")
             {
-                UnitConverter.Convert(8, P_Type.flow_CurrentUnit.UnitIndex, 1, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.flow_CurrentUnit.UnitIndex, UnitConverter.BAR, ref val);
             }
             else if (unitSystem == "hazards")
             {
-                UnitConverter.Convert(8, P_Type.hazards_CurrentUnit.UnitIndex, 1, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.hazards_CurrentUnit.UnitIndex, UnitConverter.BAR, ref val);
             }
             else if (unitSystem == "props")
             {
-                UnitConverter.Convert(8, P_Type.props_CurrentUnit.UnitIndex, 1, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.props_CurrentUnit.UnitIndex, UnitConverter.BAR, ref val);
             }
             else
             {
-                UnitConverter.Convert(8, P_Type.CurrentUnitIndex, 1, ref val);
+                UnitConverter.Convert(UnitConverter.PRES, P_Type.CurrentUnitIndex, UnitConverter.BAR, ref val);
             }
             return val;
         }
@@ -1038,26 +1038,26 @@ namespace calnoVio.ScObj
         {
             if (unitSystem == "flow")
             {
-                UnitConverter.Convert(9, UnitTool.Temp_Type.flow_CurrentUnit.UnitIndex, 2, ref val);
+                UnitConverter.Convert(UnitConverter.TEMP, UnitTool.Temp_Type.flow_CurrentUnit.UnitIndex, UnitConverter.DEGF, ref val);
             }
             else if (unitSystem == "hazards")
             {
-                UnitConverter.Convert(9, UnitTool.Temp_Type.hazards_CurrentUnit.UnitIndex, 2, ref val);
+                UnitConverter.Convert(UnitConverter.TEMP, UnitTool.Temp_Type.hazards_CurrentUnit.UnitIndex, UnitConverter.DEGF, ref val);
             }
             else if (unitSystem == "props")
             {
-                UnitConverter.Convert(9, UnitTool.Temp_Type.props_CurrentUnit.UnitIndex, 2, ref val);
+                UnitConverter.Convert(UnitConverter.TEMP, UnitTool.Temp_Type.props_CurrentUnit.UnitIndex, UnitConverter.DEGF, ref val);
             }
             else
             {
-                UnitConverter.Convert(9, UnitTool.Temp_Type.CurrentUnitIndex, 2, ref val);
+                UnitConverter.Convert(UnitConverter.TEMP, UnitTool.Temp_Type.CurrentUnitIndex, UnitConverter.DEGF, ref val);
             }
             return val;
         }
 
         public static double FromPsig(double val)
         {
-            UnitConverter.Convert(8, 13, P_Type.CurrentUnitIndex, ref val);
+            UnitConverter.Convert(UnitConverter.PRES, UnitConverter.PSIG, P_Type.CurrentUnitIndex, ref val);
             return val;
         }
 
@@ -1068,7 +1068,7 @@ namespace calnoVio.ScObj
         {
             // Converts from force unit 6 to the general current force unit, not to SI, despite the
             // method name.
-            UnitConverter.Convert(4, 6, Force_Type.CurrentUnitIndex, ref val);
+            UnitConverter.Convert(UnitConverter.FORCE, UnitConverter.POUNDSF, Force_Type.CurrentUnitIndex, ref val);
             return val;
         }
 
@@ -1077,13 +1077,13 @@ namespace calnoVio.ScObj
         /// </summary>
         public static double ToSIForce(double val)
         {
-            UnitConverter.Convert(4, Force_Type.CurrentUnitIndex, Force_Type.SiIndex, ref val);
+            UnitConverter.Convert(UnitConverter.FORCE, Force_Type.CurrentUnitIndex, Force_Type.SiIndex, ref val);
             return val;
         }
 
         public static double ToInch(double val)
         {
-            UnitConverter.Convert(5, 15, 10, ref val);
+            UnitConverter.Convert(UnitConverter.LENGTH, UnitConverter.METERS, UnitConverter.INCHES, ref val);
             return val;
         }
 
@@ -1243,19 +1243,19 @@ namespace calnoVio.ScObj
         /// </summary>
         public static string GetNeutralPUnit(int unitIndex)
         {
-            if (unitIndex == 13 || unitIndex == 12)
+            if (unitIndex == UnitConverter.PSIG || unitIndex == UnitConverter.PSIA)
                 return "psi";
-            else if (unitIndex == 16 || unitIndex == 1)
+            else if (unitIndex == UnitConverter.BARG || unitIndex == UnitConverter.BAR)
                 return "bar";
-            else if (unitIndex == 21 || unitIndex == 20)
+            else if (unitIndex == UnitConverter.MBARG || unitIndex == UnitConverter.MBARA)
                 return "mbar";
-            else if (unitIndex == 17)
+            else if (unitIndex == UnitConverter.KPAG)
                 return "kPa";
-            else if (unitIndex == 18)
+            else if (unitIndex == UnitConverter.MPAG)
                 return "MPa";
-            else if (unitIndex == 19 || unitIndex == 7)
+            else if (unitIndex == UnitConverter.KGPCM2G || unitIndex == UnitConverter.KGPCM2)
                 return "kg/cm²";
-            else if (unitIndex == 23 || unitIndex == 22)
+            else if (unitIndex == UnitConverter.OZIN2G || unitIndex == UnitConverter.OZIN2A)
                 return "oz/in²";
 
             return P_Type.GetUnit(unitIndex).UnitDisplay;
@@ -1269,17 +1269,17 @@ namespace calnoVio.ScObj
         /// </summary>
         public static string GetAbsolutePUnit(int unitIndex)
         {
-            if (unitIndex == 13) unitIndex = 12;
-            else if (unitIndex == 16) unitIndex = 1;
-            else if (unitIndex == 21) unitIndex = 20;
+            if (unitIndex == UnitConverter.PSIG) unitIndex = UnitConverter.PSIA;
+            else if (unitIndex == UnitConverter.BARG) unitIndex = UnitConverter.BAR;
+            else if (unitIndex == UnitConverter.MBARG) unitIndex = UnitConverter.MBARA;
 
-            if (unitIndex == 17)
+            if (unitIndex == UnitConverter.KPAG)
                 return "kPa";
-            else if (unitIndex == 18)
+            else if (unitIndex == UnitConverter.MPAG)
                 return "MPa";
-            else if (unitIndex == 19)
+            else if (unitIndex == UnitConverter.KGPCM2G)
                 return "kg/cm²";
-            else if (unitIndex == 23)
+            else if (unitIndex == UnitConverter.OZIN2G)
                 return "oz/in²";
 
             return P_Type.GetUnit(unitIndex).UnitDisplay;
@@ -1291,7 +1291,7 @@ namespace calnoVio.ScObj
         /// </summary>
         public static void ToAbsoluteP(Quantity q)
         {
-            if (q.UnitType.TypeIndex != 8)
+            if (q.UnitType.TypeIndex != UnitConverter.PRES)
                 throw new ApplicationException("ToAbsoluteP method can only be used for pressure data!");
 
             q.UnitIndex = GetPressureAbsoluteIndex(q.UnitIndex);
@@ -1306,26 +1306,26 @@ namespace calnoVio.ScObj
         {
             switch (pressureIndex)
             {
-                case 13:
-                    return 12;
+                case UnitConverter.PSIG:
+                    return UnitConverter.PSIA;
 
-                case 16:
-                    return 1;
+                case UnitConverter.BARG:
+                    return UnitConverter.BAR;
 
-                case 21:
-                    return 20;
+                case UnitConverter.MBARG:
+                    return UnitConverter.MBARA;
 
-                case 17:
-                    return 8;
+                case UnitConverter.KPAG:
+                    return UnitConverter.KPA;
 
-                case 18:
-                    return 9;
+                case UnitConverter.MPAG:
+                    return UnitConverter.MPA;
 
-                case 19:
-                    return 7;
+                case UnitConverter.KGPCM2G:
+                    return UnitConverter.KGPCM2;
 
-                case 23:
-                    return 22;
+                case UnitConverter.OZIN2G:
+                    return UnitConverter.OZIN2A;
 
                 default:
                     return pressureIndex;
@@ -1393,7 +1393,7 @@ namespace calnoVio.ScObj
         /// </summary>
         public static double TocP(double val)
         {
-            UnitConverter.Convert(12, Viscosity_Type.SiIndex, 0, ref val);
+            UnitConverter.Convert(UnitConverter.VISCOSITY, Viscosity_Type.SiIndex, UnitConverter.CENTIPOISE, ref val);
             return val;
         }
 
