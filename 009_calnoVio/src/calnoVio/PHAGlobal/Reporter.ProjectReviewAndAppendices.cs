@@ -659,16 +659,16 @@ namespace calnoVio.PHAGlobal
                         c1.VerticalAlignment = Element.ALIGN_MIDDLE;
                         c1.HorizontalAlignment = Element.ALIGN_CENTER;
                         var customLogo = Image.GetInstance(options.Coverpageoptions.customLogoPath);
-                        var csc = customLogo.Height;
+                        var logoHeight = customLogo.Height;
 
-                        var cscw = customLogo.Width;
+                        var logoWidth = customLogo.Width;
                         // Scales the custom logo to a height of 70 pt and keeps its aspect ratio.
                         // For example, a 300 x 140 logo gives a factor of 0.5 and ends up 150 x
                         // 70.
-                        var cscf = 70 / csc;
-                        csc = csc * cscf;
-                        cscw = cscw * cscf;
-                        customLogo.ScaleToFit(cscw, csc);
+                        var logoScale = 70 / logoHeight;
+                        logoHeight = logoHeight * logoScale;
+                        logoWidth = logoWidth * logoScale;
+                        customLogo.ScaleToFit(logoWidth, logoHeight);
                         c1.AddElement(customLogo);
                     }
                     iTextSharp.text.BaseColor _coloro = PrinterHelper.GetProductColor();
