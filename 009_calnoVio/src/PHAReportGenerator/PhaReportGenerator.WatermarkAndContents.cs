@@ -63,15 +63,15 @@ namespace PHAReportGenerator
 		/// </summary>
 		public string AddTOC()
 		{
-			int num = 0;
+			int frontPages = 0;
 			// The page is 850 by 1100 points. The same size is used for both contents passes, so
 			// they break pages in the same places.
 			Document document = new Document(new Rectangle(850f, 1100f));
 			ArrayList arrayList = new ArrayList();
 			// This is the 1-based start page of the next section inside the merged body, not
 			// counting the cover and contents. For example, files of 3 and 5 pages start at 1 and
-			// 4, and num2 then ends at 9.
-			int num2 = 1;
+			// 4, and nextStartPage then ends at 9.
+			int nextStartPage = 1;
 			foreach (PageCorrespondance pageCorrespondance in this._reportOptions.ReportOrder)
 			{
 				// Sections whose file is missing get no contents entry and add no pages. This
@@ -80,12 +80,12 @@ namespace PHAReportGenerator
 				{
 					PageCorrespondance pageCorrespondance2 = new PageCorrespondance
 					{
-						StartPage = num2,
+						StartPage = nextStartPage,
 						Title = pageCorrespondance.Title,
 						Tag = pageCorrespondance.Tag
 					};
 					arrayList.Add(pageCorrespondance2);
-					num2 += GetPdfPages(pageCorrespondance.FileName);
+					nextStartPage += GetPdfPages(pageCorrespondance.FileName);
 				}
 			}
 			if (System.IO.File.Exists(PhaReportGenerator.nodesPdf))
@@ -94,13 +94,13 @@ namespace PHAReportGenerator
 				{
 					PageCorrespondance pageCorrespondance4 = new PageCorrespondance
 					{
-						StartPage = pageCorrespondance3.StartPage + num2 - 1,
+						StartPage = pageCorrespondance3.StartPage + nextStartPage - 1,
 						Title = pageCorrespondance3.Title,
 						Tag = pageCorrespondance3.Tag
 					};
 					arrayList.Add(pageCorrespondance4);
 				}
-				num2 += this._nodesPages;
+				nextStartPage += this._nodesPages;
 			}
 			if (System.IO.File.Exists(PhaReportGenerator.userFilesPdf))
 			{
@@ -108,13 +108,13 @@ namespace PHAReportGenerator
 				{
 					PageCorrespondance pageCorrespondance6 = new PageCorrespondance
 					{
-						StartPage = pageCorrespondance5.StartPage + num2 - 1,
+						StartPage = pageCorrespondance5.StartPage + nextStartPage - 1,
 						Title = pageCorrespondance5.Title,
 						Tag = pageCorrespondance5.Tag
 					};
 					arrayList.Add(pageCorrespondance6);
 				}
-				num2 += PhaReportGenerator.userFilesPages;
+				nextStartPage += PhaReportGenerator.userFilesPages;
 			}
 			// First pass: this temporary file is only measured for its page count.
 			using (FileStream fileStream = new FileStream(PhaReportGenerator.tableOfContentsPdfTemp, FileMode.Create))
@@ -138,17 +138,17 @@ namespace PHAReportGenerator
 				FontSelector fontSelector = this.CreateSelector(font);
 				PdfPCell pdfPCell = new PdfPCell(fontSelector.Process("  Table of Contents"))
 				{
-					HorizontalAlignment = 1,
+					HorizontalAlignment = Element.ALIGN_CENTER,
 					BackgroundColor = this._color,
 					Colspan = 2,
 					FixedHeight = 30f
 				};
-				pdfPCell.HorizontalAlignment = 0;
+				pdfPCell.HorizontalAlignment = Element.ALIGN_LEFT;
 				pdfPCell.Border = 0;
 				pdfPTable.AddCell(pdfPCell);
 				pdfPCell = new PdfPCell(new Phrase(" ", font))
 				{
-					HorizontalAlignment = 0,
+					HorizontalAlignment = Element.ALIGN_LEFT,
 					FixedHeight = 20f,
 					Colspan = 2,
 					Border = 0
@@ -178,14 +178,14 @@ namespace PHAReportGenerator
 					{
 						FixedHeight = 25f,
 						Border = 0,
-						HorizontalAlignment = 8
+						HorizontalAlignment = Element.ALIGN_JUSTIFIED_ALL
 					};
 					pdfPTable.AddCell(pdfPCell2);
-					PdfPCell pdfPCell3 = new PdfPCell(new Phrase((pageCorrespondance7.StartPage + num).ToString(), font))
+					PdfPCell pdfPCell3 = new PdfPCell(new Phrase((pageCorrespondance7.StartPage + frontPages).ToString(), font))
 					{
 						Border = 0,
 						FixedHeight = 25f,
-						HorizontalAlignment = 0
+						HorizontalAlignment = Element.ALIGN_LEFT
 					};
 					pdfPTable.AddCell(pdfPCell3);
 				}
@@ -205,14 +205,14 @@ namespace PHAReportGenerator
 				instance.ScaleToFit(60f, 123f);
 				PdfPCell pdfPCell4 = new PdfPCell(instance)
 				{
-					HorizontalAlignment = 2,
-					VerticalAlignment = 6,
+					HorizontalAlignment = Element.ALIGN_RIGHT,
+					VerticalAlignment = Element.ALIGN_BOTTOM,
 					Border = 0,
 					Colspan = 2,
 					Padding = 1f,
 					PaddingRight = 5f
 				};
-				pdfPCell4.HorizontalAlignment = 2;
+				pdfPCell4.HorizontalAlignment = Element.ALIGN_RIGHT;
 				pdfPTable2.AddCell(pdfPCell4);
 				paragraph.Add(pdfPTable);
 				paragraph.Add(pdfPTable2);
@@ -222,18 +222,18 @@ namespace PHAReportGenerator
 			}
 			try
 			{
-				// num becomes the number of cover and contents pages, and it is added to every
-				// start page. For example, a cover plus 2 contents pages gives num = 3, so body
-				// page 1 is printed and linked as 4. If the read fails, num stays 0.
+				// frontPages becomes the number of cover and contents pages, and it is added to every
+				// start page. For example, a cover plus 2 contents pages gives frontPages = 3, so body
+				// page 1 is printed and linked as 4. If the read fails, frontPages stays 0.
 				PdfReader pdfReader = new PdfReader(PhaReportGenerator.tableOfContentsPdfTemp);
-				num += pdfReader.NumberOfPages;
+				frontPages += pdfReader.NumberOfPages;
 				pdfReader.Close();
 			}
 			catch
 			{
 			}
 			document = new Document(new Rectangle(850f, 1100f));
-			string text2 = Path.Combine(calnoVio.Base.Path.GetFolder(), "Report-" + Guid.NewGuid().ToString() + ".pdf");
+			string mergedPdf = Path.Combine(calnoVio.Base.Path.GetFolder(), "Report-" + Guid.NewGuid().ToString() + ".pdf");
 			using (MemoryStream memoryStream = new MemoryStream())
 			{
 				int num3 = 1;
@@ -241,7 +241,7 @@ namespace PHAReportGenerator
 				PdfCopy pdfCopy = new PdfCopy(document2, memoryStream);
 				document2.Open();
 				ArrayList arrayList2 = new ArrayList();
-				arrayList2.Add(text2);
+				arrayList2.Add(mergedPdf);
 				arrayList2.Add(PhaReportGenerator.tableOfContentsPdf);
 				foreach (PageCorrespondance pageCorrespondance8 in this._reportOptions.ReportOrder)
 				{
@@ -273,12 +273,10 @@ namespace PHAReportGenerator
 					}
 				}
 				document2.Close();
-				System.IO.File.WriteAllBytes(text2, memoryStream.ToArray());
+				System.IO.File.WriteAllBytes(mergedPdf, memoryStream.ToArray());
 			}
-			string text4 = text2;
-			string text5 = Path.Combine(calnoVio.Base.Path.GetFolder(), "Report-" + Guid.NewGuid().ToString() + ".pdf");
 			string text6 = System.IO.Path.GetTempFileName();
-			PdfReader pdfReader2 = new PdfReader(System.IO.File.ReadAllBytes(text2));
+			PdfReader pdfReader2 = new PdfReader(System.IO.File.ReadAllBytes(mergedPdf));
 			Document document3 = new Document(new Rectangle(850f, 1100f));
 			// This writer holds the final cover, the linked contents, and the merged body. It is
 			// also the writer that the shading and GotoLocalPage actions must belong to.
@@ -289,8 +287,7 @@ namespace PHAReportGenerator
 				{
 					_ = pdfReader2.NumberOfPages;
 					document3.Open();
-					string text9 = text4;
-					PdfReader pdfReader4 = new PdfReader(text9);
+					PdfReader pdfReader4 = new PdfReader(mergedPdf);
 					Font font = FontFactory.GetFont("Calibri", 18f, Font.BOLD, BaseColor.Black);
 					System.Drawing.Font font3 = new System.Drawing.Font("Calibri", 18f);
 					Font font4 = FontFactory.GetFont("Verdana", 10f, 0, BaseColor.Blue);
@@ -310,7 +307,7 @@ namespace PHAReportGenerator
 					FontSelector fontSelector2 = this.CreateSelector(font);
 					PdfPCell pdfPCell5 = new PdfPCell(fontSelector2.Process("  Table of Contents"))
 					{
-						HorizontalAlignment = 1
+						HorizontalAlignment = Element.ALIGN_CENTER
 					};
 					Color baseColor = new Color(195, 214, 155);
 					// An axial gradient from light green to white, 600 points wide, forms the
@@ -319,12 +316,12 @@ namespace PHAReportGenerator
 					pdfPCell5.BackgroundColor = backgroundColor;
 					pdfPCell5.Colspan = 2;
 					pdfPCell5.FixedHeight = 30f;
-					pdfPCell5.HorizontalAlignment = 0;
+					pdfPCell5.HorizontalAlignment = Element.ALIGN_LEFT;
 					pdfPCell5.Border = 0;
 					pdfPTable3.AddCell(pdfPCell5);
 					pdfPCell5 = new PdfPCell(new Phrase(" ", font))
 					{
-						HorizontalAlignment = 0,
+						HorizontalAlignment = Element.ALIGN_LEFT,
 						FixedHeight = 20f,
 						Colspan = 2,
 						Border = 0
@@ -351,21 +348,21 @@ namespace PHAReportGenerator
 						{
 							FixedHeight = 25f,
 							Border = 0,
-							HorizontalAlignment = 8
+							HorizontalAlignment = Element.ALIGN_JUSTIFIED_ALL
 						};
 						pdfPTable3.AddCell(pdfPCell6);
 						Paragraph paragraph3 = new Paragraph();
-						Chunk chunk = new Chunk((pageCorrespondance9.StartPage + num).ToString(), font4);
+						Chunk chunk = new Chunk((pageCorrespondance9.StartPage + frontPages).ToString(), font4);
 						// The link points to an absolute page in the finished document, so it
-						// relies on num being right.
-						PdfAction action = PdfAction.GotoLocalPage(pageCorrespondance9.StartPage + num, new PdfDestination(0), instance2);
+						// relies on frontPages being right.
+						PdfAction action = PdfAction.GotoLocalPage(pageCorrespondance9.StartPage + frontPages, new PdfDestination(0), instance2);
 						chunk.SetAction(action);
 						paragraph3.Add(chunk);
-						PdfPCell pdfPCell7 = new PdfPCell(new Phrase((pageCorrespondance9.StartPage + num).ToString(), font4))
+						PdfPCell pdfPCell7 = new PdfPCell(new Phrase((pageCorrespondance9.StartPage + frontPages).ToString(), font4))
 						{
 							FixedHeight = 25f,
 							Border = 0,
-							HorizontalAlignment = 8
+							HorizontalAlignment = Element.ALIGN_JUSTIFIED_ALL
 						};
 						pdfPCell7.AddElement(paragraph3);
 						pdfPTable3.AddCell(pdfPCell7);
@@ -385,14 +382,14 @@ namespace PHAReportGenerator
 					instance3.ScaleToFit(60f, 123f);
 					PdfPCell pdfPCell8 = new PdfPCell(instance3)
 					{
-						HorizontalAlignment = 2,
-						VerticalAlignment = 6,
+						HorizontalAlignment = Element.ALIGN_RIGHT,
+						VerticalAlignment = Element.ALIGN_BOTTOM,
 						Border = 0,
 						Colspan = 2,
 						Padding = 1f,
 						PaddingRight = 5f
 					};
-					pdfPCell8.HorizontalAlignment = 2;
+					pdfPCell8.HorizontalAlignment = Element.ALIGN_RIGHT;
 					pdfPTable4.AddCell(pdfPCell8);
 					paragraph2.Add(pdfPTable3);
 					paragraph2.Add(pdfPTable4);
@@ -408,7 +405,7 @@ namespace PHAReportGenerator
 						if (i == 1)
 						{
 							Chunk chunk2 = new Chunk(" ");
-							chunk2.SetLocalDestination(text9);
+							chunk2.SetLocalDestination(mergedPdf);
 							document3.Add(chunk2);
 						}
 						PdfImportedPage importedPage2 = instance2.GetImportedPage(pdfReader4, i);
@@ -478,7 +475,7 @@ namespace PHAReportGenerator
 							flag = true;
 						}
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
-						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + num, destination, pdfCopy2);
+						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
 						new PdfOutline(parent2, gotoLocal, pageCorrespondance10.Title, true);
 					}
 					else if (tag == "udf")
@@ -490,7 +487,7 @@ namespace PHAReportGenerator
 							flag2 = true;
 						}
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
-						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + num, destination, pdfCopy2);
+						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
 						new PdfOutline(parent3, gotoLocal, pageCorrespondance10.Title, true);
 					}
 					else if (tag == "projectinfo")
@@ -502,13 +499,13 @@ namespace PHAReportGenerator
 							flag3 = true;
 						}
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
-						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + num, destination, pdfCopy2);
+						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
 						new PdfOutline(pdfOutline, gotoLocal, pageCorrespondance10.Title, true);
 					}
 					else
 					{
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
-						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + num, destination, pdfCopy2);
+						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
 						new PdfOutline(pdfOutline, gotoLocal, pageCorrespondance10.Title, true);
 					}
 				}
