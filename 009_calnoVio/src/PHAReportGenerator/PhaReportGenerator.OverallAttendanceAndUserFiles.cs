@@ -243,7 +243,7 @@ namespace PHAReportGenerator
                             c.FixedHeight = 45;
                             c.Colspan = 2;
                             // Vertical alignment 5 is Element.ALIGN_MIDDLE.
-                            c.VerticalAlignment = 5;
+                            c.VerticalAlignment = Element.ALIGN_MIDDLE;
                             c.HorizontalAlignment = Element.ALIGN_CENTER;
                             c.Border = 0;
                             legend.AddCell(c);
@@ -251,13 +251,13 @@ namespace PHAReportGenerator
                             c = new PdfPCell(new Phrase("Attendance"));
                             c.FixedHeight = 25;
                             c.BackgroundColor = _color;
-                            c.VerticalAlignment = 5;
+                            c.VerticalAlignment = Element.ALIGN_MIDDLE;
                             c.HorizontalAlignment = Element.ALIGN_CENTER;
                             c.Border = 15;
                             legend.AddCell(c);
                             c = new PdfPCell(new Phrase(""));
                             c.FixedHeight = 25;
-                            c.VerticalAlignment = 5;
+                            c.VerticalAlignment = Element.ALIGN_MIDDLE;
                             c.HorizontalAlignment = Element.ALIGN_CENTER;
                             c.Border = 0;
                             legend.AddCell(c);
@@ -272,7 +272,7 @@ namespace PHAReportGenerator
                             legend.AddCell(c);
                             c = new PdfPCell(new Phrase(""));
                             c.FixedHeight = 25;
-                            c.VerticalAlignment = 5;
+                            c.VerticalAlignment = Element.ALIGN_MIDDLE;
                             c.HorizontalAlignment = Element.ALIGN_CENTER;
                             c.Border = 0;
                             legend.AddCell(c);
@@ -285,7 +285,7 @@ namespace PHAReportGenerator
                             legend.AddCell(c);
                             c = new PdfPCell(new Phrase(""));
                             c.FixedHeight = 25;
-                            c.VerticalAlignment = 5;
+                            c.VerticalAlignment = Element.ALIGN_MIDDLE;
                             c.HorizontalAlignment = Element.ALIGN_CENTER;
                             c.Border = 0;
                             legend.AddCell(c);
@@ -298,7 +298,7 @@ namespace PHAReportGenerator
 
                             c = new PdfPCell(new Phrase(""));
                             c.FixedHeight = 25;
-                            c.VerticalAlignment = 5;
+                            c.VerticalAlignment = Element.ALIGN_MIDDLE;
                             c.HorizontalAlignment = Element.ALIGN_CENTER;
                             c.Border = 0;
                             legend.AddCell(c);

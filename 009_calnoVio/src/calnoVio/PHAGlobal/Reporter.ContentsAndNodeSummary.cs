@@ -454,21 +454,21 @@ namespace calnoVio.PHAGlobal
                     cell.FixedHeight = 30;
                     cell.BackgroundColor = cellColor;
                     cell.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                    cell.HorizontalAlignment = 1;
+                    cell.HorizontalAlignment = Element.ALIGN_CENTER;
                     dataTable.AddCell(cell);
 
                     cell = new PdfPCell(new Phrase(Translation.GetString("colDescription"), fh));
                     cell.FixedHeight = 30;
                     cell.BackgroundColor = cellColor;
                     cell.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                    cell.HorizontalAlignment = 1;
+                    cell.HorizontalAlignment = Element.ALIGN_CENTER;
                     dataTable.AddCell(cell);
 
                     cell = new PdfPCell(new Phrase(Translation.GetString("colDrawingNumbers"), fh));
                     cell.FixedHeight = 30;
                     cell.BackgroundColor = cellColor;
                     cell.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
-                    cell.HorizontalAlignment = 1;
+                    cell.HorizontalAlignment = Element.ALIGN_CENTER;
                     dataTable.AddCell(cell);
 
                     // The counter flips on every row, so rows alternate starting with white, then
