@@ -222,9 +222,9 @@ namespace PHAReportGenerator
                     int[] widths = new int[3];
                     // All three widths are equal, so the title, assessment type and date columns
                     // each take a third of the width.
-                    widths[0] = (int)Math.Ceiling((double)(_pdfDoc.PageSize.Width / 3));                    
-                    widths[1] = (int)Math.Ceiling((double)(_pdfDoc.PageSize.Width / 3));                    
-                    widths[2] = (int)Math.Ceiling((double)(_pdfDoc.PageSize.Width / 3));                    
+                    widths[0] = (int)Math.Ceiling(_pdfDoc.PageSize.Width / 3);                    
+                    widths[1] = (int)Math.Ceiling(_pdfDoc.PageSize.Width / 3);                    
+                    widths[2] = (int)Math.Ceiling(_pdfDoc.PageSize.Width / 3);                    
                     subTitleTable.SetWidths(widths);
                     subTitleTable.WidthPercentage = 100;
                     

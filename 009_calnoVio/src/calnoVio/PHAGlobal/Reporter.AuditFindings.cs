@@ -30,7 +30,7 @@ namespace calnoVio.PHAGlobal
                 {
                     // The page size and margins are set before CreatePdfDoc here, so they apply to
                     // the first page; the other sections set them afterwards and call NewPage.
-                    _pdfDoc.SetPageSize(new iText.Rectangle((float)Reporter.options.Paperoptions.PaperWidth, (float)Reporter.options.Paperoptions.PaperHeight));
+                    _pdfDoc.SetPageSize(new iText.Rectangle(Reporter.options.Paperoptions.PaperWidth, Reporter.options.Paperoptions.PaperHeight));
                     _pdfDoc.SetMargins(50, 50, 50, 50);
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     var width = Reporter.options.Paperoptions.PaperWidth;
@@ -124,8 +124,8 @@ namespace calnoVio.PHAGlobal
 
                             var vcell = new iTextPDF.PdfPCell(_titleSelectorBold.Process("Category : " + dt.TableName));
                             vcell.FixedHeight = 30f;
-                            vcell.VerticalAlignment = 5;
-                            vcell.HorizontalAlignment = 1;
+                            vcell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                            vcell.HorizontalAlignment = Element.ALIGN_CENTER;
                             // Border 15 is the sum of the top, bottom, left and right flags, so
                             // all four sides are drawn.
                             vcell.Border = 15;
@@ -154,7 +154,7 @@ namespace calnoVio.PHAGlobal
                             foreach (DataColumn item in dt.Columns)
                             {
                                 var cell = new iTextPDF.PdfPCell(_contentSelectorBold.Process(item.ColumnName));
-                                cell.VerticalAlignment = 4;
+                                cell.VerticalAlignment = Element.ALIGN_TOP;
                                 cell.HorizontalAlignment = 5;
                                 rTable.AddCell(cell);
                             }
@@ -163,8 +163,8 @@ namespace calnoVio.PHAGlobal
                                 foreach (DataColumn item in dt.Columns)
                                 {
                                     var cell = new iTextPDF.PdfPCell(_contentSelectorNormal.Process(row[item].ToString()));
-                                    cell.HorizontalAlignment = 0;
-                                    cell.VerticalAlignment = 4;
+                                    cell.HorizontalAlignment = Element.ALIGN_LEFT;
+                                    cell.VerticalAlignment = Element.ALIGN_TOP;
                                     rTable.AddCell(cell);
                                 }
                             }
@@ -267,8 +267,8 @@ namespace calnoVio.PHAGlobal
                             PdfPCell cell = new PdfPCell(new Phrase("Protocol", font));
                             cell.FixedHeight = 30;
                             cell.BackgroundColor = tblHeaderCl;
-                            cell.VerticalAlignment = 5;
-                            cell.HorizontalAlignment = 1;
+                            cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                            cell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                             table.AddCell(cell);
                             foreach (DataRow dr in dt.Rows)
@@ -276,8 +276,8 @@ namespace calnoVio.PHAGlobal
                                 cell = new PdfPCell(new Phrase(dr["Description"].ToString(), font));
                                 cell.FixedHeight = 30;
                                 cell.BackgroundColor = tblHeaderCl;
-                                cell.VerticalAlignment = 5;
-                                cell.HorizontalAlignment = 1;
+                                cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                                cell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 table.AddCell(cell);
                             }
 
@@ -300,8 +300,8 @@ namespace calnoVio.PHAGlobal
                                 var node = GlobalClasses.CurrentStudy.Nodes.First(x => x.Name.Equals(ele));
                                 cell = new PdfPCell(new Phrase(node.Name + " " + node.TemplateType.ToString()));
                                 cell.FixedHeight = 30;
-                                cell.VerticalAlignment = 5;
-                                cell.HorizontalAlignment = 1;
+                                cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                                cell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 cell.BackgroundColor = tblHeaderCl;
                                 table.AddCell(cell);
                                 var nodeAccessCol = node.Columns.Where(x => x.Usage == (int)NodeColumn.BuiltInUsages.Category).FirstOrDefault();
@@ -317,8 +317,8 @@ namespace calnoVio.PHAGlobal
                                     // header.
                                     cell = new PdfPCell(new Phrase(usedRowsInColumn.Where(c => c.Value.ToString().Equals(row["Description"].ToString(), StringComparison.OrdinalIgnoreCase)).Count().ToString()));
                                     cell.FixedHeight = 30;
-                                    cell.VerticalAlignment = 5;
-                                    cell.HorizontalAlignment = 1;
+                                    cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                                    cell.HorizontalAlignment = Element.ALIGN_CENTER;
                                     cell.BackgroundColor = tblHeaderCl;
                                     table.AddCell(cell);
                                 }
@@ -330,8 +330,8 @@ namespace calnoVio.PHAGlobal
                                 tblHeaderCl = new iText.BaseColor(255, 255, 255);
                             cell = new PdfPCell(new Phrase("Total"));
                             cell.FixedHeight = 30;
-                            cell.VerticalAlignment = 5;
-                            cell.HorizontalAlignment = 1;
+                            cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                            cell.HorizontalAlignment = Element.ALIGN_CENTER;
                             cell.BackgroundColor = tblHeaderCl;
                             table.AddCell(cell);
 
@@ -352,8 +352,8 @@ namespace calnoVio.PHAGlobal
                                 }
                                 cell = new PdfPCell(new Phrase(total.ToString()));
                                 cell.FixedHeight = 30;
-                                cell.VerticalAlignment = 5;
-                                cell.HorizontalAlignment = 1;
+                                cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                                cell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 cell.BackgroundColor = tblHeaderCl;
                                 table.AddCell(cell);
                             }
@@ -370,8 +370,8 @@ namespace calnoVio.PHAGlobal
                             pcell.BackgroundColor = _color;
                             pcell.FixedHeight = 30;
                             pcell.Border = 0;
-                            pcell.HorizontalAlignment = 1;
-                            pcell.VerticalAlignment = 5;
+                            pcell.HorizontalAlignment = Element.ALIGN_CENTER;
+                            pcell.VerticalAlignment = Element.ALIGN_MIDDLE;
                             ptable.AddCell(pcell);
                             // KeepTogether with SplitLate false keeps the title and summary on one
                             // page when they fit.
@@ -438,15 +438,15 @@ namespace calnoVio.PHAGlobal
                     PdfPCell cell = new PdfPCell(new Phrase("Protocol", font));
                     cell.FixedHeight = 30;
                     cell.BackgroundColor = tblHeaderCl;
-                    cell.VerticalAlignment = 5;
-                    cell.HorizontalAlignment = 1;
+                    cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                    cell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(cell);
 
                     cell = new PdfPCell(new Phrase("Audit Team Member(s)", font));
                     cell.FixedHeight = 30;
                     cell.BackgroundColor = tblHeaderCl;
-                    cell.VerticalAlignment = 5;
-                    cell.HorizontalAlignment = 1;
+                    cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                    cell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(cell);
 
                     foreach (var ele in options.nodes)
@@ -456,8 +456,8 @@ namespace calnoVio.PHAGlobal
                         System.Windows.Forms.Application.DoEvents();
                         cell = new PdfPCell(new Phrase(node.Name));
                         cell.FixedHeight = 30;
-                        cell.VerticalAlignment = 5;
-                        cell.HorizontalAlignment = 1;
+                        cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                        cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         var teamMembers = new List<Classes.TeamMember>();
                         foreach (var session in GlobalClasses.CurrentStudy.StudyTeam.Sessions)
                         {
@@ -480,8 +480,8 @@ namespace calnoVio.PHAGlobal
                             {
                                 cell = new PdfPCell(new Phrase(element.Name + "\n" + element.Role + "\n" + element.Company));
                                 cell.FixedHeight = 40;
-                                cell.VerticalAlignment = 5;
-                                cell.HorizontalAlignment = 1;
+                                cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                                cell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 table.AddCell(cell);
                             }
                         }
@@ -499,8 +499,8 @@ namespace calnoVio.PHAGlobal
                     pcell.BackgroundColor = _color;
                     pcell.FixedHeight = 30;
                     pcell.Border = 0;
-                    pcell.HorizontalAlignment = 1;
-                    pcell.VerticalAlignment = 5;
+                    pcell.HorizontalAlignment = Element.ALIGN_CENTER;
+                    pcell.VerticalAlignment = Element.ALIGN_MIDDLE;
                     ptable.AddCell(pcell);
                     ptable.KeepTogether = true;
                     ptable.SplitLate = false;

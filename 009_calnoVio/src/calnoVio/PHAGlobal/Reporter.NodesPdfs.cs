@@ -728,7 +728,7 @@ namespace calnoVio.PHAGlobal
                                     // options.Paperoptions is dereferenced without the null check
                                     // used at the top, so a null value throws and goes to the
                                     // retry catch.
-                                    _pdfDoc.SetPageSize(new iTextSharp.text.Rectangle((float)options.Paperoptions.PaperWidth, (float)options.Paperoptions.PaperHeight));
+                                    _pdfDoc.SetPageSize(new iTextSharp.text.Rectangle(options.Paperoptions.PaperWidth, options.Paperoptions.PaperHeight));
 
                                     _pdfDoc.NewPage();
 
@@ -909,7 +909,7 @@ namespace calnoVio.PHAGlobal
                                                         PdfPCell d = new PdfPCell(_contentSelectorNormal.Process(""))
                                                         {
                                                             Rowspan = Convert.ToInt32(GetValueIfNull(row[cell.ColumnName + "RowsCount"], 1)),
-                                                            HorizontalAlignment = 0,
+                                                            HorizontalAlignment = Element.ALIGN_LEFT,
                                                             BackgroundColor = cellColor
                                                         };
                                                         wt.AddCell(d);
