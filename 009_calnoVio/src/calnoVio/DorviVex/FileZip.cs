@@ -49,14 +49,13 @@ namespace calnoVio.DorviVex
 
         public static DirectoryInfo UnZip(string fileName)
         {
-            Random rad = new Random();
-            int rad1 = rad.Next();
+            Random random = new Random();
+            int folderNumber = random.Next();
             string fileNamepath = System.IO.Path.GetTempPath();
-            string test = fileNamepath + rad1.ToString();
 
             // The folder name is the temp path plus a random non-negative int, so two calls can
             // rarely pick the same folder; existing files there are then overwritten.
-            System.IO.DirectoryInfo di = Directory.CreateDirectory(fileNamepath + rad1.ToString());
+            System.IO.DirectoryInfo di = Directory.CreateDirectory(fileNamepath + folderNumber.ToString());
 
             using (Ionic.Zip.ZipFile zip1 = Ionic.Zip.ZipFile.Read(fileName))
             {
@@ -64,11 +63,11 @@ namespace calnoVio.DorviVex
                 // based on entry name, size, date, checkbox status, etc.  
                 foreach (Ionic.Zip.ZipEntry e in zip1)
                 {
-                    if (!IsInsideFolder(fileNamepath + rad1.ToString(), e.FileName))
+                    if (!IsInsideFolder(fileNamepath + folderNumber.ToString(), e.FileName))
                     {
                         continue;
                     }
-                    e.Extract(fileNamepath + rad1.ToString(), Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
+                    e.Extract(fileNamepath + folderNumber.ToString(), Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
                 }
             }
             return di;
