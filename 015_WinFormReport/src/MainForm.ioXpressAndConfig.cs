@@ -269,9 +269,9 @@ namespace WinFormReport
                                 chkPSFlowDiag.Checked = lineArray.GetValue(11).ToString().ToLower() == "true";
                             }
 
-                            if (lineArray.Length > Version)
+                            if (lineArray.Length > 12)
                             {
-                                global::Helpers.Global.PSIsLandscape = lineArray.GetValue(Version).ToString().ToLower() == "true";
+                                global::Helpers.Global.PSIsLandscape = lineArray.GetValue(12).ToString().ToLower() == "true";
                             }
 
                             if (lineArray.Length > 13)

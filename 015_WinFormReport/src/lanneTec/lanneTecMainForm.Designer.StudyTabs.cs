@@ -935,7 +935,7 @@ namespace WinFormReport.lanneTec
             // 
             this.txtioLogicOutput.BackColor = System.Drawing.SystemColors.Window;
             this.txtioLogicOutput.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.txtioLogicOutput.Location = new System.Drawing.Point(Version, 120);
+            this.txtioLogicOutput.Location = new System.Drawing.Point(12, 120);
             this.txtioLogicOutput.Margin = new System.Windows.Forms.Padding(0);
             this.txtioLogicOutput.Multiline = true;
             this.txtioLogicOutput.Name = "txtioLogicOutput";

@@ -237,7 +237,7 @@ namespace WinFormReport.lanneTec
             groupControl43.Margin = new System.Windows.Forms.Padding(4);
             groupControl43.Name = "groupControl43";
             groupControl43.Size = new System.Drawing.Size(380, 73);
-            groupControl43.TabIndex = Version;
+            groupControl43.TabIndex = 12;
             groupControl43.Text = "Numbering columns";
             // 
             // optVerticalNumbering
@@ -741,7 +741,7 @@ namespace WinFormReport.lanneTec
             chkColumnsforRecommendationSummary.Margin = new System.Windows.Forms.Padding(4);
             chkColumnsforRecommendationSummary.Name = "chkColumnsforRecommendationSummary";
             chkColumnsforRecommendationSummary.Size = new System.Drawing.Size(408, 23);
-            chkColumnsforRecommendationSummary.TabIndex = Version;
+            chkColumnsforRecommendationSummary.TabIndex = 12;
             chkColumnsforRecommendationSummary.Text = "Custom Columns for Summary of Recommendations";
             chkColumnsforRecommendationSummary.UseVisualStyleBackColor = true;
             // 
@@ -851,7 +851,7 @@ namespace WinFormReport.lanneTec
             chkPageNumberTOC.Margin = new System.Windows.Forms.Padding(4);
             chkPageNumberTOC.Name = "chkPageNumberTOC";
             chkPageNumberTOC.Size = new System.Drawing.Size(277, 23);
-            chkPageNumberTOC.TabIndex = Version;
+            chkPageNumberTOC.TabIndex = 12;
             chkPageNumberTOC.Text = "Page number in Table of Contents";
             chkPageNumberTOC.UseVisualStyleBackColor = true;
             // 
@@ -1067,7 +1067,7 @@ namespace WinFormReport.lanneTec
             nbrPaperHeight.Minimum = new decimal(new int[] { 100, 0, 0, 0 });
             nbrPaperHeight.Name = "nbrPaperHeight";
             nbrPaperHeight.Size = new System.Drawing.Size(135, 27);
-            nbrPaperHeight.TabIndex = Version;
+            nbrPaperHeight.TabIndex = 12;
             nbrPaperHeight.Value = new decimal(new int[] { 100, 0, 0, 0 });
             // 
             // lblPaperWidth
