@@ -67,16 +67,16 @@ namespace WinFormReport
                 if (!File.Exists(Path.Combine(strExeFilePath, fileName)))
                     return;
 
-                Process proccessIOLoadAreaView = new Process();
-                proccessIOLoadAreaView.StartInfo.FileName = Path.Combine(strExeFilePath, fileName);
+                Process communicatorProcess = new Process();
+                communicatorProcess.StartInfo.FileName = Path.Combine(strExeFilePath, fileName);
                 // The credentials and URL go through QuoteArgument. The log path only gets plain
                 // quotes.
-                proccessIOLoadAreaView.StartInfo.Arguments = string.Join(" ", new string[] { "-sendpselogfile", QuoteArgument(Global.ioXpressUsername), QuoteArgument(Global.ioXpressPassword), QuoteArgument(Global.ioXpressURL), "\"" + logfile + "\"" });
-                proccessIOLoadAreaView.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                communicatorProcess.StartInfo.Arguments = string.Join(" ", new string[] { "-sendpselogfile", QuoteArgument(Global.ioXpressUsername), QuoteArgument(Global.ioXpressPassword), QuoteArgument(Global.ioXpressURL), "\"" + logfile + "\"" });
+                communicatorProcess.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
-                proccessIOLoadAreaView.Start();
+                communicatorProcess.Start();
                 // Waits for the sender to finish before returning.
-                proccessIOLoadAreaView.WaitForExit();
+                communicatorProcess.WaitForExit();
             }
             catch
             {
@@ -112,23 +112,23 @@ namespace WinFormReport
             }
 
             // launch ioXpress to build final report
-            Process proccessIOLoadAreaView = new Process();
+            Process buildProcess = new Process();
             // Starts this same executable again with a command-line switch. Under the debugger
             // host the module is the vshost file, so it is mapped to the real executable.
-            proccessIOLoadAreaView.StartInfo.FileName = Process.GetCurrentProcess().MainModule.FileName;
-            if (proccessIOLoadAreaView.StartInfo.FileName.EndsWith("WinFormReport.vshost.exe"))
+            buildProcess.StartInfo.FileName = Process.GetCurrentProcess().MainModule.FileName;
+            if (buildProcess.StartInfo.FileName.EndsWith("WinFormReport.vshost.exe"))
             {
-                proccessIOLoadAreaView.StartInfo.FileName = proccessIOLoadAreaView.StartInfo.FileName.Replace("WinFormReport.vshost.exe", "WinFormReport.exe");
+                buildProcess.StartInfo.FileName = buildProcess.StartInfo.FileName.Replace("WinFormReport.vshost.exe", "WinFormReport.exe");
             }
             // The quoted path is reused as the argument of both child runs. The quotes are trimmed
             // again before the file is deleted at the end.
             targetFile = "\"" + targetFile + "\"";
-            proccessIOLoadAreaView.StartInfo.Arguments = string.Join(" ", new string[] { "-ioxonefile", targetFile });
+            buildProcess.StartInfo.Arguments = string.Join(" ", new string[] { "-ioxonefile", targetFile });
 
-            proccessIOLoadAreaView.Start();
+            buildProcess.Start();
             // Blocks the calling thread until the build run exits, so the check below always runs
             // on a finished report.
-            proccessIOLoadAreaView.WaitForExit();
+            buildProcess.WaitForExit();
 
             // launch ioXpress check of the same file
             Process proccessIOCheckView = new Process();
