@@ -106,7 +106,7 @@ namespace WinFormReport
                 // empty sequence on this save.
                 if (uiSettings.FixedOptions.ContentSectionSequence != null)
                 {
-                    int[] contentSeq = ((FixedReportOptions)uiSettings.FixedOptions).ContentSectionSequence;
+                    int[] contentSeq = uiSettings.FixedOptions.ContentSectionSequence;
                     // The sequence is saved as space-separated integers, e.g. {3, 1, 2} becomes "3
                     // 1 2".
                     sb = new StringBuilder();
@@ -136,7 +136,7 @@ namespace WinFormReport
                 // the SC selection is reset rather than the SC sequence.
                 if (uiSettings.FixedOptions.ContentSectionSequenceSC != null)
                 {
-                    int[] contentSeqSC = ((FixedReportOptions)uiSettings.FixedOptions).ContentSectionSequenceSC;
+                    int[] contentSeqSC = uiSettings.FixedOptions.ContentSectionSequenceSC;
                     sb = new StringBuilder();
                     for (int i = 0; i < contentSeqSC.Length; i++)
                     {
@@ -225,7 +225,7 @@ namespace WinFormReport
 
                 // Save Graphic options
 
-                FixedReportOptions fro = (FixedReportOptions)uiSettings.FixedOptions;
+                FixedReportOptions fro = uiSettings.FixedOptions;
 
                 // Attribute names map to fixed GraphOptions indices that are not in order, and
                 // some indices are never saved, e.g. 27, 36 and 38 to 40; GraphOptions must have

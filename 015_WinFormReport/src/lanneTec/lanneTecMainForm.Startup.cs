@@ -261,8 +261,7 @@ namespace WinFormReport.lanneTec
             if (!System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "userinfo.txt")))
             {
                 var frm = new frmUserInfo();
-                Form form = frm as Form;
-                if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     return true;
                 }
