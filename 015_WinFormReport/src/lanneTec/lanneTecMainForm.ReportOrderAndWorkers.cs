@@ -275,8 +275,8 @@ namespace WinFormReport.lanneTec
                 var val = GetValueIfNull(grdUserFiles.Rows[e.RowIndex].Cells[e.ColumnIndex].Value, "").ToString();
                 if (val != "")
                 {
-                    string sTroc = "Appendix";
-                    if (val.ToLower().Contains(sTroc.ToLower() + " "))
+                    string sAppendix = "Appendix";
+                    if (val.ToLower().Contains(sAppendix.ToLower() + " "))
                     {
                         var idx = val.IndexOf(":");
                         if (idx > 0)
@@ -304,20 +304,20 @@ namespace WinFormReport.lanneTec
             {
                 _ignoreChange = true;
                 var val = GetValueIfNull(grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value, "").ToString();
-                var sTroc = "Appendix";
+                var sAppendix = "Appendix";
                 if (val != "")
                 {
-                    if (val.ToLower().Contains(sTroc.ToLower() + " "))
+                    if (val.ToLower().Contains(sAppendix.ToLower() + " "))
                     {
                         if (val.IndexOf(":") < 0)
                         {
-                            val = sTroc + " " + Letter(e.RowIndex + 1) + ": " + val;
+                            val = sAppendix + " " + Letter(e.RowIndex + 1) + ": " + val;
                             grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value = val;
                         }
                     }
                     else
                     {
-                        val = sTroc + " " + Letter(e.RowIndex + 1) + ": " + val;
+                        val = sAppendix + " " + Letter(e.RowIndex + 1) + ": " + val;
                         grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value = val;
                     }
                 }
@@ -359,10 +359,10 @@ namespace WinFormReport.lanneTec
                     if (dlg.FileName != null && Path.GetExtension(dlg.FileName).ToLower() == ".pdf")
                         try
                         {
-                            var sTroc = "Appendix";
+                            var sAppendix = "Appendix";
                             var reader = new PdfReader(dlg.FileName);
                             grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value =
-                                sTroc + " " + Letter(e.RowIndex + 1) + ": " + reader.Info["Title"];
+                                sAppendix + " " + Letter(e.RowIndex + 1) + ": " + reader.Info["Title"];
                         }
                         catch (Exception exError)
                         {
@@ -395,18 +395,18 @@ namespace WinFormReport.lanneTec
             var val = GetValueIfNull(grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value, "").ToString();
             if (val != "")
             {
-                var sTroc = "Appendix";
-                if (val.ToLower().Contains(sTroc.ToLower() + " "))
+                var sAppendix = "Appendix";
+                if (val.ToLower().Contains(sAppendix.ToLower() + " "))
                 {
                     if (val.IndexOf(":") < 0)
                     {
-                        val = sTroc + " " + Letter(e.RowIndex + 1) + ": " + val;
+                        val = sAppendix + " " + Letter(e.RowIndex + 1) + ": " + val;
                         grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value = val;
                     }
                 }
                 else
                 {
-                    val = sTroc + " " + Letter(e.RowIndex + 1) + ": " + val;
+                    val = sAppendix + " " + Letter(e.RowIndex + 1) + ": " + val;
                     grdUserFiles.Rows[e.RowIndex].Cells["Title"].Value = val;
                 }
             }
@@ -420,10 +420,10 @@ namespace WinFormReport.lanneTec
         {
             e.Row.Cells["Browse"].Value = "...";
             var val = GetValueIfNull(e.Row.Cells["Title"].Value, "").ToString();
-            string sTroc = "Appendix";
+            string sAppendix = "Appendix";
             if (val != "")
             {
-                if (val.ToLower().Contains(sTroc.ToLower() + " "))
+                if (val.ToLower().Contains(sAppendix.ToLower() + " "))
                 {
                     var idx = val.IndexOf(":");
                     if (idx > 0)
@@ -434,7 +434,7 @@ namespace WinFormReport.lanneTec
             }
             else
             {
-                e.Row.Cells["Title"].Value = sTroc + " " + Letter(e.Row.Index + 1) + ": ";
+                e.Row.Cells["Title"].Value = sAppendix + " " + Letter(e.Row.Index + 1) + ": ";
             }
         }
 
@@ -452,11 +452,11 @@ namespace WinFormReport.lanneTec
         {
             try
             {
-                var sTroc = "Appendix";
+                var sAppendix = "Appendix";
                 for (var i = 0; i < grdUserFiles.Rows.Count; i++)
                 {
                     var oldVal = GetValueIfNull(grdUserFiles.Rows[i].Cells["Title"].Value, "").ToString();
-                    if (oldVal != "" && oldVal.ToLower().Contains(sTroc.ToLower() + " "))
+                    if (oldVal != "" && oldVal.ToLower().Contains(sAppendix.ToLower() + " "))
                     {
                         var idx = oldVal.IndexOf(":");
                         if (idx > 0)
@@ -464,7 +464,7 @@ namespace WinFormReport.lanneTec
                             // Assumes one space follows the colon; removing two characters after
                             // the colon drops that space.
                             oldVal = oldVal.Substring(Math.Min(idx + 2, oldVal.Length));
-                            oldVal = sTroc + " " + Letter(i + 1) + ": " + oldVal;
+                            oldVal = sAppendix + " " + Letter(i + 1) + ": " + oldVal;
                             grdUserFiles.Rows[i].Cells["Title"].Value = oldVal;
                         }
                     }
