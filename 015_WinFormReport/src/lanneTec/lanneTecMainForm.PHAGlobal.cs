@@ -60,12 +60,12 @@ namespace WinFormReport.lanneTec
             {
                 // The paths are copied into a separate list first, so the loop below does not walk
                 // Global.arrFiles directly.
-                ArrayList files11 = new ArrayList();
+                ArrayList filesToCheck = new ArrayList();
                 foreach (string file in Global.arrFiles)
                 {
-                    files11.Add(file);
+                    filesToCheck.Add(file);
                 }
-                foreach (var item in files11)
+                foreach (var item in filesToCheck)
                 {
                     // Control goes back to the message loop until the background worker is idle,
                     // so that only one file is checked at a time. The check runs once even if the
