@@ -41,8 +41,8 @@ namespace calnoVio.Report.Reports.Others
             bool result = true;
             try
             {
-                TableRowGroup trgsex1 = sec.GetElementByName<TableRowGroup>(strTRGName);
-                trgsex1.Rows.Clear();                
+                TableRowGroup trg = sec.GetElementByName<TableRowGroup>(strTRGName);
+                trg.Rows.Clear();                
             }
             catch (Exception)
             {
