@@ -44,14 +44,14 @@ namespace calnoVio.Report.Reports.ReliefDevices
             this.useRatedArea = piping.UseDeratedArea;
         }
 
-        public DocumentPaginator GenerateReport(PageManager pm, IReliefDevice mainDevice, string pageTile5)
+        public DocumentPaginator GenerateReport(PageManager pm, IReliefDevice mainDevice, string pageTitle)
         {
-            FillData(pm, mainDevice, pageTile5);
+            FillData(pm, mainDevice, pageTitle);
 
             return ((IDocumentPaginatorSource)flowDoc).DocumentPaginator;
         }
 
-        private void FillData(PageManager pm, IReliefDevice mainDevice, string pageTile5)
+        private void FillData(PageManager pm, IReliefDevice mainDevice, string pageTitle)
         {
             // fill header section
             Table header = flowDoc.Blocks.FirstBlock as Table;
