@@ -496,7 +496,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                             PRV prv = prd as PRV;
                             // Piping, low-pressure vents and rupture disks have no inlet-loss or
                             // backpressure check, so those cells read "NA".
-                            bool licCheck = prd is Piping || (prv != null && prv.IsLowPressureVent);
+                            bool isPipeOrLPV = prd is Piping || (prv != null && prv.IsLowPressureVent);
                             bool rdCheck = prd is RD;
 
                             if (dtData != null)
@@ -579,10 +579,10 @@ namespace calnoVio.Report.Reports.CoverSheets
                             // Rupture disks, piping and low-pressure vents add only 90% of their
                             // capacity to the derated total. For example, 500 lb/h adds 450 lb/h;
                             // every other device adds its full rate.
-                            if (rdCheck || licCheck) { deratedRateSum += rate * 0.90; }
+                            if (rdCheck || isPipeOrLPV) { deratedRateSum += rate * 0.90; }
                             else { deratedRateSum += rate; }
 
-                            if (licCheck || rdCheck)
+                            if (isPipeOrLPV || rdCheck)
                             {
                                 dict.Add("@InletPLoss", "NA");
                                 dict.Add("@Backpressure", "NA");
@@ -920,7 +920,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                         if (prd != null)
                         {
                             PRV prv = prd as PRV;
-                            bool licCheck = prd is Piping || (prv != null && prv.IsLowPressureVent);
+                            bool isPipeOrLPV = prd is Piping || (prv != null && prv.IsLowPressureVent);
                             bool rdCheck = prd is RD;
 
                             dict = new Dictionary<string, string>();
@@ -982,7 +982,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                                 }
                             }
 
-                            if (licCheck || rdCheck)
+                            if (isPipeOrLPV || rdCheck)
                             {
                                 dict.Add("@InletPLoss", "NA");
                                 dict.Add("@Backpressure", "NA");
@@ -1357,10 +1357,10 @@ namespace calnoVio.Report.Reports.CoverSheets
                 dict.Add("@PrdName", prd.Name);
 
                 PRV prv = prd as PRV;
-                bool licCheck = prd is Piping || (prv != null && prv.IsLowPressureVent);
+                bool isPipeOrLPV = prd is Piping || (prv != null && prv.IsLowPressureVent);
                 bool rdCheck = prd is RD;
 
-                if (licCheck || rdCheck)
+                if (isPipeOrLPV || rdCheck)
                 {
                     dict.Add("@InletPLoss", "NA");
                     dict.Add("@Backpressure", "NA");
@@ -1728,10 +1728,10 @@ namespace calnoVio.Report.Reports.CoverSheets
                     dict.Add("@PrdName", prd.Name);
 
                     PRV prv = prd as PRV;
-                    bool licCheck = prd is Piping || (prv != null && prv.IsLowPressureVent);
+                    bool isPipeOrLPV = prd is Piping || (prv != null && prv.IsLowPressureVent);
                     bool rdCheck = prd is RD;
 
-                    if (licCheck || rdCheck)
+                    if (isPipeOrLPV || rdCheck)
                     {
                         dict.Add("@InletPLoss", "NA");
                         dict.Add("@Backpressure", "NA");
