@@ -267,7 +267,7 @@ namespace calnoVio.Report.Reports.CoverSheets
             // and 2 pages are listed at 1 and 4.
             int pageNumber = 1;
 
-            OutlineNode marketingPlanNode = null;
+            OutlineNode sectionNode = null;
             OutlineNode subNode = null;
 
             int num = 0;
@@ -328,19 +328,19 @@ namespace calnoVio.Report.Reports.CoverSheets
                                 (p1.Inlines.FirstInline as Run).Text = title;
                                 // A node's page count is totalled when the next section opens. The
                                 // last open nodes are totalled after the loop.
-                                if(marketingPlanNode != null)
+                                if(sectionNode != null)
                                 {
                                     if (subNode != null)
                                     {
                                         subNode.UpdatePageCount();
                                     }
-                                    marketingPlanNode.UpdatePageCount();
+                                    sectionNode.UpdatePageCount();
                                     subNode = null;
                                 }
 
-                                marketingPlanNode = new OutlineNode();
-                                marketingPlanNode.Title = title;
-                                rootNode.Children.Add(marketingPlanNode);
+                                sectionNode = new OutlineNode();
+                                sectionNode.Title = title;
+                                rootNode.Children.Add(sectionNode);
                             }
                             else
                             {
@@ -363,7 +363,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                                 pageWrapper.Title = titleArray[1];
                                 subNode = new OutlineNode();
                                 subNode.Title = titleArray[0];
-                                marketingPlanNode.Children.Add(subNode);
+                                sectionNode.Children.Add(subNode);
                             }
                         }
 
@@ -422,7 +422,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                         }
                         else
                         {
-                            marketingPlanNode.Children.Add(tempNode);
+                            sectionNode.Children.Add(tempNode);
                         }
                     }
 
@@ -435,14 +435,14 @@ namespace calnoVio.Report.Reports.CoverSheets
                 }
             }
 
-            if (marketingPlanNode != null)
+            if (sectionNode != null)
             {
                 if (subNode != null)
                 {
                     subNode.UpdatePageCount();
                 }
 
-                marketingPlanNode.UpdatePageCount();
+                sectionNode.UpdatePageCount();
             }
 
 
