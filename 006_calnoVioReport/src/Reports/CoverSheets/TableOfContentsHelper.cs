@@ -130,7 +130,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                     double wordWidth;
                     while (true)
                     {
-                        wordWidth = MeasureWord(word, (double)lineWidth, out wcnt);
+                        wordWidth = MeasureWord(word, lineWidth, out wcnt);
                         if (wcnt == -1)
                         {
                             sb.Append(word);
@@ -150,7 +150,7 @@ namespace calnoVio.Report.Reports.CoverSheets
                 {
                     sb.Append(' ');
                     lineWidth -= spaceWidth;
-                    double wordWidth = MeasureWord(word,(double) lineWidth, out wcnt);
+                    double wordWidth = MeasureWord(word, lineWidth, out wcnt);
                     if (wcnt == -1)
                     {
                         sb.Append(word);

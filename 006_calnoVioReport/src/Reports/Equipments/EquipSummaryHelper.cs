@@ -240,8 +240,7 @@ namespace calnoVio.Report.Reports.Equipments
             }
             else
             {
-                FlowDocument fd = (FlowDocument)flowDoc;
-                fd.Blocks.Remove(secFire);
+                flowDoc.Blocks.Remove(secFire);
             }
         }
         /// <summary>

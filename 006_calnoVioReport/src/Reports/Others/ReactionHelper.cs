@@ -105,17 +105,17 @@ namespace calnoVio.Report.Reports.Others
 			#endregion Parse and remove the formula row, parse and remove the spacer row
 
 			#region parse out strings for stochiometric coeffecients and mult types for each reaction.
-			var dReactionR = SuperHelper.Db.GetArray2((((ScBaseObject)data).Name + ".react.i.nur"));
-			var dReactionO = SuperHelper.Db.GetArray2((((ScBaseObject)data).Name + ".react.i.or"));
-			var dProductR = SuperHelper.Db.GetArray2((((ScBaseObject)data).Name + ".react.i.nup"));
-			var dProductO = SuperHelper.Db.GetArray2((((ScBaseObject)data).Name + ".react.i.op"));
+			var dReactionR = SuperHelper.Db.GetArray2((data.Name + ".react.i.nur"));
+			var dReactionO = SuperHelper.Db.GetArray2((data.Name + ".react.i.or"));
+			var dProductR = SuperHelper.Db.GetArray2((data.Name + ".react.i.nup"));
+			var dProductO = SuperHelper.Db.GetArray2((data.Name + ".react.i.op"));
 
 			List<double> lstdblReactNumbers = new List<double>(); // List of reaction numbers
 
 			List<string> lstChemNames = new List<string>();
 
 			//get set of reaction numbers for the chemical set
-			lstdblReactNumbers = SuperHelper.Db.GetList((((ScBaseObject)data).Name + ".react.i.id"));
+			lstdblReactNumbers = SuperHelper.Db.GetList((data.Name + ".react.i.id"));
 			lstChemNames = GetReactionNames(lstdblReactNumbers);
 
 
@@ -264,7 +264,7 @@ namespace calnoVio.Report.Reports.Others
 				// This writes the reaction name and the compound list to the database and runs the
 				// external model. The heat arrays read below exist only after that call. Any text
 				// in "reactionHeats.Error" aborts the whole report.
-				string strError = GetHeatProperties(((ScBaseObject)data).Name);
+				string strError = GetHeatProperties(data.Name);
 				if (strError != null)
 				{
 					throw new System.ApplicationException("From ReactionHelper: " + strError);
@@ -322,7 +322,7 @@ namespace calnoVio.Report.Reports.Others
 			}
 
 			#endregion Third block (Heats of reaction)
-			var strPageTitle = ((ScBaseObject)data).Name;
+			var strPageTitle = data.Name;
 
 			// The page title is the reaction set's object name.
 			return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, strPageTitle, 10, -1);
@@ -417,11 +417,11 @@ namespace calnoVio.Report.Reports.Others
 
 			if(bForward)
 			{ 
-				strReactionMult = string.Format("{0}.react.i.fmult", ((ScBaseObject)data).Name);
+				strReactionMult = string.Format("{0}.react.i.fmult", data.Name);
 			}
 			else //reverse
 			{
-				strReactionMult = string.Format("{0}.react.i.rmult", ((ScBaseObject)data).Name);
+				strReactionMult = string.Format("{0}.react.i.rmult", data.Name);
 			}
 			var dReactionMult = SuperHelper.Db.GetArray2(strReactionMult);
 				
@@ -497,7 +497,7 @@ namespace calnoVio.Report.Reports.Others
 			List<string> lstChemNames = new List<string>();
 
 			//get set of reaction numbers for the chemical set
-			lstdblReactNumbers = SuperHelper.Db.GetList((((ScBaseObject)data).Name + ".react.i.id"));
+			lstdblReactNumbers = SuperHelper.Db.GetList((data.Name + ".react.i.id"));
 			lstChemNames = GetReactionNames(lstdblReactNumbers);
 			// Column 2 is read as a compound position in lstChemNames. If it falls out of range,
 			// the catch below only logs, and no multiplier text is added.
@@ -644,7 +644,7 @@ namespace calnoVio.Report.Reports.Others
 		public string GetMultiplierSpecies(int iXi)
 		{
 			string strRetVal = string.Empty;
-			strRetVal = string.Format("{0}.react.chem.i", ((ScBaseObject)data).Name);
+			strRetVal = string.Format("{0}.react.chem.i", data.Name);
 
 			return strRetVal;
 		}

@@ -55,7 +55,7 @@ namespace calnoVio.Report.Reports.Others
             TableRowGroup trg_mixtureComp = table2.FindName("trg_mixtureComp") as TableRowGroup;
             // The first row of the group is only a template: it is serialised to XAML and the
             // group is emptied, then one fresh copy is parsed per component.
-            TableRow templateRow = (TableRow)trg_mixtureComp.Rows[0];
+            TableRow templateRow = trg_mixtureComp.Rows[0];
             string templateRowString = XamlWriter.Save(templateRow);
             trg_mixtureComp.Rows.Clear();
 

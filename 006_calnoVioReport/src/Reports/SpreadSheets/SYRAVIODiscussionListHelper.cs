@@ -3444,7 +3444,7 @@ namespace calnoVio.Report.Reports.SpreadSheets
                     {
                         // Any other column uses the style index set on its column definition. A
                         // value of -1 means no style, so the cell keeps the default format 0.
-                        cell.StyleIndex = (uint)Convert.ToUInt32(dlCol.StyleIndex);
+                        cell.StyleIndex = Convert.ToUInt32(dlCol.StyleIndex);
                     }
 
                     // apply as number if it is numeric column
