@@ -118,17 +118,17 @@ namespace calnoVio.Report.Reports.ReliefDevices
                masterDict.Add("@ScName", simpleScenario.Name);
                masterDict.Add("@Applicability", simpleScenario.IsNotApp ? @"Not Applicable" : @"Applicable");
 
-               TableRowGroup trg_, trgLast;
+               TableRowGroup trgFirst, trgLast;
                string xamlRow, xamlLastRow;
                // Governing scenario is matched by name and uses the highlighted templates.
                if (governingScenario != null && governingScenario.Name == simpleScenario.Name) {   //highlighted sc
-                  trg_ = XamlReader.Parse(StringHelper.WireDict(trgXaml, masterDict, true)) as TableRowGroup;
+                  trgFirst = XamlReader.Parse(StringHelper.WireDict(trgXaml, masterDict, true)) as TableRowGroup;
                   trgLast = XamlReader.Parse(tgrXaml1) as TableRowGroup;
                   xamlRow = xamlr1;
                   xamlLastRow = xamlr2;
                }
                else {                                       //regular sc
-                  trg_ = XamlReader.Parse(StringHelper.WireDict(xamlTrg, masterDict, true)) as TableRowGroup;
+                  trgFirst = XamlReader.Parse(StringHelper.WireDict(xamlTrg, masterDict, true)) as TableRowGroup;
                   trgLast = XamlReader.Parse(xamlTrg1) as TableRowGroup;
                   xamlRow = xamlReason;
                   xamlLastRow = xamlSourceSink;
@@ -152,18 +152,18 @@ namespace calnoVio.Report.Reports.ReliefDevices
                }
 
                for (int k = 0; k < simpleScenario.NoteList.Count; k++) {
-                  TableRow html;
+                  TableRow noteRow;
                   // Only the last note uses the last-row template, so it alone gets the closing
                   // row style.
                   if (k != simpleScenario.NoteList.Count - 1)
-                     html = XamlReader.Parse(xamlRow) as TableRow;
+                     noteRow = XamlReader.Parse(xamlRow) as TableRow;
                   else
-                     html = XamlReader.Parse(xamlLastRow) as TableRow;
-                  ((html.Cells[0].Blocks.FirstBlock as Paragraph).Inlines.FirstInline as Run).Text = simpleScenario.NoteList[k];
-                  trgLast.Rows.Add(html);
+                     noteRow = XamlReader.Parse(xamlLastRow) as TableRow;
+                  ((noteRow.Cells[0].Blocks.FirstBlock as Paragraph).Inlines.FirstInline as Run).Text = simpleScenario.NoteList[k];
+                  trgLast.Rows.Add(noteRow);
                }
 
-               table.RowGroups.Add(trg_);
+               table.RowGroups.Add(trgFirst);
                table.RowGroups.Add(trgLast);
 
                //restore the original NoteList
@@ -180,7 +180,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
                // than one page, that scenario moves to a new document. The first scenario never
                // triggers this, so a single oversized one cannot loop.
                if (CheckPageBreak(sb, sect) == true && bFirstPass == false) {
-                  table = BreakPage(table, trg_, trgLast, trg, pageWrapperList, sb, sect);
+                  table = BreakPage(table, trgFirst, trgLast, trg, pageWrapperList, sb, sect);
                }
                bFirstPass = false;
             }
@@ -239,10 +239,10 @@ namespace calnoVio.Report.Reports.ReliefDevices
 
       private int GetCurrentPage(List<PageWrapper> pageWrapperList) {
          foreach (var page in pageWrapperList) {
-            ((PageWrapper)page).SetPage();
-            ((PageWrapper)page).Paginator.ComputePageCount();
+            page.SetPage();
+            page.Paginator.ComputePageCount();
             // Only the last wrapper's page count is kept.
-            iCurPage = ((PageWrapper)page).Paginator.PageCount;
+            iCurPage = page.Paginator.PageCount;
          }
          return iCurPage;
       }
