@@ -27,10 +27,10 @@ namespace calnoVio.Report.Reports.Others
         /// </summary>
         public static double ToAreaPerTime(double val)
         {
-            double xx = UnitTool.ToArea(val);
-            double yy = UnitTool.ToTime(1);
+            double area = UnitTool.ToArea(val);
+            double oneSecond = UnitTool.ToTime(1);
 
-            return xx / yy;
+            return area / oneSecond;
         }
 
         public PageWrapper CreateReport()
