@@ -4,6 +4,7 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
+using calnoVio.Report.Reports.CoverSheets;
 using calnoVio.ScObj;
 
 namespace calnoVio.Report.Reports.Others
@@ -75,7 +76,7 @@ namespace calnoVio.Report.Reports.Others
 
             ObjectHelper.WireDict(block, dictnoise);
 
-            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, noiseCriteria.Name, 11);
+            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, noiseCriteria.Name, TableOfContentsHelper.Damage_Criteria);
         }
 
         /// <summary>

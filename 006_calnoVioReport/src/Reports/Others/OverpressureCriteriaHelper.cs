@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Documents;
 using calnoVio.Report.Tools;
+using calnoVio.Report.Reports.CoverSheets;
 using calnoVio.ScObj;
 using ModelOverpressure = calnoVio.Report.Model.OverpressureCriteria;
 
@@ -95,7 +96,7 @@ namespace calnoVio.Report.Reports.Others
                 
             }
 
-            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, overpressureCriteria.Name, 11);
+            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, overpressureCriteria.Name, TableOfContentsHelper.Damage_Criteria);
         }
     }
 }

@@ -2,6 +2,7 @@ using calnoVio.DBObj;
 using calnoVio.Databanks;
 using calnoVio.ioUnit;
 using calnoVio.Report.Model;
+using calnoVio.Report.Reports.CoverSheets;
 using calnoVio.ScObj;
 using System;
 using System.Collections.Generic;
@@ -325,7 +326,7 @@ namespace calnoVio.Report.Reports.Others
 			var strPageTitle = data.Name;
 
 			// The page title is the reaction set's object name.
-			return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, strPageTitle, 10, -1);
+			return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, strPageTitle, TableOfContentsHelper.Reaction, -1);
 		}
 		#endregion
 

@@ -4,6 +4,7 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
+using calnoVio.Report.Reports.CoverSheets;
 using calnoVio.ScObj;
 using calnoVio.ScObj.Attributes;
 
@@ -103,7 +104,7 @@ namespace calnoVio.Report.Reports.Others
                 flowDoc.Blocks.Remove(secFenceLineData);
             }
 
-            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, site.Name, 12);
+            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, site.Name, TableOfContentsHelper.Site);
 
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Documents;
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
+using calnoVio.Report.Reports.CoverSheets;
 using calnoVio.ScObj;
 
 
@@ -88,7 +89,7 @@ namespace calnoVio.Report.Reports.Others
                 ObjectHelper.WireDictObject(secData, dict, data);
                 
 
-                return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, data.Name, 13);
+                return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, data.Name, TableOfContentsHelper.Spill_Surface);
             }
             catch { }
             return null;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using calnoVio.Report.Model;
 using calnoVio.Report.Tools;
+using calnoVio.Report.Reports.CoverSheets;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -113,7 +114,7 @@ namespace calnoVio.Report.Reports.Others
             {
                 string msg = ex.Message;
             }
-            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, stream.Name, 14, -1);
+            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, stream.Name, TableOfContentsHelper.Stream, -1);
         }
 
         /// <summary>

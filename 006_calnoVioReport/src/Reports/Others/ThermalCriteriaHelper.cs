@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using calnoVio.Report.Tools;
+using calnoVio.Report.Reports.CoverSheets;
 using calnoVio.ScObj;
 using ModelThermalCriteria=calnoVio.Report.Model.ThermalCriteria;
 
@@ -164,7 +165,7 @@ namespace calnoVio.Report.Reports.Others
 
             }
 
-            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, data.Name, 11);
+            return new PageWrapper(((IDocumentPaginatorSource)flowDoc).DocumentPaginator, data.Name, TableOfContentsHelper.Damage_Criteria);
         }
     }
 }
