@@ -96,8 +96,7 @@ namespace calnoVio.Report.Reports
             };
             string str = StringHelper.WireDict(xaml, dict, true);
 
-            var sec = XamlReader.Parse(str) as Section;
-            return sec;
+            return XamlReader.Parse(str) as Section;
         }
 
         /// <summary>

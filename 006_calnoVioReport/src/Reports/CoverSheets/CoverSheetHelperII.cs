@@ -1825,8 +1825,7 @@ namespace calnoVio.Report.Reports.CoverSheets
         {      
             trg.Rows.Add(row);
             chkPageBrk.PgBrkCheck(flowDoc, strTitle, iSecNum, -1);
-            bool iChk = false;
-            return iChk;
+            return false;
         }
 
         public void RemoveCalcSummary(bool bHead, bool bBody, bool bline)

@@ -42,8 +42,7 @@ namespace calnoVio.Report.Reports.Others
 
         public System.Windows.Documents.FlowDocument GetFlowDoc()
         {            
-            FlowDocument doc = XamlHelper.Load("Others.MixtureCompound");
-            return doc;
+            return XamlHelper.Load("Others.MixtureCompound");
         }
         
         
