@@ -67,7 +67,7 @@ namespace calnoVio.DBObj
 			}
 		}
 
-		public void DumpByMethod(string path, string pattern, int method3, int coll)
+		public void DumpByMethod(string path, string pattern, int method, int coll)
 		{
 			FileStream fs = null;
 			BinaryWriter bw = null;
@@ -77,11 +77,11 @@ namespace calnoVio.DBObj
 				bw = new BinaryWriter(fs);
 				DBWriter dbWriter = new DBWriter(bw); dbWriter.WriteFileHeader();
 				Predicate<string> pre = null;
-				if (method3 == Method_EndsWith)
+				if (method == Method_EndsWith)
 					pre = (str => str.EndsWith(pattern));
-				else if (method3 == Method_StartsWith)
+				else if (method == Method_StartsWith)
 					pre = (str => str.StartsWith(pattern));
-				else if (method3 == Method_Contains)
+				else if (method == Method_Contains)
 					pre = (str => str.Contains(pattern));
 				else
 					throw new ApplicationException("From DumpByMethod: Unknown method!");
@@ -373,16 +373,16 @@ namespace calnoVio.DBObj
 
 
 		// return a list of keys to match a method such like .StartsWith(); throw if method is unknown
-		public List<string> ioReportGetByMethod(string pattern, int method3, int coll)
+		public List<string> ioReportGetByMethod(string pattern, int method, int coll)
 		{
 			List<string> retList = new List<string>();
 
 			Predicate<string> pre = null;
-			if (method3 == Method_EndsWith)
+			if (method == Method_EndsWith)
 				pre = (str => str.EndsWith(pattern));
-			else if (method3 == Method_StartsWith)
+			else if (method == Method_StartsWith)
 				pre = (str => str.StartsWith(pattern));
-			else if (method3 == Method_Contains)
+			else if (method == Method_Contains)
 				pre = (str => str.Contains(pattern));
 
 			else throw new ApplicationException("From RemoveVarPattern: Unknown method!");
@@ -454,15 +454,15 @@ namespace calnoVio.DBObj
 		}// GetByRegEx()
 
 		// return a list of keys to match a method such like .StartsWith(); throw if method is unknown
-		public List<string> GetByMethod(string pattern, int method3, int coll)
+		public List<string> GetByMethod(string pattern, int method, int coll)
 		{
 			List<string> retList = new List<string>();
 			Predicate<string> pre = null;
-			if (method3 == Method_EndsWith)
+			if (method == Method_EndsWith)
 				pre = (str => str.EndsWith(pattern));
-			else if (method3 == Method_StartsWith)
+			else if (method == Method_StartsWith)
 				pre = (str => str.StartsWith(pattern));
-			else if (method3 == Method_Contains)
+			else if (method == Method_Contains)
 				pre = (str => str.Contains(pattern));
 			else throw new ApplicationException("From RemoveVarPattern: Unknown method!");
 
@@ -616,14 +616,14 @@ namespace calnoVio.DBObj
 		/// This returns the total number of removed entries across all selected collections.
 		/// ByteImage, CoreImage and Compressed are never touched.
 		/// </summary>
-		public int RemoveByMethod(string pattern, int method3, int coll)
+		public int RemoveByMethod(string pattern, int method, int coll)
 		{
 			Predicate<string> pre = null;
-			if (method3 == Method_EndsWith)
+			if (method == Method_EndsWith)
 				pre = (str => str.EndsWith(pattern));
-			else if (method3 == Method_StartsWith)
+			else if (method == Method_StartsWith)
 				pre = (str => str.StartsWith(pattern));
-			else if (method3 == Method_Contains)
+			else if (method == Method_Contains)
 				pre = (str => str.Contains(pattern));
 			else throw new ApplicationException("From RemoveVarPattern: Unknown method!");
 
@@ -720,7 +720,7 @@ namespace calnoVio.DBObj
 		#region renaming
 
 		// return number of entries changed name
-		public int RenameByMethod(string pattern, string newPattern, int method3, int coll)
+		public int RenameByMethod(string pattern, string newPattern, int method, int coll)
 		{
 			// The rename functions assume pre has already matched, so that len characters can be
 			// cut from the end or start, or at the first occurrence.
@@ -728,19 +728,19 @@ namespace calnoVio.DBObj
 			Predicate<string> pre = null;
 			Func<string, string> renameFun = null;
 
-			if (method3 == Method_EndsWith)
+			if (method == Method_EndsWith)
 			{
 				pre = (str => str.EndsWith(pattern));
 				// EndsWith replaces the suffix; for example, pattern "_a", new "_b", key "x_a"
 				// gives "x_b".
 				renameFun = (str => str.Substring(0, str.Length - len) + newPattern);
 			}
-			else if (method3 == Method_StartsWith)
+			else if (method == Method_StartsWith)
 			{
 				pre = (str => str.StartsWith(pattern));
 				renameFun = (str => newPattern + str.Substring(len));
 			}
-			else if (method3 == Method_Contains)
+			else if (method == Method_Contains)
 			{
 				pre = (str => str.Contains(pattern));
 				// Contains replaces only the first occurrence; for example, pattern "a", new "b",
