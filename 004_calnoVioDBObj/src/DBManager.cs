@@ -34,7 +34,7 @@ namespace calnoVio.DBObj
 		/// <summary>
 		/// This combines all five collection bits: 0x01 | 0x02 | 0x04 | 0x08 | 0x10 = 0x1F.
 		/// </summary>
-		public static int Coll_All = 0x01 | 0x02 | Coll_DosFile | 0x04 | 0x08;
+		public static int Coll_All = Coll_Var | Coll_Array | Coll_DosFile | Coll_Long | Coll_Unknown;
 
 		private string m_fileName;					// file name for loading and reloading
 		private bool m_readOnly;
@@ -1040,12 +1040,12 @@ namespace calnoVio.DBObj
 					{
 						// The XML is stored in UnknownDB with entry type 4, whereas SetVisio and
 						// SetCompressedEntry store into CompressedDB.
-						entry = new UnknownEntry(entryName, 4, "Compressed", 0);
+						entry = new UnknownEntry(entryName, DBConstants.EntryType_Compressed, "Compressed", 0);
 						UnknownDB.Add(entryName, entry);
 					}
 					// An existing entry of a different type is left untouched and false is
 					// returned.
-					if (entry.EntryType != 4) return false;
+					if (entry.EntryType != DBConstants.EntryType_Compressed) return false;
 					entry.DataBuffer = zipOutput.ToArray();
 					return true;
 				}
@@ -1065,7 +1065,7 @@ namespace calnoVio.DBObj
 			UnknownEntry entry;
 			// This reads only from UnknownDB, matching where SetXml stores the data.
 			if (!UnknownDB.TryGetValue(entryName, out entry)) return null;
-			if (entry.EntryType != 4) return null;
+			if (entry.EntryType != DBConstants.EntryType_Compressed) return null;
 
 			MemoryStream zipInput = null;
 			MemoryStream unzipOutput = null;
@@ -1781,7 +1781,7 @@ namespace calnoVio.DBObj
 
 			// Entries built here use head type 2. The pairs overload fixes every item's DataType
 			// at 1.
-			LongEntry entry = new LongEntry(new EntryHead(entryName, 2), list);
+			LongEntry entry = new LongEntry(new EntryHead(entryName, DBConstants.EntryType_BinaryData), list);
 			LongDB.Add(entryName, entry);
 		}
 
@@ -1800,7 +1800,7 @@ namespace calnoVio.DBObj
 				list.Add(varData);
 			}
 
-			LongEntry entry = new LongEntry(new EntryHead(entryName, 2), list);
+			LongEntry entry = new LongEntry(new EntryHead(entryName, DBConstants.EntryType_BinaryData), list);
 			LongDB.Add(entryName, entry);
 		}
 
@@ -1809,7 +1809,7 @@ namespace calnoVio.DBObj
 			if (LongDB.Keys.Contains(entryName))
 				LongDB.Remove(entryName);
 
-			var entry = new LongEntry(new EntryHead(entryName, 2), list);
+			var entry = new LongEntry(new EntryHead(entryName, DBConstants.EntryType_BinaryData), list);
 			LongDB.Add(entryName, entry);
 		}
 
@@ -1973,7 +1973,7 @@ namespace calnoVio.DBObj
 		{
 			// The entryTypeName argument is not used; the type name always comes from index 0. Add
 			// throws if the name already exists.
-			DosFileEntry entry = new DosFileEntry(entryName, 0, DBConstants.EntryType_Names[0], 0);
+			DosFileEntry entry = new DosFileEntry(entryName, DBConstants.EntryType_DosFile, DBConstants.EntryType_Names[DBConstants.EntryType_DosFile], 0);
 			DosFileDB.Add(entryName, entry);
 			return entry;
 		}
@@ -2017,7 +2017,7 @@ namespace calnoVio.DBObj
 
 		public UnknownEntry SetUnknownEntry(string entryName, string entryTypeName)
 		{
-			UnknownEntry entry = new UnknownEntry(entryName, 4, entryTypeName, 0);
+			UnknownEntry entry = new UnknownEntry(entryName, DBConstants.EntryType_Compressed, entryTypeName, 0);
 			UnknownDB.Add(entryName, entry);
 			return entry;
 		}
@@ -2039,7 +2039,7 @@ namespace calnoVio.DBObj
 			// SetVisio writes into CompressedDB; a reloaded project holds the entry in UnknownDB.
 			// Both expect type 4.
 			if (!CompressedDB.TryGetValue(entryName, out entry) && !UnknownDB.TryGetValue(entryName, out entry)) return false;
-			if (entry.EntryType != 4) return false;
+			if (entry.EntryType != DBConstants.EntryType_Compressed) return false;
 
 			MemoryStream zipInput = null;
 			FileStream unzipOutput = null;
@@ -2066,10 +2066,10 @@ namespace calnoVio.DBObj
 			UnknownEntry entry;
 			if (!CompressedDB.TryGetValue(entryName, out entry))
 			{
-				entry = new UnknownEntry(entryName, 4, "Compressed", 0);
+				entry = new UnknownEntry(entryName, DBConstants.EntryType_Compressed, "Compressed", 0);
 				CompressedDB.Add(entryName, entry);
 			}
-			if (entry.EntryType != 4) return false;
+			if (entry.EntryType != DBConstants.EntryType_Compressed) return false;
 
 			MemoryStream zipOutput = null;
 			FileStream unzipInput = null;
@@ -2101,7 +2101,7 @@ namespace calnoVio.DBObj
 			UnknownEntry entry;
 			if (!CompressedDB.TryGetValue(entryName, out entry))
 			{
-				entry = new UnknownEntry(entryName, 4, "Compressed", 0);
+				entry = new UnknownEntry(entryName, DBConstants.EntryType_Compressed, "Compressed", 0);
 				CompressedDB.Add(entryName, entry);
 			}
 			entry.DataBuffer = data;

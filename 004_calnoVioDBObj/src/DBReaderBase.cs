@@ -41,8 +41,8 @@ namespace calnoVio.DBObj
 		/// </summary>
 		internal static readonly Int16[] Data_ID = new Int16[]
 		{
-			(Int16)12, (Int16)11, (Int16)7, (Int16)BYTEIMAGE_4,
-			(Int16)EAILCOREDUMP_4, (Int16)EAILBINARYD_4, (Int16)EAILCOMPIMAGE, (Int16)EAILPIC
+			12, 11, 7, BYTEIMAGE_4,
+			EAILCOREDUMP_4, EAILBINARYD_4, EAILCOMPIMAGE, EAILPIC
 		};
 
 		public const int DataType_Var = 2;
