@@ -475,9 +475,9 @@ namespace calnoVio.Databanks
 
 				for (int i = 0; i < 15; i++)
 				{
-					bb = bb = DBCoder.EncodeUInt16((UInt16)(c.Tdp[i].Equation));
+					bb = DBCoder.EncodeUInt16((UInt16)(c.Tdp[i].Equation));
 					tpStream.Write(bb, 0, 2);
-					bb = bb = DBCoder.EncodeUInt16((UInt16)(c.Tdp[i].StatusCode));
+					bb = DBCoder.EncodeUInt16((UInt16)(c.Tdp[i].StatusCode));
 					tpStream.Write(bb, 0, 2);
 					bb = DBCoder.EncodeFloat((float)c.Tdp[i].Accuracy);
 					tpStream.Write(bb, 0, 4);
