@@ -210,7 +210,7 @@ namespace calnoVio.DBObj
 					String name = reader.ReadString(entryNameLen);
 					if (pred(name))
 					{
-						var dataBytes = br.ReadBytes(dataLen);
+						br.ReadBytes(dataLen);
 					}
 					else
 					{
