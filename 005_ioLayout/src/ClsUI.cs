@@ -164,7 +164,6 @@ namespace ioLayout{
                         SetTab(dtabControl,"",tip,exceptions);
                         break;
                     default:
-                        var ctrlType = theControl.GetType().ToString();
                         break;
                 }
             }
@@ -312,7 +311,6 @@ namespace ioLayout{
 
                             break;
                         default:
-                            var ctrlType = theControl.GetType().ToString();
                             break;
                     }
                 }
@@ -610,7 +608,6 @@ namespace ioLayout{
                         SetTab(dtabControl, title, tip, exceptions);
                         break;
                     default:
-                        var ctrlType = theControl.GetType().ToString();
                         break;
                 }
             }
