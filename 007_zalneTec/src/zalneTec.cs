@@ -377,11 +377,10 @@ namespace zalneTec
                 sql = " 1 = 1 ";
 
 
-                SQLiteCommand add = new SQLiteCommand();
-                add.Connection = dbConnection;
-                add.CommandText = "SELECT * FROM Manufacturer WHERE Type = " + ((int)type).ToString() + " AND " + sql + "  COLLATE NOCASE  ORDER BY Name"; 
+                SQLiteCommand comm = new SQLiteCommand();
+                comm.Connection = dbConnection;
+                comm.CommandText = "SELECT * FROM Manufacturer WHERE Type = " + ((int)type).ToString() + " AND " + sql + "  COLLATE NOCASE  ORDER BY Name"; 
 
-                SQLiteCommand comm = add;
                 SQLiteDataAdapter da = new SQLiteDataAdapter();
                 da.SelectCommand = comm;
 
