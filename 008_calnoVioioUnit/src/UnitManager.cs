@@ -91,11 +91,11 @@ namespace calnoVio.ioUnit
 		{
 			foreach (UnitType type in GetUnitTypes())
 			{
-				if (type.TypeIndex == 9)
+				if (type.TypeIndex == UnitConverter.TEMP)
 				{
 					foreach (UnitType deltaType in unitDeltaTypesDict.Values)
 					{
-						if (deltaType.TypeIndex == 15)
+						if (deltaType.TypeIndex == UnitConverter.DELTA_T)
 						{
 							deltaType.CurrentUnitIndex = type.CurrentUnitIndex;
 							deltaType.flow_CurrentUnitIndex = type.flow_CurrentUnitIndex;
@@ -152,7 +152,7 @@ namespace calnoVio.ioUnit
 								}
 								// For type 0, the first two values read from "others" are
 								// overwritten with 7 and 20.
-								if (unitType.TypeIndex == 0 && unitType.OtherIndexes.Length >= 2)
+								if (unitType.TypeIndex == UnitConverter.AREA && unitType.OtherIndexes.Length >= 2)
 								{
 									unitType.OtherIndexes[0] = 7;
 									unitType.OtherIndexes[1] = 20;
@@ -163,11 +163,11 @@ namespace calnoVio.ioUnit
 
 							// Type 9 gets a mirror with index 15 in the delta dictionary, sharing
 							// its OtherIndexes array and receiving a copy of each of its units.
-							if (unitType.TypeIndex == 9)
+							if (unitType.TypeIndex == UnitConverter.TEMP)
 							{
 								deltaUnitType = new UnitType();
 								deltaUnitType.TypeName = unitType.TypeName;
-								deltaUnitType.TypeIndex = 15;
+								deltaUnitType.TypeIndex = UnitConverter.DELTA_T;
 								deltaUnitType.SiIndex = unitType.SiIndex;
 								deltaUnitType.MetricIndex = unitType.MetricIndex;
 								deltaUnitType.EngIndex = unitType.EngIndex;
@@ -190,7 +190,7 @@ namespace calnoVio.ioUnit
 													display);
 							unitType.SetUnit(unit);
 
-							if (unitType.TypeIndex == 9)
+							if (unitType.TypeIndex == UnitConverter.TEMP)
 							{
 								Unit deltaUnit = new Unit(deltaUnitType,
 														int.Parse(reader.GetAttribute("value")),
