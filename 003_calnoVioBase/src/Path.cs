@@ -34,7 +34,7 @@ namespace calnoVio.Base
                 int maxVersion = 0;
                 try
                 {
-                    bool sc64AndType = false;
+                    bool foundInstallation = false;
                     foreach (DictionaryEntry item in UserVariables())
                     {
                         // Key matching ignores case. The number in the key, for example 120 from
@@ -42,13 +42,13 @@ namespace calnoVio.Base
                         // variables.
                         if (item.Key.ToString().ToLower().Contains("calnovio_pso_sc_"))
                         {
-                            sc64AndType = true;
+                            foundInstallation = true;
                             var num = NumOnly(item.Key.ToString());
                             var ver = GetVersionFromPath(item.Value.ToString());
                             // PSORootDirectory is taken as two levels above the install path. An
                             // entry counts as latest if it is the first one added, until a higher
                             // key number replaces it.
-                            var temp = new InstalledPSO
+                            var pso = new InstalledPSO
                             {
                                 PSORootDirectory =
                                     Directory.GetParent(Directory.GetParent(item.Value.ToString()).FullName).FullName,
@@ -57,38 +57,38 @@ namespace calnoVio.Base
                                 Version = "SuperChems™ " + ver,
                                 IsLatest = PsoInstallations.Count == 0
                             };
-                            temp.WorkingDirectory = System.IO.Path.Combine(temp.SuperChemsLocation, "WSUPER");
-                            temp.BanksPath =
+                            pso.WorkingDirectory = System.IO.Path.Combine(pso.SuperChemsLocation, "WSUPER");
+                            pso.BanksPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_" + num.ToString());
-                            temp.HzdPath =
+                            pso.HzdPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_HZD_" + num.ToString());
-                            temp.TppPath =
+                            pso.TppPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_TPP_" + num.ToString());
-                            temp.IdPath =
+                            pso.IdPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_ID_" + num.ToString());
-                            temp.ExeFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "TEAL.EXE");
+                            pso.ExeFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "TEAL.EXE");
                             // From key number 110 upward, BIPS.DAT is taken from the banks folder
                             // when it exists there. Otherwise it comes from the WSUPER working
                             // directory.
-                            if ((num >= 110) && !string.IsNullOrEmpty(temp.BanksPath) && (File.Exists(System.IO.Path.Combine(temp.BanksPath, "BIPS.DAT"))))
+                            if ((num >= 110) && !string.IsNullOrEmpty(pso.BanksPath) && (File.Exists(System.IO.Path.Combine(pso.BanksPath, "BIPS.DAT"))))
                             {
-                                temp.BipsPath = System.IO.Path.Combine(temp.BanksPath, "BIPS.DAT");
+                                pso.BipsPath = System.IO.Path.Combine(pso.BanksPath, "BIPS.DAT");
                             }
                             else
                             {
-                                temp.BipsPath = System.IO.Path.Combine(temp.WorkingDirectory, "BIPS.DAT");
+                                pso.BipsPath = System.IO.Path.Combine(pso.WorkingDirectory, "BIPS.DAT");
                             }
-                            temp.ErunFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "ERUN.EXE");
-                            temp.DefaultFile = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "INC", "DEFAULTS.COR");
+                            pso.ErunFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "ERUN.EXE");
+                            pso.DefaultFile = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "INC", "DEFAULTS.COR");
 
                             // Tracks the highest key number kept. A new maximum clears IsLatest on
                             // every entry already added, so exactly one entry stays latest. An
                             // entry with a lower number that was added first keeps IsLatest only
                             // until a higher one arrives.
-                            if ((num > maxVersion) && !VersionExists(temp))
+                            if ((num > maxVersion) && !VersionExists(pso))
                             {
                                 maxVersion = num;
-                                temp.IsLatest = true;
+                                pso.IsLatest = true;
                                 if (PsoInstallations.Count > 0)
                                 {
                                     ClearLatest();
@@ -99,30 +99,30 @@ namespace calnoVio.Base
                             // replace the x86 paths set above, which point to Bin.
                             if (num > 82)
                             {
-                                temp.SupportScType = true;
-                                temp.SupportPlatform = true;
-                                temp.ExeFullPath = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "TEAL.EXE");
-                                temp.ErunFullPath = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "ERUN.EXE");
-                                temp.ExeFullPathx64 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin64", "TEAL.EXE");
-                                temp.ErunFullPathx64 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin64", "ERUN.EXE");
-                                temp.DefaultFilex64 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin64", "INC", "DEFAULTS.COR");
-                                temp.ExeFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin32", "TEAL.EXE");
-                                temp.ErunFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin32", "ERUN.EXE");
-                                temp.DefaultFilex86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin32", "INC", "DEFAULTS.COR");
+                                pso.SupportScType = true;
+                                pso.SupportPlatform = true;
+                                pso.ExeFullPath = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "TEAL.EXE");
+                                pso.ErunFullPath = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "ERUN.EXE");
+                                pso.ExeFullPathx64 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin64", "TEAL.EXE");
+                                pso.ErunFullPathx64 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin64", "ERUN.EXE");
+                                pso.DefaultFilex64 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin64", "INC", "DEFAULTS.COR");
+                                pso.ExeFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin32", "TEAL.EXE");
+                                pso.ErunFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin32", "ERUN.EXE");
+                                pso.DefaultFilex86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin32", "INC", "DEFAULTS.COR");
                             }
 
                             // Entries are de-duplicated on the version string parsed from the
                             // install path, so the first key seen for a version wins. A
                             // duplicate never raises the maximum, so it cannot clear the latest
                             // flag.
-                            if (!VersionExists(temp))
+                            if (!VersionExists(pso))
                             {
-                                PsoInstallations.Add(temp);
+                                PsoInstallations.Add(pso);
                             }
                         }
                     }
 
-                    if (sc64AndType)
+                    if (foundInstallation)
                     {
                         return;
                     }
@@ -131,10 +131,10 @@ namespace calnoVio.Base
                     {
                         if (item.Key.ToString().ToLower().Contains("calnovio_pso_sc"))
                         {
-                            sc64AndType = true;
+                            foundInstallation = true;
                             var num = NumOnly(item.Key.ToString());
                             var ve = GetVersionFromPath(item.Value.ToString());
-                            var temp = new InstalledPSO
+                            var pso = new InstalledPSO
                             {
                                 PSORootDirectory =
                                     Directory.GetParent(Directory.GetParent(item.Value.ToString()).FullName).FullName,
@@ -143,23 +143,23 @@ namespace calnoVio.Base
                                 Version = "SuperChems™ " + ve,
                                 IsLatest = PsoInstallations.Count == 0
                             };
-                            temp.WorkingDirectory = System.IO.Path.Combine(temp.SuperChemsLocation, "WSUPER");
-                            temp.BanksPath =
+                            pso.WorkingDirectory = System.IO.Path.Combine(pso.SuperChemsLocation, "WSUPER");
+                            pso.BanksPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_" + num.ToString());
-                            temp.HzdPath =
+                            pso.HzdPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_HZD_" + num.ToString());
-                            temp.TppPath =
+                            pso.TppPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_TPP_" + num.ToString());
-                            temp.IdPath =
+                            pso.IdPath =
                                 UserVariable("CALNOVIO_PSO_BANKS_ID_" + num.ToString());
-                            temp.ExeFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "TEAL.EXE");
-                            temp.ErunFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "ERUN.EXE");
-                            temp.BipsPath = System.IO.Path.Combine(temp.WorkingDirectory, "BIPS.DAT");
+                            pso.ExeFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "TEAL.EXE");
+                            pso.ErunFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "ERUN.EXE");
+                            pso.BipsPath = System.IO.Path.Combine(pso.WorkingDirectory, "BIPS.DAT");
 
                             if (num > maxVersion)
                             {
                                 maxVersion = num;
-                                temp.IsLatest = true;
+                                pso.IsLatest = true;
                                 if (PsoInstallations.Count > 0)
                                 {
                                     ClearLatest();
@@ -168,21 +168,21 @@ namespace calnoVio.Base
 
                             if (num > 82)
                             {
-                                temp.SupportScType = true;
-                                temp.SupportPlatform = true;
-                                temp.ExeFullPath = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "TEAL.EXE");
-                                temp.ErunFullPath = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin", "ERUN.EXE");
-                                temp.ExeFullPathx64 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin64", "TEAL.EXE");
-                                temp.ErunFullPathx64 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin64", "ERUN.EXE");
-                                temp.ExeFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin32", "TEAL.EXE");
-                                temp.ErunFullPathx86 = System.IO.Path.Combine(temp.SuperChemsLocation, "Bin32", "ERUN.EXE");
+                                pso.SupportScType = true;
+                                pso.SupportPlatform = true;
+                                pso.ExeFullPath = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "TEAL.EXE");
+                                pso.ErunFullPath = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin", "ERUN.EXE");
+                                pso.ExeFullPathx64 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin64", "TEAL.EXE");
+                                pso.ErunFullPathx64 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin64", "ERUN.EXE");
+                                pso.ExeFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin32", "TEAL.EXE");
+                                pso.ErunFullPathx86 = System.IO.Path.Combine(pso.SuperChemsLocation, "Bin32", "ERUN.EXE");
                             }
 
-                            PsoInstallations.Add(temp);
+                            PsoInstallations.Add(pso);
                         }
                     }
 
-                    if (sc64AndType)
+                    if (foundInstallation)
                     {
                         return;
                     }
@@ -225,13 +225,13 @@ namespace calnoVio.Base
         /// Appends to ioLog.txt in the application folder. Failures while opening the file still
         /// propagate.
         /// </summary>
-        private static void Writelog(string v)
+        private static void Writelog(string message)
         {
             using (StreamWriter sw = new StreamWriter(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ioLog.txt"), true))
             {
                 try
                 {
-                    sw.WriteLine(v);
+                    sw.WriteLine(message);
                 }
                 catch
                 {
