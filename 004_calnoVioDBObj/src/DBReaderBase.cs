@@ -379,19 +379,19 @@ namespace calnoVio.DBObj
 		{
 			// ReadBytes returns fewer than 8 bytes at end of stream; the short data is zero-padded
 			// instead of throwing, and ErrorCode is set to 1 so callers can detect it.
-			byte[] factor=reader.ReadBytes(8);
-			if(factor.Length<8)
+			byte[] data=reader.ReadBytes(8);
+			if(data.Length<8)
 			{
 				// ErrorCode is never reset here, so once set it stays 1 for later successful
 				// reads.
 				this.ErrorCode=1;
-				byte[] factor8 =new byte[8];
-				factor.CopyTo(factor8,0);
-				return DBCoder.DecodeDouble(factor8);
+				byte[] padded =new byte[8];
+				data.CopyTo(padded,0);
+				return DBCoder.DecodeDouble(padded);
 			}
 			else
 			{
-				return DBCoder.DecodeDouble(factor);
+				return DBCoder.DecodeDouble(data);
 			}
 		}
 
