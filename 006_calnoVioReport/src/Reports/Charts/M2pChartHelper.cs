@@ -453,9 +453,9 @@ namespace calnoVio.Report.Reports.Charts
                     }
                 }
             }
-            catch (Exception salex)
+            catch (Exception ex)
             {
-                Global.writeLog("Error in AfterRead() Scenario = " + this.Name, true, salex);
+                Global.writeLog("Error in AfterRead() Scenario = " + this.Name, true, ex);
             }
         }
 

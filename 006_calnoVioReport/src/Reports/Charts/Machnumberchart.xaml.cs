@@ -156,14 +156,14 @@ namespace calnoVio.Report.Reports.Charts
 
             PathGeometry pg = new PathGeometry(new PathFigure[] { pf });
 
-            Path test1 = new Path()
+            Path path = new Path()
             {
                 Stroke = color,
                 Data = pg,
                 StrokeThickness = 2
             };
 
-            this.canvasChart.Children.Add(test1);
+            this.canvasChart.Children.Add(path);
         }
 
         /// <summary>
