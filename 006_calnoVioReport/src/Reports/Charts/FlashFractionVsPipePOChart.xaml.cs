@@ -308,9 +308,9 @@ namespace calnoVio.Report.Reports.Charts
         /// </summary>
         private static void RemoveInvalidData(List<double> xList, List<double> yList, out List<double> newXList, out List<double> newYList)
         {
-            newXList = new List<double>((int)xList.Count());
-            newYList = new List<double>((int)yList.Count());
-            int iMax = (int)xList.Count();
+            newXList = new List<double>(xList.Count());
+            newYList = new List<double>(yList.Count());
+            int iMax = xList.Count();
             if (yList.Count() != xList.Count)
             {
                 throw new ApplicationException("For SPL chart, the data for x and y axis have different number of data!");

@@ -214,7 +214,7 @@ namespace calnoVio.Report.Reports.Charts
                 for (int i = 0; i < outNmix; i++)
                 {
                     catNms.Add(mix.Names[i]);
-                    List<double> valueList = (List<double>)db.GetList($@"{scName}.scenario.{model}.o.Xpool.{i}");
+                    List<double> valueList = db.GetList($@"{scName}.scenario.{model}.o.Xpool.{i}");
                     y.Add(valueList);
                 }
 
@@ -262,7 +262,7 @@ namespace calnoVio.Report.Reports.Charts
                 List<List<double>> y = new List<List<double>>();
                 // dmsoil is the overall rate lost to the spill surface. It is plotted first so it
                 // lines up with the first legend name added below.
-                List<double> valueList1 = (List<double>)db.GetList(scName + ".scenario." + model + ".o.dmsoil");
+                List<double> valueList1 = db.GetList(scName + ".scenario." + model + ".o.dmsoil");
                 for (int i = 0; i < valueList1.Count; i++)
                 {
                     valueList1[i] = UnitTool.ToMassPerTime(valueList1[i]);
@@ -276,7 +276,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     // Unlike the emission chart, a null component list here throws and drops the
                     // whole chart.
-                    List<double> valueList = (List<double>)db.GetList(scName + ".scenario." + model + ".o.soil.Mdot." + i);
+                    List<double> valueList = db.GetList(scName + ".scenario." + model + ".o.soil.Mdot." + i);
                     for (int i2 = 0; i2 < valueList.Count; i2++)
                     {        
                         valueList[i2] = UnitTool.ToMassPerTime(valueList[i2]);

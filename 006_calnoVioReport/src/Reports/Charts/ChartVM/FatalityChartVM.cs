@@ -91,8 +91,7 @@ namespace calnoVio.Report.Reports.Charts.ChartVM
         public double NumberOfFatalityValues()
         {
             var threamlScenarioName = this.db.GetDesc($"{ScenarioName}.scenario.i.Thm", "");
-            var nFat = GetDouble($"{threamlScenarioName}.thermal.i.nfat");
-            return nFat;
+            return GetDouble($"{threamlScenarioName}.thermal.i.nfat");
         }
     }
 }

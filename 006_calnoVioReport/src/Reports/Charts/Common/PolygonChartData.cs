@@ -41,7 +41,7 @@ namespace calnoVio.Report.Reports.Charts.Common
 
         public override void Draw()
         {
-            Shape shape = ClosePath ? new Polygon { Points = points, Fill = Fill } : (Shape)new Polyline { Points = points };
+            Shape shape = ClosePath ? new Polygon { Points = points, Fill = Fill } : new Polyline { Points = points };
             shape.Stroke = Brush;
             shape.StrokeThickness = Thickness;
             Canvas.Children.Add(shape);
