@@ -16,7 +16,7 @@ namespace calnoVio.Report.Reports.Charts
     public partial class BubPointTempChart : Grid
     {
         /// <summary>
-        /// Screen-space curves built by ConvertToGraphData; null until WireData2 runs.
+        /// Screen-space curves built by ConvertToGraphData; null until DrawChart runs.
         /// </summary>
         private List<ChartCurve> graphDataList;
         private Range xRange;
@@ -177,11 +177,11 @@ namespace calnoVio.Report.Reports.Charts
                 // Set before the build so the layout changes caused by adding shapes cannot
                 // re-enter it.
                 this.hasDataWired = true;
-                this.WireData2();
+                this.DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
 

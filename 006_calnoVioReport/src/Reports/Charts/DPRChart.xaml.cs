@@ -46,7 +46,7 @@ namespace calnoVio.Report.Reports.Charts
         #region constructors
         /// <summary>
         /// The model key picks the axis captions here and decides later which curves are built. A
-        /// key other than "lpool" or "hcfp" leaves the captions empty, and WireData2 then reads a
+        /// key other than "lpool" or "hcfp" leaves the captions empty, and DrawChart then reads a
         /// yRange that was never assigned.
         /// </summary>
         public DPRChart(string model)
@@ -209,14 +209,14 @@ namespace calnoVio.Report.Reports.Charts
             if (canvasChart.ActualWidth <= 0 || canvasChart.ActualHeight <= 0) return;
             if (hasDataWired == false)
             {
-                // The flag is set before drawing, so an exception thrown inside WireData2 does not
+                // The flag is set before drawing, so an exception thrown inside DrawChart does not
                 // cause a retry on the next layout pass.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             #region ranges and range labels
             // The data lists must be set before the first layout. A null list fails here when the

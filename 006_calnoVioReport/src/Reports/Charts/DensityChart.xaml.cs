@@ -98,7 +98,7 @@ namespace calnoVio.Report.Reports.Charts
             LinkedList<Point> pipeDenList = new LinkedList<Point>();
             LinkedList<Point> liqDenList = new LinkedList<Point>();
 
-            // A zero Span makes these factors infinite; WireData2 rejects ranges reported as
+            // A zero Span makes these factors infinite; DrawChart rejects ranges reported as
             // NotValid before this is reached.
             double xPixConversion = canvasChart.ActualWidth / xRange.Span;
             double yPixConversion = canvasChart.ActualHeight / yRange.Span;
@@ -277,11 +277,11 @@ namespace calnoVio.Report.Reports.Charts
                 // The flag is set before drawing, so a later exception does not cause a redraw on
                 // the next layout pass.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        void WireData2()
+        void DrawChart()
         {
             // AxialDistanceList must be non-null before the first layout pass, or this throws.
             xRange = new Range(AxialDistanceList);

@@ -187,15 +187,15 @@ namespace calnoVio.Report.Reports.Charts
             if (!this.hasDataWired)
             {
                 // The flag is set before drawing. Adding children to the canvas triggers more
-                // layout passes, and those passes must not draw again. If WireData2 throws, no
+                // layout passes, and those passes must not draw again. If DrawChart throws, no
                 // retry happens.
                 this.hasDataWired = true; ;
-                WireData2();
+                DrawChart();
             }
 
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             this.xRange = new Range(this.AxialDistanceList);
             this.yRange = new Range(this.arrivalList);

@@ -17,7 +17,7 @@ namespace calnoVio.Report.Reports.Charts
     {
         /// <summary>
         /// Only "iflow" gets axis labels and data conversion. Any other key leaves yRange unset, so
-        /// WireData2 fails with a null reference when it checks yRange.
+        /// DrawChart fails with a null reference when it checks yRange.
         /// </summary>
         public string ModelKey { get; set; }
         public List<double> XList { get; set; }
@@ -35,7 +35,7 @@ namespace calnoVio.Report.Reports.Charts
 
         /// <summary>
         /// Axis labels are set only for the "iflow" model. XList and YList must be assigned before
-        /// the first layout pass, because WireData2 reads them then.
+        /// the first layout pass, because DrawChart reads them then.
         /// </summary>
         public ExitPressureVsBackpressureChart(string model)
         {
@@ -193,14 +193,14 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (!hasDataWired)
             {
-                // The flag is set before drawing, so a failure in WireData2 is not retried on the
+                // The flag is set before drawing, so a failure in DrawChart is not retried on the
                 // next layout pass.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
 
             // Generates a range object based on values in a list

@@ -19,7 +19,7 @@ namespace calnoVio.Report.Reports.Charts
         #region private data
         /// <summary>
         /// Curves built by ConvertToGraphData, already mapped into canvas pixel coordinates; null
-        /// until the first WireData2 run.
+        /// until the first DrawChart run.
         /// </summary>
         private List<ChartCurve> graphDataList;
         Range xRange;
@@ -199,14 +199,14 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (!hasDataWired)
             {
-                // Set before drawing, so a throw inside WireData2 is not retried on later layout
+                // Set before drawing, so a throw inside DrawChart is not retried on later layout
                 // passes.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {           
             xRange = new Range(XList);
             if (ModelKey == "iflow")

@@ -89,14 +89,14 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (this.hasDataWired == false)
             {
-                // The flag is set before drawing, so a throw from WireData2 is not retried on
+                // The flag is set before drawing, so a throw from DrawChart is not retried on
                 // later passes.
                 this.hasDataWired = true;
-                this.WireData2();
+                this.DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             // Max throws on an empty RadiusList. The range is symmetric about the release point,
             // from -r to r on both axes.

@@ -178,7 +178,7 @@ namespace calnoVio.Report.Reports.Charts
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
@@ -186,7 +186,7 @@ namespace calnoVio.Report.Reports.Charts
         /// Range validity is checked on the unfiltered lists, and the method throws when either
         /// range is invalid.
         /// </summary>
-        private void WireData2()
+        private void DrawChart()
         {
 
             xRange = new Range(this.AxialDistanceList);

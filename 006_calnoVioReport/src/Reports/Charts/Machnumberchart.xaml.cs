@@ -184,11 +184,11 @@ namespace calnoVio.Report.Reports.Charts
                 // retried.
                 hasDataWired = true;
 
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             // Range throws on a null or empty list, or on one that holds no finite value.
             xRange = new Range(AxialDistanceList);

@@ -195,11 +195,11 @@ namespace calnoVio.Report.Reports.Charts
             {
                 // Set before drawing, so a failure is not retried on every later layout pass.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {           
             xRange = new Range(XList);
             if (ModelKey == "iflow")

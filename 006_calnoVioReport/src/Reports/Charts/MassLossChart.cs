@@ -13,7 +13,7 @@ namespace calnoVio.Report.Reports.Charts
 
         /// <summary>
         /// Model identifier. "lpool" and "hcfp" both plot the mass flux series; any other key
-        /// leaves yRange unset, so WireData2 fails.
+        /// leaves yRange unset, so DrawChart fails.
         /// </summary>
         public string ModelKey { get; set; }
         /// <summary>
@@ -188,7 +188,7 @@ namespace calnoVio.Report.Reports.Charts
             {
                 hasDataWired = true;
 
-                WireData2();
+                DrawChart();
             }
         }
 
@@ -196,7 +196,7 @@ namespace calnoVio.Report.Reports.Charts
         /// This waits for the first layout pass so the canvas has its real size before the data is
         /// scaled. The inputs must be set before then.
         /// </summary>
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
 

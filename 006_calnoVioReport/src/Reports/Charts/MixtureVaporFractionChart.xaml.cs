@@ -20,7 +20,7 @@ namespace calnoVio.Report.Reports.Charts
         /// </summary>
         public MixtureVaporFractionChart(string model)
         {
-            // ModelKey has to be set before layout starts, because WireData2 reads it on the first
+            // ModelKey has to be set before layout starts, because DrawChart reads it on the first
             // pass.
             this.ModelKey = model;
             InitializeComponent();
@@ -187,12 +187,12 @@ namespace calnoVio.Report.Reports.Charts
                 // canvas do not draw a second time. A throw below leaves the chart undrawn for
                 // good.
                 this.hasDataWired = true; ;
-                WireData2();
+                DrawChart();
             }
 
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             this.xRange = new Range(this.AxialDistanceList);
             this.yRange = new Range(this.waterList);

@@ -235,15 +235,15 @@ namespace calnoVio.Report.Reports.Charts
         private bool hasDataWired = false;
         private void WireData()
         {
-            // The flag is set before drawing, so if WireData2 throws it is never retried. Later
+            // The flag is set before drawing, so if DrawChart throws it is never retried. Later
             // size changes do not redraw, which leaves pixel positions fixed at the first layout.
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                this.WireData2();
+                this.DrawChart();
             }
         }
-        private void WireData2()
+        private void DrawChart()
         {
             if (ModelKey == "lpool" || ModelKey == "hcfp")
             {

@@ -196,16 +196,16 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (!hasDataWired)
             {
-                // Set before drawing, so an exception in WireData2 is not retried on later layout
+                // Set before drawing, so an exception in DrawChart is not retried on later layout
                 // passes, and the chart keeps whatever was added before the failure.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
         Range xRange;
         Range yRange;
-        void WireData2()
+        void DrawChart()
         {
             if (xDistanceList != null)
             {

@@ -219,11 +219,11 @@ namespace calnoVio.Report.Reports.Charts
                 // The flag is raised before work starts, so an exception leaves the chart blank
                 // for good, with no repeat on each layout pass.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             this.xRange = new Range(this.AxialDistanceList);
             this.yRange = new Range(this.dpList);

@@ -212,13 +212,13 @@ namespace calnoVio.Report.Reports.Charts
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
         Range xRange;
         Range yRange;
-        void WireData2()
+        void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
             // For any other ModelKey, yRange stays at its default, and the validity check below

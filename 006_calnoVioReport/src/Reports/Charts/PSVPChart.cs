@@ -13,12 +13,12 @@ namespace calnoVio.Report.Reports.Charts
 
         /// <summary>
         /// Model identifier that decides which series is plotted. Only "lpool" produces a curve
-        /// here; any other key leaves yRange unset, so WireData2 fails at its validity check.
+        /// here; any other key leaves yRange unset, so DrawChart fails at its validity check.
         /// </summary>
         public string ModelKey { get; set; }
         /// <summary>
         /// X values, plotted on the time axis. The list must be set before the first layout pass,
-        /// because WireData2 reads it then.
+        /// because DrawChart reads it then.
         /// </summary>
         public System.Collections.Generic.List<double> AxialDistanceList { get; set; }
         /// <summary>
@@ -189,7 +189,7 @@ namespace calnoVio.Report.Reports.Charts
         bool hasDataWired = false;
 
         /// <summary>
-        /// The flag is set before drawing. If WireData2 throws, it is not retried on later layout
+        /// The flag is set before drawing. If DrawChart throws, it is not retried on later layout
         /// passes.
         /// </summary>
         private void WireData()
@@ -198,7 +198,7 @@ namespace calnoVio.Report.Reports.Charts
             {
                 hasDataWired = true;
 
-                WireData2();
+                DrawChart();
             }
         }
 
@@ -206,7 +206,7 @@ namespace calnoVio.Report.Reports.Charts
         /// This runs on the first layout pass, so ActualWidth and ActualHeight are known when the
         /// data is scaled. It must not run before the lists and ModelKey are assigned.
         /// </summary>
-        private void WireData2()
+        private void DrawChart()
         {
             // The raw data range goes into BuildAxis, which returns the range actually used for
             // scaling.

@@ -17,12 +17,12 @@ namespace calnoVio.Report.Reports.Charts
         #region Constructor and Data members
 
         /// <summary>
-        /// Curves built by ConvertToGraphData; null until the first layout pass reaches WireData2,
+        /// Curves built by ConvertToGraphData; null until the first layout pass reaches DrawChart,
         /// which returns early while it stays null.
         /// </summary>
         private List<ChartCurve> graphDataList;
         /// <summary>
-        /// Compared against "iflow" in the constructor, in WireData2 and in ConvertToGraphData; any
+        /// Compared against "iflow" in the constructor, in DrawChart and in ConvertToGraphData; any
         /// other key leaves the axis labels empty and builds no points.
         /// </summary>
         public string ModelKey { get; set; }
@@ -41,7 +41,7 @@ namespace calnoVio.Report.Reports.Charts
 
         public string Msg { get; set; }
         /// <summary>
-        /// Replaced in WireData2 by the range BuildAxis returns, so points are scaled against the
+        /// Replaced in DrawChart by the range BuildAxis returns, so points are scaled against the
         /// tick-aligned axis rather than the raw data extent.
         /// </summary>
         public Range xRange = new Range();
@@ -68,7 +68,7 @@ namespace calnoVio.Report.Reports.Charts
 
         /// <summary>
         /// Maps each of the four temperature/pressure sets into canvas pixels, sorted by X. Needs
-        /// the canvas measured and both ranges set, so it is only called from WireData2 after
+        /// the canvas measured and both ranges set, so it is only called from DrawChart after
         /// layout.
         /// </summary>
         private void ConvertToGraphData()
@@ -266,10 +266,10 @@ namespace calnoVio.Report.Reports.Charts
                 // Set before the work starts: children added to the canvases cause more layout
                 // passes, and those must not re-enter.
                 this.hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(this.TemperatureListX);
 

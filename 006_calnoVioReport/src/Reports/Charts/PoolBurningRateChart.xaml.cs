@@ -75,7 +75,7 @@ namespace calnoVio.Report.Reports.Charts
             double xSlope = canvasChart.ActualWidth / xRange.Span;
             double ySlope = canvasChart.ActualHeight / yRange.Span;
 
-            // For any key other than "hcfp", yRange is never assigned in WireData2, and no curve
+            // For any key other than "hcfp", yRange is never assigned in DrawChart, and no curve
             // is produced.
             if (ModelKey == "hcfp")
             {
@@ -185,11 +185,11 @@ namespace calnoVio.Report.Reports.Charts
             {
                 // The flag is set first, so a failure during drawing is not retried.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             #region ranges and range labels
             this.xRange = new Range(this.AxialDistanceList);

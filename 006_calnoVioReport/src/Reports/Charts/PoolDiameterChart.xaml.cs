@@ -100,14 +100,14 @@ namespace calnoVio.Report.Reports.Charts
             // LayoutUpdated fires repeatedly, so the flag limits drawing to a single run.
             if (!hasDataWired)
             {
-                // The flag is set before drawing, so a throw in WireData2 is not retried on later
+                // The flag is set before drawing, so a throw in DrawChart is not retried on later
                 // layout passes.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             // RadiusList must be set and non-empty before the first layout, because Max throws on
             // an empty list. LegendList needs at least as many entries as RadiusList.

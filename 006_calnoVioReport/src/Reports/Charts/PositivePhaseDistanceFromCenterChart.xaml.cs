@@ -221,13 +221,13 @@ namespace calnoVio.Report.Reports.Charts
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                // The flag is set before drawing, so a throw from WireData2 is not retried on
+                // The flag is set before drawing, so a throw from DrawChart is not retried on
                 // later layout passes.
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             this.xRange = new Range(this.AxialDistanceList);
             this.yRange = new Range(this.tsList);

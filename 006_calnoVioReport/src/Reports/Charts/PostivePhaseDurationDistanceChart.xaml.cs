@@ -168,16 +168,16 @@ namespace calnoVio.Report.Reports.Charts
 
 		void WireData()
 		{
-			// Any exception from WireData2 is raised on the first layout pass only, because the
+			// Any exception from DrawChart is raised on the first layout pass only, because the
 			// flag is already set when it is thrown.
 			if(!hasDataWired)
 			{
 				hasDataWired = true;
-				WireData2();
+				DrawChart();
 			}
 		}
 
-		void WireData2()
+		void DrawChart()
 		{
             // Both ranges are built from the raw lists before validation, so a null list reaches
             // Range directly.

@@ -75,7 +75,7 @@ namespace calnoVio.Report.Reports.Charts
             LinkedList<Point> pointList = new LinkedList<Point>();
             LinkedList<Point> pointList2 = new LinkedList<Point>();
 
-            // Both curves share one Y scale, which is taken from the merged range in WireData2.
+            // Both curves share one Y scale, which is taken from the merged range in DrawChart.
             double xFactor = (canvasChart.ActualWidth / xRange.Span);
             double yFactor = (canvasChart.ActualHeight / yRange.Span);
 
@@ -218,11 +218,11 @@ namespace calnoVio.Report.Reports.Charts
                 // nothing. A failed draw is not retried.
                 hasDataWired = true;
 
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
             // The Y axis spans both pressure series so that both curves fit on one scale.

@@ -183,7 +183,7 @@ namespace calnoVio.Report.Reports.Charts
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
@@ -191,7 +191,7 @@ namespace calnoVio.Report.Reports.Charts
         /// Ranges are built from the raw lists before any point is filtered. If the raw ranges are
         /// invalid, the method throws instead of drawing an empty chart.
         /// </summary>
-        private void WireData2()
+        private void DrawChart()
         {
 
             xRange = new Range(this.FluidTempList);

@@ -32,7 +32,7 @@ namespace calnoVio.Report.Reports.Charts
         public string Msg { get; set; }
         private Range xRange;
         /// <summary>
-        /// Both ranges are assigned in WireData2 and are replaced by the tick-aligned ranges that
+        /// Both ranges are assigned in DrawChart and are replaced by the tick-aligned ranges that
         /// BuildAxis returns.
         /// </summary>
         private Range yRange;
@@ -178,10 +178,10 @@ namespace calnoVio.Report.Reports.Charts
                 // Set first, because adding ticks and shapes triggers further layout passes that
                 // call back into WireData.
                 this.hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(this.XList);
             if (ModelKey == "iflow")

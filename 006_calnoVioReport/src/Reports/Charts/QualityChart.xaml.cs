@@ -156,10 +156,10 @@ namespace calnoVio.Report.Reports.Charts
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                this.WireData2();
+                this.DrawChart();
             }
         }
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
             yRange = new Range(QualityList);

@@ -183,11 +183,11 @@ namespace calnoVio.Report.Reports.Charts
             if (!hasDataWired)
             {
                 hasDataWired = true;
-                this.WireData2();
+                this.DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             this.xRange = new Range(this.AxialDistanceList);
             if (ModelKey == "lpool" || ModelKey == "hcfp")

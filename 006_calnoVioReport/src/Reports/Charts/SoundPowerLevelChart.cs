@@ -169,13 +169,13 @@ namespace calnoVio.Report.Reports.Charts
 
         private void WireData()
         {
-            // LayoutUpdated fires on every layout pass and WireData2 adds children, which triggers
+            // LayoutUpdated fires on every layout pass and DrawChart adds children, which triggers
             // further passes; the flag makes the chart draw once, and is set before drawing so a
             // throw is not retried on every pass.
             if (hasDataWired == false)
             {
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
@@ -183,7 +183,7 @@ namespace calnoVio.Report.Reports.Charts
         /// Order matters: the ranges must exist and be widened to the tick axes before
         /// ConvertToGraphData scales against them and the canvas size.
         /// </summary>
-        private void WireData2()
+        private void DrawChart()
         {
             txtMsg.Text = string.Format("{0} acoustic efficiency used", Msg);
             xRange = new Range(AxialDistanceList);

@@ -149,12 +149,12 @@ namespace calnoVio.Report.Reports.Charts
         private void WireData()
         {
             // LayoutUpdated fires on every layout pass, so this flag limits drawing to the first
-            // pass. It is set before WireData2 runs, so an exception thrown there is not retried
+            // pass. It is set before DrawChart runs, so an exception thrown there is not retried
             // on later passes.
             if (!this.hasDataWired)
             {
                 this.hasDataWired = true;
-                this.WireData2();
+                this.DrawChart();
             }
         }
 
@@ -162,7 +162,7 @@ namespace calnoVio.Report.Reports.Charts
         /// This runs only after a layout pass, so the canvas ActualWidth and ActualHeight used by
         /// ConvertToGraphData hold real sizes.
         /// </summary>
-        private void WireData2()
+        private void DrawChart()
         {
             // Setup range.
             this.xRange = new Range(this.AxialDistanceList);

@@ -171,10 +171,10 @@ namespace calnoVio.Report.Reports.Charts
             }
             hasDataWired = true;
 
-            WireData2();
+            DrawChart();
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             // yRange is only assigned for "iflow"; other keys return here and leave the canvas
             // empty.

@@ -173,10 +173,10 @@ namespace calnoVio.Report.Reports.Charts
             }
             hasDataWired = true;
 
-            WireData2();
+            DrawChart();
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             // yRange is only assigned for "iflow"; for other keys nothing is drawn and the canvas
             // stays empty.

@@ -533,10 +533,10 @@ namespace calnoVio.Report.Reports.Charts
                 // shapes, or an exception thrown while drawing, never makes the chart draw a
                 // second time.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
-        private void WireData2()
+        private void DrawChart()
         {
             // Calculates x and y ranges.
             if (ModelKey == "pipeg" || ModelKey == "headerg")

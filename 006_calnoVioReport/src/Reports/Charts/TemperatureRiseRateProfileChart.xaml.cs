@@ -183,10 +183,10 @@ public partial class TemperatureRiseRateProfileChart
         
         // Set before the build so a throw below is not retried on every later layout pass.
         this.hasDataWired = true;
-        this.WireData2();
+        this.DrawChart();
     }
 
-    private void WireData2()
+    private void DrawChart()
     {
         this.xRange = new Range(this.AxialDistanceList);
         this.yRange = new Range(this.TempList);

@@ -199,13 +199,13 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (!hasDataWired)
             {
-                // Set before WireData2, so a failed draw is never retried.
+                // Set before DrawChart, so a failed draw is never retried.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        void WireData2()
+        void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
 

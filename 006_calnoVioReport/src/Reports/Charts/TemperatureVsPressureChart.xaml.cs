@@ -182,7 +182,7 @@ namespace calnoVio.Report.Reports.Charts
 				// The flag is set before drawing. Shapes added during drawing cause more layout
 				// passes, and if drawing throws it is not retried.
 				hasDataWired = true;
-				this.WireData2();
+				this.DrawChart();
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace calnoVio.Report.Reports.Charts
 		/// The order matters. Ranges come from the raw data first, BuildAxis may then widen them to
 		/// tick boundaries, and the pixel mapping must use the widened ranges.
 		/// </summary>
-		private void WireData2()
+		private void DrawChart()
 		{
 			// x range
 			xRange = new Range(XList);

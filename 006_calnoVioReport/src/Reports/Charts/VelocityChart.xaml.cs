@@ -507,16 +507,16 @@ namespace calnoVio.Report.Reports.Charts
         {
             if (hasDataWired == false)
             {
-                // The flag is set before WireData2 runs, so the LayoutUpdated events that drawing
+                // The flag is set before DrawChart runs, so the LayoutUpdated events that drawing
                 // itself triggers (adding ticks and shapes) do not re-enter. It also stays set if
-                // WireData2 throws, so the chart is built at most once, using the canvas size from
+                // DrawChart throws, so the chart is built at most once, using the canvas size from
                 // the first layout pass.
                 hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             xRange = new Range(AxialDistanceList);
 

@@ -23,7 +23,7 @@ namespace calnoVio.Report.Reports.Charts
         #region Members
 
         /// <summary>
-        /// Curves built by ConvertToGraphData and drawn once by WireData2; only one blue curve is
+        /// Curves built by ConvertToGraphData and drawn once by DrawChart; only one blue curve is
         /// ever added.
         /// </summary>
         private List<ChartCurve> graphDataList;
@@ -208,11 +208,11 @@ namespace calnoVio.Report.Reports.Charts
                 // The flag is set before drawing so an exception thrown while drawing does not
                 // lead to a retry on every later layout pass.
                 this.hasDataWired = true;
-                WireData2();
+                DrawChart();
             }
         }
 
-        private void WireData2()
+        private void DrawChart()
         {
             //Axial distance.
             this.xRange = new Range(this.AxialDistanceList);
