@@ -3837,9 +3837,9 @@ namespace calnoVio.Report.Reports.Charts
                     presPlot[i] *= dblInitPres;
                 }
             }
-            catch (Exception xc)
+            catch (Exception ex)
             {
-                Global.LogError(String.Empty, String.Empty, chartName, xc);
+                Global.LogError(String.Empty, String.Empty, chartName, ex);
                 rsReturn = false;
             }
             return rsReturn;
@@ -3879,8 +3879,7 @@ namespace calnoVio.Report.Reports.Charts
                 // 10 gives 5.
                 foreach (var item in kr)
                 {
-                    double temp = item * Po;
-                    zoaccu2.Add(temp);
+                    zoaccu2.Add(item * Po);
                 }
                 // The flux list is indexed by the ratio count, so the two lists must have the same
                 // length.
@@ -3943,8 +3942,7 @@ namespace calnoVio.Report.Reports.Charts
                 double Po = UnitTool.ToAbsoluteP(db.GetVal(pkey0, double.NaN));
                 foreach (var item in kr)
                 {
-                    double temp = item * Po;
-                    zoaccu2.Add(temp);
+                    zoaccu2.Add(item * Po);
                 }
                 xflash0 = db.GetList(key1);
                 string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
@@ -4026,8 +4024,7 @@ namespace calnoVio.Report.Reports.Charts
                 kr0 = db.GetList(kkey0);
                 foreach (var item in kr0)
                 {
-                    double temp = item * Po;
-                    zoaccu2.Add(temp);
+                    zoaccu2.Add(item * Po);
                 }
                 string pUnit = UnitTool.GetCurrentUnitDisplay(UnitEnum.Pressure);
 
@@ -4123,8 +4120,7 @@ namespace calnoVio.Report.Reports.Charts
 
                 foreach (var item in kr)
                 {
-                    double temp = item * Po;
-                    zoaccu2.Add(temp);
+                    zoaccu2.Add(item * Po);
                 }
                 for (int i = 0, count = kr.Count; i < count; i++)
                 {
@@ -4204,8 +4200,7 @@ namespace calnoVio.Report.Reports.Charts
 
                 foreach (var item in kr)
                 {
-                    double temp = item * Po;
-                    zoaccu2.Add(temp);
+                    zoaccu2.Add(item * Po);
                 }
                 for (int i = 0; i < count; i++)
                 {
