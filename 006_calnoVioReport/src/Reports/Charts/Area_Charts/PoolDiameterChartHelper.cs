@@ -79,8 +79,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 {
                     d3 = new CircleChartData(chart.canvasChart, redBrush, roundPoolDia/2);
                 }
-                string temp2 = $"ACTUAL POOL";
-                legendDatas.Add(new LegendData { Title =temp2, Brush = redBrush });
+                legendDatas.Add(new LegendData { Title = "ACTUAL POOL", Brush = redBrush });
                 chart.AddData(d3);
                 section = chart.GetChart();
             }
@@ -157,8 +156,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 {
                     d3 = new CircleChartData(chart.canvasChart, redBrush, roundPoolDia / 2);
                 }
-                string temp2 = $"ACTUAL POOL";
-                legendDatas.Add(new LegendData { Title = temp2, Brush = redBrush });
+                legendDatas.Add(new LegendData { Title = "ACTUAL POOL", Brush = redBrush });
                 chart.AddData(d3);
                 section = chart.GetChart();
             } catch (Exception e)
@@ -201,8 +199,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 BaseChartLongLegend chart = new BaseChartLongLegend(subTitle, chartTitle, xTitle, yTitle, legendData);
                 string entry                  = $"{name}.scenario.hcfp.o.Fatality";
                 List<double> list2        = db.GetList(entry);
-                var colors              = ChartConstants.GetRedGradientColors(cwList.Count);
-                var cwBrushes           = colors;
+                var cwBrushes           = ChartConstants.GetRedGradientColors(cwList.Count);
                 
                 for (int i = 0; i < cwList.Count; i++)
                 {
@@ -225,8 +222,7 @@ namespace calnoVio.Report.Reports.Charts.Area_Charts
                 {
                     d3 = new CircleChartData(chart.canvasChart, redBrush, roundPoolDia / 2);
                 }
-                string temp2 = $"ACTUAL POOL";
-                legendData.Add(new LegendData { Title = temp2, Brush = redBrush });
+                legendData.Add(new LegendData { Title = "ACTUAL POOL", Brush = redBrush });
                 chart.AddData(d3);
                 section = chart.GetChart();
             }

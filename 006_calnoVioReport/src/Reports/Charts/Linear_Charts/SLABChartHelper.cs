@@ -54,8 +54,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     for (int i = 0; i < listX.Count; i++)
                     {
-                        double xVal = UnitTool.ToLen(listX[i]);
-                        listX[i] = xVal;
+                        listX[i] = UnitTool.ToLen(listX[i]);
 
                         // Concentration is plotted as stored, with no unit conversion, so the axis
                         // and legend always say PPM.
@@ -111,11 +110,9 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     for (int i = 0; i < listX.Count; i++)
                     {
-                        double yVal = UnitTool.ToTime(listY[i]);
-                        listY[i] = yVal;
+                        listY[i] = UnitTool.ToTime(listY[i]);
 
-                        double xVal = UnitTool.ToLen(listX[i]);
-                        listX[i] = xVal;
+                        listX[i] = UnitTool.ToLen(listX[i]);
                     }
                 }
                 chart.AddLineData(listX, listY);
@@ -231,11 +228,9 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 {
                     for (int i = 0; i < listX.Count; i++)
                     {
-                        double yVal = UnitTool.ToTime(listY[i]);
-                        listY[i] = yVal;
+                        listY[i] = UnitTool.ToTime(listY[i]);
 
-                        double xVal = UnitTool.ToLen(listX[i]);
-                        listX[i] = xVal;
+                        listX[i] = UnitTool.ToLen(listX[i]);
                     }
                 }
                 chart.AddLineData(listX, listY);
