@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
 using calnoVio.Report.Reports.Charts.Common;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -41,8 +42,8 @@ namespace calnoVio.Report.Reports.Charts
             ModelKey = model;
             if (ModelKey == "hcfp")
             {
-                txtYAxis.Text = $"Temperature. {UnitTool.GetCurrentUnitDisplay(9)}";
-                txtXAxis.Text = $"MASS LOST TO AIR. {UnitTool.GetCurrentUnitDisplay(6)}";
+                txtYAxis.Text = $"Temperature. {UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP)}";
+                txtXAxis.Text = $"MASS LOST TO AIR. {UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS)}";
 
                 bub.Text = "Bubble Point";
             }

@@ -1115,7 +1115,7 @@ namespace calnoVio.Report.Reports.Charts
         public static Section GetTemperatureRiseRateChart(string name, string model, Piping piping)
         {
             // Plots the rate of temperature rise along the pipe. The stored rate is rescaled from
-            // its stored units into the user's temperature unit per the user's unit of type 5.
+            // its stored units into the user's temperature unit per the user's length unit.
             string chartName = string.Format("Temperature Rise Rate Chart");
             Section section = new Section();
 
@@ -1146,18 +1146,18 @@ namespace calnoVio.Report.Reports.Charts
                 // in Fahrenheit the difference is 1.8.
                 double tempK2 = 274.15;
                 double tempK1 = 273.15;
-                int tempK2Unit = ioUnit.UnitManager.Instance.GetUnitType(9).CurrentUnit.UnitIndex;
-                ioUnit.UnitConverter.Convert(9, 0, tempK2Unit, ref tempK2);
-                ioUnit.UnitConverter.Convert(9, 0, tempK2Unit, ref tempK1);
+                int tempK2Unit = ioUnit.UnitManager.Instance.GetUnitType(UnitConverter.TEMP).CurrentUnit.UnitIndex;
+                ioUnit.UnitConverter.Convert(UnitConverter.TEMP, UnitConverter.DEGK, tempK2Unit, ref tempK2);
+                ioUnit.UnitConverter.Convert(UnitConverter.TEMP, UnitConverter.DEGK, tempK2Unit, ref tempK1);
                 // col1 is the factor for a temperature difference, with the unit's zero offset
                 // removed.
                 double col1 = tempK2 - tempK1;
 
-                // col2 is one unit of type 5, index 15, converted to the user's current unit of
-                // that type. Dividing by it rescales the denominator of the rate.
+                // col2 is one meter converted to the user's current length unit. Dividing by it
+                // rescales the denominator of the rate.
                 double col2 = 1;
-                int col2Unit = ioUnit.UnitManager.Instance.GetUnitType(5).CurrentUnit.UnitIndex;
-                ioUnit.UnitConverter.Convert(5, 15, col2Unit, ref col2);
+                int col2Unit = ioUnit.UnitManager.Instance.GetUnitType(UnitConverter.LENGTH).CurrentUnit.UnitIndex;
+                ioUnit.UnitConverter.Convert(UnitConverter.LENGTH, UnitConverter.METERS, col2Unit, ref col2);
                 for (int i = 0; i < axialDist.Count; i++)
                 {
                     axialDist[i] = UnitTool.ToLen(axialDist[i]);

@@ -9,6 +9,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 public partial class FractionChart
 {
@@ -31,7 +32,7 @@ public partial class FractionChart
     public FractionChart()
     {
         this.InitializeComponent();
-        this.txtXAxis.Text = $"Axial Distance. {UnitTool.GetCurrentUnitDisplay(5)}";
+        this.txtXAxis.Text = $"Axial Distance. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
         this.txtYAxis.Text = string.Format("Average Void Fraction");
         this.fraction.Text = $"Average Void Fraction";
     }

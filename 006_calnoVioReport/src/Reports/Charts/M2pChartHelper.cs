@@ -857,13 +857,13 @@ namespace calnoVio.Report.Reports.Charts
                     {
                         TimeList.Add(UnitTool.Time_Type.SiToCurrent(TimeListOrg[i]));
                         TempList.Add(UnitTool.Temp_Type.SiToCurrent(TempListOrg[i]));
-                        PressList.Add(UnitTool.P_Type.ToCurrent(9, PressListOrg[i]));
-                        PressBottomList.Add(UnitTool.P_Type.ToCurrent(9, PressBottomListOrg[i]));
+                        PressList.Add(UnitTool.P_Type.ToCurrent(UnitConverter.MPA, PressListOrg[i]));
+                        PressBottomList.Add(UnitTool.P_Type.ToCurrent(UnitConverter.MPA, PressBottomListOrg[i]));
 
                         // This is one second expressed in the current time unit. Dividing a
                         // per-second rate by it rescales the rate to that unit. With minutes, u =
                         // 1/60, so a rate per second is multiplied by 60.
-                        double u = UnitManager.Instance.GetUnitType(10).SiToCurrent(1.0); // time unit
+                        double u = UnitManager.Instance.GetUnitType(UnitConverter.TIME).SiToCurrent(1.0); // time unit
                         // The rate is converted from K/s by scaling the temperature step and the
                         // time step separately. Applying the absolute temperature conversion to a
                         // rate would wrongly add the unit offset. Example: 2 K/s in Fahrenheit per

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -34,7 +35,7 @@ namespace calnoVio.Report.Reports.Charts
             this.InitializeComponent();
             // The axis label uses the display unit that is current when the chart is built. A
             // later unit change does not relabel it.
-            this.txtXAxis.Text = string.Format("Axis Distance. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(5));
+            this.txtXAxis.Text = string.Format("Axis Distance. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
         }
         #endregion
 

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -48,8 +49,8 @@ namespace calnoVio.Report.Reports.Charts
             InitializeComponent();
 
             // The numbers passed to GetCurrentUnitDisplay pick which unit label each axis shows.
-            txtXAxis.Text = string.Format("Time. {0}", UnitTool.GetCurrentUnitDisplay(10));
-            txtYAxis.Text = string.Format("Total Mass Lost From Liquid Pool. {0}", UnitTool.GetCurrentUnitDisplay(6));
+            txtXAxis.Text = string.Format("Time. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+            txtYAxis.Text = string.Format("Total Mass Lost From Liquid Pool. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS));
         }
 
         /// <summary>

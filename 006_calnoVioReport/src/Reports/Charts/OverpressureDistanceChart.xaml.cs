@@ -9,6 +9,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -27,8 +28,8 @@ namespace calnoVio.Report.Reports.Charts
         public OverpressureDistanceChart(string model)
         {
             InitializeComponent();
-            txtXAxis.Text = string.Format("Distance. {0}", UnitTool.GetCurrentUnitDisplay(5));
-            txtYAxis.Text = string.Format("Overpressure, {0}", UnitTool.GetCurrentUnitDisplay(8));
+            txtXAxis.Text = string.Format("Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+            txtYAxis.Text = string.Format("Overpressure, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
         }
 
         private List<ChartCurve> graphDataList;

@@ -9,6 +9,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -28,7 +29,7 @@ namespace calnoVio.Report.Reports.Charts
         public PMLLFLChart()
         {
             InitializeComponent();
-            txtXAxis.Text = string.Format("Time. {0}", UnitTool.GetCurrentUnitDisplay(10));
+            txtXAxis.Text = string.Format("Time. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
             txtYAxis.Text = string.Format("Flammability Limit(Vol Percent)", Array.Empty<object>());
             lfl.Text = string.Format("Mixture LFL(vol percent)", Array.Empty<object>());
             ufl.Text = string.Format("Mixture UFL(vol percent)", Array.Empty<object>());

@@ -9,6 +9,7 @@ namespace calnoVio.Report.Reports.Charts
     using System.Windows.Media;
     using System.Windows.Media.Effects;
     using System.Windows.Shapes;
+    using calnoVio.ioUnit;
 
     public partial class PMLRChart : Grid
     {
@@ -34,8 +35,8 @@ namespace calnoVio.Report.Reports.Charts
         public PMLRChart()
         {
             InitializeComponent();
-            this.txtXAxis.Text = string.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(10));
-            this.txtYAxis.Text = string.Format("Overall Pool Mass Rate. {0}/{1}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(6), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(10));
+            this.txtXAxis.Text = string.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+            this.txtYAxis.Text = string.Format("Overall Pool Mass Rate. {0}/{1}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 
 
@@ -53,12 +54,12 @@ namespace calnoVio.Report.Reports.Charts
             InitializeComponent();
             this.ModelKey = model;
 
-            // Unit codes 9 and 8 are looked up in UnitTool at construction time, so the labels
+            // The temperature and pressure units are looked up in UnitTool at construction time, so the labels
             // show the units current when the chart was created.
             if (this.ModelKey == "iflow")
             {
-                this.txtXAxis.Text = string.Format("Temperature. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(9));
-                this.txtYAxis.Text = string.Format("Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(8));
+                this.txtXAxis.Text = string.Format("Temperature. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
+                this.txtYAxis.Text = string.Format("Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
             }
         }
 

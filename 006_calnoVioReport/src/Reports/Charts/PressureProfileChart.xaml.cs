@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -33,12 +34,12 @@ namespace calnoVio.Report.Reports.Charts
         public PressureProfileChart()
         {
             this.InitializeComponent();
-            // Unit 5 is used for distance and unit 8 for pressure. The legend and axis text keep
+            // The legend and axis text keep
             // the units that were current at construction.
-            this.txtXAxis.Text = string.Format("Axis Distance. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(5));
-            this.txtYAxis.Text = string.Format("Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(8));
-            this.stacPres.Text = string.Format("Static Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(8));
-            this.stagPres.Text = string.Format("Stagnation Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(8));
+            this.txtXAxis.Text = string.Format("Axis Distance. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+            this.txtYAxis.Text = string.Format("Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+            this.stacPres.Text = string.Format("Static Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
+            this.stagPres.Text = string.Format("Stagnation Pressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
         }
         #endregion

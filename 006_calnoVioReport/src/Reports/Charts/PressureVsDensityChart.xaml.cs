@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 
 
@@ -44,10 +45,10 @@ namespace calnoVio.Report.Reports.Charts
 
             if (this.ModelKey == "iflow")
             {
-                // The density label is built from two unit codes as a ratio: the unit for code 6
-                // over the unit for code 13.
-                this.txtXAxis.Text = string.Format("Density. {0}/{1}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(6), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(13));
-                this.txtYAxis.Text = string.Format("Nozzle Backpressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(8));
+                // The density label is built from two units as a ratio: the mass unit
+                // over the volume unit.
+                this.txtXAxis.Text = string.Format("Density. {0}/{1}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.VOLUME));
+                this.txtYAxis.Text = string.Format("Nozzle Backpressure. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
             }
         }
 

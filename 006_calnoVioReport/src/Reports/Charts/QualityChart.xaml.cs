@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -25,8 +26,8 @@ namespace calnoVio.Report.Reports.Charts
         {
             InitializeComponent();
 
-            // 5 picks the length unit shown for axial distance. Quality has no unit.
-            txtXAxis.Text = string.Format("Axial Distance. {0}", UnitTool.GetCurrentUnitDisplay(5));
+            // Axial distance is shown in the current length unit. Quality has no unit.
+            txtXAxis.Text = string.Format("Axial Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             txtYAxis.Text = string.Format("Vapor Quality");
             quality.Text = string.Format("Vapor Quality");
         }

@@ -9,6 +9,7 @@ namespace calnoVio.Report.Reports.Charts
     using System.Windows.Media;
     using System.Windows.Media.Effects;
     using System.Windows.Shapes;
+    using calnoVio.ioUnit;
 
     public partial class RegRateChart : Grid
     {
@@ -34,8 +35,8 @@ namespace calnoVio.Report.Reports.Charts
         public RegRateChart()
         {
             InitializeComponent();
-            this.txtXAxis.Text = string.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(10));
-            this.txtYAxis.Text = string.Format("Liquid Regression Rate. {0}/{1}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(5), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(10));
+            this.txtXAxis.Text = string.Format("Time. {0}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
+            this.txtYAxis.Text = string.Format("Liquid Regression Rate. {0}/{1}", calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH), calnoVio.ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Linq;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -25,9 +26,9 @@ namespace calnoVio.Report.Reports.Charts
             ModelKey = model;
             if (ModelKey == "iflow")
             {
-                txtXAxis.Text = String.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(8));
+                txtXAxis.Text = String.Format("Pressure. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.PRES));
 
-                txtYAxis.Text = String.Format("Speed Of Sound. {0}/{1}", UnitTool.GetCurrentUnitDisplay(5), UnitTool.GetCurrentUnitDisplay(10));
+                txtYAxis.Text = String.Format("Speed Of Sound. {0}/{1}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH), UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
             }
 
         }

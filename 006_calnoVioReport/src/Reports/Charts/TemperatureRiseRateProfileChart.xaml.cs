@@ -9,6 +9,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 public partial class TemperatureRiseRateProfileChart
 {
@@ -31,9 +32,9 @@ public partial class TemperatureRiseRateProfileChart
     public TemperatureRiseRateProfileChart()
     {
         this.InitializeComponent();
-        this.txtXAxis.Text = $"Axial Distance. {UnitTool.GetCurrentUnitDisplay(5)}";
-        this.txtYAxis.Text = $"dT/dt. {UnitTool.GetCurrentUnitDisplay(9)}/{UnitTool.GetCurrentUnitDisplay(5)}";
-        this.temp.Text = $"dT/dt. {UnitTool.GetCurrentUnitDisplay(9)}/{UnitTool.GetCurrentUnitDisplay(5)}";
+        this.txtXAxis.Text = $"Axial Distance. {UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
+        this.txtYAxis.Text = $"dT/dt. {UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
+        this.temp.Text = $"dT/dt. {UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP)}/{UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH)}";
     }
 
     public List<double> AxialDistanceList { get; set; }

@@ -8,6 +8,7 @@ using System.Windows.Shapes;
 using System.Windows.Media.Animation;
 
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 
 namespace calnoVio.Report.Reports.Charts
@@ -117,16 +118,16 @@ namespace calnoVio.Report.Reports.Charts
 
             this.ModelKey = model;
 
-            this.txtXAxis.Text = string.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(5));
-            this.txtYAxis.Text = string.Format("Velocity. {0}", UnitTool.GetCurrentUnitDisplay(11));
+            this.txtXAxis.Text = string.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
+            this.txtYAxis.Text = string.Format("Velocity. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
 
-            this.velocity.Text = string.Format("Velocity. {0}", UnitTool.GetCurrentUnitDisplay(11));
-            this.spedOfSound.Text = string.Format("Speed Of Sound. {0}", UnitTool.GetCurrentUnitDisplay(11));
+            this.velocity.Text = string.Format("Velocity. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
+            this.spedOfSound.Text = string.Format("Speed Of Sound. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
 
-            this.velocity2p.Text = string.Format("Velocity. {0}", UnitTool.GetCurrentUnitDisplay(11));
-            this.Liq2p.Text = string.Format("Liquid. {0}", UnitTool.GetCurrentUnitDisplay(11));
-            this.VapSonic2p.Text = string.Format("Vapor Sonic. {0}", UnitTool.GetCurrentUnitDisplay(11));
-            this.LiqSonic2p.Text = string.Format("Liquid Sonic. {0}", UnitTool.GetCurrentUnitDisplay(11));
+            this.velocity2p.Text = string.Format("Velocity. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
+            this.Liq2p.Text = string.Format("Liquid. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
+            this.VapSonic2p.Text = string.Format("Vapor Sonic. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
+            this.LiqSonic2p.Text = string.Format("Liquid Sonic. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY));
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ using System.Windows.Markup;
 
 using calnoVio.ScObj;
 using log4net;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -58,7 +59,7 @@ namespace calnoVio.Report.Reports.Charts
         {
             ModelKey = model;
             InitializeComponent();
-            txtXAxis.Text = String.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(5));
+            txtXAxis.Text = String.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
         }
         #endregion Ctor.
 

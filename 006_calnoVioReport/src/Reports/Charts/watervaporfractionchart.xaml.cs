@@ -12,6 +12,7 @@ using System.IO;
 using System.Windows.Markup;
 
 using calnoVio.ScObj;
+using calnoVio.ioUnit;
 
 namespace calnoVio.Report.Reports.Charts
 {
@@ -57,7 +58,7 @@ namespace calnoVio.Report.Reports.Charts
         {
             ModelKey = model;
             InitializeComponent();
-            txtXAxis.Text = String.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(5));
+            txtXAxis.Text = String.Format("Axis Distance. {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
             txtYAxis.Text = String.Format("Water Vapor Fraction");
         }
         #endregion Ctor.

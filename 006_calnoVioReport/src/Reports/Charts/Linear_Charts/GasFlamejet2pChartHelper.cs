@@ -43,7 +43,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 if (nf <= 0)
                     return null;
 
-                string valueUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string valueUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string title = $"Vertical Thermal Radiation Profiles";
                 string xtitle = $"Downwind Distance. {valueUnit}";
                 string ytitle = $"Elevation. {valueUnit}";
@@ -178,7 +178,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 // example "<scenario>.scenario.2pjet.o.Uj".
                 string m = $"{scName}.scenario.{model}.";
                 string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY);
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xName;
                 string yName;
@@ -281,7 +281,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 string m = $"{scName}.scenario.{model}.";
                 string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP);
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xName;
                 string yName;
@@ -371,7 +371,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 string m = $"{scName}.scenario.{model}.";
                 string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.DENMASS);
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
 
                 string xName;
@@ -458,7 +458,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xName;
                 string yName;
@@ -545,7 +545,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xName;
                 string yName;
@@ -623,7 +623,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xName;
                 string yName;
@@ -699,7 +699,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             {
                 string m = $"{scName}.scenario.{model}.";
                 string yUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
-                string xUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string xUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xName;
                 string yName;
@@ -771,7 +771,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string valueUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string valueUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xname = $"Jet Downwind Distance. {valueUnit}";
                 string yname = $"Jet 1/2 Width.{valueUnit}";
 
@@ -864,7 +864,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 // jet never reaches Z.
                 double area = MathHelper.traprule(zr1s, xyr1s, zval, zr1s[nrows - 1]);
                 area = Math.Abs(2 * UnitTool.ToLen(UnitTool.ToLen(area))) * (1 - flag);
-                string value = UnitTool.GetCurrentUnitDisplay(5);
+                string value = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string title = $"Footprint; {Cl:0.0} ppm; {area:0.0}{value}2";
 
                 string jmodel = Constants.Model_Name_Dict[model];
@@ -907,8 +907,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                 double maxV = 0;
                 double fl;
                 string m = $"{scName}.scenario.{model}.";
-                string valueUnitx = UnitTool.GetCurrentUnitDisplay(5);
-                string valueUnity = UnitTool.GetCurrentUnitDisplay(5);
+                string valueUnitx = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                string valueUnity = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
                 string xname = $"Downwind Distance. {valueUnitx}";
                 string yname = $"Crosswind Distance. {valueUnity}";
 
@@ -1048,7 +1048,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
             try
             {
                 string m = $"{scName}.scenario.{model}.";
-                string valueUnit = UnitTool.GetCurrentUnitDisplay(5);
+                string valueUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string title = $"Flame Jet Profile";
                 string xname = $"Downwind Distance. {valueUnit}";

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
 using System.Windows.Media;
+using calnoVio.ioUnit;
 #endregion
 
 namespace calnoVio.Report.Reports.Charts.Linear_Charts {
@@ -32,8 +33,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
 
                 string scenarioName = $"{scName}.scenario.{model}.";
 
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
-                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xAxisName = $"Downwind Distance. {xUnits}";
                 string yAxisName = $"Maximum Crosswind Distance. {yUnits}";
@@ -149,7 +150,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                 DBManager db=ScObj.SuperHelper.Db;
                 string scenarioName = $"{scName}.scenario.{model}.";
 
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xAxisName = $"Downwind Distance. {xUnits}";
                 string yAxisName = $"Concentration. PPM";
@@ -232,8 +233,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
 
                 string scenarioName = $"{scName}.scenario.{model}.";
 
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
-                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(0);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
+                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
 
                 string xAxisName = $"Downwind Distance. {xUnits}";
                 string yAxisName = $"Footprint. {yUnits}";
@@ -310,8 +311,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                 
 
                 //Chart Name
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(10);
-                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
+                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xAxisName = $"Water droplet residence time. {xUnits}";
                 string yAxisName = $"Spray elevation. {yUnits}";
@@ -369,8 +370,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
 
                 //Chart Name
                 string chartTitle = $"Air Entrainment Rate Profile";
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(13) + "/" + ScObj.UnitTool.GetCurrentUnitDisplay(10);
-                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.VOLUME) + "/" + ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
+                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
 
                 string xAxisName = $"Air entrainment rate. {xUnits}";
@@ -426,8 +427,8 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
 
                 //Chart Name
                 string chartTitle = $"Droplet and Air Velocities";
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(11);
-                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.VELOCITY);
+                var yUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string xAxisName = $"Velocity. {xUnits}";
                 string yAxisName = $"Spray elevation. {yUnits}";
@@ -504,7 +505,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts {
                 // One outline is built per radius, and the arrays below are sized from this count.
                 int numberOfRadius = 1;
 
-                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(5);
+                var xUnits = ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 
                 string chartTitle;
                 if (up) {
