@@ -754,25 +754,25 @@ namespace calnoVio.Report
                     if ((model.ModelKey == "pipe2p") || (model.ModelKey == "pipel") || (model.ModelKey == "pipeg"))
                     {
                         string piName = $"{sc.Name}.scenario.{model.ModelKey}.i.Piping";
-                        Piping p_iping = db.GetDesc(piName, "").Get<Piping>();
+                        Piping piping = db.GetDesc(piName, "").Get<Piping>();
 
                         // A pipe model without a piping layout throws. Nothing in this method
                         // catches it, so it ends the group loop in GenerateCalcPages.
-                        if (p_iping == null)
+                        if (piping == null)
                         {
                             throw new ApplicationException($"The scenario {sc.Name}, model {model.ModelKey}, has no piping layout!");
                         }
                         string desc;
                         if (!isSupport)
                         {
-                            desc = $"{modelName} PIPING LAYOUT ({p_iping.Name})";
+                            desc = $"{modelName} PIPING LAYOUT ({piping.Name})";
                         }
                         else
                         {
-                            desc = $"{modelName} (SUPPORT) PIPING LAYOUT ({p_iping.Name})";
+                            desc = $"{modelName} (SUPPORT) PIPING LAYOUT ({piping.Name})";
                         }
 
-                        Section section4 = CalcPidSectionHelper.GetSection(desc, p_iping);
+                        Section section4 = CalcPidSectionHelper.GetSection(desc, piping);
                         blockList.Add(section4);
 
 
@@ -865,23 +865,23 @@ namespace calnoVio.Report
                     if ((scModel.ModelKey == "pipe2p") || (scModel.ModelKey == "pipel") || (scModel.ModelKey == "pipeg"))
                     {
                         string piName = $"{sc.Name}.scenario.{scModel.ModelKey}.i.Piping";
-                        Piping p_iping = db.GetDesc(piName, "").Get<Piping>();
+                        Piping piping = db.GetDesc(piName, "").Get<Piping>();
 
-                        if (p_iping == null)
+                        if (piping == null)
                         {
                             throw new ApplicationException($"The scenario {sc.Name}, model {scModel.ModelKey}, has no piping layout!");
                         }
                         string desc;
                         if (!isSupport)
                         {
-                            desc = $"{modelName} PIPING LAYOUT ({p_iping.Name})";
+                            desc = $"{modelName} PIPING LAYOUT ({piping.Name})";
                         }
                         else
                         {
-                            desc = $"{modelName} (SUPPORT) PIPING LAYOUT ({p_iping.Name})";
+                            desc = $"{modelName} (SUPPORT) PIPING LAYOUT ({piping.Name})";
                         }
 
-                        Section section4 = CalcPidSectionHelper.GetSection(desc, p_iping);
+                        Section section4 = CalcPidSectionHelper.GetSection(desc, piping);
                         blockList.Add(section4);
                     }
 
