@@ -61,7 +61,7 @@ namespace calnoVio.Report.Model
         public double delta { set; get; }
         [ScAttribute("Desc")]
         public string Description { set; get; }
-        [ScQuantity("flowa", UnitType = (int)UnitConverter.AREA, Format = "#,0.000")]
+        [ScQuantity("flowa", UnitType = UnitConverter.AREA, Format = "#,0.000")]
         public Quantity FlowArea { set; get; }
         /// <summary>
         /// Reads "&lt;Name&gt;.orf.i.isspare" directly and yields false when the entry is absent.
@@ -80,7 +80,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Shares the "Length" key with Length, so both are read from the same stored entry.
         /// </summary>
-        [ScQuantity("Length", UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("Length", UnitType = UnitConverter.LENGTH)]
         public Quantity LengthOrThickness { set; get; }
         /// <summary>
         /// Always returns empty, and any assigned value is discarded.
@@ -100,11 +100,11 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Reads the same "Od" entry as ODi, here as a length Quantity and there as a bare double.
         /// </summary>
-        [ScQuantity("Od", UnitType = (int)UnitConverter.LENGTH, Format = "#,0.000")]
+        [ScQuantity("Od", UnitType = UnitConverter.LENGTH, Format = "#,0.000")]
         public Quantity FlowDiameter { set; get; }
-        [ScQuantity("Preset", UnitType = (int)UnitConverter.PRES, Format = "#,0.000")]
+        [ScQuantity("Preset", UnitType = UnitConverter.PRES, Format = "#,0.000")]
         public Quantity Preset { set; get; }
-        [ScQuantity("Pset", UnitType = (int)UnitConverter.PRES, Format = "#,0.000")]
+        [ScQuantity("Pset", UnitType = UnitConverter.PRES, Format = "#,0.000")]
         public Quantity Pset { set; get; }
         [ScAttribute("Schd")]
         public string Schd { set; get; }
@@ -161,9 +161,9 @@ namespace calnoVio.Report.Model
         // complex properties
         [ScAttribute("MinFlowArea")]
         public double MinFlowArea { get; set; }
-        [ScQuantity("Length", UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("Length", UnitType = UnitConverter.LENGTH)]
         public Quantity Length { set; get; }
-        [ScQuantity("eps", UnitType = (int)UnitConverter.LENGTH, Format = "0.#########")]
+        [ScQuantity("eps", UnitType = UnitConverter.LENGTH, Format = "0.#########")]
         public Quantity Roughness { set; get; }
             #endregion
     }

@@ -59,25 +59,25 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// 阀体质量
         /// </summary>
-        [ScQuantityAttribute("dyn.mPRV", UnitType = (int) UnitConverter.MASS)]
+        [ScQuantityAttribute("dyn.mPRV", UnitType = UnitConverter.MASS)]
         public Quantity BodyWeight { get; set; }
 
         /// <summary>
         /// Read for output only; AfterRead does not use the flange mass.
         /// </summary>
-        [ScQuantityAttribute("dyn.mFlange", UnitType = (int) UnitConverter.MASS)]
+        [ScQuantityAttribute("dyn.mFlange", UnitType = UnitConverter.MASS)]
         public Quantity FlangeWeight { get; set; }
 
         /// <summary>
         /// 阀芯质量
         /// </summary>
-        [ScQuantityAttribute("dyn.mD", UnitType = (int) UnitConverter.MASS)]
+        [ScQuantityAttribute("dyn.mD", UnitType = UnitConverter.MASS)]
         public Quantity MotionWeight { get; set; }
 
         /// <summary>
         /// 弹簧常数
         /// </summary>
-        [ScDivQuantityAttribute("dyn.Ks", UnitType1 = (int) UnitConverter.FORCE, UnitType2 = (int) UnitConverter.LENGTH)]
+        [ScDivQuantityAttribute("dyn.Ks", UnitType1 = UnitConverter.FORCE, UnitType2 = UnitConverter.LENGTH)]
         public DivQuantity SpringConstant { get; set; }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// Read from the Pset entry as a gauge pressure, since IsAbsolutePressure is false.
         /// </summary>
-        [ScQuantityAttribute("Pset", UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = false)]
+        [ScQuantityAttribute("Pset", UnitType = UnitConverter.PRES, IsAbsolutePressure = false)]
         public Quantity BurstP
         {
             get { return burstP; }
@@ -248,7 +248,7 @@ namespace calnoVio.Report.Model
         /// <summary>
         /// The set temperature is a Quantity, unlike Tcoin, which is read as a plain number.
         /// </summary>
-        [ScQuantityAttribute("spec.Tset", UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantityAttribute("spec.Tset", UnitType = UnitConverter.TEMP)]
         public Quantity Tset { get; set; }
 
         [ScAttribute("spec.apcode")]

@@ -15,7 +15,7 @@ namespace calnoVio.Report.Model {
 			// unit label come out in the previous system.
 			UnitManager.Instance.UnitSystem = modelUnitSystem;
             UnitTool.UnitSystem = modelUnitSystem;
-			string unit = UnitTool.GetCurrentUnitDisplay((int)UnitConverter.LENGTH);
+			string unit = UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH);
 			GeoUnit1 = unit;
 			GeoUnit3 = unit;
 			GeoUnit5 = unit;
@@ -292,12 +292,12 @@ namespace calnoVio.Report.Model {
 		[ScAttribute("cont.RevNo", false, true)] public string RevNo { get; set; }
 		[ScAttribute("Function", false, true)] public string Type { get; set; }
 
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)] public Quantity NormalP { get; set; }
+		[ScQuantityAttribute(UnitType = UnitConverter.PRES, HasNull = true)] public Quantity NormalP { get; set; }
 		private Quantity normalT;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity NormalT { get { return normalT; } set { normalT = value; } }
 		private Quantity designP;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity DesignP {
 			get {
 				var q = new Quantity(designP); // safer to not change the member variable
@@ -307,7 +307,7 @@ namespace calnoVio.Report.Model {
 			set { designP = value; }
 		}
 		private Quantity designT;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity DesignT {
 			get {
 				var q = new Quantity(designT); // safer to not change the member variable
@@ -317,7 +317,7 @@ namespace calnoVio.Report.Model {
 			set { designT = value; }
 		}
 		private Quantity vacuumP;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity VacuumP {
 			get {
 				var q = new Quantity(vacuumP); // safer to not change the member variable
@@ -327,7 +327,7 @@ namespace calnoVio.Report.Model {
 			set { vacuumP = value; }
 		}
 		private Quantity mDMT;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity MDMT {
 			get {
 				var q = new Quantity(mDMT); // safer to not change the member variable
@@ -337,7 +337,7 @@ namespace calnoVio.Report.Model {
 			set { mDMT = value; }
 		}
 		private Quantity maxP;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity MaxP {
 			get {
 				var q = new Quantity(maxP); // safer to not change the member variable
@@ -347,7 +347,7 @@ namespace calnoVio.Report.Model {
 			set { maxP = value; }
 		}
 		private Quantity maxT;
-		[ScQuantityAttribute(UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute(UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity MaxT {
 			get {
 				var q = new Quantity(maxT);
@@ -356,7 +356,7 @@ namespace calnoVio.Report.Model {
 			} 
 			set { maxT = value; }
 		}
-		[ScQuantityAttribute("At", UnitType = (int)UnitConverter.AREA, HasNull = false)]
+		[ScQuantityAttribute("At", UnitType = UnitConverter.AREA, HasNull = false)]
 		public Quantity TotalSurfaceArea { get; set; }
 
 		public const string modelUnitSystem = "flow";
@@ -371,11 +371,11 @@ namespace calnoVio.Report.Model {
 		/// </summary>
 		[ScAttribute("type")] public int VType { get; set; }
 
-		[ScQuantityAttribute("L", UnitType = (int)UnitConverter.LENGTH)] public Quantity Length { get; set; }
-		[ScQuantityAttribute("H", UnitType = (int)UnitConverter.LENGTH)] public Quantity Height { get; set; }
-		[ScQuantityAttribute("D", UnitType = (int)UnitConverter.LENGTH)] public Quantity ID { get; set; }
-		[ScQuantityAttribute("Dt", UnitType = (int)UnitConverter.LENGTH)] public Quantity IDt { get; set; }
-		[ScQuantityAttribute("W", UnitType = (int)UnitConverter.LENGTH)] public Quantity Width { get; set; }
+		[ScQuantityAttribute("L", UnitType = UnitConverter.LENGTH)] public Quantity Length { get; set; }
+		[ScQuantityAttribute("H", UnitType = UnitConverter.LENGTH)] public Quantity Height { get; set; }
+		[ScQuantityAttribute("D", UnitType = UnitConverter.LENGTH)] public Quantity ID { get; set; }
+		[ScQuantityAttribute("Dt", UnitType = UnitConverter.LENGTH)] public Quantity IDt { get; set; }
+		[ScQuantityAttribute("W", UnitType = UnitConverter.LENGTH)] public Quantity Width { get; set; }
 		[ScAttribute("headsT")] public string TopHeadType { get; set; }
 		[ScAttribute("headsB")] public string BottomHeadType { get; set; }
 
@@ -636,13 +636,13 @@ namespace calnoVio.Report.Model {
 		}
 		public override string Key { get { return "vessel"; } }
 
-		[ScQuantityAttribute("Jacket.MaxP", UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute("Jacket.MaxP", UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity MaxP { get; set; }
 		private Quantity maxT;
-		[ScQuantityAttribute("Jacket.MaxT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute("Jacket.MaxT", UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity MaxT { get { return maxT; } set { maxT = value; } }
 		private Quantity designP;
-		[ScQuantityAttribute("JacketDP", UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute("JacketDP", UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity DesignP {
 			get {
 				var q = new Quantity(designP); // safer to not change the member variable
@@ -651,7 +651,7 @@ namespace calnoVio.Report.Model {
 			}
 			set { designP = value; }
 		}
-		[ScQuantityAttribute("JacketDT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute("JacketDT", UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity DesignT { get; set; }
 	}
 	public class VesselTube : ReadonlyObject {
@@ -665,7 +665,7 @@ namespace calnoVio.Report.Model {
 		public override string Key { get { return "vessel"; } }
 
 		private Quantity designP;
-		[ScQuantityAttribute("HxP", UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute("HxP", UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity DesignP {
 			get {
 				var q = new Quantity(designP); // safer to not change the member variable
@@ -674,25 +674,25 @@ namespace calnoVio.Report.Model {
 			}
 			set { designP = value; }
 		}
-		[ScQuantityAttribute("HxT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute("HxT", UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity DesignT { get; set; }
-		[ScQuantityAttribute("HxMDMT", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute("HxMDMT", UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity MDMT { get; set; }
-		[ScQuantityAttribute("HxPnorm", UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute("HxPnorm", UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity NormalP { get; set; }
-		[ScQuantityAttribute("HxPmax", UnitType = (int)UnitConverter.PRES, HasNull = true)]
+		[ScQuantityAttribute("HxPmax", UnitType = UnitConverter.PRES, HasNull = true)]
 		public Quantity MaxP { get; set; }
-		[ScQuantityAttribute("HxTnorm", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute("HxTnorm", UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity NormalT { get; set; }
-		[ScQuantityAttribute("HxTmax", UnitType = (int)UnitConverter.TEMP, HasNull = true)]
+		[ScQuantityAttribute("HxTmax", UnitType = UnitConverter.TEMP, HasNull = true)]
 		public Quantity MaxT { get; set; }
-		[ScQuantityAttribute("HxLen", UnitType = (int)UnitConverter.LENGTH, HasNull = true)]
+		[ScQuantityAttribute("HxLen", UnitType = UnitConverter.LENGTH, HasNull = true)]
 		public Quantity Length { get; set; }
 		[ScValAttribute("HxNum", Format = "0", HasNull = true)]
 		public double NumberOfTubes { get; set; }
-		[ScQuantityAttribute("HxOD", UnitType = (int)UnitConverter.LENGTH)]
+		[ScQuantityAttribute("HxOD", UnitType = UnitConverter.LENGTH)]
 		public Quantity OD { get; set; }
-		[ScQuantityAttribute("HxDel", UnitType = (int)UnitConverter.LENGTH)]
+		[ScQuantityAttribute("HxDel", UnitType = UnitConverter.LENGTH)]
 		public Quantity Thickness { get; set; }
 		[ScFormat(NanMethod.NA)]
 		public double ID {

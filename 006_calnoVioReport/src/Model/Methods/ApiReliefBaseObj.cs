@@ -28,7 +28,7 @@ namespace calnoVio.Report.Model.Methods
         /// <summary>
         /// The set pressure of the protective system
         /// </summary>
-        [ScQuantityAttribute("Pset", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantityAttribute("Pset", UnitType = UnitConverter.PRES)]
         public Quantity SetP { get; set; }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace calnoVio.Report.Model.Methods
                     // SetP 1,101,325 Pa absolute and OverP 10 give 1.1 × 1,000,000 + 101,325 =
                     // 1,201,325 Pa.
                     double p = (1 + OverP / 100) * (SetP.SiVal - 101325d) + 101325d;
-                    reliefP = new Quantity((int)UnitConverter.PRES, p);
+                    reliefP = new Quantity(UnitConverter.PRES, p);
                 }
 
                 return reliefP;

@@ -69,7 +69,7 @@ namespace calnoVio.Report.Model.Methods
         [ScValAttribute("gpm", true)]
         public double GPM { get; set; }
 
-        [ScDivQuantityAttribute("Vdot", true, UnitType1 = (int)UnitConverter.VOLUME, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantityAttribute("Vdot", true, UnitType1 = UnitConverter.VOLUME, UnitType2 = UnitConverter.TIME)]
         public DivQuantity VolRate { get; set; }
 
         /// <summary>

@@ -54,18 +54,18 @@ namespace calnoVio.Report.Model.Methods
             if (EstimateRate)
             {
                 key = string.Format("{0}.{1}.i.A", Name, Key);
-                RequiredArea = new Quantity((int)UnitConverter.AREA, db.GetVal(key, double.NaN));
+                RequiredArea = new Quantity(UnitConverter.AREA, db.GetVal(key, double.NaN));
 
                 key = string.Format("{0}.{1}.o.Mdot", Name, Key);
-                ReliefRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, db.GetVal(key, double.NaN));
+                ReliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, db.GetVal(key, double.NaN));
             }
             else
             {
                 key = string.Format("{0}.{1}.o.A", Name, Key);
-                RequiredArea = new Quantity((int)UnitConverter.AREA, db.GetVal(key, double.NaN));
+                RequiredArea = new Quantity(UnitConverter.AREA, db.GetVal(key, double.NaN));
 
                 key = string.Format("{0}.{1}.i.Mdot", Name, Key);
-                ReliefRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, db.GetVal(key, double.NaN));
+                ReliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, db.GetVal(key, double.NaN));
             }
 
             // Set only in AfterRead; before that it is null.
@@ -78,7 +78,7 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("iopt")]
         public bool IsSuperheatedSteam { get; set; }
 
-        [ScQuantityAttribute("Temp", UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantityAttribute("Temp", UnitType = UnitConverter.TEMP)]
         public Quantity SteamTemp { get; set; }
 
         [ScAttribute("Ksh", true)]

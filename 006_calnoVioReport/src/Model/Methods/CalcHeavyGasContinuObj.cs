@@ -35,28 +35,28 @@ namespace calnoVio.Report.Model.Methods
         }
 
         #region ScAttributes
-        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("T", false, UnitType = UnitConverter.TEMP)]
         public Quantity To { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pa", false, UnitType = UnitConverter.PRES)]
         public Quantity Pa { get; set; }
         [ScQuantity("vfc",false)]
         private string vfText { get; set; }
         public string cText { get; private set; }
-        [ScDivQuantity("Mc0", false, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantity("Mc0", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Mo { get; set; }
-        [ScQuantity("td", false, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("td", false, UnitType = UnitConverter.TIME)]
         public Quantity duration { get; set; }
         [ScVal("Cl", false)]
         public double clim_ppm { get; set; }
         [ScVal("htr", false)]
         public double h_to_r_ratio { get; set; }
-        [ScQuantity("r", false, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("r", false, UnitType = UnitConverter.LENGTH)]
         public Quantity radius { get; set; }
-        [ScQuantity("h", false, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("h", false, UnitType = UnitConverter.LENGTH)]
         public Quantity height { get; set; }
-        [ScQuantity("Na0", false, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("Na0", false, UnitType = UnitConverter.MASS)]
         public Quantity N_air0 { get; set; }
-        [ScQuantity("Nw0", false, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("Nw0", false, UnitType = UnitConverter.MASS)]
         public Quantity N_water0 { get; set; }
         [ScVal("vfw", false)]
         public double Xw { get; set; }
@@ -65,23 +65,23 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("type", true, true)]
         public string type { get; set; }
-        [ScQuantity("ltime", true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("ltime", true, UnitType = UnitConverter.TIME)]
         public Quantity lim_time { get; set; }
-        [ScQuantity("Mc", true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("Mc", true, UnitType = UnitConverter.MASS)]
         public Quantity mass_in_cloud { get; set; }
-        [ScQuantity("ldw", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("ldw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_downwind { get; set; }
-        [ScQuantity("lcw", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("lcw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity lim_radius { get; set; }
-        [ScQuantity("lmcw", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("lmcw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity maxcw { get; set; }
-        [ScQuantity("lmarea", true, UnitType = (int)UnitConverter.AREA)]
+        [ScQuantity("lmarea", true, UnitType = UnitConverter.AREA)]
         public Quantity area { get; set; }
-        [ScQuantityList("Xd(x)", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Xd(x)", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> chgas_Xd_tox { get; set; }
-        [ScQuantityList("Yd(x)", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Yd(x)", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> chgas_Yd_tox { get; set; }
-        [ScQuantityList("Ad(x)", true, UnitType = (int)UnitConverter.AREA)]
+        [ScQuantityList("Ad(x)", true, UnitType = UnitConverter.AREA)]
         public List<Quantity> chgas_Ad_tox { get; set; }
         [ScAttribute("Cd(x)", true, true)]
         public List<double> chgas_Cd_tox { get; set; }

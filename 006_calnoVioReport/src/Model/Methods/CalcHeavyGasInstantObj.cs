@@ -43,13 +43,13 @@ namespace calnoVio.Report.Model.Methods
         }
 
         #region ScAttributes
-        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("T", false, UnitType = UnitConverter.TEMP)]
         public Quantity temp { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pa", false, UnitType = UnitConverter.PRES)]
         public Quantity pa { get; set; }
         [ScQuantity("vfc", false)]
         private string vfText { get; set; }
-        [ScQuantity("Mc0", false, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("Mc0", false, UnitType = UnitConverter.MASS)]
         public Quantity Mo { get; set; }
         [ScVal("Cl", false)]
         public double clim_ppm { get; set; }
@@ -60,17 +60,17 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("type", true, true)]
         public string ihgas_type { get; set; }
-        [ScQuantity("ltime", true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("ltime", true, UnitType = UnitConverter.TIME)]
         public Quantity ihgas_lim_time { get; set; }
-        [ScQuantity("Mc", true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("Mc", true, UnitType = UnitConverter.MASS)]
         public Quantity ihgas_Mcloud { get; set; }
-        [ScQuantity("ldw", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("ldw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity ihgas_lim_downwind { get; set; }
-        [ScQuantity("lcw", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("lcw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity ihgas_lim_radius { get; set; }
-        [ScQuantity("lmcw", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantity("lmcw", true, UnitType = UnitConverter.LENGTH)]
         public Quantity ihgas_maxcw { get; set; }
-        [ScQuantity("lmarea", true, UnitType = (int)UnitConverter.AREA)]
+        [ScQuantity("lmarea", true, UnitType = UnitConverter.AREA)]
         public Quantity ihgas_area { get; set; }
 
         #endregion

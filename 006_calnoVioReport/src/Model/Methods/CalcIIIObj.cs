@@ -28,13 +28,13 @@ namespace calnoVio.Report.Model.Methods
 
         // InputObj
 
-        [ScQuantity("Tset", UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("Tset", UnitType = UnitConverter.TEMP)]
         public Quantity Temp { get; set; }
 
-        [ScQuantity("Pset", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pset", UnitType = UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
-        [ScQuantity("Pa", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pa", UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
         [ScUnit("Qdot", Unit = UnitName.PowerPerArea, Format = "#,0.00")]
@@ -43,7 +43,7 @@ namespace calnoVio.Report.Model.Methods
         [ScValAttribute("Cd", Format = "0.000")]
         public override double Coeff { get; set; }
 
-        [ScQuantityAttribute("rhol", true, UnitType = (int)UnitConverter.DENMASS)]
+        [ScQuantityAttribute("rhol", true, UnitType = UnitConverter.DENMASS)]
         public Quantity Density { get; set; }
 
         [ScUnitAttribute("beta", true, Unit = UnitName.TempMinorsOne, Format = "G5")]
@@ -52,17 +52,17 @@ namespace calnoVio.Report.Model.Methods
         [ScUnitAttribute("cpl", true, Unit = UnitName.EnergyPerMassPerTemp)]
         public double HeatCapacity { get; set; }
 
-        [ScDivQuantityAttribute("Vdot", true, UnitType1 = (int)UnitConverter.VOLUME, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantityAttribute("Vdot", true, UnitType1 = UnitConverter.VOLUME, UnitType2 = UnitConverter.TIME)]
         public DivQuantity VolReliefRate { get; set; }
 
         // CImpCalcMethodObject
 
         DivQuantity reliefRate;
 
-        [ScDivQuantityAttribute("Mdot", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantityAttribute("Mdot", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public override DivQuantity ReliefRate { get { return reliefRate; } set { reliefRate = value; } }
 
-        [ScQuantityAttribute("Ah", true, UnitType = (int)UnitConverter.AREA, Format = "#,0.000", HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
+        [ScQuantityAttribute("Ah", true, UnitType = UnitConverter.AREA, Format = "#,0.000", HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
 
         #region CalcObject

@@ -133,13 +133,13 @@ namespace calnoVio.Report.Model.Methods
         [ScUnitAttribute("scenario.vapthrel.o.Vvol", IsFull = true, Unit = UnitName.Vol)]
         public double VesselVolume { get; set; }
 
-        [ScQuantity("Pset", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pset", UnitType = UnitConverter.PRES)]
         public Quantity PSet { get; set; }
 
         [ScValAttribute("op")]
         public double PercentOverP { get; set; }
 
-        [ScQuantity("Pa", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pa", UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
         [ScValAttribute("Cd", Format = "0.000")]
@@ -163,25 +163,25 @@ namespace calnoVio.Report.Model.Methods
         public string TotalArea { get; set; }
         public string ExposedArea { get; set; }
 
-        [ScQuantityAttribute("Tr", true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantityAttribute("Tr", true, UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
-        [ScQuantityAttribute("Pr", true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantityAttribute("Pr", true, UnitType = UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
         [ScValAttribute("Zo", true)]
         public double CompressFactor { get; set; }
 
-        [ScQuantityAttribute("rhov", true, UnitType = (int)UnitConverter.DENMASS)]
+        [ScQuantityAttribute("rhov", true, UnitType = UnitConverter.DENMASS)]
         public Quantity Density { get; set; }
 
         [ScValAttribute("scfh", true)]
         public double VolFlowRate { get; set; }
 
-        [ScDivQuantityAttribute("Mdot", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantityAttribute("Mdot", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public override DivQuantity ReliefRate { get; set; }
 
-        [ScQuantityAttribute("Ah", true, Format = "#,0.000", UnitType = (int)UnitConverter.AREA, HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
+        [ScQuantityAttribute("Ah", true, Format = "#,0.000", UnitType = UnitConverter.AREA, HasFormat2 = true, Threshold = 0.01, Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
 
         // IDynamicPageObject

@@ -59,63 +59,63 @@ namespace calnoVio.Report.Model.Methods
             catfv_Vo = UnitTool.ToVol(catfv_VoL.SiVal + catfv_VoV.SiVal).ToString("#,0.00");
         }
 
-        [ScQuantityList("scenario.catf2p.i.N", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catf2p.i.N", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_moles { get; set; }
 
-        [ScQuantityList("scenario.catf2p.i.n", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catf2p.i.n", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_moles_liquid { get; set; }
 
-        [ScQuantityList("scenario.catf2p.o.1.N", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catf2p.o.1.N", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_vap1 { get; set; }
 
-        [ScQuantityList("scenario.catf2p.o.1.n", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catf2p.o.1.n", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_liq1 { get; set; }
 
-        [ScQuantityList("scenario.catf2p.o.N", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catf2p.o.N", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_vap2 { get; set; }
 
-        [ScQuantityList("scenario.catf2p.o.n", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catf2p.o.n", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_liq2 { get; set; }
 
-        [ScQuantityList("scenario.catfv.o.mw", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantityList("scenario.catfv.o.mw", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public List<Quantity> catfv_Mw { get; set; }
 
 
-        [ScQuantity("scenario.catf2p.i.T", false, IsFull = true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("scenario.catf2p.i.T", false, IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_To { get; set; }
 
         // Inital Pressure
-        [ScQuantity("scenario.catf2p.i.P", false, IsFull = true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantity("scenario.catf2p.i.P", false, IsFull = true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity catfv_Po { get; set; }
 
         // Inital Volume of vapor phase
-        [ScQuantity("scenario.catf2p.o.VoV", false, IsFull = true, UnitType = (int)UnitConverter.VOLUME)]
+        [ScQuantity("scenario.catf2p.o.VoV", false, IsFull = true, UnitType = UnitConverter.VOLUME)]
         public Quantity VoV { get; set; }
 
         // Inital Volume of liquid phase
-        [ScQuantity("scenario.catf2p.o.VoL", false, IsFull = true, UnitType = (int)UnitConverter.VOLUME)]
+        [ScQuantity("scenario.catf2p.o.VoL", false, IsFull = true, UnitType = UnitConverter.VOLUME)]
         public Quantity VoL { get; set; }
 
         // Initial mass of vapor and liquid phase
         public string catfv_Mo { get; set; }
-        [ScQuantity("scenario.catf2p.o.MoL", false, Format = "#,0.0", IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.MoL", false, Format = "#,0.0", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_MoL { get; set; }
         // Mass of initial vapor
-        [ScQuantity("scenario.catf2p.o.MoV", false, Format = "#,0.0", IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.MoV", false, Format = "#,0.0", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_MoV { get; set; }
 
         // Inital moles of vapor and liquide phase
         public string catfv_No { get; set; }
-        [ScQuantity("scenario.catf2p.o.NoL", false, Format = "#,0.0", IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.NoL", false, Format = "#,0.0", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_NoL { get; set; }
-        [ScQuantity("scenario.catf2p.o.NoV", false, Format = "#,0.0", IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.NoV", false, Format = "#,0.0", IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_NoV { get; set; }
 
         // Inital volume of vapor and liquid phase
         public string catfv_Vo { get; set; }
-        [ScQuantity("scenario.catf2p.o.VoL", false, Format = "#,0.0", IsFull = true, UnitType = (int)UnitConverter.VOLUME)]
+        [ScQuantity("scenario.catf2p.o.VoL", false, Format = "#,0.0", IsFull = true, UnitType = UnitConverter.VOLUME)]
         public Quantity catfv_VoL { get; set; }
-        [ScQuantity("scenario.catf2p.o.VoV", false, Format = "#,0.0", IsFull = true, UnitType = (int)UnitConverter.VOLUME)]
+        [ScQuantity("scenario.catf2p.o.VoV", false, Format = "#,0.0", IsFull = true, UnitType = UnitConverter.VOLUME)]
         public Quantity catfv_VoV { get; set; }
 
         [ScVal("g0", true, Format = "#,0.00")]
@@ -126,7 +126,7 @@ namespace calnoVio.Report.Model.Methods
         public double tr { get; set; }
         [ScVal("pr", true, Format = "#,0.00")]
         public double pr { get; set; }
-        [ScQuantity("a0", true, Format = "#,0.00", UnitType = (int)UnitConverter.VELOCITY)]
+        [ScQuantity("a0", true, Format = "#,0.00", UnitType = UnitConverter.VELOCITY)]
         public Quantity a0 { get; set; }
         [ScVal("pso", true, Format = "#,0.00")]
         public double pso { get; set; }
@@ -146,19 +146,19 @@ namespace calnoVio.Report.Model.Methods
 
 
         #region CalcCircularOverpressure data (General Calculation data)
-        [ScQuantityList("Xs", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Xs", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xs { get; set; }
 
-        [ScQuantityList("Ys", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Ys", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Ys { get; set; }
 
-        [ScQuantityList("Rs", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Rs", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Rs { get; set; }
 
-        [ScQuantityList("Is", true, IsAbsolutePressure = true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantityList("Is", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> ips { get; set; }
 
-        [ScQuantityList("Opc", true, IsAbsolutePressure = true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantityList("Opc", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> Opc { get; set; }
 
         /// <summary>
@@ -203,16 +203,16 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("Bodys", true, true)]
         public List<double> Bodys { get; set; }
 
-        [ScQuantityList("Xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Xc { get; set; }
 
-        [ScQuantityList("Ac", true, UnitType = (int)UnitConverter.AREA)]
+        [ScQuantityList("Ac", true, UnitType = UnitConverter.AREA)]
         public List<Quantity> Ac { get; set; }
 
-        [ScQuantityList("Ops", true, IsAbsolutePressure = true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantityList("Ops", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> Ops { get; set; }
 
-        [ScQuantityList("Ic", true, IsAbsolutePressure = true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantityList("Ic", true, IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
         public List<Quantity> ipc { get; set; }
 
         [ScAttribute("tc", true, true)]
@@ -239,137 +239,137 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("PRs", true, true)]
         public List<double> PRs { get; set; }
 
-        [ScQuantityList("GlassX", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("GlassX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> GlassX { get; set; }
 
-        [ScQuantityList("StructX", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("StructX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> StructX { get; set; }
 
-        [ScQuantityList("EarX", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("EarX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> EarX { get; set; }
 
-        [ScQuantityList("LungX", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("LungX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> LungX { get; set; }
 
-        [ScQuantityList("ImpactX", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("ImpactX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> ImpactX { get; set; }
 
-        [ScQuantityList("BodyX", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("BodyX", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> BodyX { get; set; }
 
         // damage_PR
         [ScAttribute("infra.pr", true, true)]
         public List<double> structural_damage_PR { get; set; }
 
-        [ScQuantityList("infra.ccpsa.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.ccpsa.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSA_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsb.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.ccpsb.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSB_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsc.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.ccpsc.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSC_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsd.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.ccpsd.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSD_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpse.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.ccpse.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSE_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsf.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.ccpsf.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CCPSF_Xc { get; set; }
 
-        [ScQuantityList("infra.tnoa.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.tnoa.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_tnoa_X { get; set; }
 
-        [ScQuantityList("infra.cia1.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.cia1.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA1_Xc { get; set; }
 
-        [ScQuantityList("infra.cia2.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.cia2.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA2_Xc { get; set; }
 
-        [ScQuantityList("infra.cia3.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.cia3.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA3_Xc { get; set; }
 
-        [ScQuantityList("infra.cia4.xc", true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("infra.cia4.xc", true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> structural_damage_CIA4_Xc { get; set; }
 
-        [ScQuantityList("infra.ccpsa.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsa.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSA_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsb.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsb.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSB_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsc.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsc.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSC_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsd.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsd.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSD_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpse.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpse.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSE_Opc { get; set; }
 
-        [ScQuantityList("infra.ccpsf.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.ccpsf.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CCPSF_Opc { get; set; }
 
-        [ScQuantityList("infra.tnoa.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.tnoa.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_tnoa_Opc { get; set; }
 
-        [ScQuantityList("infra.cia1.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia1.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA1_Opc { get; set; }
 
-        [ScQuantityList("infra.cia2.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia2.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA2_Opc { get; set; }
 
-        [ScQuantityList("infra.cia3.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia3.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA3_Opc { get; set; }
 
-        [ScQuantityList("infra.cia4.opc", true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("infra.cia4.opc", true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> structural_damage_CIA4_Opc { get; set; }
         #endregion
 
         #region CalcMixtureVapor data
 
-        [ScQuantity("scenario.catf2p.o.Ts", false, IsFull = true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("scenario.catf2p.o.Ts", false, IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Ts { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.TdewH2o", false, IsFull = true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("scenario.catf2p.o.TdewH2o", false, IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Tdew_h2o { get; set; }
 
-        [ScDivQuantity("scenario.catf2p.o.dU", false, IsFull = true, UnitType1 = (int)UnitConverter.ENERGY, UnitType2 = (int)UnitConverter.MASS)]
+        [ScDivQuantity("scenario.catf2p.o.dU", false, IsFull = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.MASS)]
         public DivQuantity catfv_dU { get; set; }
 
-        [ScDivQuantity("scenario.catf2p.o.Wk", false, IsFull = true, UnitType1 = (int)UnitConverter.ENERGY, UnitType2 = (int)UnitConverter.MASS)]
+        [ScDivQuantity("scenario.catf2p.o.Wk", false, IsFull = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.MASS)]
         public DivQuantity catfv_Work { get; set; }
 
-        [ScDivQuantity("scenario.catf2p.o.Ae", false, IsFull = true, UnitType1 = (int)UnitConverter.ENERGY, UnitType2 = (int)UnitConverter.MASS)]
+        [ScDivQuantity("scenario.catf2p.o.Ae", false, IsFull = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = UnitConverter.MASS)]
         public DivQuantity catfv_AE { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.uo", false, IsFull = true, UnitType = (int)UnitConverter.VELOCITY)]
+        [ScQuantity("scenario.catf2p.o.uo", false, IsFull = true, UnitType = UnitConverter.VELOCITY)]
         public Quantity catfv_uo { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.Tf", false, IsFull = true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("scenario.catf2p.o.Tf", false, IsFull = true, UnitType = UnitConverter.TEMP)]
         public Quantity catfv_Tf { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.Na", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.Na", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_Na { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.Nh2o", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.Nh2o", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_N_h2o { get; set; }
 
         [ScVal("scenario.catf2p.o.Co", false, IsFull = true)]
         public double catfv_Co { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.TimeUFL", false, IsFull = true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("scenario.catf2p.o.TimeUFL", false, IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity catfv_TimeUFL { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.TimeLFL", false, IsFull = true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("scenario.catf2p.o.TimeLFL", false, IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity catfv_TimeLFL { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.MaxTime", false, IsFull = true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("scenario.catf2p.o.MaxTime", false, IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity catfv_MaxTime { get; set; }
 
-        [ScQuantity("scenario.catf2p.o.MaxMexp", false, IsFull = true, UnitType = (int)UnitConverter.MASS)]
+        [ScQuantity("scenario.catf2p.o.MaxMexp", false, IsFull = true, UnitType = UnitConverter.MASS)]
         public Quantity catfv_MaxMexp { get; set; }
 
         #endregion

@@ -108,9 +108,9 @@ namespace calnoVio.Report.Model.Methods
             const string delimiter = "/";
             string ret = string.Empty;
 
-            string molDis = UnitTool.GetCurrentUnitDisplay((int)UnitConverter.MASS);
-            string lenDis = UnitTool.GetCurrentUnitDisplay((int)UnitConverter.AREA);
-            string timeDis = UnitTool.GetCurrentUnitDisplay((int)UnitConverter.TIME);
+            string molDis = UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS);
+            string lenDis = UnitTool.GetCurrentUnitDisplay(UnitConverter.AREA);
+            string timeDis = UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME);
             ret = molDis + "mol" + delimiter + lenDis + delimiter + timeDis;
             return ret;
         }
@@ -118,9 +118,9 @@ namespace calnoVio.Report.Model.Methods
         #region AttributeProperties
 
         //General
-        [ScDivQuantity("Mdot", false, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantity("Mdot", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity Mdot { get; set; }
-        [ScQuantity("tdur", false, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("tdur", false, UnitType = UnitConverter.TIME)]
         public Quantity tdur { get; set; }
         [ScAttribute("idgas", false, true)]
         public int idgas { get; set; }
@@ -151,35 +151,35 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("dd", false)]
         public double dd { get; set; }
         // Curtain
-        [ScQuantity("z1", false, UnitType = (int)UnitConverter.LENGTH)]// m
+        [ScQuantity("z1", false, UnitType = UnitConverter.LENGTH)]// m
         public Quantity z1 { get; set; }
         [ScVal("alpha", false)]
         public double alpha { get; set; }
-        [ScQuantity("z2", false, UnitType = (int)UnitConverter.LENGTH)]// m
+        [ScQuantity("z2", false, UnitType = UnitConverter.LENGTH)]// m
         public Quantity z2 { get; set; }
         [ScVal("beta", false)]
         public double beta { get; set; }
-        [ScQuantity("Ao", false, UnitType = (int)UnitConverter.AREA)]// m²
+        [ScQuantity("Ao", false, UnitType = UnitConverter.AREA)]// m²
         public Quantity Ao { get; set; }
-        [ScDivQuantity("Qnoz", false, UnitType1 = (int)UnitConverter.VOLUME, UnitType2 = (int)UnitConverter.TIME)]// m³/s
+        [ScDivQuantity("Qnoz", false, UnitType1 = UnitConverter.VOLUME, UnitType2 = UnitConverter.TIME)]// m³/s
         public DivQuantity Qnoz { get; set; }
-        [ScQuantity("Tnoz", false, UnitType = (int)UnitConverter.TEMP)]// K
+        [ScQuantity("Tnoz", false, UnitType = UnitConverter.TEMP)]// K
         public Quantity Td { get; set; }
         [ScVal("Nnoz", false)]
         public double Nnoz { get; set; }
         [ScVal("Enoz", false)]
         public double Enoz { get; set; }
-        [ScQuantity("Anoz", false, UnitType = (int)UnitConverter.AREA)]// m²
+        [ScQuantity("Anoz", false, UnitType = UnitConverter.AREA)]// m²
         public Quantity Anoz { get; set; }
-        [ScQuantity("Vnoz", false, UnitType = (int)UnitConverter.VOLUME)]// m³
+        [ScQuantity("Vnoz", false, UnitType = UnitConverter.VOLUME)]// m³
         public Quantity Vnoz { get; set; }
-        [ScQuantity("Rnoz", false, UnitType = (int)UnitConverter.LENGTH)]// m
+        [ScQuantity("Rnoz", false, UnitType = UnitConverter.LENGTH)]// m
         public Quantity Rnoz { get; set; }
-        [ScQuantity("zc", false, UnitType = (int)UnitConverter.LENGTH)]// m
+        [ScQuantity("zc", false, UnitType = UnitConverter.LENGTH)]// m
         public Quantity zcurt { get; set; }
-        [ScDivQuantity("scenario.spraynoz.o.Va", false, IsFull = true, UnitType1 = (int)UnitConverter.VOLUME, UnitType2 = (int)UnitConverter.TIME)]// m³/s
+        [ScDivQuantity("scenario.spraynoz.o.Va", false, IsFull = true, UnitType1 = UnitConverter.VOLUME, UnitType2 = UnitConverter.TIME)]// m³/s
         public DivQuantity Va { get; set; }
-        [ScDiv3Quantity("Kg", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.AREA, UnitType3 = (int)UnitConverter.TIME, Format = "#0.000")]
+        [ScDiv3Quantity("Kg", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.AREA, UnitType3 = UnitConverter.TIME, Format = "#0.000")]
         public Div3Quantity Kg { get; set; }
         // Dispersed Phase:
         [ScVal("mr", true)]
@@ -188,17 +188,17 @@ namespace calnoVio.Report.Model.Methods
         public double rf { get; set; }
         [ScVal("df", true)]
         public double df { get; set; }
-        [ScQuantity("ud", true, UnitType = (int)UnitConverter.VELOCITY)] // m / s
+        [ScQuantity("ud", true, UnitType = UnitConverter.VELOCITY)] // m / s
         public Quantity ud { get; set; }
-        [ScQuantity("scenario.spraynoz.o.td", false, IsFull = true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantity("scenario.spraynoz.o.td", false, IsFull = true, UnitType = UnitConverter.TIME)]
         public Quantity td { get; set; }
-        [ScQuantity("Xd", true, UnitType = (int)UnitConverter.LENGTH)]// m
+        [ScQuantity("Xd", true, UnitType = UnitConverter.LENGTH)]// m
         public Quantity Xd { get; set; }
-        [ScQuantity("Xd0", true, UnitType = (int)UnitConverter.LENGTH)]// m
+        [ScQuantity("Xd0", true, UnitType = UnitConverter.LENGTH)]// m
         public Quantity Xd0 { get; set; }
-        [ScQuantity("Ad", true, UnitType = (int)UnitConverter.AREA)]// m²
+        [ScQuantity("Ad", true, UnitType = UnitConverter.AREA)]// m²
         public Quantity Ad { get; set; }
-        [ScQuantity("Ad0", true, UnitType = (int)UnitConverter.AREA)]// m²
+        [ScQuantity("Ad0", true, UnitType = UnitConverter.AREA)]// m²
         public Quantity Ad0 { get; set; }
 
         public override Quantity RequiredArea

@@ -210,7 +210,7 @@ namespace calnoVio.Report.Model.Methods
         [ScUnit("Q", false, Unit = UnitName.Power, Format = "#,0.00")]
         public double HeatingLoad { get; set; }
 
-        [ScQuantity("Pset", false, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pset", false, UnitType = UnitConverter.PRES)]
         public Quantity PSet { get; set; }
 
         [ScVal("op", false)]
@@ -219,10 +219,10 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Cd", false, Format = "0.000")]
         public override double Coeff { get; set; }
 
-        [ScQuantity("Tmax", true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("Tmax", true, UnitType = UnitConverter.TEMP)]
         public Quantity ReliefT { get; set; }
 
-        [ScQuantity("Pmax", true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pmax", true, UnitType = UnitConverter.PRES)]
         public Quantity ReliefP { get; set; }
 
         [ScVal("Ymax", true)]
@@ -231,7 +231,7 @@ namespace calnoVio.Report.Model.Methods
         [ScUnit("Mmax", true, Unit = UnitName.Mass, Format = "#,0.00")]
         public double MassInVessel { get; set; }
 
-        [ScDivQuantity("Mdot", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME, Format = "#,0.00")]
+        [ScDivQuantity("Mdot", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, Format = "#,0.00")]
         public override DivQuantity ReliefRate
         {
             get
@@ -244,7 +244,7 @@ namespace calnoVio.Report.Model.Methods
             }
         }
 
-        [ScQuantity("A", true, UnitType = (int)UnitConverter.AREA, HasFormat2 = true, Format = "#,0.000", Threshold = 0.01, Format2 = "0.000E+0")]
+        [ScQuantity("A", true, UnitType = UnitConverter.AREA, HasFormat2 = true, Format = "#,0.000", Threshold = 0.01, Format2 = "0.000E+0")]
         public override Quantity RequiredArea { get; set; }
 
         /// <summary>
@@ -345,8 +345,8 @@ namespace calnoVio.Report.Model.Methods
                 rate = rate * Mixture.MwList[i++];
                 valueLiquid += rate;
             }
-            VaporRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, valueVapor);
-            LiquidRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, valueLiquid);
+            VaporRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, valueVapor);
+            LiquidRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, valueLiquid);
         }
 
         [ScVal("p.SCFH", true, Format = "#,0.00")]
@@ -377,16 +377,16 @@ namespace calnoVio.Report.Model.Methods
         protected override void FillExtraStreamData(Dictionary<string, string> dict, int i, double dMw)
         {
             double value = 0.0;
-            DivQuantity dq1 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, VapInRateList[i]);
+            DivQuantity dq1 = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, VapInRateList[i]);
             value = dq1.Val * dMw;
             dict.Add("@VaporIn", value.ToString("#,0.00"));
-            DivQuantity dq2 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, VapOutRateList[i]);
+            DivQuantity dq2 = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, VapOutRateList[i]);
             value = dq2.Val * dMw;
             dict.Add("@VaporOut", value.ToString("#,0.00"));
-            DivQuantity dq3 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, LiqInRateList[i]);
+            DivQuantity dq3 = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, LiqInRateList[i]);
             value = dq3.Val * dMw;
             dict.Add("@LiquidIn", value.ToString("#,0.00"));
-            DivQuantity dq4 = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, LiqOutRateList[i]);
+            DivQuantity dq4 = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, LiqOutRateList[i]);
             value = dq4.Val * dMw;
             dict.Add("@LiquidOut", value.ToString("#,0.00"));
         }

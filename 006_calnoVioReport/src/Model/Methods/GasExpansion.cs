@@ -86,9 +86,9 @@ namespace calnoVio.Report.Model.Methods
         [ScVal("Co2", false, IsOutput = true, Format = "#.###")]
         public double Co2 { get; set; }
 
-        [ScQuantityList("Zj", false, IsOutput = true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Zj", false, IsOutput = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Zj { get; set; }
-        [ScQuantityList("Rj", false, IsOutput = true, UnitType = (int)UnitConverter.LENGTH)]
+        [ScQuantityList("Rj", false, IsOutput = true, UnitType = UnitConverter.LENGTH)]
         public List<Quantity> Rj { get; set; }
 
         public override void AfterRead()
@@ -100,12 +100,12 @@ namespace calnoVio.Report.Model.Methods
             if (this.EstimateArea == false)
             {
                 key = string.Format("{0}.{1}.o.Mdot", this.Name, this.Key);
-                this.ReliefRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, db.GetVal(key, double.NaN));
+                this.ReliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, db.GetVal(key, double.NaN));
             }
             else
             {
                 key = string.Format("{0}.{1}.i.Mdot", this.Name, this.Key);
-                this.ReliefRate = new DivQuantity((int)UnitConverter.MASS, (int)UnitConverter.TIME, db.GetVal(key, double.NaN));
+                this.ReliefRate = new DivQuantity(UnitConverter.MASS, UnitConverter.TIME, db.GetVal(key, double.NaN));
             }
         }
 
@@ -156,11 +156,11 @@ namespace calnoVio.Report.Model.Methods
 
         [ScAttribute("iopt", false, true)]
         public bool EstimateArea { get; set; }
-        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("T", false, UnitType = UnitConverter.TEMP)]
         public Quantity Temp { get; set; }
-        [ScQuantity("P", false, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("P", false, UnitType = UnitConverter.PRES)]
         public Quantity Pressure { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pa", false, UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
         [ScVal("Cd", false, Format = "0.000")]
         public double Kd { get; set; }
@@ -528,10 +528,10 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("mfrac", false, true)]
         public List<double> mfrac { get; set; }
 
-        [ScQuantity("To", false, IsOutput = false, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("To", false, IsOutput = false, UnitType = UnitConverter.TEMP)]
         public Quantity To { get; set; }
 
-        [ScQuantity("Po", false, IsOutput = false, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantity("Po", false, IsOutput = false, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity Po
         {
             get
@@ -550,7 +550,7 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("Ingest", false, true, IsOutput = false)]
         public bool Ingest { get; set; }
 
-        [ScQuantity("Aing", false, IsOutput = false, UnitType = (int)UnitConverter.AREA)]
+        [ScQuantity("Aing", false, IsOutput = false, UnitType = UnitConverter.AREA)]
         public Quantity Aing
         {
             get
@@ -570,35 +570,35 @@ namespace calnoVio.Report.Model.Methods
         [ScAttribute("mK", false, true, IsOutput = false)]
         public double mK { get; set; }
 
-        [ScQuantity("Pa", false, IsOutput = false, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantity("Pa", false, IsOutput = false, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity Pa { get; set; }
 
         [ScAttribute("Nd", false, true, IsOutput = false)]
         public int Nd { get; set; }
 
-        [ScQuantity("delP", false, IsOutput = false, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantity("delP", false, IsOutput = false, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public Quantity delP { get; set; }
 
-        [ScQuantity("delT", false, IsOutput = false, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("delT", false, IsOutput = false, UnitType = UnitConverter.TEMP)]
         public Quantity delT { get; set; }
 
-        [ScDivQuantity("dTad", false, IsOutput = false, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantity("dTad", false, IsOutput = false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public DivQuantity dTad { get; set; }
 
         [ScAttribute("scenario.i.Mixture", false, true, IsFull = true)]
         public string mixName { get; set; }
 
-        [ScQuantityList("Time", false, IsOutput =true, UnitType = (int)UnitConverter.TIME)]
+        [ScQuantityList("Time", false, IsOutput =true, UnitType = UnitConverter.TIME)]
         public List<Quantity> lstTime { get; set; }
 
-        [ScQuantityList("Temp", false, IsOutput = true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantityList("Temp", false, IsOutput = true, UnitType = UnitConverter.TEMP)]
         public List<Quantity> lstTemp { get; set; }
 
         /// <summary>
         /// The setter scales every value by 1,000,000 in place, so assigning the same list twice
         /// scales it twice. For example, 0.1 becomes 100000. A null list throws here.
         /// </summary>
-        [ScQuantityList("Pres", false, IsOutput = true, UnitType = (int)UnitConverter.PRES, IsAbsolutePressure = true)]
+        [ScQuantityList("Pres", false, IsOutput = true, UnitType = UnitConverter.PRES, IsAbsolutePressure = true)]
         public List<Quantity> PressList 
         {
             get

@@ -45,13 +45,13 @@ namespace calnoVio.Report.Model.Methods {
         public Piping Piping { get; set; }
         public Mixture Mixture { get; private set; }
 
-        [ScQuantity("T", false, UnitType = (int)UnitConverter.TEMP)] public Quantity InletTemp { get; set; }
-        [ScQuantity("P", false, UnitType = (int)UnitConverter.PRES)] public Quantity InletPres { get; set; }
-        [ScQuantity("Pa", false, UnitType = (int)UnitConverter.PRES)] public Quantity SurPres { get; set; }
+        [ScQuantity("T", false, UnitType = UnitConverter.TEMP)] public Quantity InletTemp { get; set; }
+        [ScQuantity("P", false, UnitType = UnitConverter.PRES)] public Quantity InletPres { get; set; }
+        [ScQuantity("Pa", false, UnitType = UnitConverter.PRES)] public Quantity SurPres { get; set; }
 
-        [ScQuantity("p.T", true, UnitType = (int)UnitConverter.TEMP)] public Quantity ExitTemp { get; set; }
-        [ScQuantity("p.P", true, UnitType = (int)UnitConverter.PRES)] public Quantity ExitPres { get; set; }
-        [ScDivQuantity("p.M", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)] public override DivQuantity ReliefRate { get; set; }
+        [ScQuantity("p.T", true, UnitType = UnitConverter.TEMP)] public Quantity ExitTemp { get; set; }
+        [ScQuantity("p.P", true, UnitType = UnitConverter.PRES)] public Quantity ExitPres { get; set; }
+        [ScDivQuantity("p.M", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)] public override DivQuantity ReliefRate { get; set; }
 
         #endregion
         #region STREAM SECTION

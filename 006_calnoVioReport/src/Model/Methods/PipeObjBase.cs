@@ -37,7 +37,7 @@ namespace calnoVio.Report.Model.Methods
             return modelUnitSystem;
         }
 
-        [ScQuantity("T", UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("T", UnitType = UnitConverter.TEMP)]
         public Quantity Temp
         {
             // Each read builds a new Quantity from the stored one and sets Val from SiVal, so the
@@ -48,35 +48,35 @@ namespace calnoVio.Report.Model.Methods
         }
 
 
-        [ScQuantity("P", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("P", UnitType = UnitConverter.PRES)]
         public Quantity Pressure
         {
             get { return new Quantity(pressure) { Val = UnitTool.ToP(pressure.SiVal) }; }
             set { pressure = value; }
         }
 
-        [ScQuantity("Pa", UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("Pa", UnitType = UnitConverter.PRES)]
         public Quantity BackP
         {
             get { return new Quantity(backP) { Val = UnitTool.ToP(backP.SiVal) }; }
             set { backP = value; }
         }
 
-        [ScQuantity("p.T", true, UnitType = (int)UnitConverter.TEMP)]
+        [ScQuantity("p.T", true, UnitType = UnitConverter.TEMP)]
         public Quantity OutT
         {
             get { return new Quantity(outT) { Val = UnitTool.ToTemp(outT.SiVal) }; }
             set { outT = value; }
         }
 
-        [ScQuantity("p.P", true, UnitType = (int)UnitConverter.PRES)]
+        [ScQuantity("p.P", true, UnitType = UnitConverter.PRES)]
         public Quantity OutP
         {
             get { return new Quantity(outP) { Val = UnitTool.ToP(outP.SiVal) }; }
             set { outP = value; }
         }
 
-        [ScDivQuantity("p.M", true, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [ScDivQuantity("p.M", true, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public override DivQuantity ReliefRate
         {
             // The whole mass-per-time ratio is converted in one call from its SiVal.
@@ -84,7 +84,7 @@ namespace calnoVio.Report.Model.Methods
             set { reliefRate = value; }
         }
 
-        [ScQuantity("Area", true, Format = "#,0.000", HasFormat2 = true, Format2 = "0.000E+0", Threshold = 0.01, UnitType = (int)UnitConverter.AREA)]
+        [ScQuantity("Area", true, Format = "#,0.000", HasFormat2 = true, Format2 = "0.000E+0", Threshold = 0.01, UnitType = UnitConverter.AREA)]
         public override Quantity RequiredArea
         {
             // There is no unit conversion here, so this value is returned exactly as it was set.

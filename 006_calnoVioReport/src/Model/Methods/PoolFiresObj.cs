@@ -49,51 +49,51 @@ namespace calnoVio.Report.Model.Methods
         public bool LinkedToPoolFires { get; set; }
         [ScAttribute("scenario.i.Surf",false,true,IsFull = true)]
         public string SpillSurface { get; set; }       
-        [ScQuantity("Tr", false, UnitType = ((int)UnitConverter.TEMP))]
+        [ScQuantity("Tr", false, UnitType = UnitConverter.TEMP)]
         public Quantity Temp { get; set; }
-        [ScDivQuantity("Md", false, UnitType1 = ((int)UnitConverter.MASS),UnitType2=(int)UnitConverter.TIME)]
+        [ScDivQuantity("Md", false, UnitType1 = UnitConverter.MASS,UnitType2=UnitConverter.TIME)]
         public DivQuantity Mdot { get; set; }
-        [ScQuantity("td", false, UnitType = ((int)UnitConverter.TIME))]
+        [ScQuantity("td", false, UnitType = UnitConverter.TIME)]
         public Quantity Dur { get; set; }
-        [ScQuantity("It", false, UnitType=((int)UnitConverter.TIME),IsOutput=true)]
+        [ScQuantity("It", false, UnitType=UnitConverter.TIME,IsOutput=true)]
         public Quantity It { get; set; }
-        [ScQuantity("di.It", false, UnitType=((int)UnitConverter.TIME),IsOutput=true)]
+        [ScQuantity("di.It", false, UnitType=UnitConverter.TIME,IsOutput=true)]
         public Quantity dIt { get; set; }
-        [ScQuantity("fireDur", false, UnitType=((int)UnitConverter.TIME),IsOutput=true)]
+        [ScQuantity("fireDur", false, UnitType=UnitConverter.TIME,IsOutput=true)]
         public Quantity fireDur { get; set; }
-        [ScQuantity("di.fireDur", false, UnitType = ((int)UnitConverter.TIME), IsOutput = true)]
+        [ScQuantity("di.fireDur", false, UnitType = UnitConverter.TIME, IsOutput = true)]
         public Quantity dfireDur { get; set; }
-        [ScQuantity("Tflame", false, UnitType=((int)UnitConverter.TEMP),IsOutput=true)]
+        [ScQuantity("Tflame", false, UnitType=UnitConverter.TEMP,IsOutput=true)]
         public Quantity Tflame { get; set; }
-        [ScQuantity("di.Tflame", false, UnitType = ((int)UnitConverter.TEMP), IsOutput = true)]
+        [ScQuantity("di.Tflame", false, UnitType = UnitConverter.TEMP, IsOutput = true)]
         public Quantity dTflame { get; set; }
         /// <summary>
         /// The data source is in BTU per ft-based units rather than SI. SiVal is converted to power
         /// per area for display.
         /// </summary>
-        [ScDivQuantity("Eb", false, DataSourceIsSI=false,UnitType1=(int)UnitConverter.ENERGY,UnitType2=0,Unit1=(int)UnitConverter.BTU,Unit2=(int)UnitConverter.FEET,IsOutput=true)]
+        [ScDivQuantity("Eb", false, DataSourceIsSI=false,UnitType1=UnitConverter.ENERGY,UnitType2=0,Unit1=UnitConverter.BTU,Unit2=UnitConverter.FEET,IsOutput=true)]
         public DivQuantity Eb { get; set; }
-        [ScDivQuantity("di.Eb", false, DataSourceIsSI = false, UnitType1 = (int)UnitConverter.ENERGY, UnitType2 = 0, Unit1 = (int)UnitConverter.BTU, Unit2 = (int)UnitConverter.FEET, IsOutput = true)]
+        [ScDivQuantity("di.Eb", false, DataSourceIsSI = false, UnitType1 = UnitConverter.ENERGY, UnitType2 = 0, Unit1 = UnitConverter.BTU, Unit2 = UnitConverter.FEET, IsOutput = true)]
         public DivQuantity dEb { get; set; }
         [ScVal("Lfrac", false, IsOutput = true)]
         public double Lfrac { get; set; }
         [ScVal("di.Lfrac", false, IsOutput = true)]
         public double dLfrac { get; set; }
-        [ScQuantity("Lf", false, UnitType=((int)UnitConverter.LENGTH),IsOutput=true)]
+        [ScQuantity("Lf", false, UnitType=UnitConverter.LENGTH,IsOutput=true)]
         public Quantity Lf { get; set; }
-        [ScQuantity("di.Lf", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantity("di.Lf", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity dLf { get; set; }
-        [ScQuantity("Zf", false, UnitType=((int) UnitConverter.LENGTH),IsOutput=true)]
+        [ScQuantity("Zf", false, UnitType=UnitConverter.LENGTH,IsOutput=true)]
         public Quantity Zf { get; set; }
-        [ScQuantity("di.Zf", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantity("di.Zf", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity dZf { get; set; }
         [ScVal("Th", false, IsOutput = true)]
         public double theta { get; set; }
         [ScVal("di.Th", false, IsOutput = true)]
         public double dtheta { get; set; }
-        [ScQuantity("Dr", false, UnitType=((int)UnitConverter.LENGTH),IsOutput=true)]
+        [ScQuantity("Dr", false, UnitType=UnitConverter.LENGTH,IsOutput=true)]
         public Quantity Drag { get; set; }
-        [ScQuantity("di.Dr", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantity("di.Dr", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity dDrag { get; set; }
 
         /// <summary>
@@ -104,46 +104,46 @@ namespace calnoVio.Report.Model.Methods
         public double IsRect { get { return rect; } set { rect = value; } }
         [ScVal("di.Rect", false, IsOutput = true)]
         public double dIsRect { get; set; }
-        [ScQuantity("RectW", false, UnitType=((int)UnitConverter.LENGTH),IsOutput=true)]
+        [ScQuantity("RectW", false, UnitType=UnitConverter.LENGTH,IsOutput=true)]
         public Quantity DikeWidth { get; set; }
-        [ScQuantity("RectL", false, UnitType=((int)UnitConverter.LENGTH),IsOutput=true)]
+        [ScQuantity("RectL", false, UnitType=UnitConverter.LENGTH,IsOutput=true)]
         public Quantity DikeLength { get; set; }
-        [ScQuantity("di.RectW", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantity("di.RectW", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity dDikeWidth { get; set; }
-        [ScQuantity("di.RectL", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantity("di.RectL", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity dDikeLength { get; set; }
-        [ScQuantity("tiD", false, UnitType=((int)UnitConverter.LENGTH),IsOutput=true)]
+        [ScQuantity("tiD", false, UnitType=UnitConverter.LENGTH,IsOutput=true)]
         public Quantity DikeDia { get; set; }
-        [ScQuantity("di.tiD", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantity("di.tiD", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public Quantity dDikeDia { get; set; }
-        [ScDiv3Quantity("Bflux", false, UnitType1=((int)UnitConverter.MASS),UnitType2=(int)UnitConverter.TIME,UnitType3=0,IsOutput=true)]
+        [ScDiv3Quantity("Bflux", false, UnitType1=UnitConverter.MASS,UnitType2=UnitConverter.TIME,UnitType3=0,IsOutput=true)]
         public Div3Quantity Bflux { get; set; }
-        [ScDiv3Quantity("di.Bflux", false, UnitType1 = ((int)UnitConverter.MASS), UnitType2 = (int)UnitConverter.TIME, UnitType3 = 0, IsOutput = true)]
+        [ScDiv3Quantity("di.Bflux", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME, UnitType3 = 0, IsOutput = true)]
         public Div3Quantity dBflux { get; set; }
 
-        [ScQuantity("Flux(z)", false, UnitType=((int)UnitConverter.LENGTH),Format="0.0000",IsOutput=true)]
+        [ScQuantity("Flux(z)", false, UnitType=UnitConverter.LENGTH,Format="0.0000",IsOutput=true)]
         public Quantity zt { get; set; }                
-        [ScQuantityList("Xhaz", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("Xhaz", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> Xflux { get; set; }
         [ScAttribute("Flux(F)", false, true, IsOutput = true)]
         public List<double> FmF { get; set; }
         [ScAttribute("Flux(T)", false, true, IsOutput = true)]
         public List<double> TauF { get; set; }    
-        [ScDivQuantityList("Flux(X)", false, IsOutput = true, UnitType1 = ((int)UnitConverter.ENERGY), UnitType2 = 0, DataSourceIsSI = false, Unit1 = (int)UnitConverter.BTU, Unit2 = (int)UnitConverter.FEET)]
+        [ScDivQuantityList("Flux(X)", false, IsOutput = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = 0, DataSourceIsSI = false, Unit1 = UnitConverter.BTU, Unit2 = UnitConverter.FEET)]
         public List<DivQuantity> FluX { get; set; }
-        [ScQuantityList("Fence(X)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("Fence(X)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> xfence { get; set; }
-        [ScQuantityList("Fence(Y)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("Fence(Y)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> yfence { get; set; }
-        [ScQuantityList("Fence(Z)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("Fence(Z)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> zfence { get; set; }
-        [ScQuantityList("Fence(R)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("Fence(R)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> FenceR { get; set; }
         [ScAttribute("Fence(F)", false, true, IsOutput = true)]
         public List<double> FmFence { get; set; }
         [ScAttribute("Fence(T)", false, true, IsOutput = true)]
         public List<double> TauFence { get; set; }
-        [ScDivQuantityList("Fence(Flux)", false, IsOutput = true, UnitType1 = ((int)UnitConverter.ENERGY), UnitType2 = 0, DataSourceIsSI = false, Unit1 = (int)UnitConverter.BTU, Unit2 = (int)UnitConverter.FEET)]
+        [ScDivQuantityList("Fence(Flux)", false, IsOutput = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = 0, DataSourceIsSI = false, Unit1 = UnitConverter.BTU, Unit2 = UnitConverter.FEET)]
         public List<DivQuantity> FenceFlux { get; set; }                
         [ScAttribute("Fatality", false, true,IsOutput=true)]
         public List<double> Fatality { get; set; }
@@ -173,29 +173,29 @@ namespace calnoVio.Report.Model.Methods
         public List<double> Y4u { get; set; }
         [ScAttribute("Y5u", false, true, IsOutput = true)]
         public List<double> Y5u { get; set; }
-        [ScQuantity("di.Flux(z)", false, UnitType = ((int)UnitConverter.LENGTH), Format = "0.0000", IsOutput = true)]
+        [ScQuantity("di.Flux(z)", false, UnitType = UnitConverter.LENGTH, Format = "0.0000", IsOutput = true)]
         public Quantity dzt { get; set; }
-        [ScQuantityList("di.Xhaz", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("di.Xhaz", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> dXflux { get; set; }
         [ScAttribute("di.Flux(F)", false, true, IsOutput = true)]
         public List<double> dFmF { get; set; }
         [ScAttribute("di.Flux(T)", false, true, IsOutput = true)]
         public List<double> dTauF { get; set; }
-        [ScDivQuantityList("di.Flux(X)", false, IsOutput = true, UnitType1 = ((int)UnitConverter.ENERGY), UnitType2 = 0, DataSourceIsSI = false, Unit1 = (int)UnitConverter.BTU, Unit2 = (int)UnitConverter.FEET)]
+        [ScDivQuantityList("di.Flux(X)", false, IsOutput = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = 0, DataSourceIsSI = false, Unit1 = UnitConverter.BTU, Unit2 = UnitConverter.FEET)]
         public List<DivQuantity> dFluX { get; set; }
-        [ScQuantityList("di.Fence(X)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("di.Fence(X)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> dxfence { get; set; }
-        [ScQuantityList("di.Fence(Y)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("di.Fence(Y)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> dyfence { get; set; }
-        [ScQuantityList("di.Fence(Z)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("di.Fence(Z)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> dzfence { get; set; }
-        [ScQuantityList("di.Fence(R)", false, UnitType = ((int)UnitConverter.LENGTH), IsOutput = true)]
+        [ScQuantityList("di.Fence(R)", false, UnitType = UnitConverter.LENGTH, IsOutput = true)]
         public List<Quantity> dFenceR { get; set; }
         [ScAttribute("di.Fence(F)", false, true, IsOutput = true)]
         public List<double> dFmFence { get; set; }
         [ScAttribute("di.Fence(T)", false, true, IsOutput = true)]
         public List<double> dTauFence { get; set; }
-        [ScDivQuantityList("di.Fence(Flux)", false, IsOutput = true, UnitType1 = ((int)UnitConverter.ENERGY), UnitType2 = 0, DataSourceIsSI = false, Unit1 = (int)UnitConverter.BTU, Unit2 = (int)UnitConverter.FEET)]
+        [ScDivQuantityList("di.Fence(Flux)", false, IsOutput = true, UnitType1 = UnitConverter.ENERGY, UnitType2 = 0, DataSourceIsSI = false, Unit1 = UnitConverter.BTU, Unit2 = UnitConverter.FEET)]
         public List<DivQuantity> dFenceFlux { get; set; }
         [ScAttribute("di.Fatality", false, true, IsOutput = true)]
         public List<double> dFatality { get; set; }

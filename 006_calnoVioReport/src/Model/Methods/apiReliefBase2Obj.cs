@@ -9,16 +9,16 @@ namespace calnoVio.Report.Model.Methods
         public ApiReliefBase2Obj(string name, bool shouldLoad = true) : base(name, shouldLoad) { }
 
         #region properties
-        [calnoVio.ScObj.Attributes.ScQuantityAttribute("Tset", false, UnitType = (int)UnitConverter.TEMP)]
+        [calnoVio.ScObj.Attributes.ScQuantityAttribute("Tset", false, UnitType = UnitConverter.TEMP)]
         public Quantity TAtMaxP { get; set; }
 
-        [calnoVio.ScObj.Attributes.ScQuantityAttribute("Pb", false, UnitType = (int)UnitConverter.PRES)]
+        [calnoVio.ScObj.Attributes.ScQuantityAttribute("Pb", false, UnitType = UnitConverter.PRES)]
         public Quantity BackP { get; set; }
 
-        [calnoVio.ScObj.Attributes.ScQuantityAttribute("A", false, UnitType = (int)UnitConverter.AREA)]
+        [calnoVio.ScObj.Attributes.ScQuantityAttribute("A", false, UnitType = UnitConverter.AREA)]
         public override Quantity RequiredArea { get; set; }
 
-        [calnoVio.ScObj.Attributes.ScDivQuantityAttribute("Mdot", false, UnitType1 = (int)UnitConverter.MASS, UnitType2 = (int)UnitConverter.TIME)]
+        [calnoVio.ScObj.Attributes.ScDivQuantityAttribute("Mdot", false, UnitType1 = UnitConverter.MASS, UnitType2 = UnitConverter.TIME)]
         public override DivQuantity ReliefRate { get; set; }
         /// <summary>
         /// ReliefT returns TAtMaxP itself, so relief temperature is always the set temperature.
