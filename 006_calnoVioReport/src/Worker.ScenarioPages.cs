@@ -244,7 +244,7 @@ namespace calnoVio.Report
 
                             if (db.HasArray(arrayKey))
                             {
-                                mf = (List<double>)db.GetList(arrayKey);
+                                mf = db.GetList(arrayKey);
                             }
                         }
 

@@ -218,8 +218,8 @@ namespace calnoVio.Report
                 double footerWidth = item.Item3 * 96;
 
                 string pgDescr8;
-                if (piping.IsOpenPipe) pgDescr8 = $"{((ScBaseObject)piping).Name} - Open Vent Piping Isometric";
-                else pgDescr8 = $"{name0} - Piping Isometric ({((ScBaseObject)piping).Name})";
+                if (piping.IsOpenPipe) pgDescr8 = $"{piping.Name} - Open Vent Piping Isometric";
+                else pgDescr8 = $"{name0} - Piping Isometric ({piping.Name})";
 
                 if (bFirstTime)
                 {
@@ -273,8 +273,8 @@ namespace calnoVio.Report
                         double footerWidth = item.Item3 * 96;
 
                         string pgDescr8;
-                        if (piping.IsOpenPipe) pgDescr8 = $"{((ScBaseObject)piping).Name} - Open Vent Piping Isometric";
-                        else pgDescr8 = $"{name0} - Piping Isometric ({((ScBaseObject)piping).Name})";
+                        if (piping.IsOpenPipe) pgDescr8 = $"{piping.Name} - Open Vent Piping Isometric";
+                        else pgDescr8 = $"{name0} - Piping Isometric ({piping.Name})";
 
                         if (bFirstTime)
                         {

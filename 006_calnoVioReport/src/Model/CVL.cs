@@ -352,7 +352,7 @@ namespace calnoVio.Report.Model
                 // that is looked up.
                 return this.db.GetBool(string.Format("{0}.cvl.i.isspare", new object[1]
                 {
-          (object) this.Name
+          this.Name
                 }), false);
             }
         }

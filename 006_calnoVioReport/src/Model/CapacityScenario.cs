@@ -75,7 +75,7 @@ namespace calnoVio.Report.Model
         /// </summary>
         public void GetModelProperty(string name,string pipeModel)
         {
-            string percName = string.Format("{0}.scenario.{1}.o.zfrac", (object)base.Name, (object)PipeModel);
+            string percName = string.Format("{0}.scenario.{1}.o.zfrac", base.Name, PipeModel);
             db.TryGetVarEntryVal(percName, out percentLayoutSolved);
             
             // Indexes 0 to 5 are the stored objective flags; CheckPropertyExists maps each to a

@@ -646,7 +646,7 @@ namespace calnoVio.Report.Model {
         public double HeatRatioVal {
             get {
                 if (heatRatioVal == -1) {
-                    heatRatioVal = (double)db.GetVal(string.Format("{0}.strm.o.gamai", Name), double.NaN);
+                    heatRatioVal = db.GetVal(string.Format("{0}.strm.o.gamai", Name), double.NaN);
                 }
                 return heatRatioVal;
             }

@@ -142,11 +142,10 @@ namespace calnoVio.Report.Model
                     foreach (var scG in ScenarioGroupList)
                     {
                         // The Contains check stops a group's main scenario from being added twice
-                        // when it was also added as an ungrouped simple scenario. The cast throws
-                        // if MainSc is not a ScenarioSimple.
-                        if (scG.MainSc != null && !allSimpleScenarioList.Contains((ScenarioSimple)scG.MainSc))
+                        // when it was also added as an ungrouped simple scenario.
+                        if (scG.MainSc != null && !allSimpleScenarioList.Contains(scG.MainSc))
                         {
-                            allSimpleScenarioList.Add((ScenarioSimple)scG.MainSc);
+                            allSimpleScenarioList.Add(scG.MainSc);
                         }
                     }
 

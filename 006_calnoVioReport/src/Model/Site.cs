@@ -29,7 +29,7 @@ namespace calnoVio.Report.Model
 		{
 			// The letter is an offset from 'A', so 0 gives "A" and 3 gives "D". No range is
 			// enforced, so 6 gives "G" and -1 gives "@".
-			StabilityLetter = ((char)((int)'A' + StabilityClassNumber)).ToString();
+			StabilityLetter = ((char)('A' + StabilityClassNumber)).ToString();
 			// Wind speed is floored at 0.01 in SI units, so zero or negative readings become 0.01.
 			// WindSpeed must already be set here or this check throws.
 			if (WindSpeed.SiVal < 0.01)

@@ -62,7 +62,7 @@ namespace calnoVio.Report.Tools
             var fontSize = minFontSize;
 
             //Preserve space for "..." at end
-            var idx = glyph.CharacterToGlyphMap[(int)'.'];
+            var idx = glyph.CharacterToGlyphMap['.'];
             // Width reserved for "..." is three dot advances. Advance widths are in em units, so
             // with 0.28 em at size 10 it is 8.4.
             var width = glyph.AdvanceWidths[idx] * fontSize * 3;
@@ -80,7 +80,7 @@ namespace calnoVio.Report.Tools
             var sb = new StringBuilder(text.Length);
             for (var i = 0; i < text.Length; i++)
             {
-                if (!glyph.CharacterToGlyphMap.TryGetValue((int)text[i], out idx))
+                if (!glyph.CharacterToGlyphMap.TryGetValue(text[i], out idx))
                 {
                     sb.Append(text[i]);
                     continue;

@@ -171,7 +171,7 @@ namespace calnoVio.Report.Model.Methods
         {
             // The template name must match GetDocName so the placeholders wired below exist in the
             // loaded section.
-            var section = (Section)XamlHelper.Load<Section>("Calculations.CalcVesselJacketSection");
+            var section = XamlHelper.Load<Section>("Calculations.CalcVesselJacketSection");
 
             WireSection(section);
 

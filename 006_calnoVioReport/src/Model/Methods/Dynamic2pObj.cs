@@ -132,7 +132,7 @@ namespace calnoVio.Report.Model.Methods
 					//For multiple pipes - Add information from the pipings having flow only 
 					//First Flow before Maximum Pressure Flow
 					Table firstTable = section.Blocks.FirstBlock as Table;
-					ObjectHelper.WireObject(firstTable, this as Dynamic2pObj);
+					ObjectHelper.WireObject(firstTable, this);
 
 					//Clone the max table
 					Table maxTable = firstTable.NextBlock as Table;

@@ -68,7 +68,7 @@ namespace calnoVio.Report.Model.Methods {
             // entries.
             for (int i = 0; i < Mixture.Count; i++) {
                 var dict = new Dictionary<string, string>();
-                dict.Add("@Name", Mixture.Names[i] as string);
+                dict.Add("@Name", Mixture.Names[i]);
                 dict.Add("@Mw", Mixture.MwList[i].ToString("0.00"));
                 FillExtraStreamData(dict, i, Mixture.MwList[i]);                  // fill in the rest columns
 
@@ -142,7 +142,7 @@ namespace calnoVio.Report.Model.Methods {
 
                     TableRow tr;
                     if (trs.Count == 0) {
-                        dict.Add("@Node", ((ScBaseObject)seg).Name);
+                        dict.Add("@Node", seg.Name);
                         tr = XamlReader.Parse(r0_xaml) as TableRow;
                     }
                     else {

@@ -188,7 +188,7 @@ namespace calnoVio.Report.Model.Others
      
             sec.WireDict(dict);
             // After the dictionary, the section is also wired from this object's attributes.
-            sec.WireObject(this as FragmentTrajectory);
+            sec.WireObject(this);
         }
 
         public override void GetPageValues(Dictionary<string, string> dict)
