@@ -2,7 +2,7 @@ namespace calnoVio.Report
 {
     /// <summary>
     /// Chart flags for ReportArgs.HasGraph(model, flag): one bit of a model's graph option word per
-    /// chart, numbered per model in the order BuildChart (Worker.3) draws them. A name shared by
+    /// chart, numbered per model in the order BuildChart (Worker.Charts.cs) draws them. A name shared by
     /// several models has the same bit in each of them.
     /// </summary>
     public static class GraphType
