@@ -598,7 +598,7 @@ namespace calnoVio.Report.Model
             {
                 var v1 = vesselList[0];
                 var system = new ScSystem();
-                MakeSystem2(vesselList, v1, system); //this moves all linked Vessels from vesselList to system
+                AddLinkedVessels(vesselList, v1, system); //this moves all linked Vessels from vesselList to system
                 systemList.Add(system);
             }
             return systemList;
@@ -608,18 +608,18 @@ namespace calnoVio.Report.Model
         /// Walks vessels linked through relief devices recursively; the Contains check stops cycles
         /// so a vessel reached twice is added only once.
         /// </summary>
-        private static void MakeSystem2(List<Vessel> vesselList, Vessel vessel4, ScSystem system)
+        private static void AddLinkedVessels(List<Vessel> vesselList, Vessel vessel, ScSystem system)
         {
-            if (system.VesselList.Contains(vessel4))
+            if (system.VesselList.Contains(vessel))
             {
                 return;
             }
 
             // Moves the vessel out of the work list so MakeSystem does not start another system
             // from it.
-            vesselList.Remove(vessel4);
-            system.VesselList.Add(vessel4);
-            foreach (Piping piping in vessel4.PidLinks)
+            vesselList.Remove(vessel);
+            system.VesselList.Add(vessel);
+            foreach (Piping piping in vessel.PidLinks)
             {
                 if (!system.PipingList.Contains(piping))
                 {
@@ -628,13 +628,13 @@ namespace calnoVio.Report.Model
             }
 
             // Vessels are linked when a relief device on this vessel also protects them.
-            foreach (IReliefDevice rd in vessel4.AllDeviceList)
+            foreach (IReliefDevice rd in vessel.AllDeviceList)
             {
                 foreach (Vessel sourceV in rd.ProtectedEquip)
                 {
-                    if (sourceV != vessel4)
+                    if (sourceV != vessel)
                     {
-                        MakeSystem2(vesselList, sourceV, system);
+                        AddLinkedVessels(vesselList, sourceV, system);
                     }
                 }
             }
