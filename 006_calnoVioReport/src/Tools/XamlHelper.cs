@@ -202,7 +202,7 @@ namespace calnoVio.Report.Tools
             DocumentWalker walker = new DocumentWalker();
 
             walker.Tag = new GetElementByNameTag { Name = name };
-            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisited);
+            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisitedByName);
             // The handler returns true on a match, and the walk is expected to stop at that point,
             // so the result holds the first match in walk order.
             walker.Walk(flowDoc);
@@ -223,7 +223,7 @@ namespace calnoVio.Report.Tools
             DocumentWalker walker = new DocumentWalker();
 
             walker.Tag = new GetElementByNameTypeTag { Name = name, Type=typeof(T) };
-            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisited2);
+            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisitedByNameType);
             walker.Walk(flowDoc);
             var tag = walker.Tag as GetElementByNameTypeTag;
             if (tag != null)
@@ -241,7 +241,7 @@ namespace calnoVio.Report.Tools
             DocumentWalker walker = new DocumentWalker();
 
             walker.Tag = new GetElementByNameTypeTag { Name = name, Type = typeof(T)};
-            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisited2);
+            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisitedByNameType);
             walker.TraverseBlock(block);
             var tag = walker.Tag as GetElementByNameTypeTag;
             if (tag != null)
@@ -256,7 +256,7 @@ namespace calnoVio.Report.Tools
             DocumentWalker walker = new DocumentWalker();
 
             walker.Tag = new GetElementByNameTypeTag { Name = name, Type = typeof(T) };
-            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisited2);
+            walker.ElementVisited += new ElementVisitedEventHandler(walker_ElementVisitedByNameType);
             walker.TraverseTableRowGroup(trg);
             var tag = walker.Tag as GetElementByNameTypeTag;
             if (tag != null)
@@ -344,7 +344,7 @@ namespace calnoVio.Report.Tools
             return null;
         }
 
-        private static bool walker_ElementVisited(DocumentWalker sender, object visitedObject)
+        private static bool walker_ElementVisitedByName(DocumentWalker sender, object visitedObject)
         {
             if (!(sender.Tag is GetElementByNameTag))
             {
@@ -360,7 +360,7 @@ namespace calnoVio.Report.Tools
             return false;
         }
  
-        private static bool walker_ElementVisited2(DocumentWalker sender, object visitedObject)
+        private static bool walker_ElementVisitedByNameType(DocumentWalker sender, object visitedObject)
         {
             if (!(sender.Tag is GetElementByNameTypeTag))
             {
