@@ -53,7 +53,7 @@ namespace calnoVio.Report
                     // repeats. Only Contains is used on it.
                     checkResults.Add(mainDevice);
 
-                    string name0 = GetDeviceName(piping);
+                    string deviceName = GetDeviceName(piping);
                     if (!isDup && !piping.IsOpenPipe && !piping.IsHeader)
                     {
                         if (piping.PRV != null)
@@ -77,8 +77,8 @@ namespace calnoVio.Report
                             docPaginator = helper2.GenerateReport(args.ReportMethod == ReportMethodEnum.ReliefDevice);
                         }
 
-                        string pgDescr2 = $"{name0} - Mechanical Data";
-                        pm.AddPageByType(name0, PageWrapperType.ReliefDevice, new PageWrapper(docPaginator, pgDescr2, PageWrapperType.ReliefDevice));
+                        string pgDescr2 = $"{deviceName} - Mechanical Data";
+                        pm.AddPageByType(deviceName, PageWrapperType.ReliefDevice, new PageWrapper(docPaginator, pgDescr2, PageWrapperType.ReliefDevice));
 
                         PRVChartHelper chartHelper = new PRVChartHelper();
                         var blockList = new List<Block>();
@@ -103,8 +103,8 @@ namespace calnoVio.Report
                                 docOutput.Blocks.Add(block);
                             }
 
-                            string pgDescrG = $"{name0} - PRV Graph";
-                            pm.AddPageByType(name0, PageWrapperType.ReliefDevice, new PageWrapper(((IDocumentPaginatorSource)docOutput).DocumentPaginator, pgDescrG, PageWrapperType.ReliefDevice));
+                            string pgDescrG = $"{deviceName} - PRV Graph";
+                            pm.AddPageByType(deviceName, PageWrapperType.ReliefDevice, new PageWrapper(((IDocumentPaginatorSource)docOutput).DocumentPaginator, pgDescrG, PageWrapperType.ReliefDevice));
                         }
                     }
 
@@ -112,15 +112,15 @@ namespace calnoVio.Report
                     docPaginator = helper3.GenerateReport();
                     string pgDescr1;
                     if (piping.IsOpenPipe) pgDescr1 = $"{piping.Name} - Open Vent Piping Layout Table";
-                    else pgDescr1 = $"{name0} - Piping Layout Table ({piping.Name})";
+                    else pgDescr1 = $"{deviceName} - Piping Layout Table ({piping.Name})";
 
                     // The layout table is the one page added for every piping with a relief
                     // device, including open pipes, headers and duplicates. It uses landscape A4.
-                    pm.AddPageByType(name0, PageWrapperType.ReliefDevice, new PageWrapper(docPaginator, Constants.A4_Horz_Size, Constants.Margin_1, pgDescr1, PageWrapperType.ReliefDevice));
+                    pm.AddPageByType(deviceName, PageWrapperType.ReliefDevice, new PageWrapper(docPaginator, Constants.A4_Horz_Size, Constants.Margin_1, pgDescr1, PageWrapperType.ReliefDevice));
 
                     if (args.ReportTypes.HasFlag(ReportTypeEnum.VisioPid))
                     {
-                        ProcessVisioPID(mainDevice, piping, name0, isDup, pm, docPaginator);
+                        ProcessVisioPID(mainDevice, piping, deviceName, isDup, pm, docPaginator);
                     }
 
                     // Spare pipings, duplicates and devices with no scenario pairs get no relief
@@ -129,10 +129,10 @@ namespace calnoVio.Report
                     {
                         var helper4 = new DeviceSummaryHelperIII(piping);
 
-                        string description = $"{name0} - Relief Flow Summary";
+                        string description = $"{deviceName} - Relief Flow Summary";
                         var docPaginator2 = helper4.GenerateReport(pm, mainDevice, description);
 
-                        // This page is keyed by the device name, while the other pages use name0,
+                        // This page is keyed by the device name, while the other pages use deviceName,
                         // which can carry the "[SPARE]" suffix.
                         pm.AddPageByType(mainDevice.Name, PageWrapperType.ReliefDevice, new PageWrapper(docPaginator2, description, PageWrapperType.ReliefDevice));
                     }
@@ -152,17 +152,17 @@ namespace calnoVio.Report
         /// </summary>
         private string GetDeviceName(Piping piping)
         {
-            string name0 = string.Empty;
-            if (piping.IsSpare) name0 = string.Format("[SPARE]");
+            string deviceName = string.Empty;
+            if (piping.IsSpare) deviceName = string.Format("[SPARE]");
             try
             {
-                name0 = $"{piping.ReliefDevice.Name}{name0}";
+                deviceName = $"{piping.ReliefDevice.Name}{deviceName}";
             }
             catch (Exception e1)
             {
                 try
                 {
-                    name0 = $"{piping.CVL.Name}{name0}";
+                    deviceName = $"{piping.CVL.Name}{deviceName}";
                 }
                 catch (Exception e2)
                 {
@@ -172,27 +172,27 @@ namespace calnoVio.Report
                 string msg1 = e1.Message;
             }
 
-            return name0;
+            return deviceName;
 
         }
 
-        private void ProcessVisioPID(IReliefDevice mainDevice, Piping piping, string name0, bool isDup, PageManager pm, DocumentPaginator docPaginator)
+        private void ProcessVisioPID(IReliefDevice mainDevice, Piping piping, string deviceName, bool isDup, PageManager pm, DocumentPaginator docPaginator)
         {
-            // The passed-in name0 is ignored and rebuilt with the same rules as GetDeviceName.
-            name0 = string.Empty;
+            // The passed-in deviceName is ignored and rebuilt with the same rules as GetDeviceName.
+            deviceName = string.Empty;
             if (piping.IsSpare)
             {
-                name0 = string.Format("[SPARE]");
+                deviceName = string.Format("[SPARE]");
             }
             try
             {
-                name0 = $"{piping.ReliefDevice.Name}{name0}";
+                deviceName = $"{piping.ReliefDevice.Name}{deviceName}";
             }
             catch (Exception e1)
             {
                 try
                 {
-                    name0 = $"{piping.CVL.Name}{name0}";
+                    deviceName = $"{piping.CVL.Name}{deviceName}";
                 }
                 catch (Exception e2)
                 {
@@ -219,14 +219,14 @@ namespace calnoVio.Report
 
                 string pgDescr8;
                 if (piping.IsOpenPipe) pgDescr8 = $"{piping.Name} - Open Vent Piping Isometric";
-                else pgDescr8 = $"{name0} - Piping Isometric ({piping.Name})";
+                else pgDescr8 = $"{deviceName} - Piping Isometric ({piping.Name})";
 
                 if (bFirstTime)
                 {
                     pgDescr8 += $" - {count++}";
                 }
 
-                pm.AddPageByType(name0, PageWrapperType.ReliefDevice, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
+                pm.AddPageByType(deviceName, PageWrapperType.ReliefDevice, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
 
             }
         }
@@ -248,16 +248,16 @@ namespace calnoVio.Report
                 {
                     checkResults.Add(mainDevice);
 
-                    string name0;
+                    string deviceName;
                     if (piping.IsSpare)
                     {
                         // Unlike GetDeviceName, there is no CVL fallback here. The relief device
                         // was already checked for null above.
-                        name0 = $"{piping.ReliefDevice.Name}[SPARE]";
+                        deviceName = $"{piping.ReliefDevice.Name}[SPARE]";
                     }
                     else
                     {
-                        name0 = piping.ReliefDevice.Name;
+                        deviceName = piping.ReliefDevice.Name;
                     }
 
                     PidGraphHelper helper = new PidGraphHelper(piping);
@@ -274,14 +274,14 @@ namespace calnoVio.Report
 
                         string pgDescr8;
                         if (piping.IsOpenPipe) pgDescr8 = $"{piping.Name} - Open Vent Piping Isometric";
-                        else pgDescr8 = $"{name0} - Piping Isometric ({piping.Name})";
+                        else pgDescr8 = $"{deviceName} - Piping Isometric ({piping.Name})";
 
                         if (bFirstTime)
                         {
                             pgDescr8 += $" - {count++}";
                         }
 
-                        pm.AddPage(name0, PageWrapperType.VisionPID, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
+                        pm.AddPage(deviceName, PageWrapperType.VisionPID, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
                     }
                 }
             }
