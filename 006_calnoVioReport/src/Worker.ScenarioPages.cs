@@ -369,10 +369,10 @@ namespace calnoVio.Report
                 ChartConstants.bUserNotified = false;
                 ChartConstants.bUserContinue = true;
                 //
-                Piping pipings = sc.Piping;
+                Piping piping = sc.Piping;
 
 
-                BuildChart(blockList, scName, scModel, pipings);
+                BuildChart(blockList, scName, scModel, piping);
 
             }
             catch (Exception ex)
@@ -395,8 +395,8 @@ namespace calnoVio.Report
                 ChartConstants.bUserContinue = true;
 
                 string scModelName = scModel.ModelKey;
-                Piping pipings = sc.Piping;
-                BuildChart(blockList, scName, scModelName, pipings);
+                Piping piping = sc.Piping;
+                BuildChart(blockList, scName, scModelName, piping);
 
             }
             catch(Exception ex)
