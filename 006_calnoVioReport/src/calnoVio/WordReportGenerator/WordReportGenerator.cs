@@ -57,7 +57,7 @@ namespace calnoVio.WordReportGenerator
         /// The fixed tags added before the scan have startLocation 0, so they sort after every
         /// scanned tag.
         /// </summary>
-        public class myComparer : IComparer
+        public class DescendingStartLocationComparer : IComparer
         {
             int IComparer.Compare(Object xx, Object yy)
             {
@@ -855,7 +855,7 @@ namespace calnoVio.WordReportGenerator
                 _tagsList.Add(ele);
             }
 
-            _tagsList.Sort(new myComparer());
+            _tagsList.Sort(new DescendingStartLocationComparer());
 
             doc.Close(false);
         }
