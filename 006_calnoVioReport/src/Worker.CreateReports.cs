@@ -157,7 +157,7 @@ namespace calnoVio.Report
                         if (lstPSFlowPages.Count > 0)
                         {
                             docPaginator = lstPSFlowPages[0].Item1;
-                            pageWrapperList.Add(new PageWrapper(docPaginator, "Process Safety Flow Diagram", 16, -1));
+                            pageWrapperList.Add(new PageWrapper(docPaginator, "Process Safety Flow Diagram", TableOfContentsHelper.PSOD_Diagram, -1));
                         }
                         #endregion
                     }
@@ -513,7 +513,7 @@ namespace calnoVio.Report
                         foreach (Vessel v in ProjectHelper.Project.VesselList)
                         {
                             docPaginator = new EquipSummaryHelper(v.Name).GenerateReport(pageWrapperList, v, v.Name, 1);
-                            pageWrapperList.Add(new PageWrapper(docPaginator, v.Name, 1, -1));
+                            pageWrapperList.Add(new PageWrapper(docPaginator, v.Name, TableOfContentsHelper.Equipment_Summary, -1));
                         }
                         break;
                     case 8: // relief device summary
@@ -541,13 +541,13 @@ namespace calnoVio.Report
                                 {
                                     string titleKey = title + " - Mechanical Data";
                                     docPaginator = new DeviceSummaryHelper(titleKey, pi).GenerateReport(false);
-                                    pageWrapperList.Add(new PageWrapper(docPaginator, titleKey, 4, -1));
+                                    pageWrapperList.Add(new PageWrapper(docPaginator, titleKey, TableOfContentsHelper.Relief_Device_Summary, -1));
                                 }
                                 if (showPRV || pi.IsOpenPipe)
                                 {
                                     string titleKey = string.Format("{0} - Piping Layout Table ({1})", title, pi.Name);
                                     docPaginator = new DeviceSummaryHelperII(titleKey, pi).GenerateReport();
-                                    pageWrapperList.Add(new PageWrapper(docPaginator, Constants.A4_Horz_Size, Constants.Margin_1, titleKey, 7, -1));
+                                    pageWrapperList.Add(new PageWrapper(docPaginator, Constants.A4_Horz_Size, Constants.Margin_1, titleKey, TableOfContentsHelper.Piping_Layout, -1));
                                 }
 
                                 if (bShowPSO)
@@ -562,7 +562,7 @@ namespace calnoVio.Report
                         break;
                     case 21: // scenario rationale
                         docPaginator = new OverpressureScenarioScBasedHelper().GenerateReport("Scenario Rationale Report", 6, ref pageWrapperList);
-                        pageWrapperList.Add(new PageWrapper(docPaginator, "Scenario Rationale Report", 6, -1));
+                        pageWrapperList.Add(new PageWrapper(docPaginator, "Scenario Rationale Report", TableOfContentsHelper.Scenario_Rationale, -1));
                         break;
                     case 22: // calculations
                         CreateObjectBasedCalcPages(pageWrapperList);
@@ -655,7 +655,7 @@ namespace calnoVio.Report
                         foreach (Block b in lstBlocks)
                             fullMixtureDoc.Blocks.Add(b);
 
-                        pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)fullMixtureDoc).DocumentPaginator, "Mixture", 9, -1));
+                        pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)fullMixtureDoc).DocumentPaginator, "Mixture", TableOfContentsHelper.Mixture, -1));
 
                         break;
                     case 12: // reactions
@@ -715,7 +715,7 @@ namespace calnoVio.Report
                                 foreach (Block b in lstBlocks)
                                     fullMixtureDoc.Blocks.Add(b);
 
-                                pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)fullMixtureDoc).DocumentPaginator, "Mixture", 9, -1));
+                                pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)fullMixtureDoc).DocumentPaginator, "Mixture", TableOfContentsHelper.Mixture, -1));
                             }
 
                             foreach (Reaction c in ProjectHelper.ReactionList)
@@ -804,7 +804,7 @@ namespace calnoVio.Report
                     {
                         if (args.SpecInFull)
                         {
-                            pageWrapperList.Add(new PageWrapper(docPaginator, prv.Name, 15, -1));
+                            pageWrapperList.Add(new PageWrapper(docPaginator, prv.Name, TableOfContentsHelper.Spec_Sheet, -1));
                         }
                         else
                         {
@@ -820,7 +820,7 @@ namespace calnoVio.Report
                     docPaginator = new RuptureDiskSpecSheetHelper(rd).GenerateReport();
                     if (args.SpecInFull)
                     {
-                        pageWrapperList.Add(new PageWrapper(docPaginator, rd.Name, 15, -1));
+                        pageWrapperList.Add(new PageWrapper(docPaginator, rd.Name, TableOfContentsHelper.Spec_Sheet, -1));
                     }
                     else
                     {
@@ -836,7 +836,7 @@ namespace calnoVio.Report
             foreach (Vessel v in system.VesselList)
             {
                 docPaginator = new EquipSummaryHelper(v.Name).GenerateReport(pageWrapperList, v, v.Name, 1);
-                pageWrapperList.Add(new PageWrapper(docPaginator, v.Name, 1, -1));
+                pageWrapperList.Add(new PageWrapper(docPaginator, v.Name, TableOfContentsHelper.Equipment_Summary, -1));
             }
         }
 
@@ -872,7 +872,7 @@ namespace calnoVio.Report
                 sb.Append("[NO RELIEF DEVICE]");
             }
             DocumentPaginator docPaginator = new OverpressureScenarioHelper(system).GenerateReport(sb, 2, ref pageWrapperList);
-            pageWrapperList.Add(new PageWrapper(docPaginator, sb.ToString(), 2, -1));
+            pageWrapperList.Add(new PageWrapper(docPaginator, sb.ToString(), TableOfContentsHelper.Overpressure_Scenario_Report, -1));
         }
 
         #endregion Overpressure and Equipment report

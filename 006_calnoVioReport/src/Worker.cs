@@ -95,7 +95,7 @@ namespace calnoVio.Report
                     strHeader += " - " + counter++;
                 }
 
-                lst.Add(new PageWrapper(dp, new Size(dW, dH), Constants.Margin_Half, strHeader, 4));
+                lst.Add(new PageWrapper(dp, new Size(dW, dH), Constants.Margin_Half, strHeader, TableOfContentsHelper.Relief_Device_Summary));
             }
             return lst;
         }
@@ -306,7 +306,7 @@ namespace calnoVio.Report
                         {
                             EquipSummaryHelper equipHelper = new EquipSummaryHelper(vessel.Name);
                             tempDp = equipHelper.GenerateReport(pageWrapperList, vessel, vessel.Name, 1);
-                            this.pageWrapperList.Add(new PageWrapper(tempDp, vessel.Name, 1));
+                            this.pageWrapperList.Add(new PageWrapper(tempDp, vessel.Name, TableOfContentsHelper.Equipment_Summary));
                         }
                         break;
                     case 5:
@@ -328,7 +328,7 @@ namespace calnoVio.Report
 								// Diagram.
 								DocumentPaginator dp = tupPage_W_H_List[0].Item1;
 
-								this.pageWrapperList.Add(new PageWrapper(dp, strHeader, 20));
+								this.pageWrapperList.Add(new PageWrapper(dp, strHeader, TableOfContentsHelper.PFD_Diagram));
 							}
 						}
                         break;
@@ -382,7 +382,7 @@ namespace calnoVio.Report
                                         ISS = new DeviceSummaryHelper("", piping);
                                         tempDp = ISS.GenerateReport(false);
                                         string strHeader = deviceStr + " - Mechanical Data";
-                                        this.pageWrapperList.Add(new PageWrapper(tempDp, strHeader, 4));
+                                        this.pageWrapperList.Add(new PageWrapper(tempDp, strHeader, TableOfContentsHelper.Relief_Device_Summary));
 
                                         //prv chart
                                         PRVChartHelper pcHelper = new PRVChartHelper();
@@ -408,7 +408,7 @@ namespace calnoVio.Report
                                                 document.Blocks.Add(b);
                                             }
                                             strHeader = deviceStr + " - PRV Graph";
-                                            this.pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)document).DocumentPaginator, strHeader, 4));
+                                            this.pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)document).DocumentPaginator, strHeader, TableOfContentsHelper.Relief_Device_Summary));
                                         }
                                     }
 
@@ -419,7 +419,7 @@ namespace calnoVio.Report
                                         DeviceSummaryHelperII layoutHelper = new DeviceSummaryHelperII("", piping); //Piping Section Table
                                         tempDp = layoutHelper.GenerateReport();
                                         string strHeader = string.Format("{0} - Piping Layout Table ({1})", deviceStr, piping.Name);
-                                        this.pageWrapperList.Add(new PageWrapper(tempDp, Constants.A4_Horz_Size, Constants.Margin_1, strHeader, 4));
+                                        this.pageWrapperList.Add(new PageWrapper(tempDp, Constants.A4_Horz_Size, Constants.Margin_1, strHeader, TableOfContentsHelper.Relief_Device_Summary));
                                     }
 
                                     if (hasMass)
@@ -436,7 +436,7 @@ namespace calnoVio.Report
                                     CVLHelper CVLH = new CVLHelper("", piping);
                                     tempDp = CVLH.GenerateReport();
                                     string strHeader = deviceStr + " - Mechanical Data";
-                                    this.pageWrapperList.Add(new PageWrapper(tempDp, strHeader, 4));
+                                    this.pageWrapperList.Add(new PageWrapper(tempDp, strHeader, TableOfContentsHelper.Relief_Device_Summary));
                                     if (hasMass && !hasRD)
                                     {
                                         foreach (PageWrapper pageWrapper in GenerateVisioPidPages(piping))
@@ -472,7 +472,7 @@ namespace calnoVio.Report
 					case 21:
 						OverpressureScenarioScBasedHelper OSBH = new OverpressureScenarioScBasedHelper();
 						tempDp = OSBH.GenerateReport("Scenario Rationale Report", 6, ref this.pageWrapperList);
-						this.pageWrapperList.Add(new PageWrapper(tempDp, "Scenario Rationale Report", 6));
+						this.pageWrapperList.Add(new PageWrapper(tempDp, "Scenario Rationale Report", TableOfContentsHelper.Scenario_Rationale));
 						break;
                     case 22:
                         CreateObjectBasedCalcPages(this.pageWrapperList);
@@ -564,7 +564,7 @@ namespace calnoVio.Report
 							{
 								document.Blocks.Add(b);
 							}
-							this.pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)document).DocumentPaginator, "Mixture", 9));
+							this.pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)document).DocumentPaginator, "Mixture", TableOfContentsHelper.Mixture));
 						}
                         catch (Exception exMCH)
                         {
@@ -625,7 +625,7 @@ namespace calnoVio.Report
 								{
 									document.Blocks.Add(b);
 								}
-								this.pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)document).DocumentPaginator, "Mixture", 9));
+								this.pageWrapperList.Add(new PageWrapper(((IDocumentPaginatorSource)document).DocumentPaginator, "Mixture", TableOfContentsHelper.Mixture));
 							}
 							// Reaction pages are produced whether or not section 11 was selected.
 							foreach (Reaction reaction in ProjectHelper.ReactionList)
