@@ -45,7 +45,7 @@ namespace calnoVio.Report
             int colCount = table.Columns.Count;
             // The remaining columns share 6.4 inches at 96 pixels per inch. Example: 4 columns
             // gives 6.4 / 4 * 96 = 153.6 px each.
-            double width = (6.4 / colCount) * 96;
+            double width = (6.4 / colCount) * Common.Constants.INCH_TO_96_DPI;
             foreach (TableColumn tc in table.Columns)
             {
                 tc.Width = new GridLength(width, GridUnitType.Pixel);

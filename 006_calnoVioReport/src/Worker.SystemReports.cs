@@ -214,8 +214,8 @@ namespace calnoVio.Report
                 DocumentPaginator paginator = item.Item1;
                 // The Item2 and Item3 values are treated as inches and converted at 96 units per
                 // inch.
-                double headerWidth = item.Item2 * 96;
-                double footerWidth = item.Item3 * 96;
+                double pageWidth = item.Item2 * Constants.INCH_TO_96_DPI;
+                double pageHeight = item.Item3 * Constants.INCH_TO_96_DPI;
 
                 string pgDescr8;
                 if (piping.IsOpenPipe) pgDescr8 = $"{piping.Name} - Open Vent Piping Isometric";
@@ -226,7 +226,7 @@ namespace calnoVio.Report
                     pgDescr8 += $" - {count++}";
                 }
 
-                pm.AddPageByType(deviceName, PageWrapperType.ReliefDevice, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
+                pm.AddPageByType(deviceName, PageWrapperType.ReliefDevice, new PageWrapper(paginator, new Size(pageWidth, pageHeight), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
 
             }
         }
@@ -269,8 +269,8 @@ namespace calnoVio.Report
                     foreach (var item in dList)
                     {
                         DocumentPaginator paginator = item.Item1;
-                        double headerWidth = item.Item2 * 96;
-                        double footerWidth = item.Item3 * 96;
+                        double pageWidth = item.Item2 * Constants.INCH_TO_96_DPI;
+                        double pageHeight = item.Item3 * Constants.INCH_TO_96_DPI;
 
                         string pgDescr8;
                         if (piping.IsOpenPipe) pgDescr8 = $"{piping.Name} - Open Vent Piping Isometric";
@@ -281,7 +281,7 @@ namespace calnoVio.Report
                             pgDescr8 += $" - {count++}";
                         }
 
-                        pm.AddPage(deviceName, PageWrapperType.VisionPID, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
+                        pm.AddPage(deviceName, PageWrapperType.VisionPID, new PageWrapper(paginator, new Size(pageWidth, pageHeight), Constants.Margin_Half, pgDescr8, PageWrapperType.ReliefDevice));
                     }
                 }
             }
@@ -574,8 +574,8 @@ namespace calnoVio.Report
                     DocumentPaginator paginator = item.Item1;
                     // Item2 and Item3 are scaled by 96, the WPF device-independent units per inch.
                     // For example, 11.69 becomes about 1122 units.
-                    double headerWidth = item.Item2 * 96;
-                    double footerWidth = item.Item3 * 96;
+                    double pageWidth = item.Item2 * Constants.INCH_TO_96_DPI;
+                    double pageHeight = item.Item3 * Constants.INCH_TO_96_DPI;
 
                     string pgDescr;
                     pgDescr = $"";
@@ -584,7 +584,7 @@ namespace calnoVio.Report
                         pgDescr += $" - {count++}";
                     }
 
-                    pm.AddPage(pgDescr, PageWrapperType.VisionPID, new PageWrapper(paginator, new Size(headerWidth, footerWidth), Constants.Margin_Half, pgDescr, PageWrapperType.Calc));
+                    pm.AddPage(pgDescr, PageWrapperType.VisionPID, new PageWrapper(paginator, new Size(pageWidth, pageHeight), Constants.Margin_Half, pgDescr, PageWrapperType.Calc));
                 }
 
                 foreach (var item in pm.GetPages())

@@ -65,7 +65,7 @@ namespace calnoVio.Report
                 // The paginator reports page width and height in inches, and WPF lays out in
                 // device-independent units of 1/96 inch, so an 11 x 8.5 inch sheet becomes 1056 x
                 // 816 units.
-                double dW = tupPage_W_H.Item2 * 96, dH = tupPage_W_H.Item3 * 96;
+                double dW = tupPage_W_H.Item2 * Constants.INCH_TO_96_DPI, dH = tupPage_W_H.Item3 * Constants.INCH_TO_96_DPI;
                 string strHeader;
                 // A control valve takes precedence over the relief device in the header. For an
                 // open vent pipe only the piping name is used, whichever device is present.
