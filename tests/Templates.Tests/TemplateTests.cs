@@ -9,9 +9,9 @@ using Xunit;
 namespace Templates.Tests
 {
     /// <summary>
-    /// The report pages of 006 start from XAML templates embedded as
+    /// The report pages of calnoVio.Report start from XAML templates embedded as
     /// "calnoVio.Report.Reports.&lt;name&gt;.xaml". WPF does not run here, so the templates are
-    /// read as XML from 006_calnoVioReport/templates, the folder the project embeds.
+    /// read as XML from calnoVio.Report/templates, the folder the project embeds.
     /// </summary>
     public class TemplateTests
     {
@@ -19,7 +19,7 @@ namespace Templates.Tests
 
         static string Root([System.Runtime.CompilerServices.CallerFilePath] string here = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "006_calnoVioReport"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "calnoVio.Report"));
         }
 
         static string Source()
@@ -55,7 +55,7 @@ namespace Templates.Tests
         [Fact]
         public void EveryTemplateTheCodeLoadsIsEmbeddedUnderItsName()
         {
-            var csproj = File.ReadAllText(Path.Combine(Root(), "006_calnoVioReport.csproj"));
+            var csproj = File.ReadAllText(Path.Combine(Root(), "calnoVio.Report.csproj"));
             Assert.Contains(@"<EmbeddedResource Include=""templates/*.xaml"" LogicalName=""calnoVio.Report.Reports.%(Filename)%(Extension)"" />", csproj);
             var requested = Requested();
             Assert.True(requested.Count > 100, "the scan found " + requested.Count + " template names");

@@ -1,7 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.Excel (no interop assembly is served, and Excel is a host
-// program): the application, workbooks, sheets, ranges and shapes that 009 calls, opening the
+// program): the application, workbooks, sheets, ranges and shapes that PHAReportGenerator calls, opening the
 // real .xlsx through ClosedXML. Indexes are one-based as in Excel; Cells[r, c] of a range is
-// relative to its top-left cell. The Interior interface is 009's own file, compiled in here.
+// relative to its top-left cell. The Interior interface is PHAReportGenerator's own file, compiled in here.
 using System;
 using System.Collections;
 using System.Collections.Generic;

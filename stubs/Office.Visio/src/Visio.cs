@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Office.Interop.Visio. Visio is a host program and is not served, so this plain
-// stand-in lets 014 run: only the members that 014 calls. Documents.Open reads a .vsdx package (a zip
+// stand-in lets VisioConverter run: only the members that it calls. Documents.Open reads a .vsdx package (a zip
 // with the pages as XML): its pages, their sizes, shapes and masters come from the package itself.
 // Page.Export writes a blank PNG of the size set through ApplicationSettings (96 pixels an inch).
 // Binary .vsd drawings are not read: Open throws for them, as for any file it cannot read.

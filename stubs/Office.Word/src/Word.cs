@@ -1,4 +1,4 @@
-// Stand-in for Microsoft Word automation (Word is not available here). It joins 006's Word
+// Stand-in for Microsoft Word automation (Word is not available here). It joins calnoVio.Report's Word
 // interop interfaces (compiled into this project) with classes that open, edit and save .docx
 // files through DocumentFormat.OpenXml: ranges over the text of the body, headers and footers,
 // find and replace, tables. Saving as PDF is not possible without Word and throws.

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.Spreadsheet (not served): the workbook, sheets, cells and ranges that
-// 009 calls, handing the work on to ClosedXML. Row and column indexes are zero-based as in the
+// PHAReportGenerator calls, handing the work on to ClosedXML. Row and column indexes are zero-based as in the
 // original API. ClosedXML has no custom functions: a formula it cannot evaluate shows its cached value.
 using System;
 using System.Collections;

@@ -20,7 +20,7 @@ namespace WinFormReport
 {
     /// <summary>
     /// The members MainForm's pieces and designer call: model and graph state, run buttons, file
-    /// checks, the audit run, the report runs into 006's Worker, and the designer-wired handlers.
+    /// checks, the audit run, the report runs into calnoVio.Report's Worker, and the designer-wired handlers.
     /// </summary>
     public partial class MainForm
     {
@@ -131,7 +131,7 @@ namespace WinFormReport
         private void cmbCompoundCountM2p_SelectedIndexChanged(object sender, EventArgs e) =>
             global::Helpers.Global.strSelNumCompoundsM2p = cmbCompoundCountM2p.Text;
 
-        /// <summary>The PRV lift charts of 006's Worker are drawn when these are checked.</summary>
+        /// <summary>The PRV lift charts of calnoVio.Report's Worker are drawn when these are checked.</summary>
         private void OverP_CheckedChanged(object sender, EventArgs e) =>
             global::Helpers.Global.bLiftvsOp = chkLiftVsOverp.Checked;
         private void BackP_CheckChanged(object sender, EventArgs e) =>
