@@ -237,29 +237,29 @@ namespace PHAReportGenerator
 			using (MemoryStream memoryStream = new MemoryStream())
 			{
 				int num3 = 1;
-				Document document2 = new Document();
-				PdfCopy pdfCopy = new PdfCopy(document2, memoryStream);
-				document2.Open();
-				ArrayList arrayList2 = new ArrayList();
-				arrayList2.Add(mergedPdf);
-				arrayList2.Add(PhaReportGenerator.tableOfContentsPdf);
+				Document mergeDocument = new Document();
+				PdfCopy pdfCopy = new PdfCopy(mergeDocument, memoryStream);
+				mergeDocument.Open();
+				ArrayList pdfFiles = new ArrayList();
+				pdfFiles.Add(mergedPdf);
+				pdfFiles.Add(PhaReportGenerator.tableOfContentsPdf);
 				foreach (PageCorrespondance pageCorrespondance8 in this._reportOptions.ReportOrder)
 				{
 					if (System.IO.File.Exists(pageCorrespondance8.FileName))
 					{
-						arrayList2.Add(pageCorrespondance8.FileName);
+						pdfFiles.Add(pageCorrespondance8.FileName);
 					}
 				}
-				arrayList2.Add(PhaReportGenerator.nodesPdf);
-				arrayList2.Add(PhaReportGenerator.userFilesPdf);
-				foreach (object obj in arrayList2)
+				pdfFiles.Add(PhaReportGenerator.nodesPdf);
+				pdfFiles.Add(PhaReportGenerator.userFilesPdf);
+				foreach (object obj in pdfFiles)
 				{
-					string text3 = (string)obj;
+					string pdfFile = (string)obj;
 					// Entries are skipped if the path is empty, the file does not exist, or the
 					// file does not end in .pdf, so the nodes and user files can be absent.
-					if (!(text3 == "") && System.IO.File.Exists(text3) && System.IO.Path.GetExtension(text3).ToLower() == ".pdf")
+					if (!(pdfFile == "") && System.IO.File.Exists(pdfFile) && System.IO.Path.GetExtension(pdfFile).ToLower() == ".pdf")
 					{
-						PdfReader reader = new PdfReader(text3);
+						PdfReader reader = new PdfReader(pdfFile);
 						int numberOfPages = reader.NumberOfPages;
 						num3 += reader.NumberOfPages;
 						PhaReportGenerator.userFilesPages += num3;
@@ -272,28 +272,28 @@ namespace PHAReportGenerator
 						}
 					}
 				}
-				document2.Close();
+				mergeDocument.Close();
 				System.IO.File.WriteAllBytes(mergedPdf, memoryStream.ToArray());
 			}
-			string text6 = System.IO.Path.GetTempFileName();
+			string linkedPdf = System.IO.Path.GetTempFileName();
 			PdfReader pdfReader2 = new PdfReader(System.IO.File.ReadAllBytes(mergedPdf));
-			Document document3 = new Document(new Rectangle(850f, 1100f));
+			Document linkedDocument = new Document(new Rectangle(850f, 1100f));
 			// This writer holds the final cover, the linked contents, and the merged body. It is
 			// also the writer that the shading and GotoLocalPage actions must belong to.
-			PdfWriter instance2 = PdfWriter.GetInstance(document3, new FileStream(text6, FileMode.Create));
+			PdfWriter instance2 = PdfWriter.GetInstance(linkedDocument, new FileStream(linkedPdf, FileMode.Create));
 			using (MemoryStream memoryStream2 = new MemoryStream())
 			{
 				using (new PdfStamper(pdfReader2, memoryStream2))
 				{
 					_ = pdfReader2.NumberOfPages;
-					document3.Open();
-					PdfReader pdfReader4 = new PdfReader(mergedPdf);
+					linkedDocument.Open();
+					PdfReader mergedReader = new PdfReader(mergedPdf);
 					Font font = FontFactory.GetFont("Calibri", 18f, Font.BOLD, BaseColor.Black);
 					System.Drawing.Font font3 = new System.Drawing.Font("Calibri", 18f);
 					Font font4 = FontFactory.GetFont("Verdana", 10f, 0, BaseColor.Blue);
-					this.AddCoverPage(document3);
-					document3.SetMargins(30f, 30f, 50f, 50f);
-					document3.NewPage();
+					this.AddCoverPage(linkedDocument);
+					linkedDocument.SetMargins(30f, 30f, 50f, 50f);
+					linkedDocument.NewPage();
 					Paragraph paragraph2 = new Paragraph();
 					paragraph2.SpacingBefore = 10f;
 					PdfPTable pdfPTable3 = new PdfPTable(2);
@@ -393,41 +393,41 @@ namespace PHAReportGenerator
 					pdfPTable4.AddCell(pdfPCell8);
 					paragraph2.Add(pdfPTable3);
 					paragraph2.Add(pdfPTable4);
-					document3.Add(paragraph2);
+					linkedDocument.Add(paragraph2);
 					// Each body page takes its own size and rotation before a new page is opened,
 					// so mixed page sizes are kept.
-					for (int i = 1; i < pdfReader4.NumberOfPages + 1; i++)
+					for (int i = 1; i < mergedReader.NumberOfPages + 1; i++)
 					{
-						document3.SetPageSize(pdfReader4.GetPageSizeWithRotation(i));
-						document3.NewPage();
+						linkedDocument.SetPageSize(mergedReader.GetPageSizeWithRotation(i));
+						linkedDocument.NewPage();
 						// A named destination is placed on the first body page, using the file
 						// path as its name.
 						if (i == 1)
 						{
 							Chunk chunk2 = new Chunk(" ");
 							chunk2.SetLocalDestination(mergedPdf);
-							document3.Add(chunk2);
+							linkedDocument.Add(chunk2);
 						}
-						PdfImportedPage importedPage2 = instance2.GetImportedPage(pdfReader4, i);
-						int pageRotation = pdfReader4.GetPageRotation(i);
+						PdfImportedPage importedPage2 = instance2.GetImportedPage(mergedReader, i);
+						int pageRotation = mergedReader.GetPageRotation(i);
 						PdfContentByte directContent = instance2.DirectContent;
-						calnoVio.PHAGlobal.Reporter.AddUnrotated(directContent, importedPage2, pdfReader4, i);
+						calnoVio.PHAGlobal.Reporter.AddUnrotated(directContent, importedPage2, mergedReader, i);
 					}
 				}
-				document3.Close();
+				linkedDocument.Close();
 			}
-			string text8 = Path.Combine(calnoVio.Base.Path.GetFolder(), "Report-" + Guid.NewGuid().ToString() + ".pdf");
-			PdfReader pdfReader3 = new PdfReader(text6);
+			string reportPdf = Path.Combine(calnoVio.Base.Path.GetFolder(), "Report-" + Guid.NewGuid().ToString() + ".pdf");
+			PdfReader linkedReader = new PdfReader(linkedPdf);
 			// The output document starts at the size of the first page. PdfCopy then keeps each
 			// page's own size.
-			Document document4 = new Document(pdfReader3.GetPageSizeWithRotation(1));
-			using (FileStream fileStream2 = new FileStream(text8, FileMode.Create))
+			Document reportDocument = new Document(linkedReader.GetPageSizeWithRotation(1));
+			using (FileStream fileStream2 = new FileStream(reportPdf, FileMode.Create))
 			{
-				PdfCopy pdfCopy2 = new PdfCopy(document4, fileStream2);
-				document4.Open();
-				for (int i = 0; i < pdfReader3.NumberOfPages; i++)
+				PdfCopy pdfCopy2 = new PdfCopy(reportDocument, fileStream2);
+				reportDocument.Open();
+				for (int i = 0; i < linkedReader.NumberOfPages; i++)
 				{
-					dynamic obj2 = pdfCopy2.GetImportedPage(pdfReader3, i + 1);
+					dynamic obj2 = pdfCopy2.GetImportedPage(linkedReader, i + 1);
 					pdfCopy2.AddPage(obj2);
 				}
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
@@ -450,15 +450,15 @@ namespace PHAReportGenerator
 				PdfAction gotoLocal = PdfAction.GotoLocalPage(1, destination, pdfCopy2);
 				// The bookmark tree has one root with three groups. The Nodes and User-defined
 				// files groups are always created, even when nothing goes into them.
-				PdfOutline parent = new PdfOutline(pdfCopy2.RootOutline, gotoLocal, title, true);
-				PdfOutline pdfOutline = new PdfOutline(parent, gotoLocal, "Project Information", true);
-				PdfOutline parent2 = new PdfOutline(parent, gotoLocal, "Nodes", true);
-				PdfOutline parent3 = new PdfOutline(parent, gotoLocal, "User-defined files", true);
+				PdfOutline reportOutline = new PdfOutline(pdfCopy2.RootOutline, gotoLocal, title, true);
+				PdfOutline projectInfoOutline = new PdfOutline(reportOutline, gotoLocal, "Project Information", true);
+				PdfOutline nodesOutline = new PdfOutline(reportOutline, gotoLocal, "Nodes", true);
+				PdfOutline userFilesOutline = new PdfOutline(reportOutline, gotoLocal, "User-defined files", true);
 				// These flags make sure each group dictionary is added to list only once. The
 				// dictionaries are only bookkeeping and are never written to the PDF.
-				bool flag = false;
-				bool flag2 = false;
-				bool flag3 = false;
+				bool nodesAdded = false;
+				bool userFilesAdded = false;
+				bool projectInfoAdded = false;
 				foreach (PageCorrespondance pageCorrespondance10 in arrayList)
 				{
 					Dictionary<string, object> item = new Dictionary<string, object>();
@@ -469,50 +469,50 @@ namespace PHAReportGenerator
 					if (tag == "team" || tag == "node")
 					{
 						list2.Add(item);
-						if (!flag)
+						if (!nodesAdded)
 						{
 							list.Add(dictionary2);
-							flag = true;
+							nodesAdded = true;
 						}
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
 						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
-						new PdfOutline(parent2, gotoLocal, pageCorrespondance10.Title, true);
+						new PdfOutline(nodesOutline, gotoLocal, pageCorrespondance10.Title, true);
 					}
 					else if (tag == "udf")
 					{
 						list3.Add(item);
-						if (!flag2)
+						if (!userFilesAdded)
 						{
 							list.Add(dictionary3);
-							flag2 = true;
+							userFilesAdded = true;
 						}
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
 						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
-						new PdfOutline(parent3, gotoLocal, pageCorrespondance10.Title, true);
+						new PdfOutline(userFilesOutline, gotoLocal, pageCorrespondance10.Title, true);
 					}
 					else if (tag == "projectinfo")
 					{
 						list4.Add(item);
-						if (!flag3)
+						if (!projectInfoAdded)
 						{
 							list.Add(dictionary4);
-							flag3 = true;
+							projectInfoAdded = true;
 						}
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
 						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
-						new PdfOutline(pdfOutline, gotoLocal, pageCorrespondance10.Title, true);
+						new PdfOutline(projectInfoOutline, gotoLocal, pageCorrespondance10.Title, true);
 					}
 					else
 					{
 						destination = new PdfDestination(0, -1f, pdfCopy2.GetVerticalPosition(true), 0f);
 						gotoLocal = PdfAction.GotoLocalPage(pageCorrespondance10.StartPage + frontPages, destination, pdfCopy2);
-						new PdfOutline(pdfOutline, gotoLocal, pageCorrespondance10.Title, true);
+						new PdfOutline(projectInfoOutline, gotoLocal, pageCorrespondance10.Title, true);
 					}
 				}
-				document4.Close();
+				reportDocument.Close();
 			}
-			pdfReader3.Close();
-			return text8;
+			linkedReader.Close();
+			return reportPdf;
 		}
 	}
 }
