@@ -131,7 +131,7 @@ namespace calnoVio.Report
             totalPage = 0;
             coverPage = 0;
             int x = 0;
-            int coverover = 0;
+            int coverWrappers = 0;
 
             // Counts the leading wrappers with no Title. With a cover, those pages are left out of
             // the numbering.
@@ -139,7 +139,7 @@ namespace calnoVio.Report
             {
                 if (!string.IsNullOrEmpty(i.Title))
                     break;
-                coverover++;
+                coverWrappers++;
             }
 
             foreach (var c in docPaginatorList)
@@ -155,7 +155,7 @@ namespace calnoVio.Report
                 totalPage += pc;
                 // Example: a one-page cover and a two-page author page with no title give
                 // coverPage = 3. Page numbering then starts at the fourth physical page.
-                if (hasCover && x < coverover) //Sets total number of cover pages to be deducted. 
+                if (hasCover && x < coverWrappers) //Sets total number of cover pages to be deducted. 
                     coverPage += pc;
 
                 x++;

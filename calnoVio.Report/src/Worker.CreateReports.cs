@@ -164,8 +164,8 @@ namespace calnoVio.Report
 
                     args.PFDDiagName = Helpers.Global.PFDDiagramName;
                     args.PFDIsLandscape = Helpers.Global.PFDIsLandscape;
-                    PFDFlowDiagramHelper pfdfd1 = new PFDFlowDiagramHelper();
-                    if (args.ReportTypes.HasFlag(ReportTypeEnum.PFDFlowDiagram) && pfdfd1.CheckPFDFlowDrawingExists(system.ScenarioGroupList))
+                    PFDFlowDiagramHelper pfdHelper = new PFDFlowDiagramHelper();
+                    if (args.ReportTypes.HasFlag(ReportTypeEnum.PFDFlowDiagram) && pfdHelper.CheckPFDFlowDrawingExists(system.ScenarioGroupList))
                     {
                         #region  PFD Flow Diagram report
                         bkWorker.ReportProgress(0, "Creating PFD Flow Diagram ...");

@@ -568,12 +568,12 @@ namespace calnoVio.PHAGlobal
         /// </summary>
         private static string AddUserDefinedFileCoverPage(Appendix a)
         {
-            string specimenNumber = a.Subtitle;
+            string appendixLabel = a.Subtitle;
             // The generic appendix label replaces the subtitle only when both title and subtitle
             // are empty. An empty subtitle with a title stays empty.
             if (a.Subtitle == "" && a.Title == "")
             {
-                specimenNumber = Translation.rm.GetString("appendix");
+                appendixLabel = Translation.rm.GetString("appendix");
             }
 
             string cover = Path.Combine(GlobalClasses.CurrentStudy.tempFolder, "AppendixCover.pdf");
@@ -762,7 +762,7 @@ namespace calnoVio.PHAGlobal
 
 
                     headerFontSelector = FontFactory.GetFont(ApplicationFont, 18, 0, iTextSharp.text.BaseColor.Black);
-                    c1 = new PdfPCell(new Phrase(specimenNumber, headerFontSelector))
+                    c1 = new PdfPCell(new Phrase(appendixLabel, headerFontSelector))
                     {
                         HorizontalAlignment = PdfPCell.ALIGN_RIGHT,
                         Border = 0,

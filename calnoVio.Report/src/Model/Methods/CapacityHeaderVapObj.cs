@@ -169,8 +169,8 @@ namespace calnoVio.Report.Model.Methods
                     }
                 }
                 //Check for nodes ignored from relief load calc
-                string nodeIgnoroji = string.Format("HEADER LAYOUT.pid.uop{0}.NoNode.{1}", pidElm.ToString(), base.Name);
-                if (!db.GetBool(nodeIgnoroji, false))
+                string noNodeKey = string.Format("HEADER LAYOUT.pid.uop{0}.NoNode.{1}", pidElm.ToString(), base.Name);
+                if (!db.GetBool(noNodeKey, false))
                 {
                     // A negative interpolated rate is clamped to zero, and the molar rate is
                     // converted to mass with this mixture's molecular weight.

@@ -405,8 +405,8 @@ namespace calnoVio.Report.Model.Methods
 			}
 			try
 			{
-				double outtt = UnitTool.ToTemp(FirstOutT);
-				dict2.Add("@FirstOutT", outtt.ToString("#,0.00"));
+				double firstOutTemp = UnitTool.ToTemp(FirstOutT);
+				dict2.Add("@FirstOutT", firstOutTemp.ToString("#,0.00"));
 			}
 			catch (Exception e)
 			{

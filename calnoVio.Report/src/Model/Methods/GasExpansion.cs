@@ -772,7 +772,7 @@ namespace calnoVio.Report.Model.Methods
             double finalSum = 0;
             double finalVal = 0;
             double changePerMixture = 0;
-            double totalChampPerMixture = 0;
+            double totalChangePerMixture = 0;
             string curMassUnit = UnitTool.GetCurrentUnitDisplay(UnitConverter.MASS);
             TableRowGroup trgMixture = XamlHelper.GetElementByName<TableRowGroup>(sec, "trg_mixture");
             string rowText = XamlWriter.Save(trgMixture.Rows[0]);
@@ -792,7 +792,7 @@ namespace calnoVio.Report.Model.Methods
                 // Change is final minus initial, so a loss is negative. For example, 5 and 3 give
                 // -2.
                 changePerMixture = finalVal - inVal;
-                totalChampPerMixture +=changePerMixture;
+                totalChangePerMixture +=changePerMixture;
 
                 Dictionary<string, string> dictMixture = new Dictionary<string, string>()
                 {    
@@ -816,7 +816,7 @@ namespace calnoVio.Report.Model.Methods
                 {    
                     {"@Initial_Total", initialSum.ToString("#,0.00")},   
                     {"@Final_Total" , finalSum.ToString("#,0.00")},
-                    {"@Change_Total",  totalChampPerMixture.ToString("#,0.00")}                    
+                    {"@Change_Total",  totalChangePerMixture.ToString("#,0.00")}                    
                 };
 
             string wiredTotalString = StringHelper.WireDict(rowText, dictTotal, true);

@@ -2218,7 +2218,7 @@ namespace calnoVio.Report.Reports.Charts
         /// Wall Stress vs Time
         /// </summary>
         /// <returns></returns>
-        public Section GetWallStreetVsTime()
+        public Section GetWallStressVsTime()
         {
             Section section = null;
             string strChartName = "Wall Street vs Time";
