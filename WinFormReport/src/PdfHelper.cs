@@ -100,7 +100,7 @@ namespace WinFormReport
                     // this run's files are listed.
                     SuperHelper.Db.RemoveByMethod("FileDialog", 0, DBManager.Coll_All);
                     SuperHelper.Db.SetVarEntryVal("scui.current.func", 2d, "", false);
-                    SuperHelper.Db.SetVarEntry("FileDialog_N", (double)tmpFilePath.Count, "Number of files selected");
+                    SuperHelper.Db.SetVarEntry("FileDialog_N", tmpFilePath.Count, "Number of files selected");
                     for (int i = 0; i < tmpFilePath.Count; i++)
                     {
                         // Entries are numbered from 0 up to FileDialog_N - 1, with full paths

@@ -155,28 +155,28 @@ namespace PHAReportGenerator
 
                         PdfPCell cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCNumber"].ToString()));
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_LEFT;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
+                        cellMOCNumber.BackgroundColor = greenColor;
                         cellMOCNumber.VerticalAlignment = Element.ALIGN_TOP;
                         cellMOCNumber.FixedHeight = 30.0f;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
 
                         cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCDate"].ToString()));
                         cellMrMOCDate.FixedHeight = 30.0f;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
+                        cellMOCNumber.BackgroundColor = greenColor;
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_CENTER;
                         cellMrMOCDate.VerticalAlignment = Element.ALIGN_TOP;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
 
                         cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCUnit"].ToString()));
                         cellMrMOCUnit.FixedHeight = 30.0f;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
+                        cellMOCNumber.BackgroundColor = greenColor;
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_LEFT;
                         cellMrMOCUnit.VerticalAlignment = Element.ALIGN_TOP;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
 
                         cellMOCNumber = new PdfPCell(_contentSelectorNormal.Process(dtRow["MOCDescription"].ToString()));
                         cellMrMOCDescription.FixedHeight = 30.0f;
-                        cellMOCNumber.BackgroundColor = (iTextSharp.text.BaseColor)greenColor;
+                        cellMOCNumber.BackgroundColor = greenColor;
                         cellMOCNumber.HorizontalAlignment = Element.ALIGN_LEFT;
                         cellMrMOCDescription.VerticalAlignment = Element.ALIGN_TOP;
                         mocReviewTableSummary.AddCell(cellMOCNumber);
@@ -191,7 +191,7 @@ namespace PHAReportGenerator
                     // The section is a one-column outer table: a title row in _color, then one
                     // borderless cell holding the whole summary table.
                     PdfPCell pMocReviewTableTitle = new PdfPCell(_titleSelectorBold.Process("MOC Review"));
-                    pMocReviewTableTitle.BackgroundColor = (iTextSharp.text.BaseColor)_color;
+                    pMocReviewTableTitle.BackgroundColor = _color;
                     pMocReviewTableTitle.FixedHeight = 30.0f;
                     pMocReviewTableTitle.HorizontalAlignment = Element.ALIGN_CENTER;
                     pMocReviewTableTitle.VerticalAlignment = Element.ALIGN_MIDDLE;

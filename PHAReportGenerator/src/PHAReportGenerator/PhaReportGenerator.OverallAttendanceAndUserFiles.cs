@@ -429,13 +429,13 @@ namespace PHAReportGenerator
             if (userDefinedFileSubtitle == "" & userDefinedFileTitle == "")
                 userDefinedFileTitle = "User supplied document";
             string cPdfPath = Path.Combine(calnoVio.Base.Path.GetFolder(), "Report-UDF.pdf");
-            var _document = new Document(new Rectangle((float)850, (float)1100));
+            var _document = new Document(new Rectangle(850f, 1100f));
             using (FileStream stream = new FileStream(cPdfPath, FileMode.Create))
             {
                 // This replaces the shared _writer field with the cover page's writer.
                 _writer = PdfWriter.GetInstance(_document, stream);
                 _document.Open();
-                _document.SetPageSize(new Rectangle((float)850, (float)1100));
+                _document.SetPageSize(new Rectangle(850f, 1100f));
                 _document.SetMargins(0f, 0f, 0f, 30f);
                 _document.NewPage();
                 Paragraph empty = new Paragraph();

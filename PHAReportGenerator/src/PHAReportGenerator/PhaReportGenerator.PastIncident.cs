@@ -180,7 +180,7 @@ namespace PHAReportGenerator
                     mainTable.WidthPercentage = 100;
                     PdfPCell mainHeader = new PdfPCell(_titleSelectorBold.Process("Past Incident Review"));
                     // _color is cast to the iTextSharp colour type for the section title band.
-                    mainHeader.BackgroundColor = (iTextSharp.text.BaseColor)_color;
+                    mainHeader.BackgroundColor = _color;
                     mainHeader.FixedHeight = 30;
                     mainHeader.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
                     mainHeader.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;

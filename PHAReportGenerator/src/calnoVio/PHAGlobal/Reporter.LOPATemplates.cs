@@ -710,7 +710,7 @@ namespace calnoVio.PHAGlobal
 
                         if (nc != null)
                         {
-                            int usage = (int)nc.Usage;
+                            int usage = nc.Usage;
                             if (usage == (int)Enumerations.ColumnUsage.R || usage == (int)Enumerations.ColumnUsage.C || usage == (int)Enumerations.ColumnUsage.L || usage == (int)Enumerations.ColumnUsage.HistoricalLikelihood)
                             {
                                 if (dt.Columns.Contains("ConsequencesRows"))

@@ -331,7 +331,7 @@ namespace calnoVio.PHAGlobal
                     {
                         // 850 x 1100 matches the size passed to CreatePdfDoc. Margins are 25 left
                         // and right, 50 top and bottom.
-                        _pdfDoc.SetPageSize(new Rectangle(850f, (float)1100));
+                        _pdfDoc.SetPageSize(new Rectangle(850f, 1100f));
                         _pdfDoc.SetMargins(25f, 25f, 50f, 50f);
                         _pdfDoc.NewPage();
                         Paragraph paragraph = new Paragraph();
@@ -451,7 +451,7 @@ namespace calnoVio.PHAGlobal
                     CreatePdfDoc(ref _pdfDoc, ref _writer, fs, 850, 1100);
                     float width = _pdfDoc.PageSize.Width;
                     float height = _pdfDoc.PageSize.Height;
-                    _pdfDoc.SetPageSize(new Rectangle(850f, (float)1100));
+                    _pdfDoc.SetPageSize(new Rectangle(850f, 1100f));
                     _pdfDoc.SetMargins(25f, 25f, 50f, 50f);
                     _pdfDoc.NewPage();
                     Paragraph paragraph = new Paragraph();

@@ -514,7 +514,7 @@ namespace calnoVio.Report.Reports.CoverSheets
             {
                 try
                 {
-                    Vessel myVessel = ProjectHelper.Project.VesselList[0] as Vessel;
+                    Vessel myVessel = ProjectHelper.Project.VesselList[0];
                     // "Enter Text Here" is treated as unfilled, just like blank, so no "Rev:" text
                     // is shown for it.
                     if (myVessel.RevNo.CompareTo("Enter Text Here") != 0 && !String.IsNullOrWhiteSpace(myVessel.RevNo))
