@@ -90,6 +90,7 @@ namespace calnoVio.VisioConverter
                         {
                             File.Copy(fileFull, fileFull + ".vsd");
                             visio.Documents.Open(fileFull + ".vsd");
+                            fileFull += ".vsd";
                             log.InfoFormat("Opened .vsd");
                         }
                         catch (Exception e)
@@ -100,6 +101,7 @@ namespace calnoVio.VisioConverter
                             {
                                 File.Copy(fileFull, fileFull + ".vsdx");
                                 visio.Documents.Open(fileFull + ".vsdx");
+                                fileFull += ".vsdx";
                                 log.InfoFormat("Opened .vsdx");
                             }
                             catch (Exception e2)
@@ -253,8 +255,8 @@ namespace calnoVio.VisioConverter
                         try
                         {
                             File.Copy(fileFull, fileFull + ".vsd");
-                            // Unlike the other variants, fileFull is updated here so that the
-                            // document-name match below finds the ".vsd" copy. If this open fails,
+                            // fileFull is updated before the open so that the document-name
+                            // match below finds the ".vsd" copy. If this open fails,
                             // the ".vsdx" retry then copies from the ".vsd" name.
                             fileFull = fileFull + ".vsd";
                             visio.Documents.Open(fileFull);
@@ -268,6 +270,7 @@ namespace calnoVio.VisioConverter
                             {
                                 File.Copy(fileFull, fileFull + ".vsdx");
                                 visio.Documents.Open(fileFull + ".vsdx");
+                                fileFull += ".vsdx";
                                 log.InfoFormat("Opened .vsdx");
                             }
                             catch (Exception e2)
@@ -432,6 +435,7 @@ namespace calnoVio.VisioConverter
                         {
                             File.Copy(fileFull, fileFull + ".vsd");
                             visio.Documents.Open(fileFull + ".vsd");
+                            fileFull += ".vsd";
                             log.InfoFormat("Opened .vsd");
                         }
                         catch (Exception e)
@@ -442,6 +446,7 @@ namespace calnoVio.VisioConverter
                             {
                                 File.Copy(fileFull, fileFull + ".vsdx");
                                 visio.Documents.Open(fileFull + ".vsdx");
+                                fileFull += ".vsdx";
                                 log.InfoFormat("Opened .vsdx");
                             }
                             catch (Exception e2)

@@ -165,10 +165,8 @@ namespace calnoVio.ioUnit {
             get {
                 return unitsDict[CurrentUnitIndex];
             }
-            // Writes the field directly, so Version is not bumped here; assign CurrentUnitIndex
-            // when Version must change.
             set {
-                currentUnitIndex = value.UnitIndex;
+                CurrentUnitIndex = value.UnitIndex;
             }
         }
 

@@ -32,6 +32,19 @@ namespace Base.Tests
         }
 
         [Fact]
+        public void AssigningAnotherCurrentUnitMarksTheUnitTypeChanged()
+        {
+            var length = UnitManager.Instance.GetUnitType(UnitConverter.LENGTH);
+            var current = length.CurrentUnit;
+            int version = length.Version;
+
+            length.CurrentUnit = length.GetUnitList().First(u => u.UnitIndex != current.UnitIndex);
+            length.CurrentUnit = current;
+
+            Assert.Equal(version + 2, length.Version);
+        }
+
+        [Fact]
         public void UnknownTypeIsRefused()
         {
             Assert.Throws<System.ApplicationException>(() => UnitManager.Instance.GetUnitType(14));

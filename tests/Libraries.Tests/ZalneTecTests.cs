@@ -69,5 +69,17 @@ namespace Libraries.Tests
             Assert.Equal(0, vm.Models.Rows.Count);
             Assert.Contains("PercentBP", vm.Curves.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
         }
+
+        [Fact]
+        public void ImportPRVBackP_ListsTheModelsOfTheChosenManufacturer()
+        {
+            var vm = new ImportPRVBackPVM();
+            vm.Models.Rows.Add(vm.Models.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName == "Manufacturer" ? (object)1 : null).ToArray());
+            vm.Models.Rows.Add(vm.Models.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName == "Manufacturer" ? (object)2 : null).ToArray());
+
+            vm.SelectedManufacturer = 2;
+
+            Assert.Equal("2", Assert.Single(vm.ModelsList.Rows.Cast<System.Data.DataRow>())["Manufacturer"].ToString());
+        }
     }
 }

@@ -201,6 +201,25 @@ namespace Report.Tests
             Assert.Equal($"Cannot find tpp bank <{lastTried}> for the file <{args.FileName}>!", result);
         }
 
+        [Fact]
+        public void IogpDatasheetKeepsMolecularWeightAndRelativeDensityApart()
+        {
+            DBManager db = new DBManager(MakeProject());
+            db.SetVarEntry("PRV1.prv.i.spec.iogp.liquid_MW", 18, "liquid MW");
+            db.SetVarEntry("PRV1.prv.i.spec.iogp.liquid_relative_density", 0.8, "liquid relative density");
+            db.SetVarEntry("PRV1.prv.i.spec.iogp.vapor_MW", 29, "vapor MW");
+            db.SetVarEntry("PRV1.prv.i.spec.iogp.vapor_relative_density", 1.1, "vapor relative density");
+            db.SaveFile();
+            SuperHelper.SetDb(db.FileName);
+
+            var prv = new IOGPPRV("PRV1", "V1");
+
+            Assert.Equal(18, prv.Iogp_liquid_MW);
+            Assert.Equal(0.8, prv.Iogp_liquid_relative_density);
+            Assert.Equal(29, prv.Iogp_vapor_MW);
+            Assert.Equal(1.1, prv.Iogp_vapor_relative_density);
+        }
+
         /// <summary>
         /// The percent inlet loss is rounded down to a 0.2 step before it is shown and compared
         /// with the 3 % limit; a value on a step keeps its value.

@@ -585,6 +585,42 @@ namespace ReportTabs.Tests
         }
 
         [Fact]
+        public void ScGenerateWorksOnTheListedProjectAndItsLog()
+        {
+            string earlier = Path.Combine(dir, "Earlier.cor"), listed = Path.Combine(dir, "Listed.cor");
+            foreach (string file in new[] { earlier, listed })
+            {
+                File.WriteAllText(file, "");
+                File.WriteAllText(Path.ChangeExtension(file, ".log"), "");
+            }
+            Global.GetField("lanneTec").SetValue(null, true);
+            object taken = null;
+            try
+            {
+                WithViewer(form =>
+                {
+                    // As a service, dialogs are only logged; the missing output folder ends the click after the project is taken.
+                    Global.GetField("isService").SetValue(null, true);
+                    Field<UISettings>(form, "_uiSettings").InputFiles = new List<string> { earlier };
+                    Field<ListBox>(form, "listFiles").Items.Clear();
+                    Field<ListBox>(form, "listFiles").Items.Add(listed);
+                    Field<RadioButton>(form, "rbtnScBased").Checked = true;
+                    Field<ComboBox>(form, "cmbDir").Text = Path.Combine(dir, "missing");
+                    Call(form, "btnGenerateSCReport_Click", form, EventArgs.Empty);
+                    taken = Global.GetField("inputFileFullPath").GetValue(null);
+                });
+            }
+            finally
+            {
+                Global.GetField("isService").SetValue(null, false);
+                // A viewer that starts with a project set opens it.
+                Global.GetField("inputFileFullPath").SetValue(null, "");
+            }
+            Assert.Equal(listed, taken);
+            Assert.True(File.Exists(Path.ChangeExtension(earlier, ".log")));
+        }
+
+        [Fact]
         public void FailedScReportEndsWithItsMessageAndIsNotTakenForACancel()
         {
             WithViewer(form =>

@@ -46,6 +46,19 @@ namespace ScObj.Tests
             public double Ratio => MaxP / Volume;
         }
 
+        /// <summary>A new object, which takes its values from the installation's defaults project.</summary>
+        private class Inspection : ScObject
+        {
+            public Inspection(string name) : base(name) { }
+
+            public override string Key => "inspection";
+
+            public override string BigKey => "INSPECTION";
+
+            [ScDate("Date")]
+            public System.DateTime Date { get; set; }
+        }
+
         private static DBManager Project()
         {
             DBManager db = DBManager.CreateNew(Installation.NewProjectPath());
@@ -94,6 +107,19 @@ namespace ScObj.Tests
             Assert.Equal(26.85, metric.Temp.Val, 6);
             Assert.Equal(300, metric.Temp.SiVal, 6);
             Assert.Equal("F", project.Temp.UnitDisplay);
+        }
+
+        [Fact]
+        public void NewObjectTakesItsDateFromTheDefaults()
+        {
+            SuperHelper.SetDb(Project());
+            string defaults = calnoVio.Base.Path.LatestVersion().DefaultFile;
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(defaults));
+            DBManager db = DBManager.CreateNew(defaults);
+            db.SetVarEntry("I1.inspection.i.Date", new System.DateTime(2026, 12, 17).ToOADate(), "Date");
+            db.SaveFile();
+
+            Assert.Equal(new System.DateTime(2026, 12, 17), new Inspection("I1").Date);
         }
 
         [Fact]

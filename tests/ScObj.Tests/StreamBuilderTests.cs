@@ -86,6 +86,21 @@ namespace ScObj.Tests
         }
 
         [Fact]
+        public void IdealNozzleExitStreamKeepsItsVapourFraction()
+        {
+            DBManager db = Project();
+            db.SetVarEntry("MIX1.chem.i.n", 1, "n");
+            db.SetArray("MIX1.chem.i.cid", new List<double> { 1 }, "cid");
+            db.SetArray("SC1.scenario.iflow.i.mfrac", new List<double> { 1 }, "mfrac");
+            db.SetVarEntry("SC1.scenario.iflow.o.vof", 0.5, "vof");
+            db.SetVarEntry("SC1.scenario.iflow.o.T", 390, "T");
+            db.SetVarEntry("SC1.scenario.iflow.o.P", 200000, "P");
+            string instance;
+            Assert.Null(DoStreamHelper.BatchGenerateStream(new List<BaseStreamWorker> { new IFlowStreamWorker("SC1", "s3", false) }, true, out instance));
+            Assert.Equal(0.5, db.GetVal("S3.strm.i.vof"), 6);
+        }
+
+        [Fact]
         public void EngineErrorIsReportedToTheCaller()
         {
             Project(withMixture: false);

@@ -20,10 +20,18 @@ public partial class PhaReportGenerator
         dynamic xlapp = Activator.CreateInstance(typeof(Microsoft.Office.Interop.Excel.Application));
         xlapp.Visible = false;
         xlapp.DisplayAlerts = false;
-        _PHAWorkBook = xlapp.Workbooks.Open(PHAGlobalStudyFullPath,
-          Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-          Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-          Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+        try
+        {
+            _PHAWorkBook = xlapp.Workbooks.Open(PHAGlobalStudyFullPath,
+              Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+              Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+              Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+        }
+        catch
+        {
+            xlapp.Quit();
+            throw;
+        }
         try
         {
             _options = SheetOrNull("Options");

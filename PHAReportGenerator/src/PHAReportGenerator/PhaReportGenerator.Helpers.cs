@@ -36,11 +36,12 @@ namespace PHAReportGenerator
     public ArrayList GetNodesList(string PHAGlobalStudyFullPath, BackgroundWorker bWorker)
     {
       _dsNodeReports = new System.Data.DataSet();
+      dynamic excel = null;
 
       try
       {
         // Create a new Excel Application
-        dynamic excel = Activator.CreateInstance(typeof(Microsoft.Office.Interop.Excel.Application)); // Excel's CLSID {00024500-0000-0000-C000-000000000046}: the stand-in
+        excel = Activator.CreateInstance(typeof(Microsoft.Office.Interop.Excel.Application)); // Excel's CLSID {00024500-0000-0000-C000-000000000046}: the stand-in
         excel.Visible = false;
         excel.DisplayAlerts = false;
         dynamic xlapp = excel;
@@ -87,7 +88,9 @@ namespace PHAReportGenerator
       catch (Exception)
       {
         // Any failure, including a missing file or sheet, yields null, so callers must check for
-        // it; Excel is not quit on this path.
+        // it. Quitting Excel also closes the workbook, unsaved.
+        if (excel != null)
+          excel.Quit();
         return null;
       }
     }

@@ -48,10 +48,8 @@ namespace WinFormReport.lanneTec
             if (Global.lanneTec == true)
             {               
                 // The log sits next to the first input file with the extension swapped
-                // case-insensitively, e.g. "Plant.COR" becomes "Plant.log". _uiSettings.InputFiles
-                // still holds the previous list here, because the new inputList is stored only
-                // after validation.
-                string logFile = global::Helpers.Global.ReplaceString(_uiSettings.InputFiles[0], ".cor", ".log", StringComparison.OrdinalIgnoreCase); // \log file main location
+                // case-insensitively, e.g. "Plant.COR" becomes "Plant.log".
+                string logFile = global::Helpers.Global.ReplaceString(inputList[0], ".cor", ".log", StringComparison.OrdinalIgnoreCase); // \log file main location
                 if (File.Exists(logFile))
                 {
                     // A log that cannot be deleted does not stop report creation; the exception is

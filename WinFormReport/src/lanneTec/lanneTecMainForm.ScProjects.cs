@@ -230,7 +230,7 @@ namespace WinFormReport.lanneTec
                 // The earlier log file, with the same name as the input but the extension .log in
                 // place of .cor, is deleted before a run. A failed delete is ignored, and the old
                 // log then stays in place.
-                var logFile = global::Helpers.Global.ReplaceString(_uiSettings.InputFiles[0], ".cor", ".log", StringComparison.OrdinalIgnoreCase);
+                var logFile = global::Helpers.Global.ReplaceString(inputFiles[0], ".cor", ".log", StringComparison.OrdinalIgnoreCase);
                 if (File.Exists(logFile))
                 {
                     try
@@ -244,7 +244,7 @@ namespace WinFormReport.lanneTec
             // before the report run reads it.
             Global.isAudit = false;
             Global.lanneTec = true;
-            Global.inputFileFullPath = _uiSettings.InputFiles[0];
+            Global.inputFileFullPath = inputFiles[0];
 
             // THIS IS THE OUTPUT FOLDER
             var outDir = this.cmbDir.Text.Trim();

@@ -1108,14 +1108,14 @@ namespace calnoVio.Report.Model
                 iogp_vapor_viscosity = value;
             }
         }
-        [ScVal("spec.iogp.liquid_MW")]
+        [ScVal("spec.iogp.liquid_relative_density")]
         public double Iogp_liquid_relative_density { get => iogp_liquid_relative_density; set
             {
                 if (value == iogp_liquid_relative_density) return;
                 iogp_liquid_relative_density = value;
             }
         }
-        [ScVal("spec.iogp.vapor_MW")]
+        [ScVal("spec.iogp.vapor_relative_density")]
         public double Iogp_vapor_relative_density { get => iogp_vapor_relative_density; set
             {
                 if (value == iogp_vapor_relative_density) return;

@@ -461,6 +461,17 @@ namespace calnoVio.ScObj.Attributes
             }
         }
 
+        public override void NewDefault(object obj, string entryName, PropertyInfo info)
+        {
+            if (NoInit)
+            {
+                return;
+            }
+            // Mirrors Read, but takes the value from the default database.
+            double d = EntryTool.DefaultDb.GetVal(entryName, double.NaN);
+            info.SetValue(obj, double.IsNaN(d) || d == 0 ? DateTime.MinValue : DateTime.FromOADate(d), null);
+        }
+
         public override void Write(object obj, string entryName, PropertyInfo info)
         {
             if (info.PropertyType != typeof(DateTime))

@@ -95,9 +95,9 @@ namespace calnoVio.StreamBuilder.Models
             ret.DewT = 0;
 
             ret.Vof = this.db.GetVal(String.Format("{0}.scenario.iflow.o.vof", scName), double.NaN);
-            // Any fraction strictly between 0.0001 and 1 is lifted to 1; 0.0001 and below are kept
-            // as they are.
-            if (ret.Vof > 0.0001 && ret.Vof < 1) ret.Vof = 1;
+            // A fraction strictly between 0.9999 and 1 is rounded up to 1; smaller fractions are
+            // kept as they are.
+            if (ret.Vof > 0.9999 && ret.Vof < 1) ret.Vof = 1;
             // Two-phase with a zero fraction is flagged as two-phase.
             if (this.is2p && ret.Vof == 0) ret.TP = 1;
 

@@ -28,10 +28,7 @@ namespace zalneTec.App
         {
             get
             {
-                // The manufacturer filter is fixed at 1 here, so the list always holds models of
-                // manufacturer 1 whatever SelectedManufacturer says, and the else branch is never
-                // reached.
-                selectedManufacturer = 1;
+                // A chosen manufacturer (ID above 0) filters the models; otherwise all are listed.
                 if (selectedManufacturer > 0)
                 {
                     DataView dv = Models.DefaultView;

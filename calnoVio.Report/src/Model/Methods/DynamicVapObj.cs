@@ -75,8 +75,9 @@ namespace calnoVio.Report.Model.Methods
                 maxIndex = PressList.Count - 1;
             }
 
-            // GetFlow returns -1 past the end of a list, so 0 or -1 here keeps showMax false.
-            var lastFlow = GetFlow(firstFlowListArrayIndex, maxIndex);
+            // GetFlow returns -1 past the end of a list, and no pressure samples (maxIndex -1) give
+            // -1 too, so 0 or -1 here keeps showMax false.
+            var lastFlow = maxIndex < 0 ? -1 : GetFlow(firstFlowListArrayIndex, maxIndex);
             // sometimes at peak p's time resolution is larger than the flow's. then change one more time step.
             if (lastFlow == 0)
                 lastFlow = GetFlow(firstFlowListArrayIndex, maxIndex + 1);

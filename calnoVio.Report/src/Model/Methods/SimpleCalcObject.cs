@@ -73,6 +73,15 @@ namespace calnoVio.Report.Model.Methods
                 }
             }
 
+            if (addOverpressure)
+            {
+                string overpressure = db.GetDesc(string.Format("{0}.scenario.i.OverP", this.Name), "");
+                if (!string.IsNullOrEmpty(overpressure))
+                {
+                    sb.Append(string.Format("{0}Overpressure: {1}", sb.Length > 0 ? Environment.NewLine : "", overpressure));
+                }
+            }
+
             // The key is always added, even when nothing was collected, in which case its value is
             // an empty string.
             doc.Add("@Objects", sb.ToString());

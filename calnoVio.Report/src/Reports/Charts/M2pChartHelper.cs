@@ -442,9 +442,10 @@ namespace calnoVio.Report.Reports.Charts
                 if (dUList != null)
                 {
                     // The energy charts are enabled only when dU has exactly one point per
-                    // converted temperature point. The energy series are plotted against TimeList
-                    // and TempList index by index, so the counts must match.
-                    hasVesselEnergy = dUList.Count == TempList.Count;
+                    // temperature point. The energy series are plotted against TimeList and
+                    // TempList index by index, so the counts must match. TempList is filled from
+                    // TempListOrg only later, in DoConversions, so the stored list is counted.
+                    hasVesselEnergy = dUList.Count == TempListOrg.Count;
                     if (hasVesselEnergy)
                     {
                         // dH is fetched only when dU qualified, so dHList is null whenever

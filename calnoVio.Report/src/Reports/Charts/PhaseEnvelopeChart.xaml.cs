@@ -118,6 +118,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     pointArr[k++] = p;
                 }
+                graphDataList.Add(new ChartCurve(Brushes.Blue, pointArr, ChartLineType.PolylineType, "Bubble Point"));
 
                 if (TemperatureListX0.Count != Temperature_count0)
                 {
@@ -142,6 +143,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     pointArr0[k0++] = p;
                 }
+                graphDataList.Add(new ChartCurve(Brushes.Green, pointArr0, ChartLineType.PolylineType, "Dew Point Pressure"));
 
                 if (TemperatureListX1.Count != Temperature_count1)
                 {
@@ -166,6 +168,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     pointArr1[k1++] = p;
                 }
+                graphDataList.Add(new ChartCurve(Brushes.Orange, pointArr1, ChartLineType.PolylineType, "Isentropic Flow Path"));
 
                 if (TemperatureListX2.Count != Temperature_count2)
                 {
@@ -190,6 +193,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     pointArr2[k2++] = p;
                 }
+                graphDataList.Add(new ChartCurve(Brushes.Purple, pointArr2, ChartLineType.PolylineType, "Initial / Final Condition"));
             }
 
         }

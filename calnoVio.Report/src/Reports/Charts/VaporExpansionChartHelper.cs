@@ -34,7 +34,7 @@ namespace calnoVio.Report.Reports.Charts
             // modified.
             while (index < xList.Count)
             {
-                xList[index] = UnitTool.ToTime(xList[index]);
+                xList[index] = UnitTool.ToLen(xList[index]);
                 index++;
             }
 
@@ -42,6 +42,10 @@ namespace calnoVio.Report.Reports.Charts
             var yList = new List<List<double>>();
 
             List<double> jetRadiusList = ioDB.GetList(string.Format("{0}.scenario.gexp.o.Rj", scName));
+            for (index = 0; index < jetRadiusList.Count; index++)
+            {
+                jetRadiusList[index] = UnitTool.ToLen(jetRadiusList[index]);
+            }
             // There is a single Y series, matching the single legend entry.
             yList.Add(jetRadiusList);
 

@@ -21,17 +21,11 @@ namespace calnoVio.Report.Reports.ReliefDevices
 
 		public override string Key => "";   
 
-		/// <summary>
-		/// Overwrites the valve's Location and PidNo with AssociatedEquipment on the shared piping
-		/// object, so the change is still there after the report is built.
-		/// </summary>
 		public CVLHelper(string name, Piping piping) : base(name, false)
 		{         
 			this.cv = piping.CVL;                                           
 			flowDoc = XamlHelper.Load("Others.ControlValveDeviceSummary");
 			project = ProjectHelper.Project;
-			piping.CVL.Location = piping.CVL.AssociatedEquipment;
-			piping.CVL.PidNo = piping.CVL.AssociatedEquipment;
 			this.piping = piping;
 		}
 		

@@ -313,7 +313,7 @@ namespace calnoVio.Report.Reports.ReliefDevices
             else
             {
                 dict.Add("@OverPUnit", "%");
-                dict.Add("@OutletTUnit", UnitTool.GetCurrentUnitDisplay(UnitConverter.DELTA_T));
+                dict.Add("@OutletTUnit", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));
             }
 
             // Backpressure is not reported for low-pressure vents and open pipes.
