@@ -222,12 +222,12 @@ namespace ioLayout{
                     switch (theControl.GetType().ToString())
                     {
                         case "System.Windows.Forms.SplitContainer":
-                            SetSplitContainer((SplitContainer)theControl, ctlTxt, tip, exceptions);
+                            SetSplitContainer((SplitContainer)theControl, "", tip, exceptions);
                             break;
 
                         case "DevExpress.XtraEditors.PanelControl":
                             dPanelControl = (PanelControl)theControl;
-                            SetPanel(dPanelControl, ctlTxt, tip, exceptions);
+                            SetPanel(dPanelControl, "", tip, exceptions);
                             break;
 
                         // TrackBar, SpreadsheetControl and RibbonControl are passed over the same
@@ -238,7 +238,11 @@ namespace ioLayout{
 
                         case "System.Windows.Forms.GroupBox":
                             groupBox = (GroupBox)theControl;
-                            SetGroupBox(groupBox, ctlTxt, tip, exceptions);
+                            SetGroupBox(groupBox, "", tip, exceptions);
+                            if (ctlTxt != "")
+                            {
+                                groupBox.Text = ctlTxt.Replace(":", "");
+                            }
                             break;
 
                         case "System.Windows.Forms.TreeView":
@@ -246,8 +250,7 @@ namespace ioLayout{
                             break;
 
                         case "System.Windows.Forms.Label":
-                            // Labels at the top level get the resource text. Inside containers
-                            // they get the container's text instead.
+                            // Labels at the top level get the resource text.
                             SetLabel(theControl, ctlTxt, tip);
                             break;
                         case "DevExpress.XtraSpreadsheet.SpreadsheetControl":
@@ -255,10 +258,9 @@ namespace ioLayout{
                         
                         case "System.Windows.Forms.Panel":
                             panelControl = (Panel)theControl;
-                            // The resource text found for a container is passed down unchanged.
-                            // Every captioned child inside (labels, buttons, check boxes, group
-                            // boxes) is given that same text when it is not empty.
-                            SetPanel(panelControl, ctlTxt, tip, exceptions);
+                            // As in the Form overload, children inside containers keep their own
+                            // text.
+                            SetPanel(panelControl, "", tip, exceptions);
                             break;
                         case "DevExpress.XtraBars.Ribbon.RibbonControl":
                             break;
@@ -288,7 +290,7 @@ namespace ioLayout{
                             break;
 
                         case "System.Windows.Forms.TabControl":
-                            SetTab((TabControl)theControl, ctlTxt, tip, exceptions);
+                            SetTab((TabControl)theControl, "", tip, exceptions);
                             break;
 
                         case "System.Windows.Forms.ComboBox":
@@ -296,11 +298,11 @@ namespace ioLayout{
                             break;
                         case "System.Windows.Forms.TableLayoutPanel":
                             var pageControl = (TableLayoutPanel)theControl;
-                            SetTableLayout(pageControl, ctlTxt, tip, exceptions);
+                            SetTableLayout(pageControl, "", tip, exceptions);
                             break;
                         case "DevExpress.XtraTab.XtraTabControl":
                             dtabControl = (XtraTabControl)theControl;
-                            SetTab(dtabControl, ctlTxt, tip, exceptions);
+                            SetTab(dtabControl, "", tip, exceptions);
                             break;
                         case "System.Windows.Forms.ListBox":
                             SetListBox(theControl);

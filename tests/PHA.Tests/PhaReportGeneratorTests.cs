@@ -66,6 +66,48 @@ namespace PHA.Tests
         }
 
         [Fact]
+        public void NodeSheetWithoutHeaderPictureStillGetsItsTable()
+        {
+            string study = Samples.PhaGlobalStudy(Samples.NewFolder(), reactorPicture: false);
+            var options = new PHAReportOptions
+            {
+                NodesToPrint = new ArrayList { "Reactor", "Column" },
+                CoverPage = new CoverPageOptions { CustomLogo = "" },
+                ReportOrder = new ArrayList()
+            };
+            string report = null;
+            Samples.RunSta(() => report = new PhaReportGenerator().GenerateReport(study, options, Worker(new List<string>())));
+
+            Assert.NotNull(report);
+            string text = Samples.PdfText(new PdfReader(report));
+            Assert.Contains("NoFlowReactor", text);
+            Assert.Contains("NoFlowColumn", text);
+            File.Delete(report);
+        }
+
+        [Fact]
+        public void RiskMatrixThatCannotBeBuiltLeavesNoPartialFile()
+        {
+            string dir = Samples.NewFolder();
+            string study = Samples.PhaGlobalStudy(dir);
+            var options = new PHAReportOptions
+            {
+                NodesToPrint = new ArrayList { "Reactor" },
+                CoverPage = new CoverPageOptions { CustomLogo = "" },
+                ReportOrder = new ArrayList(),
+                IncludeRiskMatrix = true,
+                RiskMatrix = new RiskMatrixOptions { Title = "Risk", Description = "" },
+                riskMatrixPdf = Path.Combine(dir, "RiskMatrix.pdf")
+            };
+            string report = null;
+            Samples.RunSta(() => report = new PhaReportGenerator().GenerateReport(study, options, Worker(new List<string>())));
+
+            Assert.NotNull(report);
+            Assert.False(File.Exists(options.riskMatrixPdf));
+            File.Delete(report);
+        }
+
+        [Fact]
         public void OverallAttendanceListsAttendeesEnteredWithoutSession()
         {
             string dir = Samples.NewFolder();

@@ -20,8 +20,8 @@ namespace PHA.Tests
             return dir;
         }
 
-        /// <summary>A PHAGlobal study: node flags in attNod, two node sheets with an "info" picture, nodInfo, Options.</summary>
-        public static string PhaGlobalStudy(string dir, bool withNodeFlags = true)
+        /// <summary>A PHAGlobal study: node flags in attNod, two node sheets with an "info" picture (Reactor's optional), nodInfo, Options.</summary>
+        public static string PhaGlobalStudy(string dir, bool withNodeFlags = true, bool reactorPicture = true)
         {
             string file = Path.Combine(dir, "Study1.xlsx");
             using (var book = new XLWorkbook())
@@ -48,6 +48,8 @@ namespace PHA.Tests
                     ws.Cell(3, 1).Value = "1.2";
                     ws.Cell(3, 2).Value = "HighPressure";
                     ws.Cell(3, 3).Value = "ValveShut";
+                    if (node == "Reactor" && !reactorPicture)
+                        continue;
                     using (var picture = PngStream(120, 40))
                         ws.AddPicture(picture, "info").MoveTo(ws.Cell(1, 8));
                 }

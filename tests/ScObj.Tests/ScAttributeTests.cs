@@ -42,6 +42,9 @@ namespace ScObj.Tests
             [Sc("Desc")]
             public string Desc { get; set; }
 
+            [ScQuantityList("Pop", IsAbsolutePressure = true, UnitType = UnitConverter.PRES)]
+            public List<Quantity> ReliefPressures { get; set; }
+
             [ScFormat(NanMethod = NanMethod.ReturnZero)]
             public double Ratio => MaxP / Volume;
         }
@@ -57,6 +60,9 @@ namespace ScObj.Tests
 
             [ScDate("Date")]
             public System.DateTime Date { get; set; }
+
+            [Sc("Counts")]
+            public List<int> Counts { get; set; }
         }
 
         private static DBManager Project()
@@ -66,6 +72,7 @@ namespace ScObj.Tests
             db.SetVarEntry("V1.vessel.i.T", 300, "T");
             db.SetVarEntry("V1.vessel.i.Pset", 101325, "Pset");
             db.SetVarEntryDesc("V1.vessel.i.Desc", "Feed drum");
+            db.SetArray("V1.vessel.i.Pop", new List<double> { 200000 }, "Pop");
             db.SetVarEntry("units.temperature", UnitConverter.DEGF, "project temperature unit");
             db.SetArray("V1.vessel.o.Ndot", new ArrayData { Data = new double[] { 1, 2, 3, 4, 5, 6 }, Sizes = new[] { 2, 3 } }, "Ndot");
             db.SaveFile();
@@ -101,12 +108,15 @@ namespace ScObj.Tests
             var metric = new Vessel("V1");
             SuperHelper.SetUnitSystem(UnitSystem.SuperChems);
             var project = new Vessel("V1");
+            UnitTool.P_Type.CurrentUnitIndex = UnitConverter.PSIG;
+            var gauge = new Vessel("V1");
             SuperHelper.SetUnitSystem(UnitSystem.Si);
 
             Assert.Equal("80.33", ScBaseObject.GetAttrib(Get("Temp")).ToStr(english.Temp));
             Assert.Equal(26.85, metric.Temp.Val, 6);
             Assert.Equal(300, metric.Temp.SiVal, 6);
             Assert.Equal("F", project.Temp.UnitDisplay);
+            Assert.Equal(UnitConverter.PSIA, gauge.ReliefPressures[0].UnitIndex);
         }
 
         [Fact]

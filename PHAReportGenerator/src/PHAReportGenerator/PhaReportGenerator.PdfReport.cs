@@ -52,9 +52,8 @@ namespace PHAReportGenerator
                 // skipped while it stays empty.
                 ArrayList arrayListTeams = new ArrayList();
                 _pages = new ArrayList();
-                // logoBig is declared outside the sheet loop, so a sheet with no "info" shape
-                // reuses the image found for an earlier sheet, and stays null if none has been
-                // found yet.
+                // logoBig is reset for each sheet, so a sheet with no "info" shape has no header
+                // image.
                 Image logoBig = null;
                 _nodesPager = new ArrayList();
                 int countNodes = 0;
@@ -133,6 +132,7 @@ namespace PHAReportGenerator
                     theGrid.EnableHeadersVisualStyles = false;
                     theGrid.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
 
+                    logoBig = null;
                     // Excel shape collections are 1-based. Only the first shape named "info" is
                     // used, and its picture is obtained by copying it to the clipboard, which
                     // requires an STA thread.
@@ -467,8 +467,8 @@ namespace PHAReportGenerator
 
                         para = new Paragraph();
                         // Spacing equal to the header image height keeps the table below the
-                        // header. A null image for this index throws here.
-                        para.SpacingBefore = ((Image)arrayListImage[index]).Height;
+                        // header; a sheet without a header image gets none.
+                        para.SpacingBefore = arrayListImage[index] == null ? 0 : ((Image)arrayListImage[index]).Height;
 
                         iTextSharp.text.Image bigLogo = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(Resources.PHAGlobalLogo_S));
                         bigLogo.SetAbsolutePosition(20, 20);
@@ -488,30 +488,34 @@ namespace PHAReportGenerator
 
                         headertable.AddCell(cell);
 
-                        bigLogo = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(((Image)arrayListImage[index])));
-                        // Space left for the sheet image is the page width minus the logo width
-                        // minus a 100 margin. Wider images are scaled down keeping their aspect
-                        // ratio, e.g. on an 1100 page with a 100-wide logo the limit is 900, so
-                        // 1800x200 becomes 900x100.
-                        float imageWidth = _pdfDoc.PageSize.Width - Resources.PHAGlobalLogo_S.Width - 100;
+                        if (arrayListImage[index] != null)
+                        {
+                            bigLogo = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(((Image)arrayListImage[index])));
+                            // Space left for the sheet image is the page width minus the logo width
+                            // minus a 100 margin. Wider images are scaled down keeping their aspect
+                            // ratio, e.g. on an 1100 page with a 100-wide logo the limit is 900, so
+                            // 1800x200 becomes 900x100.
+                            float imageWidth = _pdfDoc.PageSize.Width - Resources.PHAGlobalLogo_S.Width - 100;
 
-                        if (bigLogo.Width > imageWidth)
-                        {
-                            float imgHeigth = bigLogo.Height;
-                            float imgWidth = bigLogo.Width;
-                            float percentage = imageWidth / imgWidth;
-                            imgHeigth = imgHeigth * percentage;
-                            imgWidth = imageWidth;
-                            bigLogo.ScaleToFit(imgWidth, imgHeigth);
-                        }
-                        else
-                        {
-                            bigLogo.ScaleAbsolute(bigLogo.Width, bigLogo.Height);
-                        }
+                            if (bigLogo.Width > imageWidth)
+                            {
+                                float imgHeigth = bigLogo.Height;
+                                float imgWidth = bigLogo.Width;
+                                float percentage = imageWidth / imgWidth;
+                                imgHeigth = imgHeigth * percentage;
+                                imgWidth = imageWidth;
+                                bigLogo.ScaleToFit(imgWidth, imgHeigth);
+                            }
+                            else
+                            {
+                                bigLogo.ScaleAbsolute(bigLogo.Width, bigLogo.Height);
+                            }
                                                
-                        bigLogo.SetAbsolutePosition(10, 10);
+                            bigLogo.SetAbsolutePosition(10, 10);
+                        }
                         PdfPCell cell1 = new PdfPCell();
-                        cell1.AddElement(bigLogo);
+                        if (arrayListImage[index] != null)
+                            cell1.AddElement(bigLogo);
                         cell1.Border = Rectangle.NO_BORDER;
                         //add to the table
                         headertable.AddCell(cell1);

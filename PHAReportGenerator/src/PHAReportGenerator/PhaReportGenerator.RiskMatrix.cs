@@ -12,8 +12,8 @@ namespace PHAReportGenerator
         /// <summary>
         /// Renders the risk-matrix section (likelihood table, consequence table, colour-coded
         /// matrix, risk-level table) into the file at riskMatrixPdf, reading named ranges from the
-        /// "Risk Ranking" sheet. Does nothing when IncludeRiskMatrix is false, and any exception
-        /// inside the try is swallowed, so a failure leaves riskMatrixPages unchanged.
+        /// "Risk Ranking" sheet. Does nothing when IncludeRiskMatrix is false. A failure inside the
+        /// try is traced, and the partial file is removed with riskMatrixPages set to 0.
         /// </summary>
         private void GenerateRiskMatrix()
         {
@@ -525,7 +525,23 @@ namespace PHAReportGenerator
                         // Counts pages from the written file, so it must run after Close.
                         riskMatrixPages = GetPdfPages(_reportOptions.riskMatrixPdf);
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        // The section could not be built; the partial file is removed.
+                        System.Diagnostics.Trace.WriteLine(ex);
+                        try
+                        {
+                            if (_pdfDoc.IsOpen())
+                                _pdfDoc.Close();
+                        }
+                        catch (Exception closeEx)
+                        {
+                            System.Diagnostics.Trace.WriteLine(closeEx);
+                        }
+                        oStream.Close();
+                        File.Delete(_reportOptions.riskMatrixPdf);
+                        riskMatrixPages = 0;
+                    }
                 }
             }
         }

@@ -285,13 +285,16 @@ namespace calnoVio.ScObj.Attributes
             else if (t == typeof(List<int>))
             {
                 List<double> array = EntryTool.DefaultDb.GetList(entryName);
-                // Unlike Read there is no null check, so a missing list throws here.
-                List<int> ints = new List<int>(array.Count);
-                for(int i=0;i<array.Count;i++)
+                // As in Read, a missing list leaves the property unchanged.
+                if(array!=null)
                 {
-                    ints.Add((int)array[i]);
+                    List<int> ints = new List<int>(array.Count);
+                    for(int i=0;i<array.Count;i++)
+                    {
+                        ints.Add((int)array[i]);
+                    }
+                    info.SetValue(obj, ints, null);
                 }
-                info.SetValue(obj, ints, null);
             }
             else if(t==typeof(ArrayData))
             {

@@ -16,7 +16,8 @@ namespace calnoVio.ScObj.Attributes
         private UnitType uType;
 
         /// <summary>
-        /// Neither UnitSystem nor IsAbsolutePressure is read by Read, Write or NewDefault here.
+        /// UnitSystem is not read by Read, Write or NewDefault here. IsAbsolutePressure gives the
+        /// quantities of Read and NewDefault the absolute pressure unit.
         /// </summary>
         private string unitSystem = "";
         private int unitType = -1;
@@ -101,7 +102,12 @@ namespace calnoVio.ScObj.Attributes
                 {
                     // Stored values go into the constructor directly, since they are treated as
                     // SI.
-                    quList.Add(new Quantity(UnitType, dVal));
+                    Quantity q = new Quantity(UnitType, dVal);
+                    if (IsAbsolutePressure)
+                    {
+                        UnitTool.ToAbsoluteP(q);
+                    }
+                    quList.Add(q);
                 }
             }
 
@@ -166,7 +172,12 @@ namespace calnoVio.ScObj.Attributes
             {
                 foreach (double dVal in vals)
                 {
-                    quList.Add(new Quantity(UnitType, dVal));
+                    Quantity q = new Quantity(UnitType, dVal);
+                    if (IsAbsolutePressure)
+                    {
+                        UnitTool.ToAbsoluteP(q);
+                    }
+                    quList.Add(q);
                 }
             }
 

@@ -620,7 +620,7 @@ namespace calnoVio.PHAGlobal
                 List<int> numericValues = new List<int>();
                 List<string> stringValues = new List<string>();
 
-                foreach (var l in Unsortedlikelyhoods)
+                foreach (var l in Unsortedlikelyhoods.Distinct())
                 {
                     int n;
                     // Values are split by whether they parse as an int, so "10" sorts numerically
@@ -644,16 +644,16 @@ namespace calnoVio.PHAGlobal
 
                         foreach (int i in numericValues)
                         {
-                            // Each value is matched back to a row by string equality. For every
-                            // occurrence in the list, the first row with that value is imported.
+                            // Each value is matched back to its rows by string equality, and
+                            // every row with that value is imported.
                             var likelyValues = temp.AsEnumerable().Where(x => x["Likelyhood"].ToString() == i.ToString());
-                            dt.ImportRow(likelyValues.FirstOrDefault());
+                            foreach (var row in likelyValues) dt.ImportRow(row);
                         }
 
                         foreach (string letter in stringValues)
                         {
                             var likelyValues = temp.AsEnumerable().Where(x => x["Likelyhood"].ToString() == letter.ToString());
-                            dt.ImportRow(likelyValues.FirstOrDefault());
+                            foreach (var row in likelyValues) dt.ImportRow(row);
                         }
 
                         break;
@@ -664,13 +664,13 @@ namespace calnoVio.PHAGlobal
                         foreach (string letter in stringValues)
                         {
                             var likelyValues = temp.AsEnumerable().Where(x => x["Likelyhood"].ToString() == letter.ToString());
-                            dt.ImportRow(likelyValues.FirstOrDefault());
+                            foreach (var row in likelyValues) dt.ImportRow(row);
                         }
 
                         foreach (int i in numericValues)
                         {
                             var likelyValues = temp.AsEnumerable().Where(x => x["Likelyhood"].ToString() == i.ToString());
-                            dt.ImportRow(likelyValues.FirstOrDefault());
+                            foreach (var row in likelyValues) dt.ImportRow(row);
                         }
 
                         break;

@@ -153,12 +153,12 @@ namespace calnoVio.PHAGlobal
                                 temp1.Sort();
                                 foreach (int row in temp)
                                 {
-                                    // SingleOrDefault throws when two rows share a range. It
+                                    // Rows that share a range give the first of them. This
                                     // returns null when the integer's text form differs from the
                                     // stored text, for example "01" parses to 1 but matches no
                                     // "Range = '1'". A null row then fails at ItemArray, and the
                                     // inner catch returns null.
-                                    DataRow drTemp = rngLikely.Select(string.Format("Range = '{0}'", row)).SingleOrDefault();
+                                    DataRow drTemp = rngLikely.Select(string.Format("Range = '{0}'", row)).FirstOrDefault();
                                     DataRow dr2 = tempData.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData.Rows.Add(dr2);
@@ -169,7 +169,7 @@ namespace calnoVio.PHAGlobal
                                 {
                                     // Single quotes are doubled so that a range containing an
                                     // apostrophe stays a valid DataTable filter literal.
-                                    DataRow drTemp = rngLikely.Select("Range = '" + row.Replace("'", "''") + "'").SingleOrDefault();
+                                    DataRow drTemp = rngLikely.Select("Range = '" + row.Replace("'", "''") + "'").FirstOrDefault();
                                     DataRow dr2 = tempData.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData.Rows.Add(dr2);
@@ -183,7 +183,7 @@ namespace calnoVio.PHAGlobal
                                 temp1 = temp1.OrderByDescending(value => value).ToList();
                                 foreach (string row in temp1)
                                 {
-                                    DataRow drTemp = rngLikely.Select("Range = '" + row.Replace("'", "''") + "'").SingleOrDefault();
+                                    DataRow drTemp = rngLikely.Select("Range = '" + row.Replace("'", "''") + "'").FirstOrDefault();
                                     DataRow dr2 = tempData.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData.Rows.Add(dr2);
@@ -191,7 +191,7 @@ namespace calnoVio.PHAGlobal
 
                                 foreach (int row in temp)
                                 {
-                                    DataRow drTemp = rngLikely.Select(string.Format("Range = '{0}'", row)).SingleOrDefault();
+                                    DataRow drTemp = rngLikely.Select(string.Format("Range = '{0}'", row)).FirstOrDefault();
                                     DataRow dr2 = tempData.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData.Rows.Add(dr2);
@@ -229,7 +229,7 @@ namespace calnoVio.PHAGlobal
                                 temp1.Sort();
                                 foreach (int row in temp)
                                 {
-                                    DataRow drTemp = rngRow.Select(string.Format("Range = '{0}'", row)).SingleOrDefault();
+                                    DataRow drTemp = rngRow.Select(string.Format("Range = '{0}'", row)).FirstOrDefault();
                                     DataRow dr2 = tempData1.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData1.Rows.Add(dr2);
@@ -238,7 +238,7 @@ namespace calnoVio.PHAGlobal
 
                                 foreach (string row in temp1)
                                 {
-                                    DataRow drTemp = rngRow.Select("Range = '" + row.Replace("'", "''") + "'").SingleOrDefault();
+                                    DataRow drTemp = rngRow.Select("Range = '" + row.Replace("'", "''") + "'").FirstOrDefault();
                                     DataRow dr2 = tempData1.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData1.Rows.Add(dr2);
@@ -249,14 +249,14 @@ namespace calnoVio.PHAGlobal
                                 temp1 = temp1.OrderByDescending(value => value).ToList();
                                 foreach (string row in temp1)
                                 {
-                                    DataRow drTemp = rngRow.Select("Range = '" + row.Replace("'", "''") + "'").SingleOrDefault();
+                                    DataRow drTemp = rngRow.Select("Range = '" + row.Replace("'", "''") + "'").FirstOrDefault();
                                     DataRow dr2 = tempData1.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData1.Rows.Add(dr2);
                                 }
                                 foreach (int row in temp)
                                 {
-                                    DataRow drTemp = rngRow.Select(string.Format("Range = '{0}'", row)).SingleOrDefault();
+                                    DataRow drTemp = rngRow.Select(string.Format("Range = '{0}'", row)).FirstOrDefault();
                                     DataRow dr2 = tempData1.NewRow();
                                     dr2.ItemArray = drTemp.ItemArray;
                                     tempData1.Rows.Add(dr2);

@@ -531,8 +531,8 @@ namespace calnoVio.Report.Model.Methods
 			}
 			try
 			{
-				temp = UnitTool.ToTemp(MaxP);
-				string maxP = StringHelper.ToRateString(MaxP);
+				temp = UnitTool.ToPressureFromMPA(MaxP);
+				string maxP = StringHelper.ToRateString(temp);
 				dict2.Add("@MaxP", maxP);
 			}
 			catch (Exception e)

@@ -602,8 +602,8 @@ namespace calnoVio.Report.Model.Methods
             }
             try
             {
-                UnitTool.ToTemp(MaxP);
-                string ms3 = StringHelper.ToRateString(MaxP);
+                double val = UnitTool.ToPressureFromMPA(MaxP);
+                string ms3 = StringHelper.ToRateString(val);
                 dict2.Add("@MaxP", ms3);
             }
             catch (Exception)

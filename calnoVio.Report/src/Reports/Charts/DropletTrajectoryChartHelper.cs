@@ -41,15 +41,17 @@ namespace calnoVio.Report.Reports.Charts
                 levelLegend.Add(string.Format("Elevation {0}", levelUnit));
                 
                 var xList = sdb.GetList($"{ scName}.scenario.tdrop.o.Xd");
-                // The x values are overwritten in place with ToTime, even though the axis label
-                // uses the length unit.
                 for (i = 0; i < xList.Count; i++)
                 {
-                    xList[i] = ScObj.UnitTool.ToTime(xList[i]);
+                    xList[i] = ScObj.UnitTool.ToLen(xList[i]);
                 }
                 string xLegend = string.Format("Downwind Distance, {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
                 var yList1 = sdb.GetList($"{ scName}.scenario.drops.o.Yd");
+                for (i = 0; i < yList1.Count; i++)
+                {
+                    yList1[i] = ScObj.UnitTool.ToLen(yList1[i]);
+                }
                 yList.Add(yList1);
 
                 string yLegend = string.Format("Elevation. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
@@ -334,7 +336,7 @@ namespace calnoVio.Report.Reports.Charts
                 var xList = sdb.GetList($"{ scName}.scenario.drops.o.Xd");
                 for (i = 0; i < xList.Count; i++)
                 {
-                    xList[i] = ScObj.UnitTool.ToTime(xList[i]);
+                    xList[i] = ScObj.UnitTool.ToLen(xList[i]);
                 }
                 string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
@@ -382,7 +384,7 @@ namespace calnoVio.Report.Reports.Charts
                 var xList = sdb.GetList($"{ scName}.scenario.drops.o.Xd");
                 for (i = 0; i < xList.Count; i++)
                 {
-                    xList[i] = ScObj.UnitTool.ToTime(xList[i]);
+                    xList[i] = ScObj.UnitTool.ToLen(xList[i]);
                 }
                 string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
@@ -423,7 +425,7 @@ namespace calnoVio.Report.Reports.Charts
                 var xList = sdb.GetList($"{ scName}.scenario.drops.o.Xd");
                 for (i = 0; i < xList.Count; i++)
                 {
-                    xList[i] = ScObj.UnitTool.ToTime(xList[i]);
+                    xList[i] = ScObj.UnitTool.ToLen(xList[i]);
                 }
                 string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
@@ -465,7 +467,7 @@ namespace calnoVio.Report.Reports.Charts
                 var xList = sdb.GetList($"{ scName}.scenario.drops.o.Xd");
                 for (i = 0; i < xList.Count; i++)
                 {
-                    xList[i] = ScObj.UnitTool.ToTime(xList[i]);
+                    xList[i] = ScObj.UnitTool.ToLen(xList[i]);
                 }
                 string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();
@@ -523,7 +525,7 @@ namespace calnoVio.Report.Reports.Charts
                 var xList = sdb.GetList($"{ scName}.scenario.drops.o.Xd");
                 for (i = 0; i < xList.Count; i++)
                 {
-                    xList[i] = ScObj.UnitTool.ToTime(xList[i]);
+                    xList[i] = ScObj.UnitTool.ToLen(xList[i]);
                 }
                 string xLegend = string.Format("Downwind Distance. {0}", ScObj.UnitTool.GetCurrentUnitDisplay(UnitConverter.LENGTH));
                 var yList = new List<List<double>>();

@@ -427,8 +427,8 @@ namespace calnoVio.Report.Reports.Charts
                 string strSelNumCompound = string.Empty;
                 Mixture mix = ObjectCache.Get<Mixture>(db.GetDesc($@"{Name}.scenario.i.Mixture"));
                 int nmix = mix.Count;
-                // Only "lpool" and "mugf" pick a setting. The second "lpool" test can never be
-                // reached, and any other model leaves the selection empty.
+                // "lpool", "mugf" and "m2p" each pick their own setting; any other model leaves
+                // the selection empty.
                 if (strModel == "lpool")
                 {
                     strSelNumCompound = Helpers.Global.strSelNumCompounds;
@@ -437,7 +437,7 @@ namespace calnoVio.Report.Reports.Charts
                 {
                     strSelNumCompound = Helpers.Global.strSelNumCompoundsMugf;
                 }
-                else if (strModel == "lpool")
+                else if (strModel == "m2p")
                 {
                     strSelNumCompound = Helpers.Global.strSelNumCompoundsM2p;
                 }

@@ -3212,6 +3212,7 @@ namespace calnoVio.Report.Reports.Charts
                 string ylabel = string.Format("Mass Fraction");
 
                 BaseLineChart theChart = new BaseLineChart("Total Composition History", modelDesc, xlabel, ylabel, legendList, flowTimeList, yVarList);
+                csect = theChart.GetChart();
             }
             catch (Exception localException)
             {
@@ -3273,6 +3274,7 @@ namespace calnoVio.Report.Reports.Charts
                 string ylabel = string.Format("Mass Fraction");
 
                 BaseLineChart theChart = new BaseLineChart("Liquid Composition History", modelDesc, xlabel, ylabel, legendList, timeList, yVarList);
+                csect = theChart.GetChart();
             }
             catch (Exception localException)
             {

@@ -67,7 +67,7 @@ namespace calnoVio.Report.Reports.Charts
 
             for (int i = 0; i < N; ++i)
             {
-                double x = AxialDistanceList[i];
+                double x = ModelKey == "2pfjet" ? Math.Log10(AxialDistanceList[i]) : AxialDistanceList[i];
                 // A sample is kept only when both distance and fraction are finite. Otherwise the
                 // pair is skipped as a whole.
                 if (DataNotValid(x)) continue;

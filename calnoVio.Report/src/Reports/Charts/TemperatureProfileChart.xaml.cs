@@ -149,7 +149,7 @@ namespace calnoVio.Report.Reports.Charts
 
             for (int i = 0; i < count; i++)
             {
-                double x = AxialDistanceList[i];
+                double x = ModelKey == "2pfjet" ? Math.Log10(AxialDistanceList[i]) : AxialDistanceList[i];
                 // A sample with a NaN or infinite x or y is skipped for that curve only, so curves
                 // can end up with different point counts.
                 if (!DataNotValid(x))

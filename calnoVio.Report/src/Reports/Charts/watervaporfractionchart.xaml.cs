@@ -92,7 +92,7 @@ namespace calnoVio.Report.Reports.Charts
 
             for (int i = 0; i < dataSize; ++i)
             {
-                double axialDistance = this.AxialDistanceList[i];
+                double axialDistance = ModelKey == "2pfjet" ? Math.Log10(this.AxialDistanceList[i]) : this.AxialDistanceList[i];
                 // A sample is dropped when either coordinate is NaN or infinite; its partner value
                 // is skipped with it.
                 if (DataNotValid(axialDistance))

@@ -173,11 +173,11 @@ namespace calnoVio.ScUI.MainWindows
 
             SuperHelper.ClearAll();
 
-            // Loads the database synchronously on the calling thread, unlike OpenCor.
-            DBManager db = new DBManager(p_fileName);
-            SuperHelper.SetDb(db);
             try
             {
+                // Loads the database synchronously on the calling thread, unlike OpenCor.
+                DBManager db = new DBManager(p_fileName);
+                SuperHelper.SetDb(db);
                 // Invoke runs the diagram load on the UI thread, since it creates WPF controls.
                 ScReadProjectDiagram.App.MainWin.Dispatcher.Invoke(new Action(() =>
                     {

@@ -303,9 +303,7 @@ namespace calnoVio.Report.Reports.Charts.Linear_Charts
                         X[j + 21] = XX[21 - j - 1];
                         Y[j + 21] = -YY[21 - j - 1];
                     }
-                    // The legend text comes from a fixed "pb1" key, not from dbPath, so it is
-                    // shared across scenarios.
-                    var cw_value = _db.GetDesc(string.Format("pb1.o.legend.{0}", i), "");
+                    var cw_value = _db.GetDesc(dbPath + string.Format("o.legend.{0}", i), "");
 
                     legData.Add(new LegendData()
                     {
