@@ -83,6 +83,32 @@ namespace PHA.Tests
         }
 
         [Fact]
+        public void RiskMatrixWithARepeatedLikelihoodRangeIsPrinted()
+        {
+            string dir = Samples.NewFolder();
+            string project = Samples.PsmProProject(dir, riskRanges: true);
+            string output = Path.Combine(dir, "Plant.pdf");
+            Samples.RunSta(() =>
+            {
+                Reporter.GetNodesList(project);
+                Reporter.options = new Reporter.ReportOptions
+                {
+                    outputFilename = output,
+                    RM = true,
+                    RiskMatrixoptions = new Reporter.RiskMatrixOptions { Title = "PlantRisk", Description = "", Font = "Helvetica", FontSize = 10 },
+                    Paperoptions = new Reporter.PaperOptions { PaperWidth = 1100, PaperHeight = 850, TOCFontSize = "10", CoverPageFontSize = "10" }
+                };
+                Reporter.options.Sections.Add(new Reporter.ReportSection { Section = calnoVio.PHAGlobal.Classes.Translation.GetString("frmR1Matrix"), SectionType = Enumerations.ReportSectionType.RiskMatrix });
+                var status = new TextBox();
+                Reporter.CreateReportPDF(ref status);
+
+                string text = Samples.PdfText(new PdfReader(output));
+                Assert.Contains("Occasional", text);
+                Assert.Contains("Fatality", text);
+            });
+        }
+
+        [Fact]
         public void RiskLevelIsTheMatrixLetterOfConsequenceAndLikelihood()
         {
             string project = Samples.PsmProProject(Samples.NewFolder());

@@ -79,7 +79,7 @@ namespace PHA.Tests
         }
 
         /// <summary>A .phag project with two HAZOP nodes, one team member and one session.</summary>
-        public static string PsmProProject(string dir)
+        public static string PsmProProject(string dir, bool riskRanges = false)
         {
             string work = Path.Combine(dir, "parts");
             Directory.CreateDirectory(work);
@@ -131,7 +131,8 @@ namespace PHA.Tests
             foreach (string t in new[] { "ProjectDesc", "MOC", "PIReview" }) variables.Tables.Add(t).Columns.Add("Description");
             var vars = variables.Tables.Add("Variables");
             vars.Columns.Add("Key"); vars.Columns.Add("Value");
-            vars.Rows.Add("ConsequenceSort", "1"); vars.Rows.Add("LikelyhoodSort", "1"); vars.Rows.Add("IsTranspose", "0");
+            string sort = riskRanges ? "ASC" : "1";
+            vars.Rows.Add("ConsequenceSort", sort); vars.Rows.Add("LikelyhoodSort", sort); vars.Rows.Add("IsTranspose", "0");
             files.Add(Write(variables, work, "Variables.xml"));
 
             var risk = new DataSet("RiskMatrix");
@@ -141,6 +142,20 @@ namespace PHA.Tests
             var levels = risk.Tables.Add("MatrixRiskLevel");
             levels.Columns.Add("Letter"); levels.Columns.Add("Color");
             levels.Rows.Add("A", Color.Green.ToArgb().ToString()); levels.Rows.Add("B", Color.Yellow.ToArgb().ToString()); levels.Rows.Add("C", Color.Red.ToArgb().ToString());
+            if (riskRanges)
+            {
+                // Likelihood and consequence ranges; two likelihood rows share range 1.
+                levels.Columns.Add("RiskMatrix");
+                var likely = risk.Tables.Add("MatrixLikelyhood");
+                foreach (string c in new[] { "ID", "RiskMatrix", "Range", "Event", "Impact" }) likely.Columns.Add(c);
+                likely.Rows.Add("1", "1", "1", "Rare", "Small"); likely.Rows.Add("2", "1", "1", "Seldom", "Small");
+                likely.Rows.Add("3", "1", "2", "Occasional", "Medium"); likely.Rows.Add("4", "1", "3", "Frequent", "Large");
+                var consequences = risk.Tables.Add("MatrixConsequences");
+                foreach (string c in new[] { "ID", "RiskMatrix", "Range", "People" }) consequences.Columns.Add(c);
+                consequences.Rows.Add("1", "1", "1", "FirstAid"); consequences.Rows.Add("2", "1", "2", "Injury"); consequences.Rows.Add("3", "1", "3", "Fatality");
+                risk.Tables.Add("SeverityCriteria").Columns.Add("Description");
+                risk.Tables["SeverityCriteria"].Rows.Add("Worst credible case");
+            }
             files.Add(Write(risk, work, "RiskMatrix.xml"));
 
             var lookups = new DataSet("Lookups");
