@@ -488,6 +488,7 @@ namespace PHAReportGenerator
 
                         headertable.AddCell(cell);
 
+                        PdfPCell cell1 = new PdfPCell();
                         if (arrayListImage[index] != null)
                         {
                             bigLogo = iTextSharp.text.Image.GetInstance(calnoVio.PHAGlobal.HelperClasses.PrinterHelper.ImageBytes(((Image)arrayListImage[index])));
@@ -512,10 +513,8 @@ namespace PHAReportGenerator
                             }
                                                
                             bigLogo.SetAbsolutePosition(10, 10);
-                        }
-                        PdfPCell cell1 = new PdfPCell();
-                        if (arrayListImage[index] != null)
                             cell1.AddElement(bigLogo);
+                        }
                         cell1.Border = Rectangle.NO_BORDER;
                         //add to the table
                         headertable.AddCell(cell1);

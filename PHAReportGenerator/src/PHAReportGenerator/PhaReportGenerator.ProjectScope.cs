@@ -153,21 +153,30 @@ namespace PHAReportGenerator
                 catch (Exception ex)
                 {
                     //was not able to add (problem with the data); the partial file is removed
-                    Trace.WriteLine(ex);
-                    try
-                    {
-                        if (_pdfDoc.IsOpen())
-                            _pdfDoc.Close();
-                    }
-                    catch (Exception closeEx)
-                    {
-                        Trace.WriteLine(closeEx);
-                    }
-                    msReport.Close();
-                    System.IO.File.Delete(_reportOptions.projectScopePdf);
+                    DiscardSectionPdf(ex, msReport, _reportOptions.projectScopePdf);
                     projectScopePages = 0;
                 }
             }
+        }
+
+        /// <summary>
+        /// After a section failed: traces the exception, closes the document if it is still open,
+        /// closes the section's stream and deletes its partial file.
+        /// </summary>
+        private void DiscardSectionPdf(Exception ex, Stream stream, string pdf)
+        {
+            Trace.WriteLine(ex);
+            try
+            {
+                if (_pdfDoc.IsOpen())
+                    _pdfDoc.Close();
+            }
+            catch (Exception closeEx)
+            {
+                Trace.WriteLine(closeEx);
+            }
+            stream.Close();
+            File.Delete(pdf);
         }
         /// <summary>
         /// Returns the page count of the PDF at the given path. If the file cannot be read, it

@@ -528,18 +528,7 @@ namespace PHAReportGenerator
                     catch (Exception ex)
                     {
                         // The section could not be built; the partial file is removed.
-                        System.Diagnostics.Trace.WriteLine(ex);
-                        try
-                        {
-                            if (_pdfDoc.IsOpen())
-                                _pdfDoc.Close();
-                        }
-                        catch (Exception closeEx)
-                        {
-                            System.Diagnostics.Trace.WriteLine(closeEx);
-                        }
-                        oStream.Close();
-                        File.Delete(_reportOptions.riskMatrixPdf);
+                        DiscardSectionPdf(ex, oStream, _reportOptions.riskMatrixPdf);
                         riskMatrixPages = 0;
                     }
                 }
