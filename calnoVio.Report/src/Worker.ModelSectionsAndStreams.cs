@@ -493,7 +493,7 @@ namespace calnoVio.Report
             {
                 // The stream text is appended after any content already in sb. A non-null result
                 // returns right away, so the timing report below only runs when the batch returns
-                // null or throws.
+                // null. A failure goes to the caller, as in the open-stream part.
                 var strStreams = DoStreamHelper.BatchGenerateStream(streamList, continueForUnprepared,
                     out errors);
 
@@ -505,7 +505,8 @@ namespace calnoVio.Report
             }
             catch (Exception ex)
             {
-                log.Info("Error in BatchGenerateStreams");
+                log.Error("Error in BatchGenerateStreams", ex);
+                throw;
             }
             finally
             {

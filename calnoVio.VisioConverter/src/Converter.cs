@@ -107,6 +107,8 @@ namespace calnoVio.VisioConverter
                             catch (Exception e2)
                             {
                                 log.InfoFormat("Exception2: " + e2.Message);
+                                // No extension opens the file: the outer catch returns the error.
+                                throw;
                             }
                         }
                     }
@@ -276,6 +278,8 @@ namespace calnoVio.VisioConverter
                             catch (Exception e2)
                             {
                                 log.InfoFormat("Exception2: " + e2.Message);
+                                // No extension opens the file: the outer catch returns the error.
+                                throw;
                             }
                         }
                     }
@@ -452,6 +456,8 @@ namespace calnoVio.VisioConverter
                             catch (Exception e2)
                             {
                                 log.InfoFormat("Exception2: " + e2.Message);
+                                // No extension opens the file: the outer catch returns the error.
+                                throw;
                             }
                         }
                     }

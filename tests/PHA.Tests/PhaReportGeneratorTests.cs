@@ -86,7 +86,7 @@ namespace PHA.Tests
         }
 
         [Fact]
-        public void RiskMatrixThatCannotBeBuiltLeavesNoPartialFile()
+        public void RiskMatrixIsBuiltFromItsSheetOrLeavesNoPartialFile()
         {
             string dir = Samples.NewFolder();
             string study = Samples.PhaGlobalStudy(dir);
@@ -104,6 +104,15 @@ namespace PHA.Tests
 
             Assert.NotNull(report);
             Assert.False(File.Exists(options.riskMatrixPdf));
+            File.Delete(report);
+
+            // With its sheet the matrix is built, an empty consequence range cell and all
+            // likelihood rows included.
+            study = Samples.PhaGlobalStudy(Samples.NewFolder(), riskRanking: true);
+            Samples.RunSta(() => report = new PhaReportGenerator().GenerateReport(study, options, Worker(new List<string>())));
+            string text = Samples.PdfText(new PdfReader(options.riskMatrixPdf));
+            Assert.Contains("Fatality", text);
+            Assert.Contains("Frequent", text);
             File.Delete(report);
         }
 

@@ -20,8 +20,8 @@ namespace PHA.Tests
             return dir;
         }
 
-        /// <summary>A PHAGlobal study: node flags in attNod, two node sheets with an "info" picture (Reactor's optional), nodInfo, Options.</summary>
-        public static string PhaGlobalStudy(string dir, bool withNodeFlags = true, bool reactorPicture = true)
+        /// <summary>A PHAGlobal study: node flags in attNod, two node sheets with an "info" picture (Reactor's optional), nodInfo, Options, and optionally a Risk Ranking sheet.</summary>
+        public static string PhaGlobalStudy(string dir, bool withNodeFlags = true, bool reactorPicture = true, bool riskRanking = false)
         {
             string file = Path.Combine(dir, "Study1.xlsx");
             using (var book = new XLWorkbook())
@@ -60,6 +60,25 @@ namespace PHA.Tests
                 info.Cell(2, 7).Value = "HAZOP";
                 info.Cell(2, 8).Value = "FeedSection";
                 book.AddWorksheet("Options").Cell(1, 6).Value = "Revision1";
+                if (riskRanking)
+                {
+                    // Named ranges of the risk matrix; the second consequence row has an empty range cell.
+                    var risk = book.AddWorksheet("Risk Ranking");
+                    void Named(string name, string address, params string[] values)
+                    {
+                        var range = risk.Range(address);
+                        int i = 0;
+                        foreach (var cell in range.Cells()) cell.Value = i < values.Length ? values[i++] : "";
+                        range.AddToNamed(name);
+                    }
+                    Named("Likely", "A1:D3", "Range", "Event", "", "Impact", "1", "Rare", "", "Small", "2", "Often", "", "Large");
+                    Named("Consequence", "A5:H7", "Range", "People");
+                    risk.Cell(6, 2).Value = "FirstAid"; risk.Cell(7, 1).Value = "2"; risk.Cell(7, 2).Value = "Fatality";
+                    Named("ConsequenceList", "B10:C10", "Minor", "Major");
+                    Named("LikelyList", "A11:A12", "Rare", "Frequent");
+                    Named("Matrix", "B11:C12", "A", "B", "B", "C");
+                    Named("RiskLevel", "A14:E14", "A", "", "Tolerable", "", "Low");
+                }
                 book.SaveAs(file);
             }
             return file;

@@ -106,6 +106,16 @@ namespace Report.Tests
 
             var error = Assert.Throws<System.ApplicationException>(() => new ObjectBasedProject(new List<object> { "SC1" }, ReportMethodEnum.ScKeyBased).Init());
             Assert.Equal("From ObjectBasedProject: Unknown report method!", error.Message);
+
+            // Equipment based: a default scenario of the vessel is left out.
+            DBManager db = new DBManager(SuperHelper.Db.FileName);
+            db.SetVarEntry("SC1.SC", 0, "SC1");
+            db.SetVarEntry("SC1Default.SC", 0, "SC1Default");
+            db.SetVarEntryDesc("SC1Default.scenario.i.Vessel", "V1");
+            db.SaveFile();
+            SuperHelper.SetDb(db.FileName);
+            ProjectHelper.Project = new ObjectBasedProject(new List<object> { "V1" }, ReportMethodEnum.EquipmentBased);
+            Assert.Equal("SC1", ProjectHelper.Project.ScenarioList.Single().Name);
         }
 
         [Fact]
@@ -125,6 +135,11 @@ namespace Report.Tests
             Assert.Equal("SC1-G-IN", capSc.CapStream.Name);
             Assert.Equal(400, SuperHelper.Db.GetVal("SC1-G-IN.strm.i.temp"));
             Assert.Equal("MIX1", SuperHelper.Db.GetDesc("SC1-G-IN.strm.i.Chem"));
+
+            // A scenario without its pipe results fails the generation.
+            SuperHelper.Db.RemoveLongEntry("SC1.scenario.pipeg.o.in.0");
+            var error = Assert.Throws<System.ApplicationException>(() => new Worker(Args(project), Background(), new DoWorkEventArgs(null)).GenerateStreams(true));
+            Assert.Contains("Scenario = SC1", error.Message);
         }
 
         // A user-specified flow has no inlet stream; the pipe case after it still gets one.
@@ -202,15 +217,18 @@ namespace Report.Tests
         }
 
         [Fact]
-        public void IogpDatasheetKeepsMolecularWeightAndRelativeDensityApart()
+        public void IogpDatasheetReadsEachValueFromItsOwnKeyInTheCurrentUnit()
         {
             DBManager db = new DBManager(MakeProject());
             db.SetVarEntry("PRV1.prv.i.spec.iogp.liquid_MW", 18, "liquid MW");
             db.SetVarEntry("PRV1.prv.i.spec.iogp.liquid_relative_density", 0.8, "liquid relative density");
             db.SetVarEntry("PRV1.prv.i.spec.iogp.vapor_MW", 29, "vapor MW");
             db.SetVarEntry("PRV1.prv.i.spec.iogp.vapor_relative_density", 1.1, "vapor relative density");
+            db.SetVarEntry("V1.vessel.i.DesignT", 300, "DesignT");
+            db.SetVarEntry("V1.vessel.i.Jacket.MaxT", 400, "MaxT");
             db.SaveFile();
             SuperHelper.SetDb(db.FileName);
+            SuperHelper.SetUnitSystem(UnitSystem.English);
 
             var prv = new IOGPPRV("PRV1", "V1");
 
@@ -218,6 +236,9 @@ namespace Report.Tests
             Assert.Equal(0.8, prv.Iogp_liquid_relative_density);
             Assert.Equal(29, prv.Iogp_vapor_MW);
             Assert.Equal(1.1, prv.Iogp_vapor_relative_density);
+            // Both design temperature limits in the current unit (°F).
+            Assert.Equal(80.33, prv.Iogp_min_design_temperature, 2);
+            Assert.Equal(260.33, prv.Iogp_max_design_temperature, 2);
         }
 
         /// <summary>

@@ -100,14 +100,18 @@ namespace VisioConverter.Tests
             Assert.Empty(Directory.GetFiles(outDir));
         }
 
-        [Fact]
-        public void Main_WithFileThatCannotBeOpened_WritesNothing()
+        [Theory]
+        [InlineData()]
+        [InlineData("iologic")]
+        [InlineData("pfd")]
+        public void Main_WithFileThatCannotBeOpened_LogsTheErrorAndWritesNothing(params string[] mode)
         {
             var file = Path.Combine(dir, "broken.vsdx");
             File.WriteAllText(file, "not a drawing");
 
-            Main(file, outDir);
+            Main(new[] { file, outDir }.Concat(mode).ToArray());
 
+            Assert.Contains(log.GetEvents(), e => e.Level == log4net.Core.Level.Error);
             Assert.Empty(Directory.GetFiles(outDir));
         }
     }

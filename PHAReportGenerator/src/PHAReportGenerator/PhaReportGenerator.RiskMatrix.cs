@@ -259,10 +259,7 @@ namespace PHAReportGenerator
                             }
                             else
                             {
-                                // Unlike the neighbouring cells this one has no null guard, so an
-                                // empty first-column cell throws and the whole section is
-                                // abandoned by the catch.
-                                mCell = new PdfPCell(_contentSelectorNormal.Process(oRange1.Cells[y, 1].Value2.ToString()));
+                                mCell = new PdfPCell(_contentSelectorNormal.Process(GetValueIfNull(oRange1.Cells[y, 1].Value2, "").ToString()));
                             }
 
                             mCell.Border = PdfPCell.BOX | PdfPCell.BOTTOM_BORDER | PdfPCell.TOP_BORDER;
@@ -386,15 +383,12 @@ namespace PHAReportGenerator
                             mainTable.AddCell(mCell);
                         }
 
-                        // The strict less-than means the last row of LikelyList is never drawn;
-                        // row y of LikelyList is paired with row y of Matrix, so both ranges must
-                        // line up row for row.
-                        for (int y = 1; y < oRange1.Rows.Count; y++)
+                        // Every row of LikelyList is drawn; row y of LikelyList is paired with
+                        // row y of Matrix, so both ranges must line up row for row.
+                        for (int y = 1; y <= oRange1.Rows.Count; y++)
                         {
                             bgcolor = new BaseColor(255, 255, 255);
-                            // No null guard here either; an empty likelihood label aborts the
-                            // section.
-                            mCell = new PdfPCell(_contentSelectorNormal.Process(oRange1.Cells[y, 1].Value2.ToString()));
+                            mCell = new PdfPCell(_contentSelectorNormal.Process(GetValueIfNull(oRange1.Cells[y, 1].Value2, "").ToString()));
 
                             mCell.Border = PdfPCell.BOX;
                             mCell.FixedHeight = 40;

@@ -627,10 +627,10 @@ namespace calnoVio.Report.Model
         /// </summary>
         public double Iogp_min_design_temperature => UnitTool.ToTemp(SuperHelper.Db.GetVal($"{strVesselName}.vessel.i.DesignT", double.NaN));
         /// <summary>
-        /// Read from the jacket maximum temperature key of the vessel and returned as stored,
-        /// without a unit conversion here. A missing key gives NaN.
+        /// Read from the jacket maximum temperature key of the vessel and converted on each
+        /// access, like the minimum. A missing key gives NaN before conversion.
         /// </summary>
-        public double Iogp_max_design_temperature => SuperHelper.Db.GetVal($"{strVesselName}.vessel.i.Jacket.MaxT", double.NaN);
+        public double Iogp_max_design_temperature => UnitTool.ToTemp(SuperHelper.Db.GetVal($"{strVesselName}.vessel.i.Jacket.MaxT", double.NaN));
         /// <summary>
         /// Design pressure of the vessel, converted through UnitTool on each access. A missing key
         /// gives NaN before conversion.

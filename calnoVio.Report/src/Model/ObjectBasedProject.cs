@@ -225,7 +225,7 @@ namespace calnoVio.Report.Model
 
                     foreach (var scName in scNameList)
                     {
-                        if (!scName.Contains("Default") || !scName.StartsWith("_"))
+                        if (!scName.Contains("Default") && !scName.StartsWith("_"))
                         {
                             var sc = new ScenarioSimple(scName, true);
 

@@ -550,7 +550,7 @@ namespace calnoVio.PHAGlobal
                 #endregion
 
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
             return riskTables;
         }
 

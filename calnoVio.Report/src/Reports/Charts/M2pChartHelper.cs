@@ -848,6 +848,7 @@ namespace calnoVio.Report.Reports.Charts
                     PdotList.Clear();
                     QFireList.Clear();
                     QFireFluxList.Clear();
+                    QFluidList.Clear();
                     QinsList.Clear();
 
                     // The loop runs over TimeListOrg, and every other source list is indexed with
@@ -886,7 +887,7 @@ namespace calnoVio.Report.Reports.Charts
                             // only when the scenario produced them, so vessels without a jacket or
                             // insulation skip them.
                             QFluidList.Add(UnitTool.Power_Type.SiToCurrent(QFluidListOrg[i]));
-                            QFluidFluxList.Add(QFluidListOrg[i] / vArea.Val);
+                            QFluidFluxList[i] = QFluidList[i] / vArea.Val;
                         }
 
                         if (QinsListOrg != null)
@@ -1421,12 +1422,12 @@ namespace calnoVio.Report.Reports.Charts
                     {
                         Title = "WALL <--> CONTENTS. " + powerUnitString + "/" + areaUnitString
                     });
-                    // QFluidList already holds converted power, and each point is passed through
-                    // ToPower again before plotting.
+                    // QFluidList already holds converted power; each point is divided by the
+                    // vessel area, as the fire flux is.
                     List<double> newQFluidList = new List<double>();
                     foreach (double d in QFluidList)
                     {
-                        double val = UnitTool.ToPower(d);
+                        double val = d / vArea.Val;
                         newQFluidList.Add(val);
                     }
                     theChart.AddLineData(TimeList, newQFluidList);
@@ -1441,7 +1442,7 @@ namespace calnoVio.Report.Reports.Charts
                     List<double> newQinsList = new List<double>();
                     foreach (double d in QinsList)
                     {
-                        double val2 = UnitTool.ToPower(d);
+                        double val2 = d / vArea.Val;
                         newQinsList.Add(val2);
                     }
                     theChart.AddLineData(TimeList, newQinsList);
@@ -3386,9 +3387,9 @@ namespace calnoVio.Report.Reports.Charts
                     for (int i2 = 0; i2 < vaporMassList.Count; ++i2)
                     {
                         double value = vaporMassList[i2] + liquidMassList[i2];
-                        // The summed component mass goes through ToMassPerTime, and the appended
-                        // total mass series is added without conversion.
-                        value = UnitTool.ToMassPerTime(value);
+                        // The summed component mass and the appended total mass series are both
+                        // converted to the current mass unit.
+                        value = UnitTool.ToMass(value);
                         allMassList.Add(value);
                     }
                     yVarList.Add(allMassList);
@@ -3396,6 +3397,10 @@ namespace calnoVio.Report.Reports.Charts
 
                 // The total series is added last so that it lines up with the "Total" legend
                 // entry.
+                for (i = 0; i < totalMassList.Count; i++)
+                {
+                    totalMassList[i] = UnitTool.ToMass(totalMassList[i]);
+                }
                 yVarList.Add(totalMassList);
 
                 string xlabel = string.Format("Time, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TIME));
@@ -3452,10 +3457,14 @@ namespace calnoVio.Report.Reports.Charts
                     for (int i2 = 0; i2 < liquidMassList.Count; ++i2)
                     {
                         double value = liquidMassList[i2];
-                        value = UnitTool.ToMassPerTime(value);
+                        value = UnitTool.ToMass(value);
                         allMassList.Add(value);
                     }
                     yVarList.Add(allMassList);
+                }
+                for (i = 0; i < totalMassList.Count; i++)
+                {
+                    totalMassList[i] = UnitTool.ToMass(totalMassList[i]);
                 }
                 yVarList.Add(totalMassList);
 
@@ -3513,10 +3522,14 @@ namespace calnoVio.Report.Reports.Charts
                     for (int i2 = 0; i2 < vaporMassList.Count; ++i2)
                     {
                         double value = vaporMassList[i2];
-                        value = UnitTool.ToMassPerTime(value);
+                        value = UnitTool.ToMass(value);
                         allMassList.Add(value);
                     }
                     yVarList.Add(allMassList);
+                }
+                for (i = 0; i < totalMassList.Count; i++)
+                {
+                    totalMassList[i] = UnitTool.ToMass(totalMassList[i]);
                 }
                 yVarList.Add(totalMassList);
 
@@ -3747,10 +3760,14 @@ namespace calnoVio.Report.Reports.Charts
                     for (int i2 = 0; i2 < liquidMassList.Count; ++i2)
                     {
                         double value = liquidMassList[i2] + vaporMassList[i2];
-                        value = UnitTool.ToMassPerTime(value);
+                        value = UnitTool.ToMass(value);
                         allMassList.Add(value);
                     }
                     yVarList.Add(allMassList);
+                }
+                for (i = 0; i < totalMassList.Count; i++)
+                {
+                    totalMassList[i] = UnitTool.ToMass(totalMassList[i]);
                 }
                 yVarList.Add(totalMassList);
 
@@ -3805,10 +3822,14 @@ namespace calnoVio.Report.Reports.Charts
                     for (int i2 = 0; i2 < liquidMassList.Count; ++i2)
                     {
                         double value = liquidMassList[i2];
-                        value = UnitTool.ToMassPerTime(value);
+                        value = UnitTool.ToMass(value);
                         allMassList.Add(value);
                     }
                     yVarList.Add(allMassList);
+                }
+                for (i = 0; i < totalMassList.Count; i++)
+                {
+                    totalMassList[i] = UnitTool.ToMass(totalMassList[i]);
                 }
                 yVarList.Add(totalMassList);
 
@@ -3861,12 +3882,16 @@ namespace calnoVio.Report.Reports.Charts
                     for (int i2 = 0; i2 < vaporMassList.Count; ++i2)
                     {
                         double value = vaporMassList[i2];
-                        value = UnitTool.ToMassPerTime(value);
+                        value = UnitTool.ToMass(value);
                         allMassList.Add(value);
                     }
                     yVarList.Add(allMassList);
                 }
 
+                for (i = 0; i < totalMassList.Count; i++)
+                {
+                    totalMassList[i] = UnitTool.ToMass(totalMassList[i]);
+                }
                 yVarList.Add(totalMassList);
 
                 string xlabel = string.Format("Temp, {0}", UnitTool.GetCurrentUnitDisplay(UnitConverter.TEMP));

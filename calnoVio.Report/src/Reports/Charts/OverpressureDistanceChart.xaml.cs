@@ -56,13 +56,13 @@ namespace calnoVio.Report.Reports.Charts
             for (int i = 0; oppList != null && i < oppList.Count && i < AxialDistanceList.Count; i++)
             {
                 var x = AxialDistanceList[i];
-                // A zero distance is skipped here but not in the opc loop. The x axis is
-                // logarithmic, so zero has no position on it.
+                // A zero distance is skipped, here and in the opc loop. The x axis is
+                // logarithmic (its range is in powers of ten), so zero has no position on it.
                 if (x == 0 || DataNotValid(x))
                     continue;
 
                 var xValue = new Point();
-                xValue.X = xFactor * (x - xRange.Min);
+                xValue.X = xFactor * (Math.Log10(x) - xRange.Min);
 
                 var opp = oppList[i];
                 if (!DataNotValid(opp))
@@ -78,7 +78,7 @@ namespace calnoVio.Report.Reports.Charts
             if (opcList != null)
                 for (int i = 0; i < opcList.Count; i++)
                 {
-                    var x = xDistanceList[i];
+                    var x = Math.Log10(xDistanceList[i]);
                     if (DataNotValid(x))
                         continue;
 

@@ -1456,13 +1456,13 @@ namespace calnoVio.Report.Reports.CoverSheets
                 double pLoss = dCapObj.GetInletPLoss(pipe, dCapObj.MaxFlowIndex2);
                 bool isRed;
                 dict.Add("@InletPLoss", NumberHelper.GetInletPStr(pLoss, dCapObj, capacityPipeObj?.ReliefDevice , out isRed));
-                result.IsRedArray[2] = isRed;
+                result.IsRedArray[3] = isRed;
 
                 double bP = dCapObj.GetBackP(pipe, dCapObj.MaxFlowIndex2);
                 // The backpressure check is told which model produced the value: "m2p" for
                 // two-phase dynamic objects, "mugf" otherwise.
                 dict.Add("@Backpressure", NumberHelper.GetBackPStr(bP, (dCapObj is Dynamic2pObj) ? "m2p" : "mugf", capacityPipeObj?.ReliefDevice, out isRed));
-                result.IsRedArray[3] = isRed;
+                result.IsRedArray[4] = isRed;
             }
 
             result.RequiredRate = UnitTool.ToMassPerTime(dObj.GetFlow(pipe, dObj.MaxFlowIndex2));
@@ -1931,7 +1931,9 @@ namespace calnoVio.Report.Reports.CoverSheets
 
             public RowResult()
             {
-                this.IsRedArray = new bool[4];
+                // Flags 3 and 4 (inlet loss, backpressure) colour the same cells as on the
+                // other rows.
+                this.IsRedArray = new bool[5];
             }
 
             /// <summary>

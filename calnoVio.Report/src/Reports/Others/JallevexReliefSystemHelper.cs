@@ -172,6 +172,15 @@ namespace calnoVio.Report.Reports.Others {
                 // Template rows of the new document are dropped so that only continued data
                 // follows.
                 trgData.Rows.Clear();
+                // A caller's own row group (comments, stabilization rows) belongs to the closed
+                // page, so the row goes to the group of that name in the new document. A
+                // calculations group drops its template row first; the comments caller takes
+                // the template from the new group and then removes it.
+                if (trg != trgData) {
+                    trg = XamlHelper.GetElementByName<TableRowGroup>(this.flowDoc, trg.Name);
+                    if (iTable == CALCULATIONS)
+                        trg.Rows.Clear();
+                }
                 trg.Rows.Add(row);
             }
 
@@ -251,11 +260,12 @@ namespace calnoVio.Report.Reports.Others {
                 (((row.Cells[0].Blocks.FirstBlock as Paragraph).Inlines.FirstInline) as Run).Text = (i++).ToString() ?? "";
                 ((row.Cells[1].Blocks.FirstBlock as Paragraph).Inlines.FirstInline as Run).Text = comment;
                 // After a page break trg_comments belongs to the new document, so the group and
-                // its template are looked up again and its sample row is removed.
+                // its template are looked up again and its sample row, ahead of the row just
+                // carried over, is removed.
                 if (AddText(ref trgCommenteReliefSys, ref row, COMMENTS)) {
                     trgCommenteReliefSys = XamlHelper.GetTrg(XamlHelper.GetTopBlock<Section>(this.flowDoc, "sec_comments"), "trg_comments");
                     rowTemp = XamlWriter.Save(trgCommenteReliefSys.Rows[0]);
-                    trgCommenteReliefSys.Rows.Clear();
+                    trgCommenteReliefSys.Rows.RemoveAt(0);
                 }
             }
         }

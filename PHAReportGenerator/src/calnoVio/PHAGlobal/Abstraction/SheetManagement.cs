@@ -50,9 +50,10 @@ namespace calnoVio.PHAGlobal.Abstraction
                                 {
 
                                     string letter = Letter(column.location);
-                                    // column.location is 1-based, matching Letter; a location of 3
-                                    // on a sheet with 12 used rows gives "C1:C12".
-                                    letter = $"{letter}1:{letter}{lastrow}";
+                                    // column.location is 1-based, matching Letter, and lastrow is a
+                                    // zero-based row index; a location of 3 on a sheet with 12 used
+                                    // rows gives "C1:C12".
+                                    letter = $"{letter}1:{letter}{lastrow + 1}";
                                     var cellrng = ws.Range[letter];
                                     book.Calculate(cellrng);
                                 }
@@ -61,7 +62,7 @@ namespace calnoVio.PHAGlobal.Abstraction
                             foreach (var column in currentNode.Columns.Where(c => c.IsNumberingColumn == true).OrderBy(nc => nc.location).ToList())
                             {
                                 string letter = Letter(column.location);
-                                letter = $"{letter}1:{letter}{lastrow}";
+                                letter = $"{letter}1:{letter}{lastrow + 1}";
                                 var cellrng = ws.Range[letter];
                                 book.Calculate(cellrng);
                             }
@@ -87,7 +88,7 @@ namespace calnoVio.PHAGlobal.Abstraction
                     {
 
                         string letter = Letter(column.location);
-                        letter = $"{letter}1:{letter}{lastrow}";
+                        letter = $"{letter}1:{letter}{lastrow + 1}";
                         var cellrng = ws.Range[letter];
                         book.Calculate(cellrng);
                     }
@@ -96,7 +97,7 @@ namespace calnoVio.PHAGlobal.Abstraction
                 foreach (var column in node.Columns.Where(c => c.IsNumberingColumn == true).OrderBy(nc => nc.location).ToList())
                 {
                     string letter = Letter(column.location);
-                    letter = $"{letter}1:{letter}{lastrow}";
+                    letter = $"{letter}1:{letter}{lastrow + 1}";
                     var cellrng = ws.Range[letter];
                     book.Calculate(cellrng);
                 }
