@@ -108,12 +108,9 @@ namespace Report.Tests
             Assert.Equal("From ObjectBasedProject: Unknown report method!", error.Message);
 
             // Equipment based: a default scenario of the vessel is left out.
-            DBManager db = new DBManager(SuperHelper.Db.FileName);
-            db.SetVarEntry("SC1.SC", 0, "SC1");
-            db.SetVarEntry("SC1Default.SC", 0, "SC1Default");
-            db.SetVarEntryDesc("SC1Default.scenario.i.Vessel", "V1");
-            db.SaveFile();
-            SuperHelper.SetDb(db.FileName);
+            SuperHelper.Db.SetVarEntry("SC1.SC", 0, "SC1");
+            SuperHelper.Db.SetVarEntry("SC1Default.SC", 0, "SC1Default");
+            SuperHelper.Db.SetVarEntryDesc("SC1Default.scenario.i.Vessel", "V1");
             ProjectHelper.Project = new ObjectBasedProject(new List<object> { "V1" }, ReportMethodEnum.EquipmentBased);
             Assert.Equal("SC1", ProjectHelper.Project.ScenarioList.Single().Name);
         }

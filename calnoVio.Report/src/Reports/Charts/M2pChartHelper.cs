@@ -1422,15 +1422,9 @@ namespace calnoVio.Report.Reports.Charts
                     {
                         Title = "WALL <--> CONTENTS. " + powerUnitString + "/" + areaUnitString
                     });
-                    // QFluidList already holds converted power; each point is divided by the
-                    // vessel area, as the fire flux is.
-                    List<double> newQFluidList = new List<double>();
-                    foreach (double d in QFluidList)
-                    {
-                        double val = d / vArea.Val;
-                        newQFluidList.Add(val);
-                    }
-                    theChart.AddLineData(TimeList, newQFluidList);
+                    // DoConversions divides the converted power by the vessel area, as for the
+                    // fire flux.
+                    theChart.AddLineData(TimeList, QFluidFluxList);
                 }
 
                 if ((QinsList is List<double>) && (HasData(QinsList))) // Insulated vessel
