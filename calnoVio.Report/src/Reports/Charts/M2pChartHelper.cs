@@ -4395,8 +4395,9 @@ namespace calnoVio.Report.Reports.Charts
                         List<double> newBackPList = new List<double>();
                         foreach (double d in BackPList)
                         {
-                            // Each backpressure value goes through ToPsia before plotting.
-                            double val = UnitTool.ToPsia(d);
+                            // Each backpressure value (Pa) goes to the current pressure unit,
+                            // as the vessel pressures below do.
+                            double val = UnitTool.P_Type.ToCurrent(UnitConverter.PA, d);
 
                             newBackPList.Add(val);
                         }
@@ -4414,7 +4415,7 @@ namespace calnoVio.Report.Reports.Charts
                         List<double> newBackPList2 = new List<double>();
                         foreach (double d in BackPList2)
                         {
-                            double val = UnitTool.ToPsia(d);
+                            double val = UnitTool.P_Type.ToCurrent(UnitConverter.PA, d);
 
                             newBackPList2.Add(val);
                         }
@@ -4431,7 +4432,7 @@ namespace calnoVio.Report.Reports.Charts
                         List<double> newBackPList3 = new List<double>();
                         foreach (double d in BackPList3)
                         {
-                            double val = UnitTool.ToPsia(d);
+                            double val = UnitTool.P_Type.ToCurrent(UnitConverter.PA, d);
 
                             newBackPList3.Add(val);
                         }
@@ -4448,7 +4449,7 @@ namespace calnoVio.Report.Reports.Charts
                         List<double> newBotBackPList = new List<double>();
                         foreach (double d in BotBackPList)
                         {
-                            double val = UnitTool.ToPsia(d);
+                            double val = UnitTool.P_Type.ToCurrent(UnitConverter.PA, d);
 
                             newBotBackPList.Add(val);
                         }

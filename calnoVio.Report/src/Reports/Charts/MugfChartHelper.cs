@@ -4028,7 +4028,7 @@ namespace calnoVio.Report.Reports.Charts
                     legendList.Add(new LegendData() { Title = "Primary Piping Backpressure " + pressureUnitString });
                     foreach (var value in BackP_list)
                     {
-                        double d = UnitTool.ToPsia(value);
+                        double d = UnitTool.P_Type.ToCurrent(UnitConverter.PA, value);
                         tempChartList.Add(d);
                     }
                     chart.AddLineData(TimeList, tempChartList);
@@ -4041,7 +4041,7 @@ namespace calnoVio.Report.Reports.Charts
                     List<double> tempChartList1 = new List<double>();
                     foreach (var value in BackP_list2)
                     {
-                        double d = UnitTool.ToPsia(value);
+                        double d = UnitTool.P_Type.ToCurrent(UnitConverter.PA, value);
                         tempChartList1.Add(d);
                     }
                     chart.AddLineData(TimeList, tempChartList1);
@@ -4053,7 +4053,7 @@ namespace calnoVio.Report.Reports.Charts
                     List<double> tempChartList2 = new List<double>();
                     foreach (var value in BackP_list3)
                     {
-                        double d = UnitTool.ToPsia(value);
+                        double d = UnitTool.P_Type.ToCurrent(UnitConverter.PA, value);
                         tempChartList2.Add(d);
                     }
                     chart.AddLineData(TimeList, tempChartList2);
@@ -4065,7 +4065,7 @@ namespace calnoVio.Report.Reports.Charts
                     List<double> tempChartList3 = new List<double>();
                     foreach (var value in bot_BackP_list)
                     {
-                        double d = UnitTool.ToPsia(value);
+                        double d = UnitTool.P_Type.ToCurrent(UnitConverter.PA, value);
                         tempChartList3.Add(d);
                     }
                     chart.AddLineData(TimeList, tempChartList3);
